@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it adds no behaviour.
+/// </summary>
+public class ANYSDKCallBackMonitor: MonoBehaviour 
+{
+		
+
+}

@@ -1,0 +1,6 @@
+public class S_BankerCallBackPacketHeader
+{
+    public bool error;
+    public int code;
+    public long rule;
+}

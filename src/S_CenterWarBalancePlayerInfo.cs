@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class S_CenterWarBalancePlayerInfo 
+{
+    public int uid;
+    public long money;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class S_GrandCompetitiveRule {
+     public string JoinInRule;
+     public string PlayRule;
+     public string RewardRule;
+}

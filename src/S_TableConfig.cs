@@ -1,0 +1,9 @@
+public class S_TableConfig
+{
+    public int id;
+    public int minMulti;
+    public int maxMulti;
+    public int minLevel;
+    public int maxLevel;
+    public long minGold;
+}
