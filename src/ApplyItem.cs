@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnhancedUI.EnhancedScroller;
 using System.Collections.Generic;
 using UnityEngine.UI;
 

@@ -4,8 +4,6 @@ using Newtonsoft.Json;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;
-using WorldPieceProject;
-using WorldPieceServerDefined;
 
 /// <summary>
 /// Inventory dialog: lists owned items, shows the selected item's details and enables only the

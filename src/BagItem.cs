@@ -1,5 +1,4 @@
 using UnityEngine;
-using WorldPieceServerDefined;
 using UnityEngine.UI;
 /// <summary>
 /// One bag cell: shows an item's icon and count and forwards clicks to Bag.

@@ -6,8 +6,6 @@ using Newtonsoft.Json;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;
-using WorldPieceProject;
-using WorldPieceServerDefined;
 /// <summary>
 /// 道具购买客户端界面
 /// </summary>

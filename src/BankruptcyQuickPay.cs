@@ -1,8 +1,6 @@
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;
-using WorldPieceProject;
-using WorldPieceServerDefined;
 
 /// <summary>
 /// Quick top-up offer: one button buys the shown gold amount for the shown price.

@@ -40,7 +40,7 @@ public class BombComtrol : SkillControlBase
         // one with diamonds.
         if (_cannonControl.Me.Diamond < ConfigManager.ItemTemplateConfig[(int)GameConfig.PropType.BOMB].jewel && _propButton.Count == 0)
         {
-            GameControler.Instance.GetBrokenSafePay(isFromBankruptcy:false, isFromsBtnClick:false);
+            GameControler.Instance.GetBrokenSafePay(false, false);
             return;
         }
 

@@ -1,4 +1,3 @@
-using FENSALIX.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1387,10 +1387,7 @@ public class BullFight : BullFightBehaver
         // Network state events are marshalled to Unity's main thread before touching the UI.
         UniRx.MainThreadDispatcher.Post(() =>
 			{
-				if (state == NetWorkState.ConnectFailed || 
-					state == NetWorkState.ConnectTimeout || 
-					state == NetWorkState.ConnectionsError || 
-					state == NetWorkState.RequestTimeout)
+				if (state == NetWorkState.Disconnected)
 				{
 					Loading.Hidden();
 					// The connection is disposed before the dialog, so nothing more arrives while
@@ -1404,7 +1401,7 @@ public class BullFight : BullFightBehaver
 								SceneControler.Go2Login();
 						});
 				}
-				else if (state == NetWorkState.OffLine)
+				else if (state == NetWorkState.Kick)
 				{
 					ServerProxy.Dispose();
 					Loading.Hidden();
@@ -1414,7 +1411,7 @@ public class BullFight : BullFightBehaver
 								SceneControler.Go2Login();
 						});
 				}
-				else if (state == NetWorkState.OffLineByServer)
+				else if (state == NetWorkState.KickByServer)
 				{
 					ServerProxy.Dispose();
 					Loading.Hidden();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PathologicalGames;
 using SimpleJson;
-using Codeplay.WebSocket;
 using UniRx;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CW.Common;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;

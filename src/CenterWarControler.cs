@@ -711,7 +711,7 @@ public class CenterWarControler : CenterWarBehavior
         // the main thread.
         UniRx.MainThreadDispatcher.Post(() =>
             {
-                if (state == Pomelo.DotNetClient.NetWorkState.CONNECT_FAILED || state == Pomelo.DotNetClient.NetWorkState.CONNECT_TIMEOUT || state == Pomelo.DotNetClient.NetWorkState.NET_ERROR || state == Pomelo.DotNetClient.NetWorkState.RECEIVE_FAILED)
+                if (state == Pomelo.DotNetClient.NetWorkState.Disconnected)
                 {
                     Loading.Hidden();
                     // The connection is disposed before the dialog, so the choice leads to a new
@@ -730,7 +730,7 @@ public class CenterWarControler : CenterWarBehavior
 
                         });
                 }
-                else if (state == Pomelo.DotNetClient.NetWorkState.LOGIN_FAILED)
+                else if (state == Pomelo.DotNetClient.NetWorkState.Kick)
                 {
                     ServerProxy.Dispose();
                     Loading.Hidden();
@@ -742,7 +742,7 @@ public class CenterWarControler : CenterWarBehavior
                             }
                         });
                 }
-                else if (state == Pomelo.DotNetClient.NetWorkState.HANDSHAKE_FAILED)
+                else if (state == Pomelo.DotNetClient.NetWorkState.KickByServer)
                 {
                     ServerProxy.Dispose();
                     Loading.Hidden();

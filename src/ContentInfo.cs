@@ -1,4 +1,3 @@
-using OfflineFramework;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;

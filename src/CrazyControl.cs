@@ -27,7 +27,7 @@ public class CrazyControl : SkillControlBase
         // diamonds to buy one. Otherwise the request is sent at once, with no position.
         if (_cannonControl.Me.Diamond < ConfigManager.ItemTemplateConfig[(int)GameConfig.PropType.FRENZY].jewel && _propButton.Count == 0)
         {
-            GameControler.Instance.GetBrokenSafePay(isFromBankruptcy: false, isFromsBtnClick: false);
+            GameControler.Instance.GetBrokenSafePay(false, false);
         }
         else if (!_propButton.IsInProgress)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EnhancedUI.EnhancedScroller;
 
 /// <summary>
 /// Price tab for one daily offer; the selection is also written back to its data so it survives

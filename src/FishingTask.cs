@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PureMVC.Interfaces; 
-using PureMVC.Patterns;
-using PureMVC.Core;
-using PureMVC.Utility;
 using UnityEngine.UI;
 
 public class FishingTask : MonoBehaviour

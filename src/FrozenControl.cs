@@ -33,14 +33,14 @@ public class FrozenControl : SkillControlBase
         // an item or having the jewels lets the click through.
         if (_cannonControl.Me.Diamond < ConfigManager.ItemTemplateConfig[2].jewel && _propButton.Count == 0)
         {
-            GameControler.Instance.GetBrokenSafePay();
+            GameControler.Instance.GetBrokenSafePay(false, false);
             return;
         }
         // A click while the cooldown is still running does nothing.
         if (!_propButton.IsInProgress)
         {
             SoundControler.Instance.PlaySound(SoundTypeEnum.Click);
-            GameControler.Instance.ReleaseSkill((int)SkillControlBase.SkillEnum.Frozen);
+            GameControler.Instance.ReleaseSkill((int)SkillControlBase.SkillEnum.Frozen, 0, 0);
 
             if (SceneControler.CurrentPage == SceneControler.PageEnum.GolderFinger)
             {

@@ -1571,7 +1571,7 @@ public class FruitMachineController : WorldBehaviour
         {
             // Closed, disconnected, error and timeout are all handled the same way: the connection
             // is dropped and the player picks the main page or the login screen.
-            if (state == NetWorkState.CLOSED || state == NetWorkState.DISCONNECTED || state == NetWorkState.ERROR || state == NetWorkState.TIMEOUT)
+            if (state == NetWorkState.Disconnected)
             {
                 //等待重连超时
                 ServerProxy.Dispose();
@@ -1588,7 +1588,7 @@ public class FruitMachineController : WorldBehaviour
                     }
                 });
             }
-            else if (state == NetWorkState.LoginOnOtherDevice)
+            else if (state == NetWorkState.Kick)
             {
                 //被踢下线
                 ServerProxy.Dispose();

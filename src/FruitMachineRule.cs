@@ -1,9 +1,7 @@
 using System.Collections;
 using System;
 using UnityEngine;
-using GameDefine;
 using UnityEngine.UI;
-using GameManager;
 
 public class FruitMachineRule : DialogBase
 {

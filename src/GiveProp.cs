@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using SimpleJson;
 using Newtonsoft.Json;
-using WorldPieceServerDefined;
-using WorldPieceProject;
 
 /// <summary>
 /// Gift dialog: sends between 1 and the owned count of an item to a player chosen by UID.

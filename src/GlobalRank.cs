@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json;
 using EnhancedUI;
-using EnhancedUI.EnhancedScroller;
-using ConfigManager;
 /// <summary>
 /// Leaderboard dialog with tabs, a scrolling list and the player's own rank row.
 /// </summary>
@@ -166,9 +164,9 @@ public class GlobalRank : DialogBase
             string url = string.Empty;
             // Uses the default header when the avatar bit in MiniMask is clear; the chosen url is
             // not applied here.
-            if ((Global.Instance.MiniMask & (1 << GameConfig.AvatarOffset)) == 0)
+            if ((Global.Instance.MiniMask & (1 << ConfigManager.GameConfig.AvatarOffset)) == 0)
             {
-                url = GameConfig.DefaultHeaderURL;
+                url = ConfigManager.GameConfig.DefaultHeaderURL;
             }
             else
             {

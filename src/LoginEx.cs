@@ -1,23 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.Dialog;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Spine.Unity;
-using Assets.Script.Tools;
-using Assets.Script.Service;
-using Assets.Script.Dialog.TopBar;
-using Assets.Script.Data;
-using Assets.Script.Manager;
-using Assets.Script.Dialog.Bottom_Bar;
 using UnityEngine.SceneManagement;
-using LitJson;
-using Assets.Script.Protocol;
 using UnityEngine.EventSystems;
-using Com.Lannedor.Protocol.ProtoBuf;
-using ProtoBuf;
 using SimpleJson;
 
 public class LoginEx : DialogBase

@@ -559,7 +559,7 @@ public class Lottery : DialogBase
         {
             if (result.code == (int)ServerErrorCode.GOLD_NOT_ENOUGH)
             {
-                GetBrokenSafePay(isNeedReloadCoin: true, isNeedOpenDialYeild: true);
+                GetBrokenSafePay(true, true);
             }
             else if (result.code == (int)ServerErrorCode.VIP_IS_NOT_ENOUGH)
             {
@@ -639,8 +639,7 @@ public class Lottery : DialogBase
     {
         UniRx.MainThreadDispatcher.Post(() =>
         {
-            if (state == Pomelo.DotNetClient.NetWorkState.TIMEOUT || state == Pomelo.DotNetClient.NetWorkState.CONNECT_FAILED ||
-                state == Pomelo.DotNetClient.NetWorkState.CONNECT_CLOSE || state == Pomelo.DotNetClient.NetWorkState.CONNECT_DISCONNECT)
+            if (state == Pomelo.DotNetClient.NetWorkState.Disconnected)
             {
                 // Every fatal network state tears down the proxy and hides loading before asking
                 // the player where to go. The Post moves the handler onto Unity's main thread,
@@ -659,7 +658,7 @@ public class Lottery : DialogBase
                     }
                 });
             }
-            else if (state == Pomelo.DotNetClient.NetWorkState.Reconnect_Failed)
+            else if (state == Pomelo.DotNetClient.NetWorkState.Kick)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();
@@ -671,7 +670,7 @@ public class Lottery : DialogBase
                     }
                 });
             }
-            else if (state == Pomelo.DotNetClient.NetWorkState.Kick_By_Server)
+            else if (state == Pomelo.DotNetClient.NetWorkState.KickByServer)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();

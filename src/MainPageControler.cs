@@ -1074,7 +1074,7 @@ public class MainPageControler : WorldBehaviour
         // the main thread before it touches UI objects or opens dialogs.
         MainThreadDispatcher.Post(() =>
         {
-            if (state == NetWorkState.OnDisconnect || state == NetWorkState.OnConnectError || state == NetWorkState.OnError || state == NetWorkState.OnConnectTimeOut)
+            if (state == NetWorkState.Disconnected)
             {
                 Loading.Hidden();
 
@@ -1098,7 +1098,7 @@ public class MainPageControler : WorldBehaviour
                        }
                    });
             }
-            else if (state == NetWorkState.OnKick)
+            else if (state == NetWorkState.Kick)
             {
                 // A kick ends the session, so the only way on from the dialog is back to the login
                 // page.
@@ -1113,7 +1113,7 @@ public class MainPageControler : WorldBehaviour
                     }
                 });
             }
-            else if (state == NetWorkState.OnKickedByServer)
+            else if (state == NetWorkState.KickByServer)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();

@@ -155,7 +155,7 @@ public class MessageBox : MonoBehaviour
         }
     }
 
-    public static void ShowDialog(string text, StyleEnum style, GenericDelegate<bool> handler)
+    public static void ShowDialog(string text, StyleEnum style = StyleEnum.OK, GenericDelegate<bool> handler = null)
     {
         // Each call makes a new box; open boxes are not reused or stacked in any order.
         GameObject box = Instantiate(ResourcesManager.MessageBoxPrefab, Vector3.zero,Quaternion.identity) as GameObject;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using Phoenix.Utility;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.EventSystems;

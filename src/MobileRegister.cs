@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using Phoenix.Utility;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;

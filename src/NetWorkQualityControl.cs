@@ -94,7 +94,7 @@ public class NetWorkQualityControl
         {
             // Connection loss returns to the main page; a client disconnect or a duplicate login
             // goes back to login. In every case the proxy is disposed before the dialog is shown.
-            if (state == NetWorkState.CLOSED || state == NetWorkState.DISCONNECTED || state == NetWorkState.ERROR || state == NetWorkState.TIMEOUT)
+            if (state == NetWorkState.Disconnected)
             {
                 ServerProxy.Dispose();
                 MessageBox.ShowDialog(Word.DisConnectWithServer, MessageBox.StyleEnum.OK, (bool isOK) =>
@@ -105,7 +105,7 @@ public class NetWorkQualityControl
                     }
                 });
             }
-            else if (state == NetWorkState.CLIENT_DISCONNECT)
+            else if (state == NetWorkState.Kick)
             {
                 ServerProxy.Dispose();
                 MessageBox.ShowDialog(Word.Kick, MessageBox.StyleEnum.OK, (bool isOK) =>
@@ -116,7 +116,7 @@ public class NetWorkQualityControl
                     }
                 });
             }
-            else if (state == NetWorkState.KICK_ALREADY_LOGIN)
+            else if (state == NetWorkState.KickByServer)
             {
                 ServerProxy.Dispose();
                 MessageBox.ShowDialog(Word.KickByServer, MessageBox.StyleEnum.OK, (bool isOK) =>

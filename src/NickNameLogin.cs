@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Phoenix.Utility;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;

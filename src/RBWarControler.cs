@@ -231,7 +231,7 @@ public class RBWarControler : RBWarBehavior
         //脚本生命周期内提交可以避免弹出对话框
         UniRx.MainThreadDispatcher.Post(() =>
         {
-            if (state == NetWorkState.TimeOut || state == NetWorkState.Close || state == NetWorkState.Error || state == NetWorkState.Disconnect)
+            if (state == NetWorkState.Disconnected)
             {
                 Loading.Hidden();
                 // The proxy is disposed before the dialog opens, so no more packets come in while
@@ -249,7 +249,7 @@ public class RBWarControler : RBWarBehavior
                     }
                 });
             }
-            else if (state == NetWorkState.BeKick)
+            else if (state == NetWorkState.Kick)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();
@@ -261,7 +261,7 @@ public class RBWarControler : RBWarBehavior
                     }
                 });
             }
-            else if (state == NetWorkState.BeKickByServer)
+            else if (state == NetWorkState.KickByServer)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EnhancedUI.EnhancedScroller;
 using EnhancedUI;
 using UnityEngine;
 using UnityEngine.UI;

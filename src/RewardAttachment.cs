@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FENSALIX.Manager;
 using Spine.Unity;
 
 public class RewardAttachment : MonoBehaviour

@@ -1,4 +1,3 @@
-using BestHTTP.SocketIO;
 using UnityEngine;
 
 public class S_PawnItem

@@ -137,7 +137,7 @@ public class SignUp : MonoBehaviour
         {
             // These states all mean the connection is unusable: state is cleared and the proxy
             // disposed before asking the player to reconnect or go back to login.
-            if (state == NetWorkState.TransportError || state == NetWorkState.RequestTimeout || state == NetWorkState.OverrideSendQueue || state == NetWorkState.DataError)
+            if (state == NetWorkState.Disconnected)
             {
                 Loading.Hidden();
                 Release();
@@ -157,7 +157,7 @@ public class SignUp : MonoBehaviour
                     }
                 });
             }
-            else if (state == NetWorkState.LoginDuplicate)
+            else if (state == NetWorkState.Kick)
             {
 
                 // A login from elsewhere and a server kick both end the session, so the only
@@ -176,7 +176,7 @@ public class SignUp : MonoBehaviour
                 });
 
             }
-            else if (state == NetWorkState.KickedByServer)
+            else if (state == NetWorkState.KickByServer)
             {
                 Release();
                 ServerProxy.Dispose();

@@ -541,10 +541,7 @@ public class SlotMachineControl : SlotMachineBehaver
     {
         MainThreadDispatcher.Post(() =>
         {
-            if (state == NetWorkState.FailToConnectTheServer ||
-            state == NetWorkState.ConnectServerFailed ||
-            state == NetWorkState.ConnectServerTimeOut ||
-            state == NetWorkState.ConnectionBroken    )
+            if (state == NetWorkState.Disconnected)
             {
                 Loading.Hidden();
                 ServerProxy.Dispose();
@@ -560,7 +557,7 @@ public class SlotMachineControl : SlotMachineBehaver
                     }
                 });
             }
-            else if (state == NetWorkState.Kicked)
+            else if (state == NetWorkState.Kick)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();
@@ -572,7 +569,7 @@ public class SlotMachineControl : SlotMachineBehaver
                     }
                 });
             }
-            else if (state == NetWorkState.KickedByServer)
+            else if (state == NetWorkState.KickByServer)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();

@@ -721,8 +721,7 @@ public class WaterSlotControler : WorldBehaviour
         // Network events are handled on Unity's main thread because the code below changes the UI.
         MainThreadDispatcher.Post(() =>
         {
-            if (state == NetWorkState.TIMEOUT || state == NetWorkState.KICK_FOR_RELOGIN
-              || state == NetWorkState.KICK_BY_SERVER || state == NetWorkState.KICK_OFFLINE)
+            if (state == NetWorkState.Disconnected)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();
@@ -740,7 +739,7 @@ public class WaterSlotControler : WorldBehaviour
                     }
                 });
             }
-            else if (state == NetWorkState.DISCONNECTED)
+            else if (state == NetWorkState.Kick)
             {
                 ServerProxy.Dispose();
                 Debug.LogError(string.Format("NetWorkStateChanged current state is {0}", state));
@@ -753,7 +752,7 @@ public class WaterSlotControler : WorldBehaviour
                     }
                 });
             }
-            else if (state == NetWorkState.ONLYCHAT)
+            else if (state == NetWorkState.KickByServer)
             {
                 ServerProxy.Dispose();
                 Loading.Hidden();

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using EnhancedUI.EnhancedScroller;
+using EnhancedUI;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

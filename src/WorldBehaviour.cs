@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum FriendType { AllFriend, NewFriend, HaveTrackFriend, CanTrackFriend }
 
 public abstract class WorldBehaviour : MonoBehaviour
 {
