@@ -278,7 +278,13 @@ namespace UnityEngine
             try { moved = co.routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); co.done = true; return; }
             if (co.done) return;
-            if (!moved) { co.done = true; return; }
+            if (!moved)
+            {
+                co.done = true;
+                foreach (var parent in coroutines.ToArray())
+                    if (parent.wait == co && !parent.done) Advance(parent);
+                return;
+            }
             var y = co.routine.Current;
             co.wait = y;
             if (y is WaitForSeconds w) co.until = Time.timeValue + w.seconds;
