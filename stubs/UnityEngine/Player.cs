@@ -60,7 +60,7 @@ namespace UnityEngine
             inStep = true;
             try
             {
-                while (posted.TryDequeue(out var a)) Guard(a);
+                for (int n = posted.Count; n > 0 && posted.TryDequeue(out var a); n--) Guard(a);
                 if (touchStage == 1) { Input.mouseDown = Input.mouseHeld = true; touchStage = 2; }
                 else if (touchStage == 2) { Input.mouseHeld = false; Input.mouseUp = true; touchStage = 0; }
                 for (int i = 0; i < components.Count; i++)
