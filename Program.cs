@@ -43,7 +43,7 @@ public static class GameStart
 	public static void Setup(string dataFolder, string persistentFolder, string gate)
 	{
 		Player.DataFolder = dataFolder;
-		Player.PersistentDataPath = persistentFolder;
+		Player.PersistentFolder = persistentFolder;
 		Player.SceneNames = Enum.GetNames(typeof(SceneControler.PageEnum));
 		Player.SceneBuilder = BuildScene;
 		Player.PrefabFactory = MakePrefab;

@@ -344,6 +344,7 @@ namespace UnityEngine
                         if (ft == typeof(RectTransform)) child.AddComponent<RectTransform>();
                         f.SetValue(c, child.transform);
                     }
+                    else if (typeof(Component).IsAssignableFrom(ft) && IsSingleton(ft)) continue; // the scene's own one, not a second
                     else if (typeof(Component).IsAssignableFrom(ft))
                     {
                         var child = NewChild(c, f.Name);
@@ -361,6 +362,8 @@ namespace UnityEngine
                     }
                 }
         }
+
+        static bool IsSingleton(Type t) => t.Assembly != typeof(Player).Assembly && t.GetMember("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy).Length > 0;
 
         static GameObject NewChild(Component c, string name)
         {
