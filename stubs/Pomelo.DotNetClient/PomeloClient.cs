@@ -85,11 +85,6 @@ namespace Pomelo.DotNetClient
             Send(id, route, msg);
         }
 
-        public void notify(string route, JsonObject msg)
-        {
-            Send(0, route, msg);
-        }
-
         public void on(string route, Action<JsonObject> callback)
         {
             lock (_lock)

@@ -26,8 +26,8 @@ namespace SimpleJson
         public bool ContainsKey(string key) { return _members.ContainsKey(key); }
         public bool Remove(string key) { return _members.Remove(key); }
         public bool TryGetValue(string key, out object value) { return _members.TryGetValue(key, out value); }
-        public void Clear() { _members.Clear(); }
 
+        void ICollection<KeyValuePair<string, object>>.Clear() { _members.Clear(); }
         void ICollection<KeyValuePair<string, object>>.Add(KeyValuePair<string, object> item) { _members.Add(item.Key, item.Value); }
         bool ICollection<KeyValuePair<string, object>>.Contains(KeyValuePair<string, object> item) { return ((ICollection<KeyValuePair<string, object>>)_members).Contains(item); }
         void ICollection<KeyValuePair<string, object>>.CopyTo(KeyValuePair<string, object>[] array, int index) { ((ICollection<KeyValuePair<string, object>>)_members).CopyTo(array, index); }
@@ -53,7 +53,7 @@ namespace SimpleJson
                 return Convert(JToken.ReadFrom(reader));
         }
 
-        public static string SerializeObject(object json)
+        internal static string SerializeObject(object json)
         {
             return JsonConvert.SerializeObject(json);
         }
