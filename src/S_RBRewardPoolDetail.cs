@@ -1,0 +1,18 @@
+// Missing own class, written from its callers: the red-black war reward pool push.
+
+/// <summary>
+/// bigWinner.nickname "none" means nobody has won the pool yet.
+/// </summary>
+public class S_RBRewardPoolDetail
+{
+	public long pool;
+	public string content;
+	public S_RBWarBigWinner bigWinner;
+}
+
+public class S_RBWarBigWinner
+{
+	public string nickname;
+	public string avatar;
+	public long specialReward;
+}
