@@ -1,0 +1,18 @@
+// Missing own class, written from its callers: the red-black war menu button that folds out rank, rules and more.
+using UnityEngine;
+
+public class RBWarExpandButton : MonoBehaviour {
+	public GameObject ExpandPanel;
+
+	private bool _isExpand;
+	public bool IsExpand {
+		set {
+			_isExpand = value;
+			ExpandPanel.SetActive(value);
+		}
+	}
+
+	public void OnClick() {
+		IsExpand = !_isExpand;
+	}
+}

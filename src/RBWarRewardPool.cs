@@ -1,0 +1,22 @@
+// Missing own class, written from its callers: the red-black war reward pool label.
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the pool amount; a click asks for the pool detail.
+/// </summary>
+public class RBWarRewardPool : MonoBehaviour {
+	public Text NumberText;
+
+	private long _number;
+	public long Number {
+		set {
+			_number = value;
+			NumberText.text = value.ToString();
+		}
+	}
+
+	public void OnClick() {
+		RBWarControler.Instance.OnGoldPoolClicked();
+	}
+}
