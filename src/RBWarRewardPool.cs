@@ -2,9 +2,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Shows the pool amount; a click asks for the pool detail.
-/// </summary>
 public class RBWarRewardPool : MonoBehaviour {
 	public Text NumberText;
 
@@ -14,9 +11,5 @@ public class RBWarRewardPool : MonoBehaviour {
 			_number = value;
 			NumberText.text = value.ToString();
 		}
-	}
-
-	public void OnClick() {
-		RBWarControler.Instance.OnGoldPoolClicked();
 	}
 }

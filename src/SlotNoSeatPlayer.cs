@@ -1,0 +1,29 @@
+// Missing own class, written from its callers: the slot-machine list of standing players.
+using System.Collections.Generic;
+using EnhancedUI;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SlotNoSeatPlayer : MonoBehaviour
+{
+    public EnhancedScroller ListBox;
+    public Text AcountText;
+
+    public float ITEM_HEIGHT = 80f;
+
+    /// <summary>
+    /// Rows come from roles; the count text shows userCount, which may be larger.
+    /// </summary>
+    public void SetData(List<S_BullFightRoleInfo> roles, int userCount)
+    {
+        ListBox.Refresh(roles.ToObjects(), ITEM_HEIGHT);
+        AcountText.text = string.Format(Word.Slot_NOSEAT_PLAYER_COUNT, userCount);
+    }
+
+    public void OnCloseButtonClicked()
+    {
+        ListBox.Reset();
+        AcountText.text = string.Empty;
+        SlotMachineFactory.Instance.DeSpwan(transform);
+    }
+}
