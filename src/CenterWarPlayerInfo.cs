@@ -1,0 +1,13 @@
+// Missing own class, written from its callers: the center-war panel of the local player.
+using UnityEngine;
+
+/// <summary>
+/// The same display as a red-black war seat (avatar, money, VIP badge) with a public nickname.
+/// </summary>
+public class CenterWarPlayerInfo : RBWarSeat
+{
+    public string NickName
+    {
+        set { NickNameText.text = value; }
+    }
+}
