@@ -374,6 +374,7 @@ public class BullFightFactory : MonoBehaviour
         ImageAuthenCode,
         ConvertPhone,
         CheckUserLisence,
+        Card1, Card2, Card3, Card4, Card5,
     }
 }
 

@@ -229,6 +229,8 @@ public enum SoundTypeEnum
     Fruit_RunSimpleDing,               //水果机  条幅转动中的音效 每4次光圈移动结束后
     Fruit_CoinRolling,                 //水果机  金币滚动音效 只在抽奖时
     Fruit_DigitalJumping,              //水果机  数字跳动音效 只在抽奖时
+    Fruit_WIN_ALERT,
+    Fruit_OVER_ALERT,
 }
 
 /// <summary>
@@ -517,6 +519,8 @@ public enum EventName
     GrandCompetive_JumpFruit = 116,
     GrandCompetive_JumpCenterWar,
     Bag_BuyBomb_Z,
+    ShareToCircle,
+    ShareToFriend,
 
 }
 
@@ -741,6 +745,16 @@ public enum ServerErrorCode
     FA_IN_PVP_BALANCE=1012,
     //VIP等级不够
     CASION_VIP_TOO_LOW = 1013,
+    // Other names for the codes above, as some screens spell them
+    SUCCESS = 0,
+    IsBaned = YOU_ARE_BANED,
+    GOLD_NOT_ENOUGH = FA_MONEY_TOO_LESS,
+    VIP_IS_NOT_ENOUGH = CASION_VIP_TOO_LOW,
+    PLAYER_ADDITION_MINORS = FA_ADDICTIOM_IN_COME,
+    PLAYER_ADDITION_VISITOR = FA_ADDICTIOM_TIME_OUT,
+    YOU_ARE_POOR_GIVE_UP_THE_CHANCE = FA_OUT_RANGE_PLAYER_RULE,
+    ROLE_MUTIL_MONEY_TOO_MUCH = YOU_CAN_NOT_MULTI_ENOUGH,
+    FISH_MULTI_NOT_ENOUGH = FA_CAN_NOT_SET_SUCH_ENERGY,
 }
 #endregion
 

@@ -614,6 +614,9 @@ public class GameConfig
             { FishingType.GoldFinger, 62 },
             { FishingType.GrandCompetive, 66 }} },
     };
+	// Prop ids (DropTypeEnum) and room types (LowRoomType..HighRoomType)
+	public enum PropType { BOMB = 4, FRENZY = 5 }
+	public enum RoomType { Normal = 1, Advanced = 2, Gupao = 3 }
 	//------------------------------------EventType
 
 	public enum EventType
@@ -775,7 +778,9 @@ public class GameConfig
         Fish_ReporterLevel,
         //联邮通道三合一新增
         ChannelLoginSuccess,
-        ChannelCheckVersionFail
+        ChannelCheckVersionFail,
+        Event_Carzy_From_GlodFinger, GoldenFingerPropFrozen, GolderFingerButton, GolderFingerLamp, GolderFingerLock,
+        JoinGrandHall, GrandCompetitiveBalanceChange, Rank
     };
 	// 统计事件映射
 	public readonly Dictionary<int, string> EventMap = new Dictionary<int, string>

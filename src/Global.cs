@@ -437,4 +437,5 @@ public class Global
     public string imei = string.Empty;
     public bool NeedAddictionRealName = false;
     public bool AdivceCompetitive = false;
+    public class PlayerBehavior { public enum LogTypeEnum { UserEnterGame, UserEnterSlotGame } }
 }

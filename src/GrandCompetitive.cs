@@ -259,4 +259,20 @@ public partial class GrandCompetitive : DialogBase
             Global.Instance.PlayerInfo.vip_level, (int)Global.Instance.PlayerInfo.energy,
             Global.Instance.PlayerInfo.level);
     }
+
+    /// <summary>
+    /// Reads "HH:mm-HH:mm" (local time today, "24:00" is midnight next). Anything else gives
+    /// yesterday for both, so the window counts as closed.
+    /// </summary>
+    private void AnalysisDateTime(string time, out DateTime beginTime, out DateTime endTime)
+    {
+        beginTime = endTime = DateTime.Now.AddDays(-1);
+        string[] parts = (time ?? string.Empty).Split('-', ':');
+        int h1, m1, h2, m2;
+        if (parts.Length == 4 && int.TryParse(parts[0], out h1) && int.TryParse(parts[1], out m1) && int.TryParse(parts[2], out h2) && int.TryParse(parts[3], out m2))
+        {
+            beginTime = DateTime.Today.AddHours(h1).AddMinutes(m1);
+            endTime = DateTime.Today.AddHours(h2).AddMinutes(m2);
+        }
+    }
 }

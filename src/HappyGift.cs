@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class HappyGift : OfficialDialog
 {
+    public enum FromEnum { FromMagicGift = 1 } // SetData type: 0 is the bomb-park pack
     public List<Text> NowPrice;
     public List<Text> OldPrice;
     public List<GameObject> RewardParent;

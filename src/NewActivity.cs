@@ -61,6 +61,7 @@ public class NewActivity : DialogBase
 		GoRechargeLuckyDraw = 1002,//充值抽奖
         GoConvertShop = 1003,//兑换商城
 		SpuerLuckyRecharge = 1004, //超级幸运充值
+		Default = InVisiable,
 	}
 
 	public EnhancedScroller Scroller;

@@ -22,7 +22,8 @@ public class SceneControler
         RBWar,          //二八杠
         CenterWar,        //打枪的
         BoomHappyGame,  //Java开心爆炸
-        FruitMachine//水果机游戏
+        FruitMachine,//水果机游戏
+        NotSet
     }
 
     private static PageEnum _prePage = PageEnum.Login;

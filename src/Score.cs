@@ -12,7 +12,8 @@ public class Score : MonoBehaviour
     public enum ScoreType
     {
         Gold,
-        Silver
+        Silver,
+        Me = Gold, Other = Silver, SmallGold = Silver
     }
 
     //0.5f is scale up,er down animation times

@@ -9,6 +9,7 @@ using System;
 /// </summary>
 public abstract class SkillControlBase
 {
+    public enum SkillEnum { Frozen = 2 } // item id, as DropTypeEnum.Frozen
     protected PropButton _propButton;
     /// <summary>
     /// Replaces any click handler the button already had.
