@@ -1,0 +1,6 @@
+// One dropped or rewarded item: a prop id (DropTypeEnum / item template id) and its count.
+public class DropItem
+{
+    public int id;
+    public int count;
+}

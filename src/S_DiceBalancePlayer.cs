@@ -1,0 +1,6 @@
+// Push onDiceBalancePlayer: a player's money after a dice round.
+public class S_DiceBalancePlayer
+{
+    public int uid;
+    public long money;
+}

@@ -1,0 +1,7 @@
+// Dice table status shown by RoomStatus: players, bets placed and the total bet.
+public class S_DiceTableStatus
+{
+    public int userCount;
+    public long multiCount;
+    public long userMulti;
+}
