@@ -1,0 +1,5 @@
+// Account actions reported by the registration screens.
+public enum ActionEnum
+{
+    REGISTER,
+}

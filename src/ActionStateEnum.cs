@@ -1,0 +1,7 @@
+// State of an aimed skill (bomb, gold finger): idle, aiming, released.
+public enum ActionStateEnum
+{
+    Default,
+    PreWarm,
+    Action,
+}

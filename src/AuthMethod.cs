@@ -1,0 +1,6 @@
+// Real-name check methods listed by the server (plcMethod).
+public enum AuthMethod
+{
+    Alipay,
+    IdAudit,
+}

@@ -1,0 +1,7 @@
+// Skill type sent by onTableChairUseItem: the prop id (same as DropTypeEnum).
+public enum BtnClickSkill
+{
+    Locking = 1,
+    Lamp = 3,
+    GoldFinger = 6,
+}

@@ -1,0 +1,5 @@
+// Kind of a BusinessCommand flow.
+public enum BusinessTypeEnum
+{
+    None,
+}

@@ -1,0 +1,6 @@
+// Seat side of a cannon; 0 is the top row, turned to face down (BoomParkControler reads (int)Layout == 0).
+public enum CannonLayoutEnum
+{
+    Up,
+    Down,
+}

@@ -1,0 +1,6 @@
+// Rows of GameConfig.FishingEventConfig for the exit dialog (rows 0-3 are used by GameControler).
+public enum CoinEventType
+{
+    ExitClick = 4,
+    ExitCancel = 5,
+}

@@ -1,0 +1,7 @@
+// Coin face of a flying coin (FlyCoin.GetDenomination).
+public enum Denomination
+{
+    D_1,
+    D_10,
+    D_100,
+}
