@@ -1,0 +1,15 @@
+// Lets clicks pass through a backdrop (Isignore true) or blocks them (false).
+using UnityEngine;
+
+public class GUIRayIgnore : MonoBehaviour
+{
+    public bool Isignore { get; set; }
+
+    /// <summary>
+    /// A ray hits this graphic only while it is not ignored.
+    /// </summary>
+    public bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
+    {
+        return !Isignore;
+    }
+}
