@@ -1,0 +1,14 @@
+// The two armies' fight animation of the center war round.
+using UnityEngine;
+
+public class GameFightAnimation : MonoBehaviour
+{
+    public Animator AnimatorControler;
+
+    public void Fight()
+    {
+        gameObject.SetActive(true);
+        if (AnimatorControler != null)
+            AnimatorControler.SetTrigger("Fight");
+    }
+}
