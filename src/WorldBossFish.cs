@@ -1,0 +1,5 @@
+// The world boss fish; bullets that hit it open the world-boss net for BossInfo.id.
+public class WorldBossFish : Fish
+{
+    public S_WorldBossStartInfo BossInfo;
+}
