@@ -11,23 +11,6 @@ using UnityEngine;
 
 public static class GameStart
 {
-	// Scene name → the root objects (name, components) that the scene would hold.
-	static readonly Dictionary<string, (string name, Type[] components)[]> Scenes = new Dictionary<string, (string, Type[])[]>
-	{
-		["Login"] = new[] {
-			("MobileLogin", new[] { typeof(MobileLogin) }),
-			("DialogFactory", new[] { typeof(SpawnPool), typeof(DialogFactory) }),
-			("SoundControler", new[] { typeof(AudioSource), typeof(SoundControler) }),
-		},
-		["MainPage"] = new[] {
-			("MainPageControler", new[] { typeof(MainPageControler) }),
-			("DialogFactory", new[] { typeof(SpawnPool), typeof(DialogFactory) }),
-			("SoundControler", new[] { typeof(AudioSource), typeof(SoundControler) }),
-			("PayOrderChecker", new[] { typeof(PayOrderChecker) }),
-			("GlobalNewsController", new[] { typeof(GlobalNewsController) }),
-		},
-	};
-
 	// Prefab names whose class is spelled otherwise in src.
 	static readonly Dictionary<string, string> PrefabClass = new Dictionary<string, string>
 	{
@@ -51,39 +34,74 @@ public static class GameStart
 			PlayerPrefs.SetString("ServerGateBASE", gate);
 	}
 
-	/// <summary>Builds a scene of the table; the root objects come alive once their references are set.</summary>
+	/// <summary>
+	/// Builds a scene: the class Start.&lt;name&gt;Scene (one file a scene under start/) makes its root objects
+	/// inactive, sets the references and list sizes the code needs, and returns them; they then come alive.
+	/// </summary>
 	public static GameObject BuildScene(string name)
 	{
-		(string name, Type[] components)[] roots;
-		if (!Scenes.TryGetValue(name, out roots))
+		Type scene = Game.GetType("Start." + name + "Scene");
+		if (scene == null)
 		{
 			Debug.LogError("The start has no scene " + name);
 			return null;
 		}
-		GameObject first = null;
-		var made = new List<GameObject>();
-		foreach (var root in roots)
-		{
-			// A kept object (DontDestroyOnLoad) of the same kind is not made again.
-			if (UnityEngine.Object.FindObjectOfType(root.components.Last()) != null)
-				continue;
-			var go = new GameObject(root.name);
-			go.SetActive(false);
-			foreach (var type in root.components)
-				Player.Populate(go.AddComponent(type));
-			made.Add(go);
-			if (first == null)
-				first = go;
-		}
-		foreach (var go in made)
+		var roots = (List<GameObject>)scene.GetMethod("Build").Invoke(null, null);
+		foreach (var go in roots)
 			go.SetActive(true);
-		if (name == "Login" && first != null)
+		return roots.FirstOrDefault();
+	}
+
+	/// <summary>
+	/// A root object of a scene, inactive, carrying the components with their references filled in; null when a
+	/// kept object (DontDestroyOnLoad) already holds the last component.
+	/// </summary>
+	public static GameObject Root(string name, params Type[] components)
+	{
+		if (UnityEngine.Object.FindObjectOfType(components.Last()) != null)
+			return null;
+		var go = new GameObject(name);
+		go.SetActive(false);
+		foreach (var type in components)
+			Player.Populate(go.GetComponent(type) ?? go.AddComponent(type));
+		return go;
+	}
+
+	/// <summary>Gives a list or array field of a component n blank children carrying the element type.</summary>
+	public static void Size(Component c, string field, int n)
+	{
+		var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+		var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+		for (int i = 0; i < n; i++)
 		{
-			// The device's part: the location arrives from the native side once the scene runs.
-			Player.Post(() => first.SendMessage("SetImei", "stand-in-device"));
-			Player.Post(() => first.SendMessage("StartCheckVersion", "{\"province\":\"\",\"city\":\"\"}"));
+			var child = new GameObject(field + i);
+			child.transform.SetParent(c.transform, false);
+			object item = child;
+			if (element == typeof(Transform))
+				item = child.transform;
+			else if (element != typeof(GameObject))
+			{
+				var comp = child.AddComponent(element);
+				Player.Populate(comp);
+				item = comp;
+			}
+			list.Add(item);
 		}
-		return first;
+		if (f.FieldType.IsArray)
+		{
+			var array = Array.CreateInstance(element, n);
+			list.CopyTo(array, 0);
+			f.SetValue(c, array);
+		}
+		else
+			f.SetValue(c, list);
+	}
+
+	/// <summary>The roots that were made (a kept one is left out).</summary>
+	public static List<GameObject> Roots(params GameObject[] roots)
+	{
+		return roots.Where(r => r != null).ToList();
 	}
 
 	/// <summary>A prefab: a GameObject named after the path's last part, carrying the src class of that name.</summary>
