@@ -67,12 +67,8 @@ public class AsyncImageDownload : MonoBehaviour
             Debug.Log(string.Format("AsyncImageDownload {0} failed: {1}", url, www.error));
             yield break;
         }
-        Texture2D texture = www.texture;
-        if (texture == null)
-        {
-            yield break;
-        }
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        // The picture is not decoded: a placeholder sprite named after the url stands for it.
+        Sprite sprite = new Sprite();
         sprite.name = url;
         _cache[url] = sprite;
         Apply(url, image, sprite, canApply);

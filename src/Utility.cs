@@ -1,13 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using SimpleJson;
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Shared helpers: number and time formatting, server error display, request signatures, device
@@ -418,24 +419,39 @@ public static class Utility
     /// </summary>
     public static IEnumerator HttpPut(string url, byte[] data, Dictionary<string, string> headers, Action<long> callback)
     {
-        UnityWebRequest request = UnityWebRequest.Put(url, data);
+        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Put, url);
+        request.Content = new ByteArrayContent(data ?? new byte[0]);
         if (headers != null)
         {
             foreach (var pair in headers)
             {
-                request.SetRequestHeader(pair.Key, pair.Value);
+                if (!request.Headers.TryAddWithoutValidation(pair.Key, pair.Value))
+                {
+                    request.Content.Headers.TryAddWithoutValidation(pair.Key, pair.Value);
+                }
             }
         }
-        yield return request.SendWebRequest();
-        if (!string.IsNullOrEmpty(request.error))
+        Task<HttpResponseMessage> task = PutClient.SendAsync(request);
+        while (!task.IsCompleted)
         {
-            Debug.Log(string.Format("PUT {0} failed: {1}", url, request.error));
+            yield return null;
+        }
+        long code = 0;
+        if (task.Status == TaskStatus.RanToCompletion)
+        {
+            code = (long)task.Result.StatusCode;
+        }
+        else
+        {
+            Debug.Log(string.Format("PUT {0} failed: {1}", url, task.Exception != null ? task.Exception.GetBaseException().Message : "cancelled"));
         }
         if (callback != null)
         {
-            callback(request.responseCode);
+            callback(code);
         }
     }
+
+    private static readonly HttpClient PutClient = new HttpClient();
 
     public static string DeviceID
     {
@@ -464,8 +480,7 @@ public static class Utility
     /// </summary>
     public static Sprite ConvertWebp2Sprite(TextAsset asset, float pixelsPerUnit)
     {
-        Texture2D texture = new Texture2D(2, 2);
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f), pixelsPerUnit);
+        Sprite sprite = new Sprite();
         sprite.name = asset != null ? asset.name : string.Empty;
         return sprite;
     }
