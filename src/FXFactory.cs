@@ -85,10 +85,11 @@ public class FXFactory : MonoBehaviour
 
     public void DeSpwan(Transform trans)
     {
-        if (trans == null)
+        SpawnPool pool = GetComponent<SpawnPool>();
+        // Effects may be returned twice (a timer and their own end), so only spawned ones go back.
+        if (trans != null && pool.Spwaned.Contains(trans))
         {
-            return;
+            pool.Despawn(trans);
         }
-        GetComponent<SpawnPool>().Despawn(trans);
     }
 }
