@@ -42,13 +42,13 @@ public static class ScreenCalibration
     public static float CalibratAngleServer2Client(float angle, int chairID)
     {
         float radian = angle * Mathf.Deg2Rad;
-        return Mathf.Atan2(Mathf.Sin(radian) * XScale, Mathf.Cos(radian)) * Mathf.Rad2Deg;
+        return (float)System.Math.Atan2(Mathf.Sin(radian) * XScale, Mathf.Cos(radian)) * Mathf.Rad2Deg;
     }
 
     public static float CalibratAngleClent2Server(float angle, int chairID)
     {
         float radian = angle * Mathf.Deg2Rad;
-        return Mathf.Atan2(Mathf.Sin(radian) / XScale, Mathf.Cos(radian)) * Mathf.Rad2Deg;
+        return (float)System.Math.Atan2(Mathf.Sin(radian) / XScale, Mathf.Cos(radian)) * Mathf.Rad2Deg;
     }
 
     /// <summary>
