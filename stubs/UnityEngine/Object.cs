@@ -1,5 +1,6 @@
 // Engine stand-in: UnityEngine.Object (identity, Unity's "destroyed == null", Instantiate, Destroy).
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -57,6 +58,11 @@ namespace UnityEngine
                 if (c is T t && !c.destroyed && c.gameObject.activeInHierarchy) return t;
             return null;
         }
+
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+
+        public static Object[] FindObjectsOfType(Type type) =>
+            Player.components.ToArray().Where(c => type.IsInstanceOfType(c) && !c.destroyed && c.gameObject.activeInHierarchy).ToArray();
 
         // Clones a GameObject tree with its components; references into the source tree point into the clone.
         static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
