@@ -1,4 +1,4 @@
-// The MainPage (lobby) scene as the start builds it.
+// The MainPage (lobby) scene as the start builds it: MainPageControler sits on the main camera, as the code finds it there.
 using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
@@ -10,7 +10,7 @@ namespace Start
 		public static List<GameObject> Build()
 		{
 			return GameStart.Roots(
-				GameStart.Root("MainPageControler", typeof(MainPageControler)),
+				GameStart.Root("Main Camera", typeof(Camera), typeof(MainPageControler)),
 				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)),
 				GameStart.Root("PayOrderChecker", typeof(PayOrderChecker)),

@@ -47,6 +47,11 @@ public static class GameStart
 			return null;
 		}
 		var roots = (List<GameObject>)scene.GetMethod("Build").Invoke(null, null);
+		// Every scene renders through a main camera and takes input through an event system.
+		if (Camera.main == null && !roots.Any(r => r.GetComponent<Camera>() != null))
+			roots.Add(Root("Main Camera", typeof(Camera)));
+		if (UnityEngine.EventSystems.EventSystem.current == null)
+			roots.Add(Root("EventSystem", typeof(UnityEngine.EventSystems.EventSystem)));
 		foreach (var go in roots)
 			go.SetActive(true);
 		return roots.FirstOrDefault();
@@ -61,7 +66,10 @@ public static class GameStart
 		if (UnityEngine.Object.FindObjectOfType(components.Last()) != null)
 			return null;
 		var go = new GameObject(name);
+		if (components.Contains(typeof(Camera)))
+			go.tag = "MainCamera";
 		go.SetActive(false);
+		Player.StandIn(go);
 		foreach (var type in components)
 			Player.Populate(go.GetComponent(type) ?? go.AddComponent(type));
 		return go;
@@ -76,6 +84,7 @@ public static class GameStart
 		for (int i = 0; i < n; i++)
 		{
 			var child = new GameObject(field + i);
+			Player.StandIn(child);
 			child.transform.SetParent(c.transform, false);
 			object item = child;
 			if (element == typeof(Transform))
@@ -113,6 +122,7 @@ public static class GameStart
 			className = name;
 		var go = new GameObject(name);
 		go.SetActive(false);
+		Player.StandIn(go);
 		Type type = Game.GetType(className);
 		if (type != null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
 			Player.Populate(go.AddComponent(type));
@@ -153,7 +163,7 @@ public static class GameStart
 		}
 		catch (Exception e)
 		{
-			Output.WriteLine("error: " + (e.InnerException ?? e).Message);
+			Output.WriteLine("error: " + string.Join("\n", (e.InnerException ?? e).ToString().Split(new[] { "\n" }, StringSplitOptions.None).Take(4)));
 		}
 		Player.Run(0.3f);
 		return true;
@@ -224,7 +234,7 @@ public static class GameStart
 		textProperty.SetValue(holder, text);
 	}
 
-	static string FindUp(string name)
+	public static string FindUp(string name)
 	{
 		for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
 			if (Directory.Exists(Path.Combine(dir.FullName, name)))

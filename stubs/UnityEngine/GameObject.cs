@@ -11,6 +11,7 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool asset; // a prefab template: never alive in the scene
         internal bool keep;  // DontDestroyOnLoad
+        internal bool standIn; // made by the scene or prefab stand-in: it holds what the code asks of it
         Transform transformValue;
 
         public string tag { get; set; } = "Untagged";
@@ -85,13 +86,13 @@ namespace UnityEngine
         {
             foreach (var c in components)
                 if (c is T t && !c.destroyed) return t;
-            return default;
+            return Player.StandInComponent(this, typeof(T)) is T made ? made : default;
         }
         public Component GetComponent(Type type)
         {
             foreach (var c in components)
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
+            return Player.StandInComponent(this, type);
         }
         public T[] GetComponents<T>()
         {

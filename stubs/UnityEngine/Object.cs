@@ -103,6 +103,7 @@ namespace UnityEngine
             dst.tag = src.tag;
             dst.layer = src.layer;
             dst.activeSelfValue = src.activeSelfValue;
+            dst.standIn = src.standIn;
             if (src.transform is RectTransform) dst.AddComponent<RectTransform>();
             var st = src.transform; var dt = dst.transform;
             map[st] = dt;

@@ -336,6 +336,20 @@ namespace UnityEngine
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
                     var ft = f.FieldType;
+                    var element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                    if (element != null && IsAsset(element) && (f.GetValue(c) as System.Collections.IList)?.Count is null or 0)
+                    {
+                        // A list of art (sprites, textures, clips) stands in with blank assets, enough for the indexes the code uses.
+                        var assets = Array.CreateInstance(element, AssetListSize);
+                        for (int i = 0; i < AssetListSize; i++)
+                        {
+                            var asset = (Object)Activator.CreateInstance(element, true);
+                            asset.name = f.Name + i;
+                            assets.SetValue(asset, i);
+                        }
+                        f.SetValue(c, ft.IsArray ? assets : Activator.CreateInstance(ft, assets));
+                        continue;
+                    }
                     if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract || f.GetValue(c) != null) continue;
                     if (ft == typeof(GameObject)) f.SetValue(c, NewChild(c, f.Name));
                     else if (typeof(Transform).IsAssignableFrom(ft))
@@ -363,11 +377,31 @@ namespace UnityEngine
                 }
         }
 
+        public static int AssetListSize = 20;
+
+        static bool IsAsset(Type t) => typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject) && !t.IsAbstract
+            && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+
         static bool IsSingleton(Type t) => t.Assembly != typeof(Player).Assembly && t.GetMember("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy).Length > 0;
+
+        /// <summary>Marks an object of the scene or prefab stand-in: a plain component it is asked for is added to it.</summary>
+        public static void StandIn(GameObject go) => go.standIn = true;
+
+        // In a scene the object would carry what the code asks of it (an Image on a button, a Canvas on a dialog);
+        // a stand-in object gets a plain component of that type, except a singleton or an abstract type.
+        internal static Component StandInComponent(GameObject go, Type type)
+        {
+            if (!go.standIn || go.destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)
+                || typeof(Transform).IsAssignableFrom(type) || IsSingleton(type)) return null;
+            var c = go.AddComponent(type);
+            Populate(c, 1);
+            return c;
+        }
 
         static GameObject NewChild(Component c, string name)
         {
             var go = c.transform is RectTransform ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+            go.standIn = true;
             go.transform.SetParent(c.transform, false);
             return go;
         }

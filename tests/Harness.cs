@@ -1,0 +1,77 @@
+// Test harness: one game-server stand-in for the run, and a fresh game (engine, saved data, scene) a test,
+// joined as the start joins them.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class TestGame : IDisposable
+{
+	public static readonly GameServer.Server Server;
+	public readonly StringWriter Output = new StringWriter();
+
+	static TestGame()
+	{
+		Server = new GameServer.Server(new GameServer.Settings { HttpPort = 0, TcpPort = 0 });
+		Server.Start();
+		// The CDN hosts that the code names reach the stand-in through the proxy, as the start command sets it.
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.HttpPort);
+		Debug.Quiet = Environment.GetEnvironmentVariable("TEST_LOG") == null;
+	}
+
+	public TestGame(string scene = "Login")
+	{
+		Player.Reset();
+		LeanTween.cancelAll();
+		ServerProxy.Dispose();
+		Player.SleepMs = 1;
+		string saved = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(saved);
+		GameStart.Setup(GameStart.FindUp("Resources"), saved, "127.0.0.1:" + Server.HttpPort);
+		GameStart.Output = Output;
+		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+		Player.Run(0.2f);
+	}
+
+	/// <summary>Runs a typed command as the start does.</summary>
+	public TestGame Do(string command)
+	{
+		Assert.True(GameStart.Execute(command));
+		return this;
+	}
+
+	public void Until(Func<bool> condition, float seconds = 10)
+	{
+		Assert.True(Player.RunUntil(condition, seconds), "timed out; output: " + Output);
+	}
+
+	public string Show(string target = null)
+	{
+		return Player.Describe(target == null ? null : GameObject.Find(target));
+	}
+
+	public static T Live<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>A new guest: terms accepted, quick start, until the lobby shows the player's nickname.</summary>
+	public GameServer.Player EnterLobby()
+	{
+		Do("click MobileLogin.OnQuicklyStartButtonClicked");
+		Do("click CheckAdultService.OnOkButtonClick");
+		Do("click MobileLogin.OnQuicklyStartButtonClicked");
+		Until(() => Live<MainPageControler>() != null && Global.Instance.UID != 0 && Live<MainPageControler>().NickText.text != "");
+		return Server.Players.Get(Global.Instance.UID);
+	}
+
+	public void Dispose()
+	{
+		ServerProxy.Dispose();
+		Player.Reset();
+		LeanTween.cancelAll();
+	}
+}
