@@ -350,6 +350,12 @@ namespace UnityEngine
                         f.SetValue(c, ft.IsArray ? assets : Activator.CreateInstance(ft, assets));
                         continue;
                     }
+                    if (element != null && f.GetValue(c) == null)
+                    {
+                        // Unity's serializer never leaves a serialized list or array null: it is empty.
+                        f.SetValue(c, ft.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(ft));
+                        continue;
+                    }
                     if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract || f.GetValue(c) != null) continue;
                     if (ft == typeof(GameObject)) f.SetValue(c, NewChild(c, f.Name));
                     else if (typeof(Transform).IsAssignableFrom(ft))
