@@ -1,0 +1,93 @@
+// The Game scene (the fishing table) as the start builds it: GameControler with the factories, the seat flip, the
+// input listener, one info board and waiting mark a chair, the skill buttons; the fish and bullet templates of the pools.
+using System;
+using System.Collections.Generic;
+using PathologicalGames;
+using UnityEngine;
+
+namespace Start
+{
+	public static class GameScene
+	{
+		public static List<GameObject> Build()
+		{
+			return BuildTable(typeof(GameControler));
+		}
+
+		/// <summary>
+		/// The roots of a fishing table run by the given controller (GameControler or a subclass), plus the extra roots
+		/// a variant needs (e.g. BombNetFactory); GrandPVP, GoldFingerGame, BoomParkGame and PVPGame build on this.
+		/// </summary>
+		public static List<GameObject> BuildTable(Type controller, params GameObject[] extra)
+		{
+			var fish = GameStart.Root("FishFactory", typeof(SpawnPool), typeof(FishFactory));
+			RegisterFish((fish != null ? fish.GetComponent<FishFactory>() : FishFactory.Instance).GetComponent<SpawnPool>());
+			var bullets = GameStart.Root("BulletFactory", typeof(SpawnPool), typeof(BulletFactory));
+			RegisterBullets(bullets.GetComponent<SpawnPool>());
+			// Made before the controller: its Awake finds the listener by name and the factories by Instance.
+			var roots = GameStart.Roots(
+				GameStart.Root("EventListener", typeof(EventListener), typeof(TouchInput)),
+				GameStart.Root("SelfSeatCalibration", typeof(SelfSeatCalibration)),
+				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
+				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)),
+				GameStart.Root("FXFactory", typeof(SpawnPool), typeof(FXFactory)),
+				GameStart.Root("NetFactory", typeof(SpawnPool), typeof(NetFactory)),
+				GameStart.Root("FishSpeakFactory", typeof(SpawnPool), typeof(FishSpeakFactory)),
+				fish, bullets);
+			roots.AddRange(GameStart.Roots(extra));
+			var table = GameStart.Root("GameControler", typeof(DropManager), controller);
+			var c = (GameControler)table.GetComponent(controller);
+			GameStart.Size(c, "WaitingForJoins", 4);
+			GameStart.Size(c, "InfoBoards", 4);
+			GameStart.Size(c, "PropButtons", (int)SkillTypeEnum.Max - 1);
+			GameStart.Size(c, "PopupBubbles", 4);
+			GameStart.Size(c, "GiftPrefabs", 10);
+			c.CannonPrefab = GameStart.MakePrefab("Cannon");
+			roots.Add(table);
+			return roots;
+		}
+
+		/// <summary>Fish templates by type name: the fish class with a collider of its config's size on the Fish layer.</summary>
+		public static void RegisterFish(SpawnPool pool)
+		{
+			foreach (int type in ConfigManager.AllFishes)
+			{
+				if (pool.prefabs.ContainsKey(type.ToString()))
+					continue;
+				var go = GameStart.MakePrefab("NormalFish");
+				go.name = type.ToString();
+				go.layer = LayerMask.NameToLayer("Fish");
+				var size = ConfigManager.GetFishConfig(type).ColliderSize;
+				go.AddComponent<BoxCollider2D>().size = new Vector2(size.x, size.y);
+				pool.prefabs[go.name] = go.transform;
+			}
+		}
+
+		/// <summary>Bullet templates by cannon type: the bullet with a small trigger collider.</summary>
+		public static void RegisterBullets(SpawnPool pool)
+		{
+			foreach (int type in ConfigManager.CannonTypeConfig.Keys)
+			{
+				var go = GameStart.MakePrefab("Bullet");
+				go.name = type.ToString();
+				var collider = go.AddComponent<CircleCollider2D>();
+				collider.radius = 10;
+				collider.isTrigger = true;
+				pool.prefabs[go.name] = go.transform;
+			}
+		}
+
+		/// <summary>The event system's part for the full-screen listener: a press and release anywhere reach it.</summary>
+		public class TouchInput : MonoBehaviour
+		{
+			void Update()
+			{
+				var listener = GetComponent<EventListener>();
+				if (Input.GetMouseButtonDown(0))
+					listener.OnPointerDown(null);
+				if (Input.GetMouseButtonUp(0))
+					listener.OnPointerUp(null);
+			}
+		}
+	}
+}
