@@ -26,7 +26,7 @@ namespace Start
 			RegisterBullets(bullets.GetComponent<SpawnPool>());
 			// Made before the controller: its Awake finds the listener by name and the factories by Instance.
 			var roots = GameStart.Roots(
-				GameStart.Root("EventListener", typeof(EventListener), typeof(TouchInput)),
+				GameStart.Root("EventListener", typeof(TouchInput), typeof(EventListener)),
 				GameStart.Root("SelfSeatCalibration", typeof(SelfSeatCalibration)),
 				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)),
@@ -42,9 +42,34 @@ namespace Start
 			GameStart.Size(c, "PropButtons", (int)SkillTypeEnum.Max - 1);
 			GameStart.Size(c, "PopupBubbles", 4);
 			GameStart.Size(c, "GiftPrefabs", 10);
-			c.CannonPrefab = GameStart.MakePrefab("Cannon");
+			c.CannonPrefab = CannonTemplate();
+			// UI panels that tween their anchored position.
+			c.FishingTaskControler.gameObject.AddComponent<RectTransform>();
 			roots.Add(table);
 			return roots;
+		}
+
+		/// <summary>The cannon: one gun a skin (and the crazy gun at 10), each with its fire point and animator.</summary>
+		static GameObject CannonTemplate()
+		{
+			var go = Player.LoadPrefab("Cannon");
+			var cannon = go.GetComponent<Cannon>();
+			// The board is the seat's (InitCannon hands it over); the prefab holds none of its own.
+			cannon._board.gameObject.SetActive(false);
+			cannon.CannonPrefabs = new List<GameObject>();
+			for (int i = 0; i <= 10; i++)
+			{
+				var gun = Player.LoadPrefab("Cannon/Gun/" + i);
+				if (gun.transform.Find("FirePosition") == null)
+				{
+					var fire = new GameObject("FirePosition");
+					fire.transform.SetParent(gun.transform, false);
+					fire.transform.localPosition = new Vector3(0, 60, 0);
+					gun.AddComponent<Animator>();
+				}
+				cannon.CannonPrefabs.Add(gun);
+			}
+			return go;
 		}
 
 		/// <summary>Fish templates by type name: the fish class with a collider of its config's size on the Fish layer.</summary>
@@ -70,6 +95,8 @@ namespace Start
 			{
 				var go = GameStart.MakePrefab("Bullet");
 				go.name = type.ToString();
+				// Off the layers the nets look at, so a net finds the fish and not the other bullets.
+				go.layer = LayerMask.NameToLayer("Ignore Raycast");
 				var collider = go.AddComponent<CircleCollider2D>();
 				collider.radius = 10;
 				collider.isTrigger = true;

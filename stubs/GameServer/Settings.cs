@@ -4,7 +4,7 @@ using System.IO;
 
 namespace GameServer
 {
-    public class Settings
+    public partial class Settings
     {
         /// <summary>HTTP gate port; 0 picks any free port.</summary>
         public int HttpPort = 8080;

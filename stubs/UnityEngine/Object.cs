@@ -86,6 +86,7 @@ namespace UnityEngine
                 if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
             dst.name = srcGo.name + "(Clone)";
             foreach (var go in made) go.asset = false;
+            if (srcGo.asset) dst.activeSelfValue = true; // a prefab's clone comes alive, as prefab roots are saved active
             var st = srcGo.transform; var dt = dst.transform;
             if (parent == null || worldStays) { dt.position = st.position; dt.rotation = st.rotation; dt.localScale = st.lossyScale; }
             if (parent != null) dt.SetParent(parent, worldStays);
