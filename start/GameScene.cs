@@ -77,14 +77,16 @@ namespace Start
 		{
 			foreach (int type in ConfigManager.AllFishes)
 			{
-				if (pool.prefabs.ContainsKey(type.ToString()))
-					continue;
-				var go = GameStart.MakePrefab("NormalFish");
-				go.name = type.ToString();
-				go.layer = LayerMask.NameToLayer("Fish");
-				var size = ConfigManager.GetFishConfig(type).ColliderSize;
-				go.AddComponent<BoxCollider2D>().size = new Vector2(size.x, size.y);
-				pool.prefabs[go.name] = go.transform;
+				// A prefab asset (Resources "Fish/<type>"), so it outlives the loading scene with the kept pool.
+				var go = Player.LoadPrefab("Fish/" + type);
+				if (go.GetComponent<Collider2D>() == null)
+				{
+					Player.Populate(go.AddComponent<NormalFish>());
+					go.layer = LayerMask.NameToLayer("Fish");
+					var size = ConfigManager.GetFishConfig(type).ColliderSize;
+					go.AddComponent<BoxCollider2D>().size = new Vector2(size.x, size.y);
+				}
+				pool.prefabs[type.ToString()] = go.transform;
 			}
 		}
 
@@ -93,14 +95,19 @@ namespace Start
 		{
 			foreach (int type in ConfigManager.CannonTypeConfig.Keys)
 			{
-				var go = GameStart.MakePrefab("Bullet");
-				go.name = type.ToString();
+				var go = Player.LoadPrefab("Bullet/" + type);
+				if (go.GetComponent<Collider2D>() != null)
+				{
+					pool.prefabs[type.ToString()] = go.transform;
+					continue;
+				}
+				Player.Populate(go.AddComponent<Bullet>());
 				// Off the layers the nets look at, so a net finds the fish and not the other bullets.
 				go.layer = LayerMask.NameToLayer("Ignore Raycast");
 				var collider = go.AddComponent<CircleCollider2D>();
 				collider.radius = 10;
 				collider.isTrigger = true;
-				pool.prefabs[go.name] = go.transform;
+				pool.prefabs[type.ToString()] = go.transform;
 			}
 		}
 

@@ -267,7 +267,8 @@ namespace GameServer
                 var p = s.Player;
                 if (p == null || p.Table == null)
                     return Json.Error(11004, "not at a table");
-                ulong clientId = ulong.Parse(Json.Str(q, "bulletId"));
+                // The client's bullet ids count down from the top of ulong: they go back as the string they came in.
+                string clientId = Json.Str(q, "bulletId");
                 int cost = Multi[p.CurrentEnergy];
                 if (p.Gold < cost)
                 {

@@ -1,0 +1,141 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TableTests
+{
+	public TableTests()
+	{
+		var s = TestGame.Server.Settings;
+		s.FishWaveMs = 400;
+		s.CatchFactor = 100;
+	}
+
+	/// <summary>A new guest in the lobby enters the novice room and sits at the table.</summary>
+	static GameServer.Player Sit(TestGame game, int room = 1)
+	{
+		var player = game.EnterLobby();
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.EnterRoom " + room);
+		game.Until(() => GameControler.Instance != null && GameControler.Instance.Me != null);
+		return player;
+	}
+
+	static string Gold(int board = 0)
+	{
+		return GameControler.Instance.InfoBoards[board].GoldText.text;
+	}
+
+	[Fact]
+	public void PickingARoomLoadsTheTableAndSeatsThePlayerWithTheServersFigures()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Assert.NotNull(player.Table);
+		Assert.Equal(1, player.Table.RoomType);
+		Assert.Equal(player.Gold.ToString(), Gold());
+		// The fish the server sends swim in.
+		game.Until(() => FishFactory.Instance.FishPool.Count > 0);
+	}
+
+	[Fact]
+	public void FiringAtAFishCatchesItAndTheGoldFigureRisesByTheCatch()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		// Frames at about the pace of the clock, so the server's bullet ids arrive while the bullets fly.
+		Player.SleepMs = 30;
+		long start = player.Gold;
+		game.Until(() => FishFactory.Instance.FishPool.Values.Any(f => Mathf.Abs(f.transform.position.x) < 500));
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
+			if (fish != null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
+			return player.Gold > start;
+		}, 20);
+		game.Until(() => Gold() == player.Gold.ToString());
+	}
+
+	[Fact]
+	public void TooLittleGoldForTheShotIsRefusedAndTheSeatShowsNoGold()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		lock (TestGame.Server.Lock)
+			player.Gold = 1;
+		// The client still thinks it has gold: the server answers 11003 and the seat drops to 0.
+		game.Do("touch 0 100");
+		game.Until(() => GameControler.Instance.Me.Gold == 0);
+		Assert.Equal("0", Gold());
+		Assert.Equal(1, player.Gold);
+	}
+
+	[Fact]
+	public void LoweringTheCannonMultiplierChangesItOnTheServerAndTheCannon()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		game.Do("click GameControler.DecreaseCannonLevel");
+		game.Until(() => GameControler.Instance.Me.CurrentEnergyCannon == 0);
+		Assert.Equal(0, player.CurrentEnergy);
+		Assert.Equal(ConfigManager.GetCannonMulti(0).ToString(), GameControler.Instance.Me.LevelText.text);
+	}
+
+	[Fact]
+	public void UnlockingTheNextMultiplierSpendsDiamondsAndRaisesTheCannon()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		long jewels = player.Jewels;
+		game.Do("click GameControler.UnLockCannonMulti");
+		game.Until(() => GameControler.Instance.Me.MaxEnergyCannon == 2);
+		Assert.Equal(2, player.Energy);
+		Assert.Equal(jewels - GameServer.TableRoutes.UnlockJewels(2), player.Jewels);
+		Assert.Equal(player.Jewels.ToString(), GameControler.Instance.InfoBoards[0].DiamondText.text);
+	}
+
+	[Fact]
+	public void TableChatReachesTheChatHistory()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.ShowChatDialog");
+		game.Do("type Chat.InputText hello table");
+		game.Do("click Chat.OnSendButtonClicked");
+		game.Until(() => GameControler.Instance._chatHistory.Any(c => c.Message == "hello table"));
+	}
+
+	[Fact]
+	public void LeavingTheTableFreesTheSeatAndReturnsToTheLobby()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		game.Do("click GameControler.Quit True");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+		Assert.Null(player.Table);
+	}
+
+	[Fact]
+	public void APlayerAtChairTwoOrThreeSeesTheTableTurned()
+	{
+		using var game = new TestGame();
+		var seat = new GameObject("seat").AddComponent<SelfSeatCalibration>();
+		seat.NeedFlipSeat = true;
+		Assert.Equal(0, seat.GetClientChairID(2));
+		Assert.Equal(CannonLayoutEnum.Down, seat.GetCannonLayoutByID(3));
+		Assert.Equal(new Vector3(-100, 50, 0), seat.CalibratePosition2World(new Vector3(100, -50, 0)));
+		Assert.Equal(10f, seat.CalibrateAngle(2, seat.CalibrateAngle(2, 10f)));
+	}
+
+	[Fact]
+	public void CannonMultiplierLookupsOutsideTheTableGiveNothing()
+	{
+		Assert.Equal(1, ConfigManager.GetCannonMulti(0));
+		Assert.Equal(0, ConfigManager.GetCannonMulti(-1));
+		Assert.Equal(0, ConfigManager.GetCannonMulti(1000));
+		Assert.Null(ConfigManager.GetCannonMultiConfig(1000));
+		// The table is read once: the same config object comes back.
+		Assert.Same(ConfigManager.GetCannonMultiConfig(3), ConfigManager.GetCannonMultiConfig(3));
+	}
+}
