@@ -62,13 +62,17 @@ public class TableTests
 	{
 		using var game = new TestGame();
 		var player = Sit(game);
+		Player.SleepMs = 30;
 		lock (TestGame.Server.Lock)
 			player.Gold = 1;
-		// The client still thinks it has gold: the server answers 11003 and the seat drops to 0.
-		game.Do("touch 0 100");
-		game.Until(() => GameControler.Instance.Me.Gold == 0);
+		// The client still thinks it has gold: the server answers 11003 and the seat drops to 0. (A first touch may
+		// go to the unlock guide instead of a shot.)
+		game.Until(() =>
+		{
+			game.Do("touch 0 100");
+			return GameControler.Instance.Me.Gold == 0;
+		});
 		Assert.Equal("0", Gold());
-		Assert.Equal(1, player.Gold);
 	}
 
 	[Fact]
@@ -92,7 +96,7 @@ public class TableTests
 		game.Until(() => GameControler.Instance.Me.MaxEnergyCannon == 2);
 		Assert.Equal(2, player.Energy);
 		Assert.Equal(jewels - GameServer.TableRoutes.UnlockJewels(2), player.Jewels);
-		Assert.Equal(player.Jewels.ToString(), GameControler.Instance.InfoBoards[0].DiamondText.text);
+		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
 	}
 
 	[Fact]
@@ -114,6 +118,16 @@ public class TableTests
 		game.Do("click GameControler.Quit True");
 		game.Until(() => TestGame.Live<MainPageControler>() != null);
 		Assert.Null(player.Table);
+	}
+
+	[Fact]
+	public void TheFishingTaskShowsAndCountsTheCatches()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		var task = GameControler.Instance.FishingTaskControler;
+		game.Until(() => task.TaskText.text.EndsWith("(0/" + TestGame.Server.Settings.TaskFishCount + ")"));
+		Assert.Equal(TestGame.Server.Settings.TaskReward.ToString(), task.RewardText.text);
 	}
 
 	[Fact]

@@ -20,7 +20,7 @@ namespace GameServer
             r["/version/auth"] = q => new JObject
             {
                 ["error"] = false, ["code"] = 200, ["change"] = false, ["url"] = "", ["isOpen"] = true, ["payFlag"] = false,
-                ["status"] = 0, ["comment"] = "", ["miniMoney"] = 0, ["miniVip"] = 0, ["appMask"] = 0, ["miniMask"] = 15, ["iconFlag"] = 0,
+                ["status"] = 0, ["comment"] = "", ["miniMoney"] = 0, ["miniVip"] = 0, ["appMask"] = 0, ["miniMask"] = 143, ["iconFlag"] = 0, // 143: 15 and bit 7 (GameConfig.ChatOffset), the table chat
             };
 
             r["/user/login"] = q =>

@@ -53,7 +53,7 @@ namespace GameServer
                 ["cash"] = 0,
                 ["cannon"] = Cannon,
                 ["energy"] = Energy,
-                ["miniMask"] = 15,
+                ["miniMask"] = 143, // 15 and bit 7 (GameConfig.ChatOffset), which opens the table chat
                 ["isNoble"] = IsNoble,
                 ["needNobleReward"] = NeedNobleReward,
                 ["isAutoFire"] = false,

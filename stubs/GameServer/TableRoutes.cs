@@ -131,9 +131,18 @@ namespace GameServer
             return reply;
         }
 
+        /// <summary>The table's fishing task as S_PlayerQuestInfo: catch TaskFishCount fish for TaskReward gold.</summary>
         static JObject Quest(Server server, Player p)
         {
-            return new JObject { ["quest"] = new JObject { ["type"] = 1, ["count"] = server.Settings.TaskFishCount, ["reward"] = server.Settings.TaskReward, ["timer"] = 300 }, ["count"] = p.TaskCount };
+            return new JObject
+            {
+                ["quest"] = new JObject
+                {
+                    ["id"] = 1, ["countArray"] = new JArray(p.TaskCount), ["requestArray"] = new JArray(server.Settings.TaskFishCount), ["requestType"] = new JArray(0),
+                    ["type"] = 1, ["timer"] = 300, ["name"] = "渔场大亨", ["content"] = "捕获任意鱼",
+                    ["lootInfo"] = new JObject { ["gold"] = server.Settings.TaskReward, ["jewel"] = 0, ["items"] = new JArray() },
+                },
+            };
         }
 
         static void Leave(Server server, Player p)
@@ -216,11 +225,11 @@ namespace GameServer
             if (session != null && p.TaskCount < server.Settings.TaskFishCount)
             {
                 p.TaskCount++;
-                Tell(session, "onPlayerQuestUpdate", new JObject { ["count"] = p.TaskCount });
+                Tell(session, "onPlayerQuestUpdate", Quest(server, p));
                 if (p.TaskCount == server.Settings.TaskFishCount)
                 {
                     p.Gold += server.Settings.TaskReward;
-                    Tell(session, "onPlayerQuestReward", new JObject { ["reward"] = server.Settings.TaskReward, ["money"] = p.Gold });
+                    Tell(session, "onPlayerQuestReward", new JObject { ["uid"] = p.Uid, ["lootInfo"] = Quest(server, p)["quest"]["lootInfo"] });
                 }
             }
             p.LuckDrawPoints += price;
