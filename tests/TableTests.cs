@@ -14,6 +14,8 @@ public class TableTests
 	/// <summary>A new guest in the lobby enters the novice room and sits at the table.</summary>
 	static GameServer.Player Sit(TestGame game, int room = 1)
 	{
+		// The rooms of this lobby's entry, not those a former test left in Global.
+		Global.Instance.TableConfig = null;
 		var player = game.EnterLobby();
 		game.Until(() => Global.Instance.TableConfig != null);
 		game.Do("click MainPageControler.EnterRoom " + room);
@@ -70,9 +72,8 @@ public class TableTests
 		game.Until(() =>
 		{
 			game.Do("touch 0 100");
-			return GameControler.Instance.Me.Gold == 0;
+			return Gold() == "0";
 		});
-		Assert.Equal("0", Gold());
 	}
 
 	[Fact]
