@@ -102,6 +102,8 @@ namespace GameServer
                     return Json.Error(9005);
                 AddItem(p, id, -count);
                 p.Gold += item.Gold * count;
+                TaskRoutes.StartDay(p);
+                p.ItemsSoldToday += count;
                 s.PushCommand("onSellItems", new JObject { ["modify"] = item.Gold * count, ["money"] = p.Gold, ["bag"] = BagJson(p) });
                 return null;
             });

@@ -53,7 +53,7 @@ namespace GameServer
                 ["cash"] = 0,
                 ["cannon"] = Cannon,
                 ["energy"] = Energy,
-                ["miniMask"] = 15,
+                ["miniMask"] = 79,
                 ["isNoble"] = IsNoble,
                 ["needNobleReward"] = NeedNobleReward,
                 ["isAutoFire"] = false,

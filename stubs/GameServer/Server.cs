@@ -31,6 +31,7 @@ namespace GameServer
             Http = new HttpGate(this);
             Gate.Register(this);
             Router.RegisterAll();
+            RewardRoutes.Start(this);
         }
 
         public void Start()

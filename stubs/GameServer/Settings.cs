@@ -20,6 +20,15 @@ namespace GameServer
         public int SmsTimerMs = 60000;
         public long StartGold = 10000;
         public long StartJewels = 100;
+        /// <summary>Seconds in the world before the daily online reward (M29), and its gold.</summary>
+        public double OnlineRewardSeconds = 30;
+        public long OnlineRewardGold = 2000;
+        /// <summary>Seconds between the world red packets a player is offered (M30), the gold in one and how many may grab it.</summary>
+        public double RedPacketSeconds = 45;
+        public long RedPacketGold = 10000;
+        public int RedPacketShares = 5;
+        /// <summary>Seconds from the first look at the tomorrow gift (and from each claim) until it may be claimed (M27).</summary>
+        public double TomorrowGiftSeconds = 30;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
