@@ -9,6 +9,7 @@ namespace Start
 	{
 		public static List<GameObject> Build()
 		{
+			LobbyOneDialogs.Prepare();
 			return GameStart.Roots(
 				GameStart.Root("Main Camera", typeof(Camera), typeof(MainPageControler)),
 				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
