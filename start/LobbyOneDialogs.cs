@@ -27,14 +27,23 @@ namespace Start
 			// Activity tabs: the activity list (NewActivity), the gift page (no class) and the notices (Activity);
 			// both lists show NewActivityItem rows.
 			var notice = Player.LoadPrefab("ActivityNotice").GetComponent<ActivityNotice>();
+			// No row is selected before a list arrives.
 			var activities = Child<NewActivity>(notice, "ActivityPage");
 			activities.Scroller.ItemPrefab = Player.LoadPrefab("NewActivityItem");
+			UnityEngine.Object.DestroyImmediate(activities.SelectedItem.gameObject);
 			var notices = Child<Activity>(notice, "NoticePage");
 			notices.Scroller.ItemPrefab = Player.LoadPrefab("NewActivityItem");
+			UnityEngine.Object.DestroyImmediate(notices.SelectedItem.gameObject);
 			notice.Pages = new[] { activities.gameObject, Child<Transform>(notice, "GiftPage").gameObject, notices.gameObject };
 
 			// Task tabs in badge order (daily, weekly, growth), each tab's ID its page type; one chest a milestone.
+			// A row looks up its Task through its parents, which carry nothing else.
 			var task = Player.LoadPrefab("Task").GetComponent<Task>();
+			UnityEngine.Object.DestroyImmediate(task.ListBox.gameObject);
+			task.ListBox = new GameObject("ListBox").AddComponent<EnhancedUI.EnhancedScroller>();
+			task.ListBox.transform.SetParent(task.transform, false);
+			task.ListBox.listItemContainer = new GameObject("listItemContainer").transform;
+			task.ListBox.listItemContainer.SetParent(task.ListBox.transform, false);
 			task.ListBox.ItemPrefab = Player.LoadPrefab("TaskItem");
 			GameStart.Size(task, "TabList", 3);
 			task.TabList[0].ID = (int)Task.PageTypeEnum.Daily;
@@ -46,7 +55,7 @@ namespace Start
 			foreach (var box in task.GiftBoxes)
 				box.gameObject.AddComponent<RectTransform>();
 
-			// Sign-in: one panel a weekday and one a 3/5/7-day streak.
+			// Sign-in: one panel a weekday and one a 3/5/7-day streak; the prize images are UI (RectTransform) objects.
 			var signIn = Player.LoadPrefab("WeeklySignIn").GetComponent<WeeklySignIn>();
 			GameStart.Size(signIn, "DayRewardItems", 7);
 			for (int d = 0; d < 7; d++)
@@ -55,6 +64,8 @@ namespace Start
 				GameStart.Size(signIn.DayRewardItems[d], "RewardProps", 2);
 				GameStart.Size(signIn.DayRewardItems[d], "RewardText", 2);
 				GameStart.Size(signIn.DayRewardItems[d], "RewardName", 2);
+				foreach (var image in signIn.DayRewardItems[d].RewardProps)
+					image.gameObject.AddComponent<RectTransform>();
 			}
 			GameStart.Size(signIn, "ContinueRewardItems", 3);
 			int[] days = { 3, 5, 7 };
@@ -62,14 +73,14 @@ namespace Start
 			{
 				signIn.ContinueRewardItems[i].DayNumber = days[i];
 				signIn.ContinueRewardItems[i].WhichDay = (ContinueDayEnum)(1 << i);
+				signIn.ContinueRewardItems[i].PropImage.gameObject.AddComponent<RectTransform>();
 			}
 		}
 
-		/// <summary>A child object of a prefab carrying T with its references filled.</summary>
+		/// <summary>A child object of a prefab carrying T with its references filled (a page holds only its own class).</summary>
 		static T Child<T>(Component parent, string name) where T : Component
 		{
 			var go = new GameObject(name);
-			Player.StandIn(go);
 			go.transform.SetParent(parent.transform, false);
 			var c = go.GetComponent<T>() ?? go.AddComponent<T>();
 			Player.Populate(c);
