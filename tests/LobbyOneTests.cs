@@ -1,0 +1,349 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The lobby's bag, mail, rankings, activities, tasks, sign-in and rewards (jobs M14-M30).</summary>
+public class LobbyOneTests
+{
+	static MainPageControler Lobby => TestGame.Live<MainPageControler>();
+
+	static T[] All<T>() where T : Component
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(T)).OfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+	}
+
+	/// <summary>
+	/// A new guest in the lobby, once the server holds its session (Global keeps the last test's player, so the
+	/// harness's EnterLobby may return before this one has entered).
+	/// </summary>
+	static GameServer.Player Enter(TestGame game)
+	{
+		int last;
+		lock (TestGame.Server.Lock)
+			last = TestGame.Server.Players.ByUid.Keys.DefaultIfEmpty(0).Max();
+		game.EnterLobby();
+		game.Until(() => Global.Instance.UID > last && TestGame.Server.SessionOf(Global.Instance.UID) != null
+			&& Lobby.NickText.text == TestGame.Server.Players.Get(Global.Instance.UID).Nickname);
+		return TestGame.Server.Players.Get(Global.Instance.UID);
+	}
+
+	/// <summary>Opens the bag and selects the row of the item.</summary>
+	static Bag OpenBag(TestGame game, int itemId)
+	{
+		game.Do("click MainPageControler.ShowBag");
+		game.Until(() => All<BagItem>().Any(b => b.ItemData != null && b.ItemData.id == itemId && b.transform.parent != null && b.transform.parent.name == "Layout"));
+		All<BagItem>().First(b => b.ItemData != null && b.ItemData.id == itemId && b.transform.parent.name == "Layout").OnClicked();
+		return TestGame.Live<Bag>();
+	}
+
+	static void WithSettings(Action<GameServer.Settings> set, Action<GameServer.Settings> restore, Action test)
+	{
+		lock (TestGame.Server.Lock)
+			set(TestGame.Server.Settings);
+		try { test(); }
+		finally
+		{
+			lock (TestGame.Server.Lock)
+				restore(TestGame.Server.Settings);
+		}
+	}
+
+	[Fact]
+	public void M14_TheBagListsTheServersItems()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		var bag = OpenBag(game, 1);
+		Assert.Equal("锁定", bag.NameText.text);
+		Assert.Equal("5", bag.ProductNum.text);
+		Assert.Equal(6, bag.Layout.childCount);
+	}
+
+	[Fact]
+	public void M15_SellingAnItemPaysItsPrice()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		OpenBag(game, 1);
+		game.Do("click Bag.OnSellButtonClicked").Do("click BagSellBuy.SellOrBuy");
+		game.Until(() => Lobby.GoldText.text == "10100");
+		Assert.Contains("出售成功， 获得100金币", game.Show());
+		Assert.Equal(4, player.Bag[1]);
+	}
+
+	[Fact]
+	public void M16_BuyingAnItemCostsDiamonds()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		OpenBag(game, 2);
+		game.Do("click Bag.OnBuyButtonClicked");
+		game.Until(() => Lobby.DiamonText.text == "98");
+		Assert.Equal(6, player.Bag[2]);
+		Assert.Equal("6", TestGame.Live<Bag>().ProductNum.text);
+	}
+
+	[Fact]
+	public void M17_GivingAnItemMovesItToTheOtherPlayersBag()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		GameServer.Player other;
+		lock (TestGame.Server.Lock)
+			other = TestGame.Server.Players.Create(null, "pw", null, TestGame.Server.Settings);
+		OpenBag(game, 16);
+		game.Do("click Bag.OnGiveButtonClicked").Do("type GiveProp.Input " + other.Uid).Do("click GiveProp.OnOKButtonClicked");
+		game.Until(() => game.Show().Contains("赠送成功"));
+		Assert.Equal(9, player.Bag[16]);
+		Assert.Equal(11, other.Bag[16]);
+	}
+
+	[Fact]
+	public void M18_UsingAnItemOpensItsScreen()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		OpenBag(game, 16);
+		game.Do("click Bag.OnGoButtonClicked");
+		Assert.Null(TestGame.Live<Bag>());
+		Assert.NotNull(TestGame.Live<Converter>());
+	}
+
+	[Fact]
+	public void M19_PawningAGiftPaysItsPrice()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowPawn");
+		game.Until(() => All<PawnItem>().Length == 2);
+		game.Do("click PawnItem.OnPawnClick");
+		game.Until(() => Lobby.GoldText.text == "12000" && All<PawnItem>().Length == 1);
+		Assert.False(player.Bag.ContainsKey(216));
+	}
+
+	[Fact]
+	public void M20_ReadingMailShowsItAndMarksItRead()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowMail");
+		game.Until(() => All<MailHeader>().Length == 2 && (int)player.Mail[0]["status"] == 1);
+		var mail = TestGame.Live<Mail>();
+		Assert.Equal("送你新手礼包，祝你捕鱼愉快！", mail.Detail.text);
+		Assert.Equal(3, mail.AttachmentList.childCount);
+	}
+
+	[Fact]
+	public void M21_ClaimingAllMailShowsTheRewardsAndPays()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowMail");
+		game.Until(() => All<MailHeader>().Length == 2);
+		game.Do("click Mail.OnReceiveAllMailClick");
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		Assert.Equal(3, TestGame.Live<RewardCanvas>().ItemsLayoutParent.childCount);
+		game.Do("click RewardCanvas.OnClickGetRewardClick");
+		Assert.Equal("15000", Lobby.GoldText.text);
+		Assert.Equal("110", Lobby.DiamonText.text);
+		Assert.Equal(8, player.Bag[1]);
+	}
+
+	[Fact]
+	public void M22_DeletingMailOneAndAll()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowMail");
+		game.Until(() => All<MailHeader>().Length == 2);
+		All<MailHeader>().First(h => h.ItemData.title == "系统公告").OnClick();
+		game.Do("click Mail.GetOrDeleteSelectedItem");
+		game.Until(() => All<MailHeader>().Length == 1 && player.Mail.Count == 1);
+		game.Do("click Mail.OnDeleteAllMailButtonClick").Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => player.Mail.Count == 0 && All<MailHeader>().Length == 0);
+	}
+
+	[Fact]
+	public void M23_TheRankingsListThePlayers()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowRankList");
+		game.Until(() => All<GlobalRankItem>().Any(r => r.NickNameText.text == player.Nickname));
+		var rank = TestGame.Live<GlobalRank>();
+		Assert.Equal(player.Nickname, rank.SelfNickName.text);
+		Assert.Equal("10000", rank.SelfOtherText.text);
+		game.Do("click GlobalRank.OnClickRankTab 3");
+		game.Until(() => All<GlobalRankItem>().Any(r => r.OhterText.text.EndsWith("金币")));
+	}
+
+	[Fact]
+	public void M24_ActivitiesAndNoticesShowAndGoToTheirScreen()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.ShowActivity");
+		game.Until(() => All<NewActivityItem>().Any(i => i.Title.text == "停服维护公告"));
+		Assert.Equal("本周四凌晨2点至4点停服维护，请提前下线。", TestGame.Live<Activity>().ContentText.text);
+		game.Do("click ActivityNotice.OnActivityTabClicked");
+		game.Until(() => All<NewActivityItem>().Any(i => i.Title.text == "每日签到有礼"));
+		Assert.Equal("去签到", TestGame.Live<NewActivity>().GoButtonText.text);
+		game.Do("click NewActivity.Go");
+		Assert.Null(TestGame.Live<ActivityNotice>());
+		Assert.NotNull(TestGame.Live<WeeklySignIn>());
+	}
+
+	[Fact]
+	public void M25_ClaimingATaskAndItsChestPays()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		lock (TestGame.Server.Lock)
+			player.SignDays = 0x7f; // signed every day of the week
+		game.Do("click MainPageControler.OnClickCDKButton");
+		game.Until(() => All<TaskItem>().Length == 3 && TestGame.Live<Task>().TipText[0].text == "1");
+		All<TaskItem>().First(t => t.TaskNameText.text == "每日签到").OnGetRewardButtonClicked();
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		game.Do("click RewardCanvas.OnClickGetRewardClick");
+		Assert.Equal("11000", Lobby.GoldText.text);
+		game.Until(() => TestGame.Live<Task>().ActiveDegreeText.text == "40");
+		TestGame.Live<Task>().GiftBoxes[0].OnButtonClicked();
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		game.Do("click RewardCanvas.OnClickGetRewardClick");
+		Assert.Equal("12000", Lobby.GoldText.text);
+	}
+
+	[Fact]
+	public void M26_SigningInAndTheStreakRewardPay()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.OnSignInButtonClick");
+		game.Until(() => TestGame.Live<WeeklySignIn>().ContinueRewardItems[0].AmountText.text == "X5000");
+		game.Do("click WeeklySignIn.OnClickSignInButton");
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		game.Do("click RewardCanvas.OnClickGetRewardClick");
+		Assert.Equal(player.Gold.ToString(), Lobby.GoldText.text);
+		Assert.Equal("1", TestGame.Live<WeeklySignIn>().DayCountText.text);
+		lock (TestGame.Server.Lock)
+			player.SignDays = 0x7f;
+		game.Do("click WeeklySignIn.OnConueSignInButtonClicked 3");
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		game.Do("click RewardCanvas.OnClickGetRewardClick");
+		Assert.Equal(player.Gold.ToString(), Lobby.GoldText.text);
+		Assert.Equal(1, player.SignContinue);
+	}
+
+	[Fact]
+	public void M27_TheTomorrowGiftPaysWhenItsTimeComes()
+	{
+		WithSettings(s => s.TomorrowGiftSeconds = 0, s => s.TomorrowGiftSeconds = new GameServer.Settings().TomorrowGiftSeconds, () =>
+		{
+			using var game = new TestGame();
+			Enter(game);
+			game.Do("click MainPageControler.OnTomorrowGiftButtonClicked");
+			game.Until(() => TestGame.Live<TomorrowGift>() != null && TestGame.Live<TomorrowGift>().ActionImage.text == "领取奖励");
+			game.Do("click TomorrowGift.OnKnownButtonClicked");
+			game.Until(() => TestGame.Live<RewardCanvas>() != null);
+			game.Do("click RewardCanvas.OnClickGetRewardClick");
+			Assert.Equal("30000", Lobby.GoldText.text);
+			Assert.Equal("110", Lobby.DiamonText.text);
+		});
+	}
+
+	[Fact]
+	public void M28_TheDailyNobleRewardArrivesAfterTheSignInNotice()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		lock (TestGame.Server.Lock)
+		{
+			player.IsNoble = player.NeedNobleReward = true;
+			TestGame.Server.SessionOf(player.Uid).PushCommand("onSignInNotify", new JObject { ["isNoble"] = true, ["needNobleReward"] = true });
+		}
+		game.Until(() => TestGame.Live<ActivityNotice>() != null);
+		game.Do("click ActivityNotice.OnCloseButtonClicked");
+		game.Until(() => TestGame.Live<LevelUpReward>() != null);
+		game.Until(() => Lobby.DiamonText.text == "110");
+		Assert.False(player.NeedNobleReward);
+	}
+
+	[Fact]
+	public void M29_TheServerGrantsTheOnlineRewardWithANotice()
+	{
+		WithSettings(s => s.OnlineRewardSeconds = 0, s => s.OnlineRewardSeconds = new GameServer.Settings().OnlineRewardSeconds, () =>
+		{
+			using var game = new TestGame();
+			Enter(game);
+			game.Until(() => TestGame.Live<RewardCanvas>() != null && Lobby.GoldText.text == "12000");
+			Assert.Contains("在线奖励：获得2000金币", game.Show());
+		});
+	}
+
+	[Fact]
+	public void M30_GrabbingAWorldRedPacketPaysAShare()
+	{
+		WithSettings(s => s.RedPacketSeconds = 0.3, s => s.RedPacketSeconds = new GameServer.Settings().RedPacketSeconds, () =>
+		{
+			using var game = new TestGame();
+			Enter(game);
+			game.Until(() => TestGame.Live<RedPacket>() != null);
+			game.Do("click RedPacket.OnClickRedPacket");
+			game.Until(() => Lobby.GoldText.text == "12000");
+			Assert.Equal("抢到2000", TestGame.Live<RedPacket>().GoldText.text);
+		});
+	}
+
+	[Fact]
+	public void SellingMoreThanTheBagHoldsFailsWithTheServersCode()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		OpenBag(game, 215);
+		lock (TestGame.Server.Lock)
+			player.Bag[215] = 0; // sold elsewhere meanwhile
+		game.Do("click Bag.OnPawnButtonClicked");
+		game.Until(() => game.Show().Contains("礼物数量不足"));
+		Assert.Equal("10000", Lobby.GoldText.text);
+	}
+
+	[Fact]
+	public void GivingToAnUnknownUidFails()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		OpenBag(game, 16);
+		game.Do("click Bag.OnGiveButtonClicked").Do("type GiveProp.Input 99999999").Do("click GiveProp.OnOKButtonClicked");
+		game.Until(() => game.Show().Contains("您要赠送的UID不存在"));
+		Assert.Equal(10, player.Bag[16]);
+	}
+
+	[Fact]
+	public void MailClaimedTwicePaysOnce()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowMail");
+		game.Until(() => All<MailHeader>().Length == 2);
+		game.Do("click Mail.GetOrDeleteSelectedItem");
+		game.Until(() => player.Gold == 15000);
+		game.Do("click Mail.OnReceiveAllMailClick");
+		game.Until(() => game.Show().Contains("这个操作不合法"));
+		Assert.Equal(15000, player.Gold);
+	}
+
+	[Fact]
+	public void SigningInTwiceADayIsRefused()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.OnSignInButtonClick");
+		game.Until(() => TestGame.Live<WeeklySignIn>().DayCountText.text == "0");
+		game.Do("click WeeklySignIn.OnClickSignInButton");
+		game.Until(() => player.SignDays != 0);
+		game.Do("click WeeklySignIn.OnClickSignInButton");
+		game.Until(() => game.Show().Contains("已经签到完毕"));
+	}
+}
