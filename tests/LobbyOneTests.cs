@@ -101,14 +101,14 @@ public class LobbyOneTests
 	}
 
 	[Fact]
-	public void M18_UsingAnItemOpensItsScreen()
+	public void M18_UsingAnItemOpensTheScreenItIsUsedIn()
 	{
 		using var game = new TestGame();
 		Enter(game);
 		OpenBag(game, 16);
 		game.Do("click Bag.OnGoButtonClicked");
 		Assert.Null(TestGame.Live<Bag>());
-		Assert.NotNull(TestGame.Live<Converter>());
+		Assert.NotNull(TestGame.Live<Shop>()); // the exchange shop is a tab of the Shop
 	}
 
 	[Fact]
@@ -116,6 +116,7 @@ public class LobbyOneTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
+		game.Until(() => (Global.Instance.MiniMask & (1 << ConfigManager.GameConfig.SendGiftOffset)) != 0);
 		game.Do("click MainPageControler.ShowPawn");
 		game.Until(() => All<PawnItem>().Length == 2);
 		game.Do("click PawnItem.OnPawnClick");
@@ -201,7 +202,10 @@ public class LobbyOneTests
 		using var game = new TestGame();
 		var player = Enter(game);
 		lock (TestGame.Server.Lock)
-			player.SignDays = 0x7f; // signed every day of the week
+		{
+			GameServer.SignInRoutes.DaysSigned(player);
+			player.SignDays = 0x7f; // signed every day of this week
+		}
 		game.Do("click MainPageControler.OnClickCDKButton");
 		game.Until(() => All<TaskItem>().Length == 3 && TestGame.Live<Task>().TipText[0].text == "1");
 		All<TaskItem>().First(t => t.TaskNameText.text == "每日签到").OnGetRewardButtonClicked();
@@ -278,7 +282,7 @@ public class LobbyOneTests
 			using var game = new TestGame();
 			Enter(game);
 			game.Until(() => TestGame.Live<RewardCanvas>() != null && Lobby.GoldText.text == "12000");
-			Assert.Contains("在线奖励：获得2000金币", game.Show());
+			game.Until(() => game.Show().Contains("在线奖励：获得2000金币"));
 		});
 	}
 
