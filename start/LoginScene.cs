@@ -22,6 +22,14 @@ namespace Start
 					login.SendMessage("StartCheckVersion", "{\"province\":\"\",\"city\":\"\"}");
 				}));
 			}
+			// The image captcha shows its four digits in four images.
+			var captcha = Player.LoadPrefab("ImageAuthenCode").GetComponent<ImageAuthenCode>();
+			if (captcha.NumberImages.Count == 0)
+				GameStart.Size(captcha, "NumberImages", 4);
+			// The saved-accounts list makes its rows from a SwitchItem template.
+			var row = Player.LoadPrefab("SwitchAccount").GetComponent<SwitchAccount>().Scroller.ItemPrefab;
+			if (row.GetComponents<SwitchItem>().Length == 0)
+				Player.Populate(row.AddComponent<SwitchItem>());
 			return GameStart.Roots(login,
 				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));

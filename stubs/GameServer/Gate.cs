@@ -19,7 +19,8 @@ namespace GameServer
 
             r["/version/auth"] = q => new JObject
             {
-                ["error"] = false, ["code"] = 200, ["change"] = false, ["url"] = "", ["isOpen"] = true, ["payFlag"] = false,
+                ["error"] = settings.UpdateAvailable || settings.ForceUpdate, ["code"] = 200, ["change"] = settings.ForceUpdate,
+                ["url"] = settings.UpdateUrl, ["isOpen"] = true, ["payFlag"] = false,
                 ["status"] = 0, ["comment"] = "", ["miniMoney"] = 0, ["miniVip"] = 0, ["appMask"] = 0, ["miniMask"] = 15, ["iconFlag"] = 0,
             };
 
@@ -88,7 +89,7 @@ namespace GameServer
             };
 
             // WeChat sign-in and Alipay real-name authorisation refuse.
-            r["/weichat/login"] = q => Json.Error(500, "WeChat sign-in is not available");
+            r["/weichat/login"] = q => Json.Error(4005, "WeChat sign-in is not available");
             r["/account/onGetAliLoginAuth"] = q => Json.Error(500, "Alipay authorisation is not available");
         }
 

@@ -15,7 +15,7 @@ namespace GameServer
         public string Token;
         public string Nickname;
         public string Phone = "";
-        public string Avatar = "0";
+        public string Avatar = "http://media-bucket.example/header/header1.png";
         public int Sex = 1;
         public long Gold;
         public long Jewels;

@@ -18,6 +18,10 @@ namespace GameServer
         public string SignKey = "stand-in";
         /// <summary>Milliseconds the client waits before it may ask for another SMS code.</summary>
         public int SmsTimerMs = 60000;
+        /// <summary>The version check answers that a newer version exists (at UpdateUrl); ForceUpdate makes it compulsory.</summary>
+        public bool UpdateAvailable;
+        public bool ForceUpdate;
+        public string UpdateUrl = "http://127.0.0.1/fish.apk";
         public long StartGold = 10000;
         public long StartJewels = 100;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
