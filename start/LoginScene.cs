@@ -29,7 +29,10 @@ namespace Start
 			// The saved-accounts list makes its rows from a SwitchItem template.
 			var row = Player.LoadPrefab("SwitchAccount").GetComponent<SwitchAccount>().Scroller.ItemPrefab;
 			if (row.GetComponents<SwitchItem>().Length == 0)
+			{
 				Player.Populate(row.AddComponent<SwitchItem>());
+				row.SetActive(false);
+			}
 			return GameStart.Roots(login,
 				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));
