@@ -4,9 +4,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class LoginTests
+public class LoginTests : IDisposable
 {
 	static GameServer.Server Server => TestGame.Server;
+
+	/// <summary>The game's global state (the player shown in the lobby) goes with the game, as a restart of the app drops it.</summary>
+	public void Dispose()
+	{
+		Global.Instance.Dispose();
+	}
 
 	static string Message()
 	{
