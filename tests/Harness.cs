@@ -27,6 +27,7 @@ public sealed class TestGame : IDisposable
 		Player.Reset();
 		LeanTween.cancelAll();
 		ServerProxy.Dispose();
+		Global.Instance.Dispose();
 		Player.SleepMs = 1;
 		string saved = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(saved);
@@ -64,13 +65,15 @@ public sealed class TestGame : IDisposable
 		Do("click MobileLogin.OnQuicklyStartButtonClicked");
 		Do("click CheckAdultService.OnOkButtonClick");
 		Do("click MobileLogin.OnQuicklyStartButtonClicked");
-		Until(() => Live<MainPageControler>() != null && Global.Instance.UID != 0 && Live<MainPageControler>().NickText.text != "");
+		Until(() => Live<MainPageControler>() != null && Global.Instance.UID != 0
+			&& Live<MainPageControler>().NickText.text == Server.Players.Get(Global.Instance.UID)?.Nickname);
 		return Server.Players.Get(Global.Instance.UID);
 	}
 
 	public void Dispose()
 	{
 		ServerProxy.Dispose();
+		Global.Instance.Dispose();
 		Player.Reset();
 		LeanTween.cancelAll();
 	}
