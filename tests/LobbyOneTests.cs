@@ -14,21 +14,6 @@ public class LobbyOneTests
 		return UnityEngine.Object.FindObjectsOfType(typeof(T)).OfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
 	}
 
-	/// <summary>
-	/// A new guest in the lobby, once the server holds its session (Global keeps the last test's player, so the
-	/// harness's EnterLobby may return before this one has entered).
-	/// </summary>
-	static GameServer.Player Enter(TestGame game)
-	{
-		int last;
-		lock (TestGame.Server.Lock)
-			last = TestGame.Server.Players.ByUid.Keys.DefaultIfEmpty(0).Max();
-		game.EnterLobby();
-		game.Until(() => Global.Instance.UID > last && TestGame.Server.SessionOf(Global.Instance.UID) != null
-			&& Lobby.NickText.text == TestGame.Server.Players.Get(Global.Instance.UID).Nickname);
-		return TestGame.Server.Players.Get(Global.Instance.UID);
-	}
-
 	/// <summary>Opens the bag and selects the row of the item.</summary>
 	static Bag OpenBag(TestGame game, int itemId)
 	{
@@ -54,7 +39,7 @@ public class LobbyOneTests
 	public void M14_TheBagListsTheServersItems()
 	{
 		using var game = new TestGame();
-		Enter(game);
+		game.EnterLobby();
 		var bag = OpenBag(game, 1);
 		Assert.Equal("锁定", bag.NameText.text);
 		Assert.Equal("5", bag.ProductNum.text);
@@ -65,7 +50,7 @@ public class LobbyOneTests
 	public void M15_SellingAnItemPaysItsPrice()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		OpenBag(game, 1);
 		game.Do("click Bag.OnSellButtonClicked").Do("click BagSellBuy.SellOrBuy");
 		game.Until(() => Lobby.GoldText.text == "10100");
@@ -77,7 +62,7 @@ public class LobbyOneTests
 	public void M16_BuyingAnItemCostsDiamonds()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		OpenBag(game, 2);
 		game.Do("click Bag.OnBuyButtonClicked");
 		game.Until(() => Lobby.DiamonText.text == "98");
@@ -89,7 +74,7 @@ public class LobbyOneTests
 	public void M17_GivingAnItemMovesItToTheOtherPlayersBag()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		GameServer.Player other;
 		lock (TestGame.Server.Lock)
 			other = TestGame.Server.Players.Create(null, "pw", null, TestGame.Server.Settings);
@@ -104,7 +89,7 @@ public class LobbyOneTests
 	public void M18_UsingAnItemOpensTheScreenItIsUsedIn()
 	{
 		using var game = new TestGame();
-		Enter(game);
+		game.EnterLobby();
 		OpenBag(game, 16);
 		game.Do("click Bag.OnGoButtonClicked");
 		Assert.Null(TestGame.Live<Bag>());
@@ -115,7 +100,7 @@ public class LobbyOneTests
 	public void M19_PawningAGiftPaysItsPrice()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Until(() => (Global.Instance.MiniMask & (1 << ConfigManager.GameConfig.SendGiftOffset)) != 0);
 		game.Do("click MainPageControler.ShowPawn");
 		game.Until(() => All<PawnItem>().Length == 2);
@@ -128,7 +113,7 @@ public class LobbyOneTests
 	public void M20_ReadingMailShowsItAndMarksItRead()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Do("click MainPageControler.ShowMail");
 		game.Until(() => All<MailHeader>().Length == 2 && (int)player.Mail[0]["status"] == 1);
 		var mail = TestGame.Live<Mail>();
@@ -140,7 +125,7 @@ public class LobbyOneTests
 	public void M21_ClaimingAllMailShowsTheRewardsAndPays()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Do("click MainPageControler.ShowMail");
 		game.Until(() => All<MailHeader>().Length == 2);
 		game.Do("click Mail.OnReceiveAllMailClick");
@@ -156,7 +141,7 @@ public class LobbyOneTests
 	public void M22_DeletingMailOneAndAll()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Do("click MainPageControler.ShowMail");
 		game.Until(() => All<MailHeader>().Length == 2);
 		All<MailHeader>().First(h => h.ItemData.title == "系统公告").OnClick();
@@ -170,7 +155,7 @@ public class LobbyOneTests
 	public void M23_TheRankingsListThePlayers()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Do("click MainPageControler.ShowRankList");
 		game.Until(() => All<GlobalRankItem>().Any(r => r.NickNameText.text == player.Nickname));
 		var rank = TestGame.Live<GlobalRank>();
@@ -184,7 +169,7 @@ public class LobbyOneTests
 	public void M24_ActivitiesAndNoticesShowAndGoToTheirScreen()
 	{
 		using var game = new TestGame();
-		Enter(game);
+		game.EnterLobby();
 		game.Do("click MainPageControler.ShowActivity");
 		game.Until(() => All<NewActivityItem>().Any(i => i.Title.text == "停服维护公告"));
 		Assert.Equal("本周四凌晨2点至4点停服维护，请提前下线。", TestGame.Live<Activity>().ContentText.text);
@@ -200,7 +185,7 @@ public class LobbyOneTests
 	public void M25_ClaimingATaskAndItsChestPays()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		lock (TestGame.Server.Lock)
 		{
 			GameServer.SignInRoutes.DaysSigned(player);
@@ -223,7 +208,7 @@ public class LobbyOneTests
 	public void M26_SigningInAndTheStreakRewardPay()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Do("click MainPageControler.OnSignInButtonClick");
 		game.Until(() => TestGame.Live<WeeklySignIn>().ContinueRewardItems[0].AmountText.text == "X5000");
 		game.Do("click WeeklySignIn.OnClickSignInButton");
@@ -246,7 +231,7 @@ public class LobbyOneTests
 		WithSettings(s => s.TomorrowGiftSeconds = 0, s => s.TomorrowGiftSeconds = new GameServer.Settings().TomorrowGiftSeconds, () =>
 		{
 			using var game = new TestGame();
-			Enter(game);
+			game.EnterLobby();
 			game.Do("click MainPageControler.OnTomorrowGiftButtonClicked");
 			game.Until(() => TestGame.Live<TomorrowGift>() != null && TestGame.Live<TomorrowGift>().ActionImage.text == "领取奖励");
 			game.Do("click TomorrowGift.OnKnownButtonClicked");
@@ -261,7 +246,7 @@ public class LobbyOneTests
 	public void M28_TheDailyNobleRewardArrivesAfterTheSignInNotice()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		lock (TestGame.Server.Lock)
 		{
 			player.IsNoble = player.NeedNobleReward = true;
@@ -280,7 +265,7 @@ public class LobbyOneTests
 		WithSettings(s => s.OnlineRewardSeconds = 0, s => s.OnlineRewardSeconds = new GameServer.Settings().OnlineRewardSeconds, () =>
 		{
 			using var game = new TestGame();
-			Enter(game);
+			game.EnterLobby();
 			game.Until(() => TestGame.Live<RewardCanvas>() != null && Lobby.GoldText.text == "12000");
 			game.Until(() => game.Show().Contains("在线奖励：获得2000金币"));
 		});
@@ -292,7 +277,7 @@ public class LobbyOneTests
 		WithSettings(s => s.RedPacketSeconds = 0.3, s => s.RedPacketSeconds = new GameServer.Settings().RedPacketSeconds, () =>
 		{
 			using var game = new TestGame();
-			Enter(game);
+			game.EnterLobby();
 			game.Until(() => TestGame.Live<RedPacket>() != null);
 			game.Do("click RedPacket.OnClickRedPacket");
 			game.Until(() => Lobby.GoldText.text == "12000");
@@ -304,7 +289,7 @@ public class LobbyOneTests
 	public void SellingMoreThanTheBagHoldsFailsWithTheServersCode()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		OpenBag(game, 215);
 		lock (TestGame.Server.Lock)
 			player.Bag[215] = 0; // sold elsewhere meanwhile
@@ -317,7 +302,7 @@ public class LobbyOneTests
 	public void GivingToAnUnknownUidFails()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		OpenBag(game, 16);
 		game.Do("click Bag.OnGiveButtonClicked").Do("type GiveProp.Input 99999999").Do("click GiveProp.OnOKButtonClicked");
 		game.Until(() => game.Show().Contains("您要赠送的UID不存在"));
@@ -328,7 +313,7 @@ public class LobbyOneTests
 	public void MailClaimedTwicePaysOnce()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Do("click MainPageControler.ShowMail");
 		game.Until(() => All<MailHeader>().Length == 2);
 		game.Do("click Mail.GetOrDeleteSelectedItem");
@@ -342,7 +327,7 @@ public class LobbyOneTests
 	public void SigningInTwiceADayIsRefused()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		var player = game.EnterLobby();
 		game.Do("click MainPageControler.OnSignInButtonClick");
 		game.Until(() => TestGame.Live<WeeklySignIn>().DayCountText.text == "0");
 		game.Do("click WeeklySignIn.OnClickSignInButton");
