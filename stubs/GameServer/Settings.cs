@@ -25,10 +25,10 @@ namespace GameServer
         public long StartGold = 10000;
         public long StartJewels = 100;
         /// <summary>Seconds in the world before the daily online reward (M29), and its gold.</summary>
-        public double OnlineRewardSeconds = 30;
+        public double OnlineRewardSeconds = 15;
         public long OnlineRewardGold = 2000;
         /// <summary>Seconds between the world red packets a player is offered (M30), the gold in one and how many may grab it.</summary>
-        public double RedPacketSeconds = 45;
+        public double RedPacketSeconds = 20;
         public long RedPacketGold = 10000;
         public int RedPacketShares = 5;
         /// <summary>Seconds from the first look at the tomorrow gift (and from each claim) until it may be claimed (M27).</summary>
