@@ -20,6 +20,8 @@ namespace GameServer
         public int SmsTimerMs = 60000;
         public long StartGold = 10000;
         public long StartJewels = 100;
+        /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
+        public int MiniEnterVip = 0;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
