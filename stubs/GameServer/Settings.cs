@@ -22,6 +22,13 @@ namespace GameServer
         public long StartJewels = 100;
         /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
         public int MiniEnterVip = 0;
+        /// <summary>Bull fight: milliseconds of the betting phase and of the settlement and rest that follow.</summary>
+        public int BullBetMs = 8000;
+        public int BullRestMs = 8000;
+        /// <summary>Bull fight: least gold to take a seat, to bring to the banker's chair, and the stake of a follower.</summary>
+        public long BullSeatMoney = 5000;
+        public long BullBankerMin = 5000;
+        public long BullFollowMoney = 1000;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
