@@ -56,9 +56,10 @@ namespace Start
 			var rank = Prefab(bullFactory.RankPool, "BullFightRank", "BullFightRank").GetComponent<BullFightRank>();
 			GameStart.Size(rank, "RankTabs", 3);
 
+			LotteryScene.Overlay();
 			return GameStart.Roots(
 				GameStart.Root("Main Camera", typeof(Camera)),
-				root, factory, speaker,
+				root, factory, speaker, LotteryScene.Factory(),
 				GameStart.Root("CoinFlyManager", typeof(CoinFlyManager)),
 				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));

@@ -29,6 +29,10 @@ namespace GameServer
         public long BullSeatMoney = 5000;
         public long BullBankerMin = 5000;
         public long BullFollowMoney = 1000;
+        /// <summary>Lottery: milliseconds between draws, gold a multiplier costs (the page on opening reckons 20000; 1000 lets a new guest play), and what a winning one pays.</summary>
+        public int LotteryRoundMs = 20000;
+        public long LotteryUnit = 1000;
+        public int LotteryOdds = 5;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
