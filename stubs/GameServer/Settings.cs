@@ -33,6 +33,8 @@ namespace GameServer
         public int LotteryRoundMs = 20000;
         public long LotteryUnit = 1000;
         public int LotteryOdds = 5;
+        /// <summary>Water slot: a spin that wins this many stakes or more goes into the big-win history.</summary>
+        public int WaterBigWin = 20;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
