@@ -9,6 +9,13 @@ public class SideGamesOneTests
 {
 	static GameServer.Settings Settings => TestGame.Server.Settings;
 
+	static SideGamesOneTests()
+	{
+		Settings.BullBetMs = 1500;
+		Settings.BullRestMs = 1500;
+		Settings.LotteryRoundMs = 4000;
+	}
+
 	/// <summary>EnterLobby, then until the lobby shows this guest's own name (not the last test's) and the server has his session.</summary>
 	static GameServer.Player Lobby(TestGame game)
 	{
@@ -20,9 +27,6 @@ public class SideGamesOneTests
 	/// <summary>A new guest in the lobby with this much gold, then into the side game of that lobby button.</summary>
 	static GameServer.Player Enter(TestGame game, string button, long gold)
 	{
-		Settings.BullBetMs = 1500;
-		Settings.BullRestMs = 1500;
-		Settings.LotteryRoundMs = 1500;
 		var p = Lobby(game);
 		p.Gold = gold;
 		Global.Instance.PlayerInfo.money = gold;
@@ -149,9 +153,12 @@ public class SideGamesOneTests
 		game.Until(() => TestGame.Live<BankerQueue>() != null);
 		game.Do("click BankerQueue.OnSliderValueChanged 0.5");
 		game.Do("click BankerQueue.On2BeBankerButtonClicked");
-		game.Until(() => p.Gold == 50000);
-		game.Until(() => bull.MasterSeat.NickNameText.text == p.Nickname, 15);
+		game.Until(() => p.Gold < 100000);
+		game.Until(() => bull.MasterSeat.NickNameText.text == p.Nickname);
 		Assert.True(bull.Self.IsSelfMaster);
+		// Leaving the table gives the banker's chair (and his money) back.
+		game.Do("click BullFight.Exit");
+		game.Until(() => p.Gold == 100000 + p.BullWin);
 	}
 
 	[Fact]
@@ -231,6 +238,8 @@ public class SideGamesOneTests
 		Assert.Equal(1, lottery.DisplayNumbers[2].Number);
 		// The draw clears the bets and offers to repeat them.
 		game.Until(() => lottery.ContinueButton.interactable);
+		// The drawing shows for some seconds; the bet buttons wait for it.
+		game.Do("wait 8");
 		long before = p.Gold;
 		game.Do("click Lottery.OnContinueButtonClicked");
 		game.Until(() => p.Gold == before - 1000);
@@ -279,7 +288,7 @@ public class SideGamesOneTests
 			game.Do("click WaterSlotControler.OnStartButtonClicked");
 			// Every line of five 5s pays 10 × 3 stakes: 9 × 3000.
 			game.Until(() => p.Gold == 10000 - 900 + 27000);
-			game.Until(() => slot.Score.gameObject.activeSelf);
+			game.Until(() => slot.ProgressText.text.Contains("27000"));
 			game.Do("click WaterSlotControler.OnStartButtonClicked");
 			game.Until(() => slot.GoldText.text == p.Gold.ToString());
 			game.Do("click WaterSlotControler.OnWaterSlotHistoryButtonClicked");

@@ -76,7 +76,7 @@ namespace GameServer
                 return;
             server = s;
             Next("rest", s.Settings.BullRestMs);
-            timer = new Timer(_ => { lock (server.Lock) Tick(); }, null, 100, 100);
+            timer = new Timer(_ => { lock (server.Lock) try { Tick(); } catch (Exception e) { Console.WriteLine("GameServer bull fight: " + e); } }, null, 100, 100);
         }
 
         static void Next(string state, int ms)
@@ -486,6 +486,15 @@ namespace GameServer
                     chairs[chair] = 0;
                     Push("onLeaveUpChair", new JObject { ["chairId"] = chair.ToString() });
                 }
+                // Leaving gives up the banker's chair or the place in its queue, with the money brought.
+                int i = queue.FindIndex(e => e.Key == uid);
+                if (i >= 0)
+                {
+                    s.Player.Gold += queue[i].Value;
+                    queue.RemoveAt(i);
+                }
+                if (chairs[0] == uid)
+                    OffBanker();
                 room.Remove(uid);
                 return Json.Ok();
             });
