@@ -214,7 +214,11 @@ public static class GameStart
 		if (type == typeof(GameObject))
 			return Find(arg);
 		if (typeof(Component).IsAssignableFrom(type))
-			return FindComponent(arg);
+		{
+			// An object's name (Doors1) picks that one; a class name picks the live one of the class.
+			var named = GameObject.Find(arg);
+			return named != null && named.GetComponent(type) != null ? named.GetComponent(type) : FindComponent(arg);
+		}
 		return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
