@@ -33,6 +33,21 @@ namespace GameServer
         public int RedPacketShares = 5;
         /// <summary>Seconds from the first look at the tomorrow gift (and from each claim) until it may be claimed (M27).</summary>
         public double TomorrowGiftSeconds = 30;
+        /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
+        public int MiniEnterVip = 0;
+        /// <summary>Bull fight: milliseconds of the betting phase and of the settlement and rest that follow.</summary>
+        public int BullBetMs = 8000;
+        public int BullRestMs = 8000;
+        /// <summary>Bull fight: least gold to take a seat, to bring to the banker's chair, and the stake of a follower.</summary>
+        public long BullSeatMoney = 5000;
+        public long BullBankerMin = 5000;
+        public long BullFollowMoney = 1000;
+        /// <summary>Lottery: milliseconds between draws, gold a multiplier costs (the page on opening reckons 20000; 1000 lets a new guest play), and what a winning one pays.</summary>
+        public int LotteryRoundMs = 20000;
+        public long LotteryUnit = 1000;
+        public int LotteryOdds = 5;
+        /// <summary>Water slot: a spin that wins this many stakes or more goes into the big-win history.</summary>
+        public int WaterBigWin = 20;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
