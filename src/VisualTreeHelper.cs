@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,7 +42,7 @@ public static class VisualTreeHelper
         {
             return null;
         }
-        T self = parent.GetComponent<T>();
+        T self = parent.GetComponents<T>().FirstOrDefault();
         if (self != null)
         {
             return self;
@@ -105,7 +106,7 @@ public static class VisualTreeHelper
         Transform current = child == null ? null : child.parent;
         while (current != null)
         {
-            T found = current.GetComponent<T>();
+            T found = current.GetComponentInParent<T>();
             if (found != null)
             {
                 return found;

@@ -257,7 +257,7 @@ public static class GameStart
 		}
 		Directory.CreateDirectory(saved);
 		Setup(data, saved, gate);
-		Player.SleepMs = 10;
+		Player.SleepMs = 33; // about real time: the server's rounds run on real time
 		UnityEngine.SceneManagement.SceneManager.LoadScene(0);
 
 		// Typed commands arrive on their own thread; the frames go on while none is waiting.

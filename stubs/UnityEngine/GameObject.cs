@@ -1,5 +1,6 @@
 // Engine stand-in: GameObject (components, activity, Find, SendMessage).
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -107,7 +108,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return default;
-            var own = GetComponent<T>();
+            var own = GetComponents<T>().FirstOrDefault(); // a search finds, it doesn't add
             if (own != null) return own;
             foreach (var child in transformValue.children)
             {
@@ -133,7 +134,7 @@ namespace UnityEngine
         {
             for (var t = transformValue; t != null; t = t.parentValue)
             {
-                var c = t.gameObject.GetComponent<T>();
+                var c = t.gameObject.GetComponents<T>().FirstOrDefault();
                 if (c != null) return c;
             }
             return default;
