@@ -22,6 +22,13 @@ namespace GameServer
         public long StartJewels = 100;
         /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
         public int MiniEnterVip = 0;
+        /// <summary>Slot machine (miniShake): betting and balance phases (ms), least money to queue as banker.</summary>
+        public int ShakeBetMs = 15000;
+        public int ShakeBalanceMs = 12000;
+        public long ShakeBankerMoney = 5000;
+        /// <summary>Red-black war (miniBlack): betting and balance phases (ms).</summary>
+        public int BlackBetMs = 15000;
+        public int BlackBalanceMs = 14000;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
