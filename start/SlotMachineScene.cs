@@ -18,6 +18,7 @@ namespace Start
 			GameStart.Size(control.MarqueeControler, "MarqueeItems", 28);
 			GameStart.Size(control.HistoryControl, "HistoryImages", 10);
 			GameStart.Size(control.SelfSeat, "ChipButtons", SlotMachineSelfSeat.ChipMoneys.Count);
+			control.LoudSpeakerInstance = CenterWarScene.Horn(root);
 			return GameStart.Roots(root,
 				GameStart.Root("SlotMachineFactory", typeof(SpawnPool), typeof(SlotMachineFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));

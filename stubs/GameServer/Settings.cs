@@ -29,6 +29,9 @@ namespace GameServer
         /// <summary>Red-black war (miniBlack): betting and balance phases (ms).</summary>
         public int BlackBetMs = 15000;
         public int BlackBalanceMs = 14000;
+        /// <summary>Center war (miniWar): betting and balance phases (ms).</summary>
+        public int WarBetMs = 20000;
+        public int WarBalanceMs = 20000;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }

@@ -1,0 +1,44 @@
+// The FruitMachine scene as the start builds it: FruitMachineController with its eight bet symbols (digit texts),
+// the 24-light marquee, the history strip of six slots (icon, New), the money counters, the factory with its effect
+// pool and the sound controller.
+using System.Collections.Generic;
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Start
+{
+	public static class FruitMachineScene
+	{
+		public static List<GameObject> Build()
+		{
+			var root = GameStart.Root("FruitMachineController", typeof(FruitMachineController));
+			var control = root.GetComponent<FruitMachineController>();
+			control._Parent = root;
+			control.LoudSpeakerInstance = CenterWarScene.Horn(root);
+			GameStart.Size(control, "BetItems", 8);
+			foreach (var item in control.BetItems)
+				GameStart.Size(item, "NumberTexts", 3);
+			GameStart.Size(control.SelfMoney, "NumberTexts", 10);
+			GameStart.Size(control.RewardMoney, "NumberTexts", 10);
+			GameStart.Size(control.marqueeControl, "MarqueeItems", 24);
+			for (int i = 0; i < 6; i++)
+			{
+				var slot = Child(control.History.transform, "History" + i, typeof(Image));
+				Child(slot.transform, "icon", typeof(Image));
+				Child(slot.transform, "New");
+			}
+			return GameStart.Roots(root,
+				GameStart.Root("FriutMachineFactory", typeof(SpawnPool), typeof(FriutMachineFactory)),
+				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));
+		}
+
+		static GameObject Child(Transform parent, string name, params System.Type[] components)
+		{
+			var go = new GameObject(name, components);
+			Player.StandIn(go);
+			go.transform.SetParent(parent, false);
+			return go;
+		}
+	}
+}
