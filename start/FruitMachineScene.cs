@@ -22,6 +22,9 @@ namespace Start
 			GameStart.Size(control.SelfMoney, "NumberTexts", 10);
 			GameStart.Size(control.RewardMoney, "NumberTexts", 10);
 			GameStart.Size(control.marqueeControl, "MarqueeItems", 24);
+			// The grand-slam intro reads each light's index from its name.
+			for (int i = 0; i < 24; i++)
+				control.marqueeControl.MarqueeItems[i].gameObject.name = i.ToString();
 			for (int i = 0; i < 6; i++)
 			{
 				var slot = Child(control.History.transform, "History" + i, typeof(Image));

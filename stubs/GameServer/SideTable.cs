@@ -42,12 +42,12 @@ namespace GameServer
             get { return Members.Where(m => !m.Closed && m.Player != null).Select(m => m.Player); }
         }
 
-        /// <summary>Seats a session; the first one starts the rounds with a fresh betting phase.</summary>
+        /// <summary>Seats a session; one coming to an empty table starts the rounds with a fresh betting phase.</summary>
         public void Join(Session s)
         {
             Members.RemoveAll(m => m == s || m.Closed || (m.Player != null && m.Player == s.Player));
             Members.Add(s);
-            if (_timer == null)
+            if (Members.Count == 1)
                 StartRound();
         }
 

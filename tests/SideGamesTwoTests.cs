@@ -1,0 +1,311 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Side games II (issue 10): slot machine, red-black war, center war and fruit machine, entered from the lobby.
+public class SideGamesTwoTests
+{
+	static SideGamesTwoTests()
+	{
+		var s = TestGame.Server.Settings;
+		s.ShakeBetMs = s.BlackBetMs = s.WarBetMs = 2500;
+		s.ShakeBalanceMs = s.BlackBalanceMs = s.WarBalanceMs = 2000;
+	}
+
+	static GameServer.Player Enter<T>(TestGame game, string click) where T : Object
+	{
+		var player = game.EnterLobby();
+		// The lobby's connection has entered the world (the server knows the session's player).
+		game.Until(() => TestGame.Server.SessionOf(player.Uid) != null);
+		game.Do("click MainPageControler." + click);
+		game.Until(() => TestGame.Live<T>() != null);
+		game.Do("wait 0.5");
+		return player;
+	}
+
+	static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<Text>().text;
+	}
+
+	static bool Shows(string text)
+	{
+		return Object.FindObjectsOfType(typeof(Text)).OfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.text.Contains(text));
+	}
+
+	// ---- slot machine ----
+
+	[Fact]
+	public void SM1_SM2_EnteringAndBettingShowTheStakeAndTheServersGold()
+	{
+		using var game = new TestGame();
+		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		Assert.Equal(p.Nickname, TestGame.Live<SlotMachineControl>().SelfSeat.NickNameText.text);
+		game.Do("click SlotMachineControl.OnClickBetButton 3");
+		var control = TestGame.Live<SlotMachineControl>();
+		game.Until(() => control.BetButtons[3].SelfBetText.text == "1000");
+		Assert.Equal(9000, p.Gold);
+		Assert.Equal("9000", control.SelfSeat.GoldText.text);
+	}
+
+	[Fact]
+	public void SM3_AfterTheBalanceTheLastBetIsPlacedAgain()
+	{
+		using var game = new TestGame();
+		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		var control = TestGame.Live<SlotMachineControl>();
+		game.Do("click SlotMachineControl.OnClickBetButton 0");
+		game.Until(() => control.BetButtons[0].SelfBetText.text == "1000");
+		// The round settles on the server's draw and a new one starts with the areas cleared.
+		game.Until(() => control.BetButtons[0].SelfBetText.text == "0" && control.ContinueButton.interactable, 15);
+		long before = p.Gold;
+		game.Do("click SlotMachineControl.OnContinueButtonClicked");
+		game.Until(() => control.BetButtons[0].SelfBetText.text == "1000");
+		Assert.Equal(before - 1000, p.Gold);
+	}
+
+	[Fact]
+	public void SM4_JoiningTheBankerQueueSeatsThePlayerAsBankerNextRound()
+	{
+		using var game = new TestGame();
+		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		game.Do("click SlotMachineControl.OnBankerButtonClicked");
+		game.Until(() => TestGame.Live<SlotBankerQueue>() != null);
+		Assert.Contains("5000", TestGame.Live<SlotBankerQueue>().DetailText.text);
+		game.Do("click SlotMachineControl.Want2BeBanker 6000");
+		var master = TestGame.Live<SlotMachineControl>().Master;
+		game.Until(() => master.NickNameText.text == p.Nickname, 15);
+	}
+
+	[Fact]
+	public void SM5_SM6_StandingPlayersPoolAndRankDialogsOpen()
+	{
+		using var game = new TestGame();
+		Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		game.Do("click SlotMachineControl.OnClickNoSeatPlayerButton");
+		game.Until(() => Shows("当前玩家人数:1"));
+		game.Do("click SlotMachineControl.OnSlotRewardPoolClick");
+		game.Until(() => TestGame.Live<SlotRewardPool>() != null);
+		Assert.Equal(TestGame.Live<SlotMachineControl>().RewardPoolNumber.text, TestGame.Live<SlotRewardPool>().PoolText.text);
+		game.Do("click SlotMachineControl.OnSlotRankButtonClicked");
+		game.Until(() => TestGame.Live<SlotMachineRankList>() != null && TestGame.Live<SlotMachineRankList>().EmptyText.text != "");
+	}
+
+	[Fact]
+	public void SM7_ChatPhraseShowsInABubble()
+	{
+		using var game = new TestGame();
+		Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		game.Do("click SlotMachineControl.OnTalkButtonClicked");
+		game.Until(() => TestGame.Live<SlotMachineChat>().DropdownList.options.Count > 0);
+		string phrase = TestGame.Live<SlotMachineChat>().DropdownList.captionText.text;
+		game.Do("click SlotMachineChat.OnSendButtonClicked");
+		game.Until(() => TestGame.Live<BullFightChatPopup>() != null && Shows(phrase));
+	}
+
+	[Fact]
+	public void SM8_ExitReturnsToTheLobby()
+	{
+		using var game = new TestGame();
+		Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		game.Do("click SlotMachineControl.OnQuiteButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+	}
+
+	[Fact]
+	public void BettingOutsideTheBettingPhaseIsRefused()
+	{
+		using var game = new TestGame();
+		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		var table = GameServer.SlotMachineRoutes.Game(TestGame.Server).Table;
+		game.Until(() => !table.Betting, 10);
+		game.Do("click SlotMachineControl.OnClickBetButton 1");
+		game.Until(() => Shows(Word.CanNotBetNow));
+		Assert.Equal(10000, p.Gold);
+	}
+
+	// ---- red-black war ----
+
+	[Fact]
+	public void RB1_RB2_EnteringSeatsThePlayerAndABetShowsOnTheDoor()
+	{
+		using var game = new TestGame();
+		var p = Enter<RBWarControler>(game, "OnClickRBWar");
+		var control = TestGame.Live<RBWarControler>();
+		Assert.Contains(control.PlayerSeats, s => s.UID == p.Uid);
+		game.Do("click RBWarControler.OnMultiAreaClicked 1");
+		game.Until(() => control.Doors[1].SelfMultiText.text != "");
+		Assert.Equal(0, p.Gold);
+		Assert.Equal("0", control.SelfSeat.GoldText.text);
+	}
+
+	[Fact]
+	public void RB2_TheBalancePaysTheWinningSide()
+	{
+		using var game = new TestGame();
+		var p = Enter<RBWarControler>(game, "OnClickRBWar");
+		var g = GameServer.RBWarRoutes.Game(TestGame.Server);
+		game.Do("click RBWarControler.OnMultiAreaClicked 0");
+		game.Until(() => g.Outcome.Count > 0 && !g.Table.Betting, 10);
+		bool blackWon = (int)g.Outcome.Last()["win"] == 0;
+		Assert.Equal(blackWon ? 20000 : 0, p.Gold);
+		var seat = TestGame.Live<RBWarControler>().SelfSeat;
+		game.Until(() => seat.GoldText.text == Utility.ConvertNumber2String(p.Gold), 15);
+	}
+
+	[Fact]
+	public void RB3_TrendRankAndPoolDialogsShowTheServersFigures()
+	{
+		using var game = new TestGame();
+		Enter<RBWarControler>(game, "OnClickRBWar");
+		game.Do("click RBWarControler.OnTrendButtonClicked");
+		game.Until(() => TestGame.Live<RBWarTrendDetail>() != null);
+		Assert.EndsWith("%", TestGame.Live<RBWarTrendDetail>().BlackPercent.text);
+		game.Do("click RBWarControler.OnRankButtonClicked");
+		game.Until(() => TestGame.Live<RBWarRank>() != null);
+		game.Do("click RBWarControler.OnGoldPoolClicked");
+		game.Until(() => TestGame.Live<RBRewardPoolDetail>() != null);
+		Assert.Equal(GameServer.RBWarRoutes.Game(TestGame.Server).Pool.ToString(), TestGame.Live<RBRewardPoolDetail>().GoldPoolText.text);
+	}
+
+	[Fact]
+	public void RB4_RB5_ASeatedPlayersDetailAndTheStandingPlayers()
+	{
+		using var game = new TestGame();
+		var p = Enter<RBWarControler>(game, "OnClickRBWar");
+		int chair = TestGame.Live<RBWarControler>().PlayerSeats.FindIndex(s => s.UID == p.Uid);
+		game.Do("click RBWarControler.OnClickPlayerSeat " + chair);
+		game.Until(() => TestGame.Live<RBWarPlayerInfo>() != null);
+		Assert.Equal("ID:" + p.Uid, TestGame.Live<RBWarPlayerInfo>().UIDText.text);
+		game.Do("click RBWarControler.OnNoSeatPlayerButtonClicked");
+		game.Until(() => TestGame.Live<RBWarPlayerList>() != null);
+	}
+
+	[Fact]
+	public void RB6_RB7_ChatRulesAndExit()
+	{
+		using var game = new TestGame();
+		Enter<RBWarControler>(game, "OnClickRBWar");
+		game.Do("click RBWarControler.OnChatButtonClicked");
+		game.Until(() => TestGame.Live<RBWarChatDialog>().DropdownList.options.Count > 0);
+		string phrase = TestGame.Live<RBWarChatDialog>().DropdownList.captionText.text;
+		game.Do("click RBWarChatDialog.OnSendButtonClicked");
+		game.Until(() => Shows(phrase));
+		game.Do("click RBWarControler.OnQuestionButtonClicked");
+		Assert.NotNull(GameObject.Find("RBWarRule"));
+		game.Do("click RBWarControler.Exit");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+	}
+
+	// ---- center war ----
+
+	[Fact]
+	public void CW1_CW2_AChipGoesIntoThePotAndTheBalancePaysIt()
+	{
+		using var game = new TestGame();
+		var p = Enter<CenterWarControler>(game, "OnClickCenterWar");
+		var control = TestGame.Live<CenterWarControler>();
+		game.Until(() => control.MultiButtons[0].IsEnable);
+		game.Do("click CenterWarControler.OnChipButtonClicked 0");
+		game.Until(() => control.ResourceBox.MoneyText.text == "1万");
+		Assert.Equal(0, p.Gold);
+		// The only stake takes the whole pot.
+		game.Until(() => p.Gold == 10000, 10);
+		game.Until(() => control.PlayerInfoControler.GoldText.text == "1万", 30);
+	}
+
+	[Fact]
+	public void CW3_CW4_CW5_RankOnlinePlayersAndRecord()
+	{
+		using var game = new TestGame();
+		Enter<CenterWarControler>(game, "OnClickCenterWar");
+		game.Do("click CenterWarControler.OnRankButtonClicked");
+		game.Until(() => TestGame.Live<CenterWarRank>() != null);
+		game.Do("click CenterWarControler.OnLinePlayerButtonClicked");
+		game.Until(() => Shows("当前玩家人数:1"));
+		game.Do("click CenterWarControler.OnRewardRecordButtonClicked");
+		game.Until(() => TestGame.Live<RewardRecord>() != null);
+	}
+
+	[Fact]
+	public void CW6_CW7_ChatRuleAndReturn()
+	{
+		using var game = new TestGame();
+		Enter<CenterWarControler>(game, "OnClickCenterWar");
+		game.Do("click CenterWarControler.OnChatButtonClicked");
+		game.Until(() => TestGame.Live<CenterWarChat>() != null);
+		game.Do("wait 1");
+		game.Do("click CenterWarChat.OnSendButtonClicked");
+		game.Until(() => TestGame.Live<BullFightChatPopup>() != null);
+		game.Do("click CenterWarControler.OnRuleButtonClicked");
+		game.Until(() => Shows("Center war rules"));
+		game.Do("click CenterWarControler.OnReturnButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+	}
+
+	// ---- fruit machine ----
+
+	static FruitMachineController Spin(TestGame game, GameServer.Player p)
+	{
+		var control = TestGame.Live<FruitMachineController>();
+		game.Until(() => control.ChangeMultiButton.GetComponent<Image>().sprite != null);
+		game.Do("click FruitMachineController.OnBetButtonClick 0");
+		game.Do("click FruitMachineController.OnBetButtonClick 0");
+		Assert.Equal("2", control.BetItems[0].NumberTexts[0].text);
+		game.Do("click FruitMachineController.OnClickGameStart false");
+		game.Until(() => p.Gold != 10000);
+		return control;
+	}
+
+	[Fact]
+	public void FM1_FM2_FM3_ASpinChargesTheBetsAndShowsTheWin()
+	{
+		using var game = new TestGame();
+		var p = Enter<FruitMachineController>(game, "OnClickFruitMachine");
+		var control = Spin(game, p);
+		long win = p.FruitWin;
+		Assert.Equal(10000 - 20 + win, p.Gold);
+		game.Until(() => control.RewardMoney.NumberTexts[0].text == (win % 10).ToString(), 20);
+		game.Do("click FruitMachineController.OnOpenHistoryClick");
+		Assert.NotNull(TestGame.Live<FruitHistory>());
+	}
+
+	[Fact]
+	public void FM4_FM5_AWinIsGuessedOnAndCollected()
+	{
+		using var game = new TestGame();
+		var p = Enter<FruitMachineController>(game, "OnClickFruitMachine");
+		var control = Spin(game, p);
+		// Spins until one pays (the marquee stops where the server's draw says).
+		for (int i = 0; i < 30 && p.FruitWin == 0; i++)
+		{
+			game.Until(() => control.StartButton.GetComponent<Image>().sprite.name == "NormalStartSprite0", 20);
+			long gold = p.Gold;
+			game.Do("click FruitMachineController.OnClickGameStart false");
+			game.Do("click FruitMachineController.OnClickGameStart false");
+			game.Until(() => p.Gold != gold, 5);
+		}
+		Assert.True(p.FruitWin > 0);
+		game.Do("wait 20");
+		long before = p.Gold, stake = p.FruitWin;
+		game.Do("click FruitMachineController.Go2CheckCompare true");
+		game.Do("wait 3");
+		Assert.True(p.Gold == before + stake || p.Gold == before - stake);
+		game.Do("click FruitMachineController.OnMove2SelfMoney");
+		game.Do("click FruitMachineController.OnQuitButtonClick");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == p.Gold.ToString());
+	}
+
+	[Fact]
+	public void AGuessWithoutAWinIsRefused()
+	{
+		using var game = new TestGame();
+		var p = Enter<FruitMachineController>(game, "OnClickFruitMachine");
+		var s = TestGame.Server.SessionOf(p.Uid);
+		var reply = GameServer.FruitMachineRoutes.MiniMulti(s, new Newtonsoft.Json.Linq.JObject { ["action"] = 1, ["coin"] = 100, ["diceType"] = true });
+		Assert.Equal(9012, (int)reply["code"]);
+		Assert.Equal(10000, p.Gold);
+	}
+}
