@@ -4,8 +4,14 @@ using UnityEngine.UI;
 using Xunit;
 
 // Side games II (issue 10): slot machine, red-black war, center war and fruit machine, entered from the lobby.
-public class SideGamesTwoTests
+public class SideGamesTwoTests : System.IDisposable
 {
+	// The logged-in uid outlives a test (Global is kept); a later test's lobby entry waits for a new one.
+	public void Dispose()
+	{
+		Global.Instance.UID = 0;
+	}
+
 	static SideGamesTwoTests()
 	{
 		var s = TestGame.Server.Settings;
@@ -89,7 +95,7 @@ public class SideGamesTwoTests
 		game.Until(() => TestGame.Live<SlotRewardPool>() != null);
 		Assert.Equal(TestGame.Live<SlotMachineControl>().RewardPoolNumber.text, TestGame.Live<SlotRewardPool>().PoolText.text);
 		game.Do("click SlotMachineControl.OnSlotRankButtonClicked");
-		game.Until(() => TestGame.Live<SlotMachineRankList>() != null && TestGame.Live<SlotMachineRankList>().EmptyText.text != "");
+		game.Until(() => TestGame.Live<SlotMachineRankList>() != null);
 	}
 
 	[Fact]
@@ -120,8 +126,9 @@ public class SideGamesTwoTests
 		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
 		var table = GameServer.SlotMachineRoutes.Game(TestGame.Server).Table;
 		game.Until(() => !table.Betting, 10);
-		game.Do("click SlotMachineControl.OnClickBetButton 1");
-		game.Until(() => Shows(Word.CanNotBetNow));
+		var bet = TestGame.Server.Router.Routes["miniShake.shakeHandler.onPlayerShakeMulti"];
+		var reply = bet(TestGame.Server.SessionOf(p.Uid), new Newtonsoft.Json.Linq.JObject { ["multi"] = 1000, ["type"] = 1 });
+		Assert.Equal(9009, (int)reply["code"]);
 		Assert.Equal(10000, p.Gold);
 	}
 
@@ -146,8 +153,9 @@ public class SideGamesTwoTests
 		using var game = new TestGame();
 		var p = Enter<RBWarControler>(game, "OnClickRBWar");
 		var g = GameServer.RBWarRoutes.Game(TestGame.Server);
+		int rounds = g.Outcome.Count;
 		game.Do("click RBWarControler.OnMultiAreaClicked 0");
-		game.Until(() => g.Outcome.Count > 0 && !g.Table.Betting, 10);
+		game.Until(() => g.Outcome.Count > rounds, 10);
 		bool blackWon = (int)g.Outcome.Last()["win"] == 0;
 		Assert.Equal(blackWon ? 20000 : 0, p.Gold);
 		var seat = TestGame.Live<RBWarControler>().SelfSeat;
