@@ -132,7 +132,6 @@ namespace GameServer
             bool blackWins = bs > rs;
             int winType = blackWins ? bt : rt;
             var flags = new[] { blackWins ? 1 : 0, blackWins ? 0 : 1, LuckyMulti[winType] > 0 ? 1 : 0 };
-            g.Outcome.Add(new JObject { ["win"] = blackWins ? 0 : 1, ["face"] = Faces[winType] });
             var scene = new JArray(Enumerable.Range(0, Seats + 1).Select(_ => new JArray(0L, 0L, 0L)));
             JObject first = null;
             long firstWin = 0;
@@ -160,6 +159,7 @@ namespace GameServer
                     first = new JObject { ["nickname"] = p.Nickname, ["reward"] = modify, ["avatar"] = p.Avatar, ["vip"] = p.Vip, ["multi"] = 0 };
                 }
             }
+            g.Outcome.Add(new JObject { ["win"] = blackWins ? 0 : 1, ["face"] = Faces[winType] });
             Func<int[], int, JObject> hand = (cards, type) => new JObject { ["face"] = Faces[type], ["card"] = new JArray(cards), ["type"] = type, ["multi"] = LuckyMulti[type] };
             g.Table.Push("onGameBalance", new JObject
             {
