@@ -15,7 +15,7 @@ namespace GameServer
         public string Token;
         public string Nickname;
         public string Phone = "";
-        public string Avatar = "0";
+        public string Avatar = "http://media-bucket.example/header/header1.png";
         public int Sex = 1;
         public long Gold;
         public long Jewels;
@@ -53,7 +53,7 @@ namespace GameServer
                 ["cash"] = 0,
                 ["cannon"] = Cannon,
                 ["energy"] = Energy,
-                ["miniMask"] = 15,
+                ["miniMask"] = 79, // 15 and bit 6 (GameConfig.SendGiftOffset), which opens the gift pawn shop
                 ["isNoble"] = IsNoble,
                 ["needNobleReward"] = NeedNobleReward,
                 ["isAutoFire"] = false,
