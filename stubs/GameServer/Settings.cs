@@ -35,6 +35,16 @@ namespace GameServer
         public double TomorrowGiftSeconds = 30;
         /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
         public int MiniEnterVip = 0;
+        /// <summary>Slot machine (miniShake): betting and balance phases (ms), least money to queue as banker.</summary>
+        public int ShakeBetMs = 15000;
+        public int ShakeBalanceMs = 12000;
+        public long ShakeBankerMoney = 5000;
+        /// <summary>Red-black war (miniBlack): betting and balance phases (ms).</summary>
+        public int BlackBetMs = 15000;
+        public int BlackBalanceMs = 14000;
+        /// <summary>Center war (miniWar): betting and balance phases (ms).</summary>
+        public int WarBetMs = 20000;
+        public int WarBalanceMs = 20000;
         /// <summary>Bull fight: milliseconds of the betting phase and of the settlement and rest that follow.</summary>
         public int BullBetMs = 8000;
         public int BullRestMs = 8000;
