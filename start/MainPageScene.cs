@@ -9,12 +9,14 @@ namespace Start
 	{
 		public static List<GameObject> Build()
 		{
-			return GameStart.Roots(
+			var roots = GameStart.Roots(
 				GameStart.Root("Main Camera", typeof(Camera), typeof(MainPageControler)),
 				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)),
 				GameStart.Root("PayOrderChecker", typeof(PayOrderChecker)),
 				GameStart.Root("GlobalNewsController", typeof(GlobalNewsController)));
+			LobbyTwoPrefabs.Prepare();
+			return roots;
 		}
 	}
 }

@@ -394,11 +394,11 @@ namespace UnityEngine
         public static void StandIn(GameObject go) => go.standIn = true;
 
         // In a scene the object would carry what the code asks of it (an Image on a button, a Canvas on a dialog);
-        // a stand-in object gets a plain component of that type, except a singleton or an abstract type.
+        // a stand-in object gets a plain component of that type, except a singleton or an abstract type (a UI object's RectTransform too).
         internal static Component StandInComponent(GameObject go, Type type)
         {
             if (!go.standIn || go.destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)
-                || typeof(Transform).IsAssignableFrom(type) || IsSingleton(type)) return null;
+                || typeof(Transform).IsAssignableFrom(type) && type != typeof(RectTransform) || IsSingleton(type)) return null;
             var c = go.AddComponent(type);
             Populate(c, 1);
             return c;
