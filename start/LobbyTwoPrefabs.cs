@@ -18,6 +18,15 @@ namespace Start
 				Player.Populate(panel.AddComponent(type));
 		}
 
+		/// <summary>A prefab whose name differs from its class: it carries that class.</summary>
+		static T Classed<T>(string name) where T : Component
+		{
+			var go = Player.LoadPrefab(name);
+			if (go.GetComponents<T>().Length == 0)
+				Player.Populate(go.AddComponent<T>());
+			return go.GetComponent<T>();
+		}
+
 		public static void Prepare()
 		{
 			// Prefabs that Resources.Load hands to Instantiate are saved active, as the boxes they show.
@@ -29,6 +38,19 @@ namespace Start
 				GameStart.Size(shop, "BarButtons", 4);
 				Panel(shop.ConvertPanl, typeof(Converter));
 				Panel(shop.VIPPanl, typeof(VIP));
+			}
+			var lucky = Prefab<SuperLuckydrawRecharge>("SuperLuckydrawRecharge");
+			if (lucky.RechargeItems.Count == 0)
+				GameStart.Size(lucky, "RechargeItems", 2);
+			Classed<NobelGift>("NobleGift");
+			Classed<SelectedHeader>("SelectHeader");
+			Classed<ShareWay>("ShowWay");
+			Classed<ConvertCode>("GrandCDK").IsGrandCDK = true;
+			Classed<ConvertCode>("CDK");
+			foreach (string level in new[] { "Low", "Middle", "High" })
+			{
+				Classed<GoldQuickPay>(level + "GoldQuickPay");
+				Classed<DiamonQuickPay>(level + "DiamonQuickPay");
 			}
 		}
 	}

@@ -72,7 +72,7 @@ namespace GameServer
                 ["accountCancelFlag"] = false,
                 ["payAuthFlag"] = false,
                 ["avatarFlag"] = false,
-                ["newAuthPlayer"] = false,
+                ["newAuthPlayer"] = RealName != "",
                 ["authPhoneNO"] = Phone,
             };
         }
