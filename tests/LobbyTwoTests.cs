@@ -1,0 +1,228 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LobbyTwoTests
+{
+	static T[] All<T>() where T : Component
+	{
+		return Object.FindObjectsOfType(typeof(T)).OfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+	}
+
+	/// <summary>A new guest in the lobby, once the lobby's entry requests are answered.</summary>
+	static GameServer.Player Enter(TestGame game)
+	{
+		var player = game.EnterLobby();
+		game.Do("wait 1");
+		return player;
+	}
+
+	/// <summary>Real-name by the ID-card form; the profile opens only afterwards.</summary>
+	static void RealName(TestGame game)
+	{
+		game.Do("click MainPageControler.OnRealNameButtonClicked");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		game.Do("type CheckUserLisence.UserName Zhang San");
+		game.Do("type CheckUserLisence.LisenceNo 110101199001011234");
+		game.Do("click CheckUserLisence.OnAuthenClcik");
+		game.Until(() => Box() == Word.RealNameOK);
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => Global.Instance.PlayerInfo.newAuthPlayer);
+	}
+
+	static string Box()
+	{
+		var box = All<MessageBox>().LastOrDefault(b => b.gameObject.activeInHierarchy);
+		return box == null ? null : box.MessageText.text;
+	}
+
+	[Fact]
+	public void M31_ShopListsTheServersGoldGoodsAndAnUnpaidOrderGrantsNothing()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		long gold = player.Gold;
+		game.Do("click MainPageControler.ShowGoldShop");
+		game.Until(() => TestGame.Live<PreferentialRecharge>() != null);
+		game.Do("click PreferentialRecharge.Close");
+		game.Until(() => TestGame.Live<Good>() != null);
+		Assert.Equal("6万金币", TestGame.Live<Shop>().GridLayout.GetChild(0).GetComponent<Good>().GoldPriceText.text);
+		game.Do("click Good.OnClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.PayUnCompleted, Box());
+		Assert.Equal(gold, player.Gold);
+		Assert.Equal(gold.ToString(), TestGame.Live<MainPageControler>().GoldText.text);
+	}
+
+	[Fact]
+	public void APaidOrderIsReportedAndTheServerGrantsTheGoods()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		long gold = player.Gold;
+		Payment.PaymentService.TestAnswer = Payment.PayStatus.Paid;
+		try
+		{
+			game.Do("click MainPageControler.ShowFirstPay");
+			game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
+			game.Do("click FirstPay.OnBuyButtonClick");
+		}
+		finally
+		{
+			Payment.PaymentService.TestAnswer = null;
+		}
+		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == (gold + 100000).ToString());
+		Assert.Equal(1, player.VipExp);
+	}
+
+	[Fact]
+	public void M32_FirstPayShowsTheOfferAndStaysUnpaid()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowFirstPay");
+		game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
+		Assert.Equal(string.Format(Word.GoodGold, 100000), TestGame.Live<FirstPay>().GoldAttachment.text);
+		game.Do("click FirstPay.OnBuyButtonClick");
+		game.Until(() => Box() == Word.PayUnCompleted);
+		Assert.Equal(0, player.VipExp);
+	}
+
+	[Fact]
+	public void M33_DiscountPacksListTheServersPacks()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnPreferentialRechargeButtonClicked");
+		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
+		var items = All<PreferentialRechargeItem>();
+		Assert.Equal(2, items.Length);
+		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
+		game.Until(() => Box() == Word.PayUnCompleted);
+	}
+
+	[Fact]
+	public void M34_DailyPackShowsItsPacks()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnDailyRechargeButtonClicked");
+		game.Until(() => TestGame.Live<DailyGiftItem>() != null);
+		Assert.Contains(All<DailyGiftItem>(), i => i.NameText.text == "daily pack 6" && i.CountText.text == "0/1");
+	}
+
+	[Fact]
+	public void M35_SuperLuckyDrawRechargeNamesItsTiersAndStaysUnpaid()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnSuperLuckydrawRechargeButtonClicked");
+		game.Until(() => TestGame.Live<SuperLuckydrawRecharge>() != null && TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text != "");
+		Assert.Equal("lucky pay 50", TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text);
+		game.Do("click SuperLuckydrawRecharge.OnBuyButtonClicked 0");
+		game.Until(() => Box() == Word.PayUnCompleted);
+	}
+
+	[Fact]
+	public void M36_NobleGiftShowsItsRewardsAndStaysUnpaid()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowNobelGift");
+		game.Until(() => TestGame.Live<NobelGift>() != null && TestGame.Live<Attachment>() != null);
+		Assert.Equal(string.Format(Word.NobleGiftLeftTime, 0), TestGame.Live<NobelGift>().LeftTimeText.text);
+		game.Do("click NobelGift.OnBuyButtonClick");
+		game.Until(() => Box() == Word.PayUnCompleted);
+		Assert.False(player.IsNoble);
+	}
+
+	[Fact]
+	public void M39_VipTabShowsTheProgressToTheNextLevel()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.ShowVIP");
+		game.Until(() => TestGame.Live<VIP>() != null && TestGame.Live<VIP>().ProgressText.text != "");
+		Assert.Equal("0/6", TestGame.Live<VIP>().ProgressText.text);
+		Assert.Equal("VIP1", TestGame.Live<VIP>().VipNextText.text);
+	}
+
+	[Fact]
+	public void M42_M43_ProfileShowsThePlayerAndTheNicknameChanges()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null && TestGame.Live<UserDetailInfo>().UID.text != "");
+		Assert.Equal(player.Uid.ToString(), TestGame.Live<UserDetailInfo>().UID.text);
+		game.Do("click UserDetailInfo.OnChangeNickNameButtonClicked");
+		game.Do("type ChangeNickName.NickNameInput Cap" + player.Uid);
+		game.Do("click ChangeNickName.OnOKButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>().NickText.text == "Cap" + player.Uid);
+		Assert.Equal("Cap" + player.Uid, player.Nickname);
+	}
+
+	[Fact]
+	public void AnEmptyNicknameIsRefusedBeforeAskingTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnChangeNickNameButtonClicked");
+		game.Do("click ChangeNickName.OnOKButtonClicked");
+		Assert.Equal(Word.PLAYER_PROFILE_NULL, Box());
+	}
+
+	[Fact]
+	public void ANicknameAnotherPlayerHoldsIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnChangeNickNameButtonClicked");
+		game.Do("type ChangeNickName.NickNameInput " + other.Nickname);
+		game.Do("click ChangeNickName.OnOKButtonClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.PLAYER_NICKNAME_ALREADY_EXIST, Box());
+		Assert.NotEqual(other.Nickname, player.Nickname);
+	}
+
+	[Fact]
+	public void M49_RealNameByIdCardOpensTheProfileAfterwards()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		game.Do("type CheckUserLisence.UserName Zhang San");
+		game.Do("type CheckUserLisence.LisenceNo 110101199001011234");
+		game.Do("click CheckUserLisence.OnAuthenClcik");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.RealNameOK, Box());
+		Assert.Equal("Zhang San", player.RealName);
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => Global.Instance.PlayerInfo.newAuthPlayer);
+	}
+
+	[Fact]
+	public void AWrongIdCardIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		game.Do("type CheckUserLisence.UserName Zhang San");
+		game.Do("type CheckUserLisence.LisenceNo 1234");
+		game.Do("click CheckUserLisence.OnAuthenClcik");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.CheckAuthLogin_Fail, Box());
+		Assert.Equal("", player.RealName);
+	}
+}
