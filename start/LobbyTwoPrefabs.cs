@@ -43,6 +43,17 @@ namespace Start
 			if (lucky.RechargeItems.Count == 0)
 				GameStart.Size(lucky, "RechargeItems", 2);
 			Classed<NobelGift>("NobleGift");
+			var friends = Classed<FriendChat>("Friend");
+			if (friends.TabButtons.Count == 0)
+			{
+				GameStart.Size(friends, "TabButtons", 4);
+				Panel(friends.FriendList.ItemPrefab, typeof(FriendItem));
+				Panel(friends.ApplyList.ItemPrefab, typeof(ApplyItem));
+				GameStart.Size(friends.ApplyList.ItemPrefab.GetComponent<ApplyItem>(), "Renders", 3);
+				// The row templates are kept hidden; the lists show their clones.
+				friends.FriendList.ItemPrefab.SetActive(false);
+				friends.ApplyList.ItemPrefab.SetActive(false);
+			}
 			Classed<SelectedHeader>("SelectHeader");
 			Classed<ShareWay>("ShowWay");
 			Classed<ConvertCode>("GrandCDK").IsGrandCDK = true;

@@ -225,4 +225,110 @@ public class LobbyTwoTests
 		Assert.Equal(Word.CheckAuthLogin_Fail, Box());
 		Assert.Equal("", player.RealName);
 	}
+
+	static GameServer.Player Second()
+	{
+		return TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+	}
+
+	[Fact]
+	public void M50_AddAFriendByUidSendsTheRequest()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Second();
+		game.Do("click MainPageControler.ShowFriend");
+		game.Do("click FriendChat.OnTabItemClicked 3");
+		game.Do("type FriendChat.UIDInput " + other.Uid);
+		game.Do("click FriendChat.OnAddFriendClick");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.AddFriendSuccess, Box());
+		Assert.Contains(other.Socials, x => x.From == player.Uid && !x.Accepted);
+	}
+
+	[Fact]
+	public void M50_AcceptARequestAndTheFriendIsListed()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Second();
+		GameServer.FriendRoutes.Request(other, player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Do("click FriendChat.OnTabItemClicked 2");
+		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
+		Assert.Equal(other.Nickname, TestGame.Live<ApplyItemRender>().Name.text);
+		game.Do("click ApplyItemRender.OnAgreeButtonClicked");
+		game.Until(() => player.Socials.Count == 1 && player.Socials[0].Accepted);
+		game.Do("click FriendChat.OnTabItemClicked 0");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		Assert.Equal(other.Nickname, TestGame.Live<FriendItem>().NameText.text);
+	}
+
+	[Fact]
+	public void AddingOneselfIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Do("click FriendChat.OnTabItemClicked 3");
+		game.Do("type FriendChat.UIDInput " + player.Uid);
+		game.Do("click FriendChat.OnAddFriendClick");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.YOU_CAN_NOT_OP_SELF, Box());
+	}
+
+	static GameServer.Player Friend(GameServer.Player player)
+	{
+		var other = Second();
+		GameServer.FriendRoutes.Request(other, player).Accepted = true;
+		return other;
+	}
+
+	[Fact]
+	public void M50_DeleteAndBlacklistAFriend()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Friend(player);
+		var third = Friend(player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		game.Do("click FriendChat.DeleteFriend");
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => player.Socials.Count == 1);
+		game.Until(() => All<FriendItem>().Length == 1);
+		game.Do("click FriendChat.Add2BlackList");
+		game.Until(() => player.Ignored.Count == 1 && player.Socials.Count == 0);
+		game.Do("click FriendChat.OnTabItemClicked 1");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		Assert.Single(All<FriendItem>());
+	}
+
+	[Fact]
+	public void M51_ChatWithAFriend()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Friend(player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		game.Do("type FriendChat.MessageInput hello there");
+		game.Do("click FriendChat.SendMsg");
+		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
+		Assert.Equal("hello there", TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
+		Assert.Contains(player.Uid == other.Socials[0].From ? other.Uid : other.Uid, other.Socials[0].Unread);
+	}
+
+	[Fact]
+	public void M52_AnOfflineFriendCannotBeFollowed()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		Friend(player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		game.Do("click FriendChat.Track");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.TRACK_PLAYER_NOT_LOGIN, Box());
+	}
 }
