@@ -37,12 +37,20 @@ namespace Start
 			{
 				GameStart.Size(shop, "BarButtons", 4);
 				Panel(shop.ConvertPanl, typeof(Converter));
+				// The items' container is a plain object: an item finds its Converter above it.
+				var converter = shop.ConvertPanl.GetComponent<Converter>();
+				var container = new GameObject("ItemsContainer").transform;
+				container.SetParent(converter.transform, false);
+				converter.ItemsContainer = container;
 				Panel(shop.VIPPanl, typeof(VIP));
 			}
 			var lucky = Prefab<SuperLuckydrawRecharge>("SuperLuckydrawRecharge");
 			if (lucky.RechargeItems.Count == 0)
 				GameStart.Size(lucky, "RechargeItems", 2);
 			Classed<NobelGift>("NobleGift");
+			var captcha = Prefab<ImageAuthenCode>("ImageAuthenCode");
+			if (captcha.NumberImages.Count == 0)
+				GameStart.Size(captcha, "NumberImages", 4);
 			var friends = Classed<FriendChat>("Friend");
 			if (friends.TabButtons.Count == 0)
 			{

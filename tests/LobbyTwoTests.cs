@@ -316,7 +316,7 @@ public class LobbyTwoTests
 		game.Do("click FriendChat.SendMsg");
 		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
 		Assert.Equal("hello there", TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
-		Assert.Contains(player.Uid == other.Socials[0].From ? other.Uid : other.Uid, other.Socials[0].Unread);
+		Assert.Contains(other.Uid, other.Socials[0].Unread);
 	}
 
 	[Fact]
@@ -330,5 +330,147 @@ public class LobbyTwoTests
 		game.Do("click FriendChat.Track");
 		game.Until(() => Box() != null);
 		Assert.Equal(Word.TRACK_PLAYER_NOT_LOGIN, Box());
+	}
+
+	[Fact]
+	public void M40_ExchangeTicketsForGold()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		long gold = player.Gold;
+		game.Do("click MainPageControler.ShowConverter");
+		game.Do("click Shop.OnShopBarClick 2");
+		game.Until(() => TestGame.Live<ConverterItem>() != null);
+		var converter = TestGame.Live<Shop>().ConvertPanl.GetComponent<Converter>();
+		Assert.Equal("150", converter.TicketCountText.text);
+		converter.ItemsContainer.GetChild(0).GetComponent<ConverterItem>().OnClick();
+		game.Until(() => Box() == Word.ConvertSuccess);
+		Assert.Equal("50", converter.TicketCountText.text);
+		Assert.Equal(gold + 10000, player.Gold);
+	}
+
+	[Fact]
+	public void TooFewTicketsForPhoneCreditAreRefusedOnThePage()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowConverter");
+		game.Do("click Shop.OnShopBarClick 2");
+		game.Until(() => TestGame.Live<ConverterItem>() != null);
+		var converter = TestGame.Live<Shop>().ConvertPanl.GetComponent<Converter>();
+		converter.ItemsContainer.GetChild(2).GetComponent<ConverterItem>().OnClick();
+		Assert.Equal(Word.TicketIsNotEnough, Box());
+		Assert.Equal(150, player.Tickets);
+	}
+
+	[Fact]
+	public void M44_PickAPresetAvatar()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnChangeHeaderButtonClicked");
+		game.Do("click HeaderPickWay.OnSystemHeaderClicked");
+		game.Until(() => TestGame.Live<HeaderItem>() != null);
+		game.Do("click HeaderItem.OnClick");
+		string url = ConfigManager.GameConfig.HeaderURLs[9];
+		game.Until(() => player.Avatar == url);
+		game.Until(() => Global.Instance.PlayerInfo.avatar == url);
+	}
+
+	/// <summary>Opens the phone binding from the profile and types the phone number.</summary>
+	static void PhoneForm(TestGame game, string phone)
+	{
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnBindPhoneNoClick");
+		game.Until(() => TestGame.Live<RegisterAccount>() != null);
+		game.Do("type RegisterAccount.PhoneNoText " + phone);
+		game.Do("click RegisterAccount.OnClickgetPLCButton");
+		game.Until(() => TestGame.Live<ImageAuthenCode>() != null);
+		// The captcha's digits, as the player reads them off the images.
+		string digits = string.Concat(TestGame.Live<ImageAuthenCode>().NumberImages.Select(i => i.sprite.name.Substring("NumberSprites".Length)));
+		game.Do("type ImageAuthenCode.InputText " + digits);
+		game.Do("click ImageAuthenCode.OnOKButtonClciked");
+		game.Until(() => TestGame.Server.SmsCodes.ContainsKey(phone));
+	}
+
+	[Fact]
+	public void M46_D4_BindAPhoneWithTheSmsCode()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		string phone = "139" + player.Uid.ToString("D8");
+		PhoneForm(game, phone);
+		game.Do("type RegisterAccount.AuthenCodeText " + TestGame.Server.SmsCodes[phone]);
+		game.Do("click RegisterAccount.OnOKButtonClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.AuthenCompleted, Box());
+		Assert.Equal(phone, player.Phone);
+	}
+
+	[Fact]
+	public void AWrongSmsCodeIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		string phone = "137" + player.Uid.ToString("D8");
+		PhoneForm(game, phone);
+		game.Do("type RegisterAccount.AuthenCodeText 0");
+		game.Do("click RegisterAccount.OnOKButtonClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.PHONE_CODE_AUTH_FAIL, Box());
+		Assert.Equal("", player.Phone);
+	}
+
+	[Fact]
+	public void AWrongCaptchaAsksForNoSmsCode()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnBindPhoneNoClick");
+		game.Do("type RegisterAccount.PhoneNoText 13600000001");
+		game.Do("click RegisterAccount.OnClickgetPLCButton");
+		game.Do("type ImageAuthenCode.InputText x");
+		game.Do("click ImageAuthenCode.OnOKButtonClciked");
+		Assert.Equal(Word.ConfirmCodeError, Box());
+		Assert.False(TestGame.Server.SmsCodes.ContainsKey("13600000001"));
+	}
+
+	[Fact]
+	public void M48_BindTheGuestToAnAccount()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		string name = "fisher" + player.Uid;
+		game.Do("click MainPageControler.ShowBindAccount");
+		game.Do("type BindAccount.NickNameText " + name);
+		game.Do("type BindAccount.PasswordText secret1");
+		game.Do("type BindAccount.ConfirmText secret1");
+		game.Do("type BindAccount.PhoneNoText 13800000000");
+		game.Do("click BindAccount.OnOKButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>().NickText.text == name);
+		Assert.Equal(name, player.Account);
+		Assert.Equal("secret1", player.Password);
+	}
+
+	[Fact]
+	public void D6_ShareIsCancelledByTheShareServiceAndGrantsNothing()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowMainpageShare");
+		game.Until(() => TestGame.Live<ShareWay>() != null && TestGame.Live<ShareWay>().notice.text != "");
+		game.Do("click ShareWay.OnSeletedShareWay 1");
+		game.Do("wait 1");
+		Assert.Null(TestGame.Live<ShareWay>());
+		Assert.False(player.Shared);
+		Assert.Null(Box());
 	}
 }

@@ -8,7 +8,7 @@ namespace GameServer
     public partial class Player
     {
         /// <summary>Exchange tickets (item of the exchange page).</summary>
-        public int Tickets = 100;
+        public int Tickets = 150;
         public string RealName = "";
         public string IdCard = "";
         public HashSet<string> UsedCdks = new HashSet<string>();
@@ -20,8 +20,8 @@ namespace GameServer
         /// <summary>CDK codes the stand-in knows: code → gold.</summary>
         public static readonly Dictionary<string, long> Cdks = new Dictionary<string, long> { ["GIFT2024"] = 20000, ["WELCOME"] = 5000 };
 
-        /// <summary>Exchange page: id, type (0 items, 1 props, 2 phone credit), name, count, need (tickets).</summary>
-        static readonly object[,] Exchanges = { { 1, 0, "gold", 10000, 10 }, { 2, 0, "diamond", 10, 20 }, { 3, 2, "phone credit", 10, 100 } };
+        /// <summary>Exchange page: id, type (0 gold or diamonds, 2 phone credit), name, count (the page shows it in yuan), need (tickets, count × 100 as the page reads it).</summary>
+        static readonly object[,] Exchanges = { { 1, 0, "gold", 1, 100 }, { 2, 0, "diamond", 2, 200 }, { 3, 2, "phone credit", 10, 1000 } };
 
         static JObject Info(Session s)
         {
@@ -154,9 +154,9 @@ namespace GameServer
                     return Json.Error(5008);
                 p.Tickets -= (int)Exchanges[i, 4];
                 if (id == 1)
-                    p.Gold += (int)Exchanges[i, 3];
+                    p.Gold += 10000;
                 else if (id == 2)
-                    p.Jewels += (int)Exchanges[i, 3];
+                    p.Jewels += 20;
                 var bag = new JArray(p.Bag.Select(b => new JObject { ["id"] = b.Key, ["count"] = b.Value }));
                 s.PushCommand("onExchangeItem", new JObject { ["money"] = p.Gold, ["jewel"] = p.Jewels, ["itemCount"] = p.Tickets, ["bag"] = bag });
                 return null;
