@@ -473,4 +473,15 @@ public class LobbyTwoTests
 		Assert.False(player.Shared);
 		Assert.Null(Box());
 	}
+
+	[Fact]
+	public void D5_TheAntiAddictionNoticeLeadsToRealName()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnAddictionButtonClicked");
+		game.Do("click Addiction.OnGoButtonClicked");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		Assert.Null(TestGame.Live<Addiction>());
+	}
 }
