@@ -15,6 +15,7 @@ namespace Start
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)),
 				GameStart.Root("PayOrderChecker", typeof(PayOrderChecker)),
 				GameStart.Root("GlobalNewsController", typeof(GlobalNewsController)));
+			LobbyEntry.Prepare(roots);
 			LobbyTwoPrefabs.Prepare();
 			return roots;
 		}

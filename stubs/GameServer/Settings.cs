@@ -18,8 +18,27 @@ namespace GameServer
         public string SignKey = "stand-in";
         /// <summary>Milliseconds the client waits before it may ask for another SMS code.</summary>
         public int SmsTimerMs = 60000;
+        /// <summary>The version check answers that a newer version exists (at UpdateUrl); ForceUpdate makes it compulsory.</summary>
+        public bool UpdateAvailable;
+        public bool ForceUpdate;
+        public string UpdateUrl = "http://127.0.0.1/fish.apk";
         public long StartGold = 10000;
         public long StartJewels = 100;
+        /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
+        public int MiniEnterVip = 0;
+        /// <summary>Bull fight: milliseconds of the betting phase and of the settlement and rest that follow.</summary>
+        public int BullBetMs = 8000;
+        public int BullRestMs = 8000;
+        /// <summary>Bull fight: least gold to take a seat, to bring to the banker's chair, and the stake of a follower.</summary>
+        public long BullSeatMoney = 5000;
+        public long BullBankerMin = 5000;
+        public long BullFollowMoney = 1000;
+        /// <summary>Lottery: milliseconds between draws, gold a multiplier costs (the page on opening reckons 20000; 1000 lets a new guest play), and what a winning one pays.</summary>
+        public int LotteryRoundMs = 20000;
+        public long LotteryUnit = 1000;
+        public int LotteryOdds = 5;
+        /// <summary>Water slot: a spin that wins this many stakes or more goes into the big-win history.</summary>
+        public int WaterBigWin = 20;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
