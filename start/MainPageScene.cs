@@ -16,6 +16,7 @@ namespace Start
 				GameStart.Root("PayOrderChecker", typeof(PayOrderChecker)),
 				GameStart.Root("GlobalNewsController", typeof(GlobalNewsController)));
 			LobbyEntry.Prepare(roots);
+			LobbyOneDialogs.Prepare();
 			LobbyTwoPrefabs.Prepare();
 			return roots;
 		}

@@ -53,7 +53,7 @@ namespace GameServer
                 ["cash"] = 0,
                 ["cannon"] = Cannon,
                 ["energy"] = Energy,
-                ["miniMask"] = 15,
+                ["miniMask"] = 79, // 15 and bit 6 (GameConfig.SendGiftOffset), which opens the gift pawn shop
                 ["isNoble"] = IsNoble,
                 ["needNobleReward"] = NeedNobleReward,
                 ["isAutoFire"] = false,
