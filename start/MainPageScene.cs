@@ -17,6 +17,7 @@ namespace Start
 				GameStart.Root("GlobalNewsController", typeof(GlobalNewsController)));
 			LobbyEntry.Prepare(roots);
 			LobbyOneDialogs.Prepare();
+			LobbyTwoPrefabs.Prepare();
 			return roots;
 		}
 	}
