@@ -20,6 +20,12 @@ namespace GameServer
         public int SmsTimerMs = 60000;
         public long StartGold = 10000;
         public long StartJewels = 100;
+        /// <summary>Length of a PVP arena round in seconds.</summary>
+        public int PvpRoundSeconds = 120;
+        /// <summary>Room id and arena type of the grand competition (the client's GrandPVPType).</summary>
+        public int GrandPVPType = 5;
+        /// <summary>Bullets of a grand-competition round.</summary>
+        public long RankBullets = 300;
         /// <summary>Folder of the server's data files (CDN texts under cdn/).</summary>
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
     }
