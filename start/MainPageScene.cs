@@ -9,9 +9,10 @@ namespace Start
 	{
 		public static List<GameObject> Build()
 		{
-			return GameStart.Roots(
-				GameStart.Root("Main Camera", typeof(Camera), typeof(MainPageControler)),
-				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
+			var main = GameStart.Root("Main Camera", typeof(Camera), typeof(MainPageControler));
+			var dialogs = GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory));
+			ArenaPrefabs.Lobby(main == null ? null : main.GetComponent<MainPageControler>(), dialogs == null ? null : dialogs.GetComponent<SpawnPool>());
+			return GameStart.Roots(main, dialogs,
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)),
 				GameStart.Root("PayOrderChecker", typeof(PayOrderChecker)),
 				GameStart.Root("GlobalNewsController", typeof(GlobalNewsController)));
