@@ -323,6 +323,7 @@ namespace UnityEngine
                 if (go == null) go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
             }
             finally { assetScope--; }
+            go.activeSelfValue = true; // saved active as Unity saves prefabs (a factory may build it inactive); the asset flag keeps it dead, its clones come alive
             if (!go.asset) { go.asset = true; RefreshTree(go); }
             return prefabs[path] = go;
         }

@@ -1,0 +1,287 @@
+// Arena, grand competition and sign-up jobs (M6–M13, P1–P3) through the live scenes against the server stand-in.
+using System;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using GameServer;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+public class ArenaTests
+{
+	/// <summary>A second player on his own connection, as a second client would be.</summary>
+	sealed class OtherClient : IDisposable
+	{
+		readonly TcpClient _tcp = new TcpClient();
+		public readonly GameServer.Player Player;
+
+		public OtherClient()
+		{
+			lock (TestGame.Server.Lock)
+			{
+				Player = TestGame.Server.Players.Create("", "", "rival" + Guid.NewGuid().ToString("N").Substring(0, 6), TestGame.Server.Settings);
+				TestGame.Server.Players.NewToken(Player);
+			}
+			_tcp.Connect("127.0.0.1", TestGame.Server.TcpPort);
+			Request("connector.entryHandler.enter", new JObject { ["token"] = Player.Token });
+		}
+
+		/// <summary>Sends a request and reads frames until its reply (pushes are skipped).</summary>
+		public JObject Request(string route, JObject body)
+		{
+			var frame = Encoding.UTF8.GetBytes(new JObject { ["id"] = 1, ["route"] = route, ["body"] = body }.ToString());
+			var stream = _tcp.GetStream();
+			stream.Write(new[] { (byte)(frame.Length >> 24), (byte)(frame.Length >> 16), (byte)(frame.Length >> 8), (byte)frame.Length }, 0, 4);
+			stream.Write(frame, 0, frame.Length);
+			while (true)
+			{
+				var head = Read(4);
+				var reply = JObject.Parse(Encoding.UTF8.GetString(Read((head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3])));
+				if ((long)reply["id"] == 1)
+					return (JObject)reply["body"];
+			}
+		}
+
+		byte[] Read(int n)
+		{
+			var b = new byte[n];
+			for (int read = 0; read < n;)
+				read += _tcp.GetStream().Read(b, read, n - read);
+			return b;
+		}
+
+		public void Dispose() { _tcp.Close(); }
+	}
+
+	/// <summary>A new guest in the lobby with no arena choice left from an earlier game.</summary>
+	static GameServer.Player Lobby(TestGame game)
+	{
+		Global.Instance.SelectedPVPConfig = null;
+		Global.Instance.PrivateRoomConfig = null;
+		Global.Instance.EnterPrivateRoomTableID = null;
+		// The lobby may show the last game's player until this one has entered the world.
+		Global.Instance.UID = 0;
+		var me = game.EnterLobby();
+		game.Until(() => TestGame.Server.SessionOf(me.Uid) != null);
+		game.Do("wait 0.3");
+		return me;
+	}
+
+	static void SignUpScene(TestGame game)
+	{
+		// GameLoading's end for an arena entry: the sign-up scene.
+		SceneControler.Go2PVPSignUP();
+		game.Until(() => TestGame.Live<SignUp>() != null);
+	}
+
+	[Fact]
+	public void M6_ArenaPageShowsEachEntrysOpeningTime()
+	{
+		using var game = new TestGame();
+		Lobby(game);
+		game.Do("click MainPageControler.OnClickCompetitive");
+		var lobby = TestGame.Live<MainPageControler>();
+		game.Until(() => lobby.CompetitiveEnterItems[2].OpenTimeText.text != "");
+		Assert.Equal("00:00-23:59", lobby.CompetitiveEnterItems[0].OpenTimeText.text);
+		Assert.True(lobby.CompetitiveEnterItems[1].CheckCanEnter());
+	}
+
+	[Fact]
+	public void M7_QuickMatchPicksTheBestOpenRoomAndSignsUp()
+	{
+		using var game = new TestGame();
+		Lobby(game);
+		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnClickQuicklyCompetitive");
+		game.Until(() => TestGame.Live<Competitive>() != null);
+		var dialog = TestGame.Live<Competitive>();
+		game.Until(() => dialog.EntranceNameText.text != "");
+		Assert.Equal("Middle", dialog.EntranceNameText.text);
+		Assert.Equal("1000", dialog.EntranceFeeText.text);
+		game.Do("click Competitive.OnEnterButtonClick");
+		Assert.Equal(2, Global.Instance.SelectedPVPConfig.id);
+	}
+
+	[Fact]
+	public void M8_PKMatchNeedsVipOneAndThenSignsUpForTwoPlayers()
+	{
+		using var game = new TestGame();
+		Lobby(game);
+		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnPKEntranceButtonClick");
+		game.Until(() => TestGame.Live<PKEntrance>() != null && TestGame.Live<PKEntrance>().EnterFeeTexts[0].text != "");
+		game.Do("click PKEntrance.OnJoinInButtonClick 0");
+		Assert.Equal(Word.VIP_TOO_LOW, TestGame.Live<MessageBox>().MessageText.text);
+		Assert.Null(Global.Instance.SelectedPVPConfig);
+
+		Global.Instance.PlayerInfo.vip_level = 1;
+		game.Do("click PKEntrance.OnJoinInButtonClick 0");
+		Assert.Equal(2, Global.Instance.SelectedPVPConfig.count);
+		Assert.Equal(1, Global.Instance.SelectedPVPConfig.room);
+	}
+
+	[Fact]
+	public void M9_P2_CreateAPrivateRoomAndStartItWhenASecondPlayerJoins()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		game.Do("click MainPageControler.OnPrivateRoomClicked");
+		game.Until(() => TestGame.Live<PrivateRoom>() != null);
+		var dialog = TestGame.Live<PrivateRoom>();
+		dialog.RoomTypeToggle[1].isOn = true;
+		dialog.EnterFeeToggle[0].isOn = true;
+		game.Do("click PrivateRoom.OnCreateButtonClicked");
+		game.Until(() => Global.Instance.PrivateRoomConfig != null);
+		string number = Global.Instance.PrivateRoomConfig.tableId;
+		Assert.Equal(2, ArenaRoutes.Rooms[number].Count);
+
+		SignUpScene(game);
+		game.Until(() => TestGame.Live<PrivateRoomWaiting>() != null);
+		var waiting = TestGame.Live<PrivateRoomWaiting>();
+		Assert.Equal(number, waiting.RoomNumberText.text);
+		Assert.Equal(me.Nickname, waiting.RoomMasterText.text);
+		Assert.False(waiting.StartButton.activeSelf);
+
+		using var rival = new OtherClient();
+		Assert.False((bool)rival.Request("connector.entryPvPTableHandler.enterPrivate", new JObject { ["tableId"] = number })["error"]);
+		game.Until(() => waiting.StartButton.activeSelf);
+		Assert.Equal(rival.Player.Nickname, waiting.WaitingItems[1].NickNameText.text);
+		game.Do("click PrivateRoomWaiting.OnStartGameButtonClicked");
+		game.Until(() => SceneControler.CurrentPage == SceneControler.PageEnum.PVPGame);
+		Assert.Equal(2, ((S_Table)Global.Instance.Context).role.Count);
+		Assert.Equal(0, me.Gold);
+	}
+
+	[Fact]
+	public void M10_JoinAPrivateRoomByItsNumber()
+	{
+		using var game = new TestGame();
+		Lobby(game);
+		using var host = new OtherClient();
+		string number = (string)host.Request("connector.entryPrivateHandler.enter", new JObject { ["count"] = 4, ["money"] = 0, ["type"] = 4 })["tableId"];
+		game.Do("click MainPageControler.OnPrivateRoomClicked");
+		game.Until(() => TestGame.Live<PrivateRoom>() != null);
+		foreach (char digit in number)
+			game.Do("click PrivateRoom.OnNumberButtonClicked " + digit);
+		game.Do("click PrivateRoom.OnOKButtonClicked");
+		game.Until(() => Global.Instance.EnterPrivateRoomTableID == number);
+
+		SignUpScene(game);
+		game.Until(() => TestGame.Live<PrivateRoomWaiting>() != null && TestGame.Live<PrivateRoomWaiting>().RoomMasterText.text == host.Player.Nickname);
+		Assert.Equal(2, ArenaRoutes.Rooms[number].Players.Count);
+	}
+
+	[Fact]
+	public void M10_AnUnknownRoomNumberIsRefused()
+	{
+		using var game = new TestGame();
+		Lobby(game);
+		game.Do("click MainPageControler.OnPrivateRoomClicked");
+		game.Until(() => TestGame.Live<PrivateRoom>() != null);
+		game.Do("click PrivateRoom.OnNumberButtonClicked 0").Do("click PrivateRoom.OnOKButtonClicked");
+		game.Until(() => TestGame.Live<MessageBox>() != null);
+		Assert.Equal(Word.FA_HAVE_NO_PRIVATE_ROOM, TestGame.Live<MessageBox>().MessageText.text);
+		Assert.Null(Global.Instance.EnterPrivateRoomTableID);
+	}
+
+	[Fact]
+	public void M9_APrivateRoomWhoseFeeIsAboveTheGoldIsRefused()
+	{
+		using var game = new TestGame();
+		Lobby(game);
+		game.Do("click MainPageControler.OnPrivateRoomClicked");
+		game.Until(() => TestGame.Live<PrivateRoom>() != null);
+		TestGame.Live<PrivateRoom>().RoomTypeToggle[0].isOn = true;
+		TestGame.Live<PrivateRoom>().EnterFeeToggle[1].isOn = true;
+		game.Do("click PrivateRoom.OnCreateButtonClicked");
+		game.Until(() => TestGame.Live<MessageBox>() != null);
+		Assert.Equal(Word.TooPoorOnGold, TestGame.Live<MessageBox>().MessageText.text);
+	}
+
+	[Fact]
+	public void M11_GrandCompetitionPageOffersAFreeChallengeThenEnters()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.ShowGrandCompetitive");
+		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
+		var page = TestGame.Live<GrandCompetitive>();
+		Assert.Equal(Word.GrandCompetitiveChallengeFree, page.StartButtonNormalText.text);
+		Assert.Equal("Neptune", page.WeekTop.NickNameText.text);
+		game.Do("click GrandCompetitive.OnChallengeButtonClicked");
+		Assert.Equal(5, ((GameContext)Global.Instance.Context).RoomType);
+	}
+
+	[Fact]
+	public void M12_GrandCompetitionRankingsListPastChampionsAndDays()
+	{
+		using var game = new TestGame();
+		Lobby(game);
+		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.ShowGrandCompetitive");
+		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
+		game.Do("click GrandCompetitive.OnClickFamous").Do("click GrandCompetitiveFamous.OnTabButtonClicked 1");
+		game.Until(() => TestGame.Live<GrandCompetitiveFamousItem>() != null);
+		Assert.Contains("Marlin", game.Show("GrandCompetitiveFamous"));
+		game.Do("click GrandCompetitiveFamous.Close");
+		game.Until(() => TestGame.Live<GrandCompetitive>() != null);
+		game.Do("click GrandCompetitive.OnClickDaily");
+		game.Until(() => TestGame.Live<GrandCompetitiveDailyRankItem>() != null);
+		Assert.Contains("Coral", game.Show("GrandCompetitiveDailyRank"));
+	}
+
+	[Fact]
+	public void M13_ClaimTheGrandCompetitionRankRewardOnce()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		long gold = me.Gold;
+		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.ShowGrandCompetitive");
+		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
+		game.Do("click GrandCompetitive.OnClickReward");
+		game.Until(() => TestGame.Live<GrandCompetitiveRewardItem>() != null);
+		Assert.Equal(Word.GetRewared, TestGame.Live<GrandCompetitiveRewardItem>().ButtonText.text);
+		game.Do("click GrandCompetitiveRewardItem.OnReceiveButtonClicked");
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		game.Until(() => TestGame.Live<GrandCompetitiveRewardItem>().ButtonText.text == Word.AlreadGetReward);
+		Assert.Equal(gold + 2000, me.Gold);
+		Assert.False(TestGame.Live<GrandCompetitiveRewardItem>().RecieveButton.interactable);
+	}
+
+	[Fact]
+	public void P1_SignUpWaitsInTheQueueUntilItIsFull()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnClickQuicklyCompetitive");
+		game.Until(() => TestGame.Live<Competitive>() != null && TestGame.Live<Competitive>().EntranceNameText.text != "");
+		game.Do("click Competitive.OnRoomTypeSelectedChanged 0").Do("click Competitive.OnEnterButtonClick");
+		SignUpScene(game);
+		var signUp = TestGame.Live<SignUp>();
+		game.Until(() => signUp.PeopleNumberText.text == "1");
+		Assert.Equal("X2万", signUp.RewardTexts[0].text);
+
+		var rivals = Enumerable.Range(0, 3).Select(_ => new OtherClient()).ToList();
+		rivals[0].Request("connector.entryPvPTableHandler.enter", new JObject { ["level"] = 1 });
+		game.Until(() => signUp.PeopleNumberText.text == "2");
+		rivals[1].Request("connector.entryPvPTableHandler.enter", new JObject { ["level"] = 1 });
+		rivals[2].Request("connector.entryPvPTableHandler.enter", new JObject { ["level"] = 1 });
+		game.Until(() => SceneControler.CurrentPage == SceneControler.PageEnum.PVPGame);
+		Assert.Equal(4, ((S_Table)Global.Instance.Context).role.Count);
+		Assert.Same(me.Arena, rivals[2].Player.Arena);
+		rivals.ForEach(r => r.Dispose());
+	}
+
+	[Fact]
+	public void P3_CancelTheSignUpLeavesTheQueue()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnClickQuicklyCompetitive");
+		game.Until(() => TestGame.Live<Competitive>() != null && TestGame.Live<Competitive>().EntranceNameText.text != "");
+		game.Do("click Competitive.OnEnterButtonClick");
+		SignUpScene(game);
+		game.Until(() => me.Arena != null);
+		game.Do("click SignUp.OnCloseButtonClick");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+		Assert.Null(me.Arena);
+		Assert.False(ArenaRoutes.Queues.ContainsKey(2));
+	}
+}
