@@ -7,8 +7,23 @@ using GameServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-public class ArenaTests
+public class ArenaTests : IDisposable
 {
+	/// <summary>No arena choice or player is left for the next test (the lobby would show the last one's).</summary>
+	public void Dispose()
+	{
+		Clear();
+	}
+
+	static void Clear()
+	{
+		Global.Instance.SelectedPVPConfig = null;
+		Global.Instance.PrivateRoomConfig = null;
+		Global.Instance.EnterPrivateRoomTableID = null;
+		Global.Instance.UID = 0;
+		Global.Instance.PlayerInfo = new S_Player { nickname = "" };
+	}
+
 	/// <summary>A second player on his own connection, as a second client would be.</summary>
 	sealed class OtherClient : IDisposable
 	{
@@ -56,20 +71,25 @@ public class ArenaTests
 	/// <summary>A new guest in the lobby with no arena choice left from an earlier game.</summary>
 	static GameServer.Player Lobby(TestGame game)
 	{
-		Global.Instance.SelectedPVPConfig = null;
-		Global.Instance.PrivateRoomConfig = null;
-		Global.Instance.EnterPrivateRoomTableID = null;
-		// The lobby may show the last game's player until this one has entered the world.
-		Global.Instance.UID = 0;
+		Clear();
 		var me = game.EnterLobby();
 		game.Until(() => TestGame.Server.SessionOf(me.Uid) != null);
 		game.Do("wait 0.3");
 		return me;
 	}
 
+	/// <summary>The arena page, once its entries know their opening times.</summary>
+	static TestGame ArenaPage(TestGame game)
+	{
+		game.Do("click MainPageControler.OnClickCompetitive");
+		game.Until(() => TestGame.Live<MainPageControler>().CompetitiveEnterItems[2].CheckCanEnter());
+		return game;
+	}
+
 	static void SignUpScene(TestGame game)
 	{
-		// GameLoading's end for an arena entry: the sign-up scene.
+		// GameLoading's end for an arena entry: the sign-up scene (once the lobby's load of GameLoading has run).
+		game.Do("wait 0.5");
 		SceneControler.Go2PVPSignUP();
 		game.Until(() => TestGame.Live<SignUp>() != null);
 	}
@@ -91,7 +111,7 @@ public class ArenaTests
 	{
 		using var game = new TestGame();
 		Lobby(game);
-		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnClickQuicklyCompetitive");
+		ArenaPage(game).Do("click MainPageControler.OnClickQuicklyCompetitive");
 		game.Until(() => TestGame.Live<Competitive>() != null);
 		var dialog = TestGame.Live<Competitive>();
 		game.Until(() => dialog.EntranceNameText.text != "");
@@ -106,7 +126,7 @@ public class ArenaTests
 	{
 		using var game = new TestGame();
 		Lobby(game);
-		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnPKEntranceButtonClick");
+		ArenaPage(game).Do("click MainPageControler.OnPKEntranceButtonClick");
 		game.Until(() => TestGame.Live<PKEntrance>() != null && TestGame.Live<PKEntrance>().EnterFeeTexts[0].text != "");
 		game.Do("click PKEntrance.OnJoinInButtonClick 0");
 		Assert.Equal(Word.VIP_TOO_LOW, TestGame.Live<MessageBox>().MessageText.text);
@@ -201,7 +221,7 @@ public class ArenaTests
 	{
 		using var game = new TestGame();
 		var me = Lobby(game);
-		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.ShowGrandCompetitive");
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
 		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
 		var page = TestGame.Live<GrandCompetitive>();
 		Assert.Equal(Word.GrandCompetitiveChallengeFree, page.StartButtonNormalText.text);
@@ -215,7 +235,7 @@ public class ArenaTests
 	{
 		using var game = new TestGame();
 		Lobby(game);
-		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.ShowGrandCompetitive");
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
 		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
 		game.Do("click GrandCompetitive.OnClickFamous").Do("click GrandCompetitiveFamous.OnTabButtonClicked 1");
 		game.Until(() => TestGame.Live<GrandCompetitiveFamousItem>() != null);
@@ -233,7 +253,7 @@ public class ArenaTests
 		using var game = new TestGame();
 		var me = Lobby(game);
 		long gold = me.Gold;
-		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.ShowGrandCompetitive");
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
 		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
 		game.Do("click GrandCompetitive.OnClickReward");
 		game.Until(() => TestGame.Live<GrandCompetitiveRewardItem>() != null);
@@ -250,12 +270,13 @@ public class ArenaTests
 	{
 		using var game = new TestGame();
 		var me = Lobby(game);
-		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnClickQuicklyCompetitive");
+		ArenaPage(game).Do("click MainPageControler.OnClickQuicklyCompetitive");
 		game.Until(() => TestGame.Live<Competitive>() != null && TestGame.Live<Competitive>().EntranceNameText.text != "");
 		game.Do("click Competitive.OnRoomTypeSelectedChanged 0").Do("click Competitive.OnEnterButtonClick");
 		SignUpScene(game);
 		var signUp = TestGame.Live<SignUp>();
-		game.Until(() => signUp.PeopleNumberText.text == "1");
+		game.Until(() => signUp.RewardTexts[0].text != "");
+		Assert.Equal("1", signUp.PeopleNumberText.text);
 		Assert.Equal("X2万", signUp.RewardTexts[0].text);
 
 		var rivals = Enumerable.Range(0, 3).Select(_ => new OtherClient()).ToList();
@@ -274,7 +295,7 @@ public class ArenaTests
 	{
 		using var game = new TestGame();
 		var me = Lobby(game);
-		game.Do("click MainPageControler.OnClickCompetitive").Do("wait 0.5").Do("click MainPageControler.OnClickQuicklyCompetitive");
+		ArenaPage(game).Do("click MainPageControler.OnClickQuicklyCompetitive");
 		game.Until(() => TestGame.Live<Competitive>() != null && TestGame.Live<Competitive>().EntranceNameText.text != "");
 		game.Do("click Competitive.OnEnterButtonClick");
 		SignUpScene(game);
