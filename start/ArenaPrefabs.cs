@@ -26,8 +26,11 @@ namespace Start
 		}
 
 		/// <summary>The lobby's arena entries (quick, grand competition, PK) and its arena dialogs.</summary>
-		public static void Lobby(MainPageControler main, SpawnPool pool)
+		public static void Lobby(List<GameObject> roots)
 		{
+			var main = roots.Count > 0 ? roots[0].GetComponent<MainPageControler>() : null;
+			var dialogs = roots.Find(r => r.GetComponent<DialogFactory>() != null);
+			var pool = dialogs == null ? null : dialogs.GetComponent<SpawnPool>();
 			if (main != null)
 				GameStart.Size(main, "CompetitiveEnterItems", 3);
 			if (pool == null)

@@ -9,13 +9,15 @@ namespace Start
 	{
 		public static List<GameObject> Build()
 		{
-			var main = GameStart.Root("Main Camera", typeof(Camera), typeof(MainPageControler));
-			var dialogs = GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory));
-			ArenaPrefabs.Lobby(main == null ? null : main.GetComponent<MainPageControler>(), dialogs == null ? null : dialogs.GetComponent<SpawnPool>());
-			return GameStart.Roots(main, dialogs,
+			var roots = GameStart.Roots(
+				GameStart.Root("Main Camera", typeof(Camera), typeof(MainPageControler)),
+				GameStart.Root("DialogFactory", typeof(SpawnPool), typeof(DialogFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)),
 				GameStart.Root("PayOrderChecker", typeof(PayOrderChecker)),
 				GameStart.Root("GlobalNewsController", typeof(GlobalNewsController)));
+			LobbyEntry.Prepare(roots);
+			ArenaPrefabs.Lobby(roots);
+			return roots;
 		}
 	}
 }
