@@ -88,10 +88,8 @@ public class ArenaTests : IDisposable
 
 	static void SignUpScene(TestGame game)
 	{
-		// GameLoading's end for an arena entry: the sign-up scene (once the lobby's load of GameLoading has run).
-		game.Do("wait 0.5");
-		SceneControler.Go2PVPSignUP();
-		game.Until(() => TestGame.Live<SignUp>() != null);
+		// GameLoading warms the fish pool, then goes on to the sign-up scene.
+		game.Until(() => TestGame.Live<SignUp>() != null, 20);
 	}
 
 	[Fact]
