@@ -18,6 +18,7 @@ namespace Start
 			LobbyEntry.Prepare(roots);
 			LobbyOneDialogs.Prepare();
 			LobbyTwoPrefabs.Prepare();
+			ArenaPrefabs.Lobby(roots);
 			return roots;
 		}
 	}

@@ -33,6 +33,12 @@ namespace GameServer
         public int RedPacketShares = 5;
         /// <summary>Seconds from the first look at the tomorrow gift (and from each claim) until it may be claimed (M27).</summary>
         public double TomorrowGiftSeconds = 30;
+        /// <summary>Length of a PVP arena round in seconds.</summary>
+        public int PvpRoundSeconds = 120;
+        /// <summary>Room id and arena type of the grand competition (the client's GrandPVPType).</summary>
+        public int GrandPVPType = 5;
+        /// <summary>Bullets of a grand-competition round.</summary>
+        public long RankBullets = 300;
         /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
         public int MiniEnterVip = 0;
         /// <summary>Slot machine (miniShake): betting and balance phases (ms), least money to queue as banker.</summary>
