@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -42,7 +41,7 @@ public static class VisualTreeHelper
         {
             return null;
         }
-        T self = parent.GetComponents<T>().FirstOrDefault();
+        T self = parent.GetComponent<T>();
         if (self != null)
         {
             return self;

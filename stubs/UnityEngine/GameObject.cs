@@ -108,14 +108,9 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return default;
-            var own = GetComponents<T>().FirstOrDefault(); // a search finds, it doesn't add
-            if (own != null) return own;
-            foreach (var child in transformValue.children)
-            {
-                var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
-                if (found != null) return found;
-            }
-            return default;
+            // The tree is searched first; a stand-in object that holds none in its tree gets one itself.
+            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            return found != null ? found : GetComponent<T>();
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -137,7 +132,8 @@ namespace UnityEngine
                 var c = t.gameObject.GetComponents<T>().FirstOrDefault();
                 if (c != null) return c;
             }
-            return default;
+            // None up the tree: a stand-in root gets one, as a scene holds its canvas at the top.
+            return transformValue.root.gameObject.GetComponent<T>();
         }
 
         public bool CompareTag(string tag) => this.tag == tag;
