@@ -105,7 +105,7 @@ public static class VisualTreeHelper
         Transform current = child == null ? null : child.parent;
         while (current != null)
         {
-            T found = current.GetComponent<T>();
+            T found = current.GetComponentInParent<T>();
             if (found != null)
             {
                 return found;

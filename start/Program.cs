@@ -214,7 +214,11 @@ public static class GameStart
 		if (type == typeof(GameObject))
 			return Find(arg);
 		if (typeof(Component).IsAssignableFrom(type))
-			return FindComponent(arg);
+		{
+			// An object's name (Doors1) picks that one; a class name picks the live one of the class.
+			var named = GameObject.Find(arg);
+			return named != null && named.GetComponent(type) != null ? named.GetComponent(type) : FindComponent(arg);
+		}
 		return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
@@ -253,7 +257,7 @@ public static class GameStart
 		}
 		Directory.CreateDirectory(saved);
 		Setup(data, saved, gate);
-		Player.SleepMs = 10;
+		Player.SleepMs = 33; // about real time: the server's rounds run on real time
 		UnityEngine.SceneManagement.SceneManager.LoadScene(0);
 
 		// Typed commands arrive on their own thread; the frames go on while none is waiting.

@@ -15,7 +15,7 @@ namespace GameServer
         public string Token;
         public string Nickname;
         public string Phone = "";
-        public string Avatar = "0";
+        public string Avatar = "http://media-bucket.example/header/header1.png";
         public int Sex = 1;
         public long Gold;
         public long Jewels;
@@ -53,7 +53,7 @@ namespace GameServer
                 ["cash"] = 0,
                 ["cannon"] = Cannon,
                 ["energy"] = Energy,
-                ["miniMask"] = 143, // 15 and bit 7 (GameConfig.ChatOffset), which opens the table chat
+                ["miniMask"] = 207, // 15, bit 6 (GameConfig.SendGiftOffset: the gift pawn shop) and bit 7 (GameConfig.ChatOffset: the table chat)
                 ["isNoble"] = IsNoble,
                 ["needNobleReward"] = NeedNobleReward,
                 ["isAutoFire"] = false,
@@ -72,7 +72,7 @@ namespace GameServer
                 ["accountCancelFlag"] = false,
                 ["payAuthFlag"] = false,
                 ["avatarFlag"] = false,
-                ["newAuthPlayer"] = false,
+                ["newAuthPlayer"] = RealName != "",
                 ["authPhoneNO"] = Phone,
             };
         }

@@ -1,5 +1,6 @@
 // Engine stand-in: GameObject (components, activity, Find, SendMessage).
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -107,14 +108,9 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return default;
-            var own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (var child in transformValue.children)
-            {
-                var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
-                if (found != null) return found;
-            }
-            return default;
+            // The tree is searched first; a stand-in object that holds none in its tree gets one itself.
+            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            return found != null ? found : GetComponent<T>();
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -133,10 +129,11 @@ namespace UnityEngine
         {
             for (var t = transformValue; t != null; t = t.parentValue)
             {
-                var c = t.gameObject.GetComponent<T>();
+                var c = t.gameObject.GetComponents<T>().FirstOrDefault();
                 if (c != null) return c;
             }
-            return default;
+            // None up the tree: a stand-in root gets one, as a scene holds its canvas at the top.
+            return transformValue.root.gameObject.GetComponent<T>();
         }
 
         public bool CompareTag(string tag) => this.tag == tag;

@@ -1,0 +1,487 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LobbyTwoTests
+{
+	static T[] All<T>() where T : Component
+	{
+		return Object.FindObjectsOfType(typeof(T)).OfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+	}
+
+	/// <summary>A new guest in the lobby, once the lobby's entry requests are answered.</summary>
+	static GameServer.Player Enter(TestGame game)
+	{
+		var player = game.EnterLobby();
+		game.Do("wait 1");
+		return player;
+	}
+
+	/// <summary>Real-name by the ID-card form; the profile opens only afterwards.</summary>
+	static void RealName(TestGame game)
+	{
+		game.Do("click MainPageControler.OnRealNameButtonClicked");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		game.Do("type CheckUserLisence.UserName Zhang San");
+		game.Do("type CheckUserLisence.LisenceNo 110101199001011234");
+		game.Do("click CheckUserLisence.OnAuthenClcik");
+		game.Until(() => Box() == Word.RealNameOK);
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => Global.Instance.PlayerInfo.newAuthPlayer);
+	}
+
+	static string Box()
+	{
+		var box = All<MessageBox>().LastOrDefault(b => b.gameObject.activeInHierarchy);
+		return box == null ? null : box.MessageText.text;
+	}
+
+	[Fact]
+	public void M31_ShopListsTheServersGoldGoodsAndAnUnpaidOrderGrantsNothing()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		long gold = player.Gold;
+		game.Do("click MainPageControler.ShowGoldShop");
+		game.Until(() => TestGame.Live<PreferentialRecharge>() != null);
+		game.Do("click PreferentialRecharge.Close");
+		game.Until(() => TestGame.Live<Good>() != null);
+		Assert.Equal("6万金币", TestGame.Live<Shop>().GridLayout.GetChild(0).GetComponent<Good>().GoldPriceText.text);
+		game.Do("click Good.OnClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.PayUnCompleted, Box());
+		Assert.Equal(gold, player.Gold);
+		Assert.Equal(gold.ToString(), TestGame.Live<MainPageControler>().GoldText.text);
+	}
+
+	[Fact]
+	public void APaidOrderIsReportedAndTheServerGrantsTheGoods()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		long gold = player.Gold;
+		Payment.PaymentService.TestAnswer = Payment.PayStatus.Paid;
+		try
+		{
+			game.Do("click MainPageControler.ShowFirstPay");
+			game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
+			game.Do("click FirstPay.OnBuyButtonClick");
+		}
+		finally
+		{
+			Payment.PaymentService.TestAnswer = null;
+		}
+		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == (gold + 100000).ToString());
+		Assert.Equal(1, player.VipExp);
+	}
+
+	[Fact]
+	public void M32_FirstPayShowsTheOfferAndStaysUnpaid()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowFirstPay");
+		game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
+		Assert.Equal(string.Format(Word.GoodGold, 100000), TestGame.Live<FirstPay>().GoldAttachment.text);
+		game.Do("click FirstPay.OnBuyButtonClick");
+		game.Until(() => Box() == Word.PayUnCompleted);
+		Assert.Equal(0, player.VipExp);
+	}
+
+	[Fact]
+	public void M33_DiscountPacksListTheServersPacks()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnPreferentialRechargeButtonClicked");
+		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
+		var items = All<PreferentialRechargeItem>();
+		Assert.Equal(2, items.Length);
+		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
+		game.Until(() => Box() == Word.PayUnCompleted);
+	}
+
+	[Fact]
+	public void M34_DailyPackShowsItsPacks()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnDailyRechargeButtonClicked");
+		game.Until(() => TestGame.Live<DailyGiftItem>() != null);
+		Assert.Contains(All<DailyGiftItem>(), i => i.NameText.text == "daily pack 6" && i.CountText.text == "0/1");
+	}
+
+	[Fact]
+	public void M35_SuperLuckyDrawRechargeNamesItsTiersAndStaysUnpaid()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnSuperLuckydrawRechargeButtonClicked");
+		game.Until(() => TestGame.Live<SuperLuckydrawRecharge>() != null && TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text != "");
+		Assert.Equal("lucky pay 50", TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text);
+		game.Do("click SuperLuckydrawRecharge.OnBuyButtonClicked 0");
+		game.Until(() => Box() == Word.PayUnCompleted);
+	}
+
+	[Fact]
+	public void M36_NobleGiftShowsItsRewardsAndStaysUnpaid()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowNobelGift");
+		game.Until(() => TestGame.Live<NobelGift>() != null && TestGame.Live<Attachment>() != null);
+		Assert.Equal(string.Format(Word.NobleGiftLeftTime, 0), TestGame.Live<NobelGift>().LeftTimeText.text);
+		game.Do("click NobelGift.OnBuyButtonClick");
+		game.Until(() => Box() == Word.PayUnCompleted);
+		Assert.False(player.IsNoble);
+	}
+
+	[Fact]
+	public void M39_VipTabShowsTheProgressToTheNextLevel()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.ShowVIP");
+		game.Until(() => TestGame.Live<VIP>() != null && TestGame.Live<VIP>().ProgressText.text != "");
+		Assert.Equal("0/6", TestGame.Live<VIP>().ProgressText.text);
+		Assert.Equal("VIP1", TestGame.Live<VIP>().VipNextText.text);
+	}
+
+	[Fact]
+	public void M42_M43_ProfileShowsThePlayerAndTheNicknameChanges()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null && TestGame.Live<UserDetailInfo>().UID.text != "");
+		Assert.Equal(player.Uid.ToString(), TestGame.Live<UserDetailInfo>().UID.text);
+		game.Do("click UserDetailInfo.OnChangeNickNameButtonClicked");
+		game.Do("type ChangeNickName.NickNameInput Cap" + player.Uid);
+		game.Do("click ChangeNickName.OnOKButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>().NickText.text == "Cap" + player.Uid);
+		Assert.Equal("Cap" + player.Uid, player.Nickname);
+	}
+
+	[Fact]
+	public void AnEmptyNicknameIsRefusedBeforeAskingTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnChangeNickNameButtonClicked");
+		game.Do("click ChangeNickName.OnOKButtonClicked");
+		Assert.Equal(Word.PLAYER_PROFILE_NULL, Box());
+	}
+
+	[Fact]
+	public void ANicknameAnotherPlayerHoldsIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnChangeNickNameButtonClicked");
+		game.Do("type ChangeNickName.NickNameInput " + other.Nickname);
+		game.Do("click ChangeNickName.OnOKButtonClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.PLAYER_NICKNAME_ALREADY_EXIST, Box());
+		Assert.NotEqual(other.Nickname, player.Nickname);
+	}
+
+	[Fact]
+	public void M49_RealNameByIdCardOpensTheProfileAfterwards()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		game.Do("type CheckUserLisence.UserName Zhang San");
+		game.Do("type CheckUserLisence.LisenceNo 110101199001011234");
+		game.Do("click CheckUserLisence.OnAuthenClcik");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.RealNameOK, Box());
+		Assert.Equal("Zhang San", player.RealName);
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => Global.Instance.PlayerInfo.newAuthPlayer);
+	}
+
+	[Fact]
+	public void AWrongIdCardIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		game.Do("type CheckUserLisence.UserName Zhang San");
+		game.Do("type CheckUserLisence.LisenceNo 1234");
+		game.Do("click CheckUserLisence.OnAuthenClcik");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.CheckAuthLogin_Fail, Box());
+		Assert.Equal("", player.RealName);
+	}
+
+	static GameServer.Player Second()
+	{
+		return TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+	}
+
+	[Fact]
+	public void M50_AddAFriendByUidSendsTheRequest()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Second();
+		game.Do("click MainPageControler.ShowFriend");
+		game.Do("click FriendChat.OnTabItemClicked 3");
+		game.Do("type FriendChat.UIDInput " + other.Uid);
+		game.Do("click FriendChat.OnAddFriendClick");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.AddFriendSuccess, Box());
+		Assert.Contains(other.Socials, x => x.From == player.Uid && !x.Accepted);
+	}
+
+	[Fact]
+	public void M50_AcceptARequestAndTheFriendIsListed()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Second();
+		GameServer.FriendRoutes.Request(other, player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Do("click FriendChat.OnTabItemClicked 2");
+		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
+		Assert.Equal(other.Nickname, TestGame.Live<ApplyItemRender>().Name.text);
+		game.Do("click ApplyItemRender.OnAgreeButtonClicked");
+		game.Until(() => player.Socials.Count == 1 && player.Socials[0].Accepted);
+		game.Do("click FriendChat.OnTabItemClicked 0");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		Assert.Equal(other.Nickname, TestGame.Live<FriendItem>().NameText.text);
+	}
+
+	[Fact]
+	public void AddingOneselfIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Do("click FriendChat.OnTabItemClicked 3");
+		game.Do("type FriendChat.UIDInput " + player.Uid);
+		game.Do("click FriendChat.OnAddFriendClick");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.YOU_CAN_NOT_OP_SELF, Box());
+	}
+
+	static GameServer.Player Friend(GameServer.Player player)
+	{
+		var other = Second();
+		GameServer.FriendRoutes.Request(other, player).Accepted = true;
+		return other;
+	}
+
+	[Fact]
+	public void M50_DeleteAndBlacklistAFriend()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Friend(player);
+		var third = Friend(player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		game.Do("click FriendChat.DeleteFriend");
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => player.Socials.Count == 1);
+		game.Until(() => All<FriendItem>().Length == 1);
+		game.Do("click FriendChat.Add2BlackList");
+		game.Until(() => player.Ignored.Count == 1 && player.Socials.Count == 0);
+		game.Do("click FriendChat.OnTabItemClicked 1");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		Assert.Single(All<FriendItem>());
+	}
+
+	[Fact]
+	public void M51_ChatWithAFriend()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		var other = Friend(player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		game.Do("type FriendChat.MessageInput hello there");
+		game.Do("click FriendChat.SendMsg");
+		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
+		Assert.Equal("hello there", TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
+		Assert.Contains(other.Uid, other.Socials[0].Unread);
+	}
+
+	[Fact]
+	public void M52_AnOfflineFriendCannotBeFollowed()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		Friend(player);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		game.Do("click FriendChat.Track");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.TRACK_PLAYER_NOT_LOGIN, Box());
+	}
+
+	[Fact]
+	public void M40_ExchangeTicketsForGold()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		long gold = player.Gold;
+		game.Do("click MainPageControler.ShowConverter");
+		game.Do("click Shop.OnShopBarClick 2");
+		game.Until(() => TestGame.Live<ConverterItem>() != null);
+		var converter = TestGame.Live<Shop>().ConvertPanl.GetComponent<Converter>();
+		Assert.Equal("150", converter.TicketCountText.text);
+		converter.ItemsContainer.GetChild(0).GetComponent<ConverterItem>().OnClick();
+		game.Until(() => Box() == Word.ConvertSuccess);
+		Assert.Equal("50", converter.TicketCountText.text);
+		Assert.Equal(gold + 10000, player.Gold);
+	}
+
+	[Fact]
+	public void TooFewTicketsForPhoneCreditAreRefusedOnThePage()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowConverter");
+		game.Do("click Shop.OnShopBarClick 2");
+		game.Until(() => TestGame.Live<ConverterItem>() != null);
+		var converter = TestGame.Live<Shop>().ConvertPanl.GetComponent<Converter>();
+		converter.ItemsContainer.GetChild(2).GetComponent<ConverterItem>().OnClick();
+		Assert.Equal(Word.TicketIsNotEnough, Box());
+		Assert.Equal(150, player.Tickets);
+	}
+
+	[Fact]
+	public void M44_PickAPresetAvatar()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnChangeHeaderButtonClicked");
+		game.Do("click HeaderPickWay.OnSystemHeaderClicked");
+		game.Until(() => TestGame.Live<HeaderItem>() != null);
+		game.Do("click HeaderItem.OnClick");
+		string url = ConfigManager.GameConfig.HeaderURLs[9];
+		game.Until(() => player.Avatar == url);
+		game.Until(() => Global.Instance.PlayerInfo.avatar == url);
+	}
+
+	/// <summary>Opens the phone binding from the profile and types the phone number.</summary>
+	static void PhoneForm(TestGame game, string phone)
+	{
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnBindPhoneNoClick");
+		game.Until(() => TestGame.Live<RegisterAccount>() != null);
+		game.Do("type RegisterAccount.PhoneNoText " + phone);
+		game.Do("click RegisterAccount.OnClickgetPLCButton");
+		game.Until(() => TestGame.Live<ImageAuthenCode>() != null);
+		// The captcha's digits, as the player reads them off the images.
+		string digits = string.Concat(TestGame.Live<ImageAuthenCode>().NumberImages.Select(i => i.sprite.name.Substring("NumberSprites".Length)));
+		game.Do("type ImageAuthenCode.InputText " + digits);
+		game.Do("click ImageAuthenCode.OnOKButtonClciked");
+		game.Until(() => TestGame.Server.SmsCodes.ContainsKey(phone));
+	}
+
+	[Fact]
+	public void M46_D4_BindAPhoneWithTheSmsCode()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		string phone = "139" + player.Uid.ToString("D8");
+		PhoneForm(game, phone);
+		game.Do("type RegisterAccount.AuthenCodeText " + TestGame.Server.SmsCodes[phone]);
+		game.Do("click RegisterAccount.OnOKButtonClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.AuthenCompleted, Box());
+		Assert.Equal(phone, player.Phone);
+	}
+
+	[Fact]
+	public void AWrongSmsCodeIsRefusedByTheServer()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		string phone = "137" + player.Uid.ToString("D8");
+		PhoneForm(game, phone);
+		game.Do("type RegisterAccount.AuthenCodeText 0");
+		game.Do("click RegisterAccount.OnOKButtonClicked");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.PHONE_CODE_AUTH_FAIL, Box());
+		Assert.Equal("", player.Phone);
+	}
+
+	[Fact]
+	public void AWrongCaptchaAsksForNoSmsCode()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
+		game.Do("click UserDetailInfo.OnBindPhoneNoClick");
+		game.Do("type RegisterAccount.PhoneNoText 13600000001");
+		game.Do("click RegisterAccount.OnClickgetPLCButton");
+		game.Do("type ImageAuthenCode.InputText x");
+		game.Do("click ImageAuthenCode.OnOKButtonClciked");
+		Assert.Equal(Word.ConfirmCodeError, Box());
+		Assert.False(TestGame.Server.SmsCodes.ContainsKey("13600000001"));
+	}
+
+	[Fact]
+	public void M48_BindTheGuestToAnAccount()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		string name = "fisher" + player.Uid;
+		game.Do("click MainPageControler.ShowBindAccount");
+		game.Do("type BindAccount.NickNameText " + name);
+		game.Do("type BindAccount.PasswordText secret1");
+		game.Do("type BindAccount.ConfirmText secret1");
+		game.Do("type BindAccount.PhoneNoText 13800000000");
+		game.Do("click BindAccount.OnOKButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>().NickText.text == name);
+		Assert.Equal(name, player.Account);
+		Assert.Equal("secret1", player.Password);
+	}
+
+	[Fact]
+	public void D6_ShareIsCancelledByTheShareServiceAndGrantsNothing()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		game.Do("click MainPageControler.ShowMainpageShare");
+		game.Until(() => TestGame.Live<ShareWay>() != null && TestGame.Live<ShareWay>().notice.text != "");
+		game.Do("click ShareWay.OnSeletedShareWay 1");
+		game.Do("wait 1");
+		Assert.Null(TestGame.Live<ShareWay>());
+		Assert.False(player.Shared);
+		Assert.Null(Box());
+	}
+
+	[Fact]
+	public void D5_TheAntiAddictionNoticeLeadsToRealName()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.OnAddictionButtonClicked");
+		game.Do("click Addiction.OnGoButtonClicked");
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
+		Assert.Null(TestGame.Live<Addiction>());
+	}
+}
