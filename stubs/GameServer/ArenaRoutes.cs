@@ -340,6 +340,8 @@ namespace GameServer
             r.Add("table.tableHandler.onLeaveTable", (s, q) =>
             {
                 Leave(s);
+                if (s.Player != null)
+                    TableRoutes.Leave(s.Server, s.Player);
                 return Json.Ok();
             });
         }

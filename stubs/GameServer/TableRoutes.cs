@@ -1,4 +1,5 @@
-// Game-server stand-in: the fishing tables (G1-G22): seats, fish waves on paths, fire, hits and catches by the fish's
+// Game-server stand-in: the fishing tables (G1-G22; the leave route is ArenaRoutes' onLeaveTable, the bag BagRoutes', the
+// quick-pay offer ProfileRoutes'): seats, fish waves on paths, fire, hits and catches by the fish's
 // multiplier, skills, cannon multiplier/unlock/skin, bankruptcy relief, chat, lucky draw, golden pool, tasks, level-up, leave.
 using System;
 using System.Collections.Generic;
@@ -145,7 +146,8 @@ namespace GameServer
             };
         }
 
-        static void Leave(Server server, Player p)
+        /// <summary>The player leaves the table (ArenaRoutes' onLeaveTable calls this too).</summary>
+        public static void Leave(Server server, Player p)
         {
             var t = p.Table;
             if (t == null)
@@ -255,7 +257,6 @@ namespace GameServer
         public static void Register(Router r)
         {
             r.Add("connector.entryTableHandler.enter", (s, q) => Enter(s, (int?)q["enterType"] ?? 1));
-            r.Add("connector.entryPrivateHandler.enter", (s, q) => Enter(s, (int?)q["enterType"] ?? 4));
             r.Add("connector.entryTrackTableHandler.enter", (s, q) =>
             {
                 var friend = s.Server.Players.Get((int?)q["uid"] ?? 0);
@@ -263,13 +264,6 @@ namespace GameServer
                     return Json.Error(1011, "friend not at a table");
                 return Enter(s, friend.Table.RoomType);
             });
-
-            if (!r.Routes.ContainsKey("object.playerHandler.onGetPlayerBag"))
-                r.Add("object.playerHandler.onGetPlayerBag", (s, q) =>
-                {
-                    s.PushCommand("onGetPlayerBag", new JObject { ["bag"] = new JArray(s.Player.Bag.Select(i => new JObject { ["id"] = i.Key, ["count"] = i.Value, ["vipLevel"] = 0 })) });
-                    return null;
-                });
 
             r.Add("table.tableHandler.onTableChairFire", (s, q) =>
             {
@@ -427,17 +421,6 @@ namespace GameServer
                 return null;
             });
 
-            r.Add("object.payHandler.onGetBrokenSafePay", (s, q) =>
-            {
-                bool gold = (int?)q["type"] == 1;
-                s.PushCommand("onGetBrokenSafePay", new JObject
-                {
-                    ["type"] = gold ? 1 : 0, ["id"] = gold ? 101 : 102, ["pay"] = 6, ["count"] = gold ? 60000 : 60, ["name"] = gold ? "金币礼包" : "钻石礼包",
-                    ["isFromBankruptcy"] = false, ["gameType"] = q["gameType"],
-                });
-                return null;
-            });
-
             r.Add("table.tableHandler.onTableMsgChat", (s, q) =>
             {
                 var p = s.Player;
@@ -478,13 +461,6 @@ namespace GameServer
                 var reply = Json.Ok();
                 reply["recommendGames"] = new JArray();
                 return reply;
-            });
-
-            r.Add("table.tableHandler.onLeaveTable", (s, q) =>
-            {
-                if (s.Player != null)
-                    Leave(s.Server, s.Player);
-                return null;
             });
         }
 
