@@ -43,6 +43,10 @@ namespace Start
 			GameStart.Size(c, "PopupBubbles", 4);
 			GameStart.Size(c, "GiftPrefabs", 10);
 			c.CannonPrefab = CannonTemplate();
+			// The flying coins: one coin prefab and size a denomination.
+			var coins = c.FlyCoinPrefab.GetComponent<FlyCoin>();
+			GameStart.Size(coins, "CoinPrefabs", Enum.GetValues(typeof(Denomination)).Length);
+			coins.CoinSizes = new List<float> { 1f, 1f, 1f };
 			// UI panels that tween their anchored position.
 			c.FishingTaskControler.gameObject.AddComponent<RectTransform>();
 			roots.Add(table);
