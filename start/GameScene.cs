@@ -49,6 +49,10 @@ namespace Start
 			coins.CoinSizes = new List<float> { 1f, 1f, 1f };
 			// UI panels that tween their anchored position.
 			c.FishingTaskControler.gameObject.AddComponent<RectTransform>();
+			// The golden ticket drawer (G11) is the scene's one.
+			var drawer = GameStart.Root("TicketDrawer", typeof(TicketDrawer));
+			c.LuckyDrawer = drawer.GetComponent<TicketDrawer>();
+			roots.Add(drawer);
 			roots.Add(table);
 			return roots;
 		}

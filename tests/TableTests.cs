@@ -153,4 +153,93 @@ public class TableTests
 		// The table is read once: the same config object comes back.
 		Assert.Same(ConfigManager.GetCannonMultiConfig(3), ConfigManager.GetCannonMultiConfig(3));
 	}
+
+	[Fact]
+	public void QuickStartFromTheLobbyGoesToTheBestFishingRoom()
+	{
+		using var game = new TestGame();
+		Global.Instance.TableConfig = null;
+		var player = game.EnterLobby();
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.QuicklyStart");
+		game.Until(() => GameControler.Instance != null && GameControler.Instance.Me != null);
+		Assert.NotNull(player.Table);
+	}
+
+	[Fact]
+	public void TheFrozenSkillFreezesTheTableAndSpendsTheItem()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		long jewels = player.Jewels;
+		GameControler.Instance.PropButtons[(int)SkillTypeEnum.Frozen - 1].OnClicked();
+		game.Until(() => player.Table.UnFrozen > 0);
+		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+	}
+
+	[Fact]
+	public void BankruptcyReliefPaysTheSeatWithNoGold()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		lock (TestGame.Server.Lock)
+			player.Gold = 0;
+		game.Until(() =>
+		{
+			game.Do("touch 0 100");
+			return Gold() == "0";
+		});
+		game.Do("click GameControler.ApplyBankSafe");
+		game.Until(() => Gold() == TestGame.Server.Settings.BrokenSafeReward.ToString());
+		Assert.Equal(TestGame.Server.Settings.BrokenSafeReward, player.Gold);
+	}
+
+	[Fact]
+	public void TheTicketDrawerShowsTheGoldenPool()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		game.Do("click GameControler.OnClickTicketsDrawer");
+		game.Until(() => GameControler.Instance.LuckyDrawer.IsOpen);
+		Assert.Equal(GameServer.TableRoutes.GoldenPool(player).ToString(), GameControler.Instance.LuckyDrawer.GoldPool.text);
+	}
+
+	[Fact]
+	public void ALevelUpFromACatchShowsTheRewardPanel()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		lock (TestGame.Server.Lock)
+			player.Exp = player.NextExp - 1;
+		int level = player.Level;
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
+			if (fish != null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
+			return TestGame.Live<GameLevelUpCanvas>() != null;
+		}, 20);
+		Assert.Equal(level + 1, player.Level);
+	}
+
+	[Fact]
+	public void APlayTimeNoticeTellsThePlayerHowLongTheyPlayed()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.PlcTimeTipsMs = 1000;
+		try
+		{
+			Sit(game);
+			game.Until(() => TestGame.Live<MessageBox>() != null && TestGame.Live<MessageBox>().MessageText.text == string.Format(Word.AddictionTimeOut, "1秒"));
+			// A player whose phone is authenticated only reads the notice.
+			game.Do("click MessageBox.OnOKButtonClicked");
+			game.Until(() => TestGame.Live<MessageBox>() == null);
+		}
+		finally
+		{
+			TestGame.Server.Settings.PlcTimeTipsMs = 0;
+		}
+	}
 }

@@ -109,6 +109,9 @@ namespace GameServer
                 return Json.Error(500, "not entered");
             if (p.Table != null)
                 Leave(s.Server, p);
+            // Players gone from the server leave before a seat is chosen.
+            foreach (var gone in Tables.SelectMany(x => x.Seated).Where(o => s.Server.SessionOf(o.Uid) == null).ToList())
+                Leave(s.Server, gone);
             var t = Tables.FirstOrDefault(x => x.RoomType == roomType && x.Seated.Count() < 4);
             if (t == null)
             {
@@ -187,7 +190,7 @@ namespace GameServer
                     if (p.TableStart > 0 && now - p.TableStart >= server.Settings.PlcTimeTipsMs)
                     {
                         p.TableStart = 0;
-                        server.PushToPlayer(p.Uid, "onTableChat", new JObject { ["command"] = "onPlcTimeTips", ["onChaireFlag"] = false, ["playTime"] = server.Settings.PlcTimeTipsMs / 60000 });
+                        server.PushToPlayer(p.Uid, "onTableChat", new JObject { ["command"] = "onPlcTimeTips", ["onChaireFlag"] = false, ["playTime"] = server.Settings.PlcTimeTipsMs / 1000 });
                     }
         }
 
@@ -452,7 +455,7 @@ namespace GameServer
 
             r.Add("table.tableHandler.onGetGoldenInfo", (s, q) =>
             {
-                s.PushCommand("onGetGoldenInfo", new JObject { ["pool"] = 50000 + s.Player.LuckDrawPoints * 10, ["count"] = s.Player.LuckDrawPoints / LuckDrawCost });
+                s.PushCommand("onGetGoldenInfo", new JObject { ["pool"] = GoldenPool(s.Player), ["count"] = s.Player.LuckDrawPoints / LuckDrawCost });
                 return null;
             });
 
@@ -463,6 +466,9 @@ namespace GameServer
                 return reply;
             });
         }
+
+        /// <summary>The golden ticket pool a player sees: a base plus ten a lucky-draw point.</summary>
+        public static long GoldenPool(Player p) { return 50000 + p.LuckDrawPoints * 10; }
 
         const int LuckDrawCost = 20;
         static readonly long[] LuckDrawGold = { 200, 500, 1000, 2000, 5000, 10000 };
