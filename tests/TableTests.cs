@@ -242,4 +242,20 @@ public class TableTests
 			TestGame.Server.Settings.PlcTimeTipsMs = 0;
 		}
 	}
+
+	[Fact]
+	public void TheLuckyDrawWithFiveBonusFishPaysGoldAndEmptiesThePool()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		lock (TestGame.Server.Lock)
+			player.LuckDrawPoints = 100;
+		long gold = player.Gold;
+		game.Do("click GameControler.ShowLuckyDraw");
+		game.Until(() => TestGame.Live<GameLuckDraw>() != null && TestGame.Live<GameLuckDraw>().ProgressText.text == "1000/2000");
+		game.Do("click GameLuckDraw.OnStartButtonClicked");
+		game.Until(() => TestGame.Live<LuckyDrawAnimation>() != null);
+		Assert.Equal(0, player.LuckDrawPoints);
+		Assert.Contains(player.Gold - gold, GameServer.TableRoutes.LuckDrawGold);
+	}
 }

@@ -435,7 +435,7 @@ namespace GameServer
                 return reply;
             });
 
-            // The lucky draw: points from the fish caught; a draw needs LuckDrawCost points.
+            // The lucky draw (G10): points from the fish caught; a draw needs LuckDrawCount bonus fish of LuckDrawCost points.
             r.Add("table.tableHandler.onGetLuckDraw", (s, q) =>
             {
                 s.PushCommand("onGetLuckDraw", LuckDraw(s.Player));
@@ -444,11 +444,13 @@ namespace GameServer
             r.Add("table.tableHandler.onUseLuckDraw", (s, q) =>
             {
                 var p = s.Player;
-                if (p.LuckDrawPoints < LuckDrawCost)
+                int tier = ((int?)q["Type"] ?? 0) - 1;
+                long pool = GoldenPool(p);
+                if (tier < 0 || tier >= LuckDrawTiers.Length || p.LuckDrawPoints / LuckDrawCost < LuckDrawCount || pool < LuckDrawTiers[tier])
                     return Json.Error(11015, "not enough points");
-                p.LuckDrawPoints -= LuckDrawCost;
+                p.LuckDrawPoints = 0;
                 int index = Rnd.Next(LuckDrawGold.Length);
-                p.Gold += LuckDrawGold[index];
+                p.Gold += LuckDrawGold[index] * (tier + 1);
                 s.PushCommand("onUseLuckDraw", new JObject { ["uid"] = p.Uid, ["index"] = index, ["money"] = p.Gold, ["jewel"] = p.Jewels });
                 return null;
             });
@@ -467,16 +469,25 @@ namespace GameServer
             });
         }
 
-        /// <summary>The golden ticket pool a player sees: a base plus ten a lucky-draw point.</summary>
-        public static long GoldenPool(Player p) { return 50000 + p.LuckDrawPoints * 10; }
+        /// <summary>The gold pool of the lucky draw and the golden tickets: ten a point of the fish caught.</summary>
+        public static long GoldenPool(Player p) { return p.LuckDrawPoints * 10L; }
 
-        const int LuckDrawCost = 20;
-        static readonly long[] LuckDrawGold = { 200, 500, 1000, 2000, 5000, 10000 };
+        /// <summary>Points a bonus fish; bonus fish a draw needs (the ticket drawer counts to 5).</summary>
+        const int LuckDrawCost = 20, LuckDrawCount = 5;
+        /// <summary>The six tiers' lowest pools (a tier reaches to the next one's), and a tier-one draw's gold rewards (tier n pays n times).</summary>
+        public static readonly long[] LuckDrawTiers = { 6, 2000, 5000, 10000, 20000, 50000 };
+        public static readonly long[] LuckDrawGold = { 200, 500, 1000, 2000, 5000, 10000 };
 
+        /// <summary>The lucky draw page as S_LuckDrawInfo: the tiers with their gold rewards, the pool and the bonus fish.</summary>
         static JObject LuckDraw(Player p)
         {
-            var list = new JArray(LuckDrawGold.Select((g, i) => new JObject { ["index"] = i, ["type"] = 0, ["id"] = 1, ["count"] = g }));
-            return new JObject { ["list"] = list, ["pool"] = p.LuckDrawPoints, ["count"] = p.LuckDrawPoints / LuckDrawCost };
+            var list = new JArray(LuckDrawTiers.Select((min, t) => new JObject
+            {
+                ["id"] = t + 1, ["name"] = "tier " + (t + 1), ["minCount"] = LuckDrawCount, ["minGold"] = min,
+                ["maxGold"] = t + 1 < LuckDrawTiers.Length ? LuckDrawTiers[t + 1] - 1 : int.MaxValue,
+                ["rewardInfo"] = new JArray(LuckDrawGold.Select(g => new JObject { ["type"] = 0, ["id"] = 1, ["count"] = g * (t + 1) })),
+            }));
+            return new JObject { ["list"] = list, ["pool"] = GoldenPool(p), ["count"] = p.LuckDrawPoints / LuckDrawCost };
         }
     }
 }
