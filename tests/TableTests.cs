@@ -258,4 +258,27 @@ public class TableTests
 		Assert.Equal(0, player.LuckDrawPoints);
 		Assert.Contains(player.Gold - gold, GameServer.TableRoutes.LuckDrawGold);
 	}
+
+	[Fact]
+	public void AutoFireWithoutTheNobleRightOffersTheNobleGift()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnAutoFireButtonClicked");
+		game.Until(() => GameObject.Find("NobleGift") != null);
+		Assert.False(GameControler.Instance.Me.IsAutoFire);
+	}
+
+	[Fact]
+	public void ASkinAboveTheVipLevelSendsThePlayerToTheShop()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.ShowEquipment");
+		var equipment = TestGame.Live<Equipment>();
+		Assert.Equal(EquipmentItem.EquipmentStateEnum.NotOwn, equipment.Items[1].EquipmentState);
+		equipment.OnClickItem(equipment.Items[1]);
+		game.Do("click Equipment.OnButtonClick");
+		game.Until(() => TestGame.Live<Shop>() != null);
+	}
 }

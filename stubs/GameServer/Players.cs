@@ -56,7 +56,7 @@ namespace GameServer
                 ["miniMask"] = 207, // 15, bit 6 (GameConfig.SendGiftOffset: the gift pawn shop) and bit 7 (GameConfig.ChatOffset: the table chat)
                 ["isNoble"] = IsNoble,
                 ["needNobleReward"] = NeedNobleReward,
-                ["isAutoFire"] = false,
+                ["isAutoFire"] = IsNoble, // auto-fire is a noble right (G3)
                 ["tomorrow"] = 0,
                 ["nobleDate"] = 0,
                 ["dayFirst"] = false,

@@ -336,7 +336,7 @@ namespace GameServer
                 int type = (int?)q["Type"] ?? p.Cannon, energy = (int?)q["Energy"] ?? p.CurrentEnergy;
                 if (energy < 0 || energy > p.Energy)
                     return Json.Error(11010, "multiple locked");
-                if (type != p.Cannon && p.Vip < type - 1)
+                if (type != p.Cannon && p.Vip < type)
                     return Json.Error(11011, "cannon needs VIP");
                 p.Cannon = type;
                 p.CurrentEnergy = energy;
