@@ -1,5 +1,6 @@
 // Engine stand-in: the player loop (not a Unity API): frames, messages, coroutines, timers, scenes, Populate, Describe.
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -437,6 +438,9 @@ namespace UnityEngine
                 if (type.Name == "Slider" && Prop(c, "value") is float v) sb.Append(" value=").Append(v);
                 if (Prop(c, "interactable") is bool i && !i) sb.Append(" interactable=false");
             }
+            // What can be touched (a fish, a button's collider) shows where it is, to aim a touch at.
+            if (go.components.Any(c => c is Collider2D && !c.destroyed))
+                sb.Append(" at (").Append((int)t.position.x).Append(", ").Append((int)t.position.y).Append(')');
             sb.Append('\n');
             foreach (var child in t.children.ToArray()) DescribeTree(child, depth + 1, sb);
         }
