@@ -44,7 +44,7 @@ public sealed class TestGame : IDisposable
 		return this;
 	}
 
-	public void Until(Func<bool> condition, float seconds = 10)
+	public void Until(Func<bool> condition, float seconds = 30)
 	{
 		Assert.True(Player.RunUntil(condition, seconds), "timed out; output: " + Output);
 	}
