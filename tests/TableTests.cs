@@ -219,9 +219,9 @@ public class TableTests
 			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
 			if (fish != null)
 				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
-			return TestGame.Live<GameLevelUpCanvas>() != null;
+			return player.Level > level;
 		}, 20);
-		Assert.Equal(level + 1, player.Level);
+		game.Until(() => TestGame.Live<GameLevelUpCanvas>() != null);
 	}
 
 	[Fact]
@@ -276,6 +276,7 @@ public class TableTests
 		Sit(game);
 		game.Do("click GameControler.ShowEquipment");
 		var equipment = TestGame.Live<Equipment>();
+		Assert.Equal(EquipmentItem.EquipmentStateEnum.OwnUse, equipment.Items[0].EquipmentState);
 		Assert.Equal(EquipmentItem.EquipmentStateEnum.NotOwn, equipment.Items[1].EquipmentState);
 		equipment.OnClickItem(equipment.Items[1]);
 		game.Do("click Equipment.OnButtonClick");

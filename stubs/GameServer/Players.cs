@@ -22,7 +22,7 @@ namespace GameServer
         public int Vip;
         public int Level = 1;
         public long Exp;
-        public int Cannon = 1;
+        public int Cannon = 0; // the skin: Equipment owns skins 0..vip_level, so a new player has skin 0
         /// <summary>Cannon multiple level (S_Player.energy; the lobby compares it with the rooms' minMulti).</summary>
         public long Energy = 1;
         public bool IsNoble;
