@@ -282,4 +282,33 @@ public class TableTests
 		game.Do("click Equipment.OnButtonClick");
 		game.Until(() => TestGame.Live<Shop>() != null);
 	}
+
+	[Fact]
+	public void ClickingTheOwnHeaderShowsTheOwnDetails()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		game.Do("click GameControler.OnHeaderClicked 0");
+		game.Until(() => TestGame.Live<SelfUserInfo>() != null && TestGame.Live<SelfUserInfo>().NickName.text == player.Nickname);
+	}
+
+	[Fact]
+	public void RechargeFromTheTableOffersTheDiscountThenTheShop()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnReChangeButtonClicked");
+		game.Until(() => TestGame.Live<PreferentialRecharge>() != null);
+		game.Do("click PreferentialRecharge.Close");
+		game.Until(() => TestGame.Live<Shop>() != null);
+	}
+
+	[Fact]
+	public void TheRoomDiagramOpensFromTheTable()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnDiagramClick");
+		game.Until(() => TestGame.Live<Diagram>() != null);
+	}
 }
