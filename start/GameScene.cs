@@ -41,6 +41,8 @@ namespace Start
 			GameStart.Size(c, "WaitingForJoins", 4);
 			GameStart.Size(c, "InfoBoards", 4);
 			GameStart.Size(c, "PropButtons", (int)SkillTypeEnum.Max - 1);
+			// The skill buttons' cooldown overlays start hidden (no skill is cooling down).
+			c.PropButtons.ForEach(b => b.CDImage.gameObject.SetActive(false));
 			GameStart.Size(c, "PopupBubbles", 4);
 			GameStart.Size(c, "GiftPrefabs", 10);
 			c.CannonPrefab = CannonTemplate();

@@ -172,7 +172,10 @@ public class TableTests
 		using var game = new TestGame();
 		var player = Sit(game);
 		long jewels = player.Jewels;
-		GameControler.Instance.PropButtons[(int)SkillTypeEnum.Frozen - 1].OnClicked();
+		var frozen = GameControler.Instance.PropButtons[(int)SkillTypeEnum.Frozen - 1];
+		game.Until(() => frozen.IsEnable);
+		frozen.OnClicked();
+		game.Until(() => frozen.IsInProgress);
 		game.Until(() => player.Table.UnFrozen > 0);
 		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
 	}
@@ -310,5 +313,22 @@ public class TableTests
 		Sit(game);
 		game.Do("click GameControler.OnDiagramClick");
 		game.Until(() => TestGame.Live<Diagram>() != null);
+	}
+
+	[Fact]
+	public void TheLampSummonsAFishForDiamondsAndStartsTheButtonsCooldown()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		int fishes = player.Table.NextFish;
+		long jewels = player.Jewels;
+		// A new player holds no lamp: the lamp costs its diamonds.
+		var lamp = GameControler.Instance.PropButtons[(int)SkillTypeEnum.Lamp - 1];
+		game.Until(() => lamp.IsEnable);
+		lamp.OnClicked();
+		game.Until(() => player.Jewels == jewels - ConfigManager.ItemTemplateConfig[(int)DropTypeEnum.Lamp].jewel);
+		game.Until(() => lamp.IsInProgress);
+		Assert.Contains(player.Table.Fishes.Values, f => (int)f["type"] == 6 && (int)f["Id"] >= fishes);
+		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
 	}
 }

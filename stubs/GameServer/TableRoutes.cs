@@ -130,8 +130,17 @@ namespace GameServer
             var reply = Json.Ok();
             reply["table"] = TableJson(t);
             reply["chairId"] = p.Chair;
-            // The table's fishing task (G19) arrives once the player sits.
-            ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(200); lock (s.Server.Lock) if (p.Table == t) Tell(s, "onSendPlayerQuest", Quest(s.Server, p)); });
+            // The table's fishing task (G19) and the role's refresh (which sets the skill buttons against the VIP level) arrive once the player sits.
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                Thread.Sleep(200);
+                lock (s.Server.Lock)
+                    if (p.Table == t)
+                    {
+                        Tell(s, "onSendPlayerQuest", Quest(s.Server, p));
+                        Tell(s, "onRefreshRole", new JObject { ["chairId"] = p.Chair, ["role"] = Role(p), ["modifyMoney"] = 0, ["modifyJewel"] = 0 });
+                    }
+            });
             return reply;
         }
 
