@@ -331,4 +331,19 @@ public class TableTests
 		Assert.Contains(player.Table.Fishes.Values, f => (int)f["type"] == 6 && (int)f["Id"] >= fishes);
 		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
 	}
+
+	[Fact]
+	public void ASkillTheServerFindsNoDiamondsForIsRefusedWithATip()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		var lamp = GameControler.Instance.PropButtons[(int)SkillTypeEnum.Lamp - 1];
+		game.Until(() => lamp.IsEnable);
+		lock (TestGame.Server.Lock)
+			player.Jewels = 0;
+		lamp.OnClicked();
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(MessageText)).Cast<MessageText>().Any(t => t.ContentText.text == "钻石不足"));
+		Assert.Equal(0, player.Jewels);
+		Assert.False(lamp.IsInProgress);
+	}
 }

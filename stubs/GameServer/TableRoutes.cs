@@ -360,7 +360,7 @@ namespace GameServer
                 if (next >= Multi.Length)
                     return Json.Error(11012, "top multiple");
                 if (p.Jewels < UnlockJewels(next))
-                    return Json.Error(1005, "not enough diamonds");
+                    return Json.Error(9019, "钻石不足");
                 p.Jewels -= UnlockJewels(next);
                 p.Energy = next;
                 p.CurrentEnergy = next;
@@ -387,7 +387,7 @@ namespace GameServer
                 else if (p.Jewels >= SkillPrice[type])
                     p.Jewels -= SkillPrice[type];
                 else
-                    return Json.Error(1005, "not enough diamonds");
+                    return Json.Error(9019, "钻石不足");
                 long now = Now, end = now + 10000;
                 var t = p.Table;
                 switch (type)
