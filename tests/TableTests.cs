@@ -54,7 +54,7 @@ public class TableTests
 			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
 			if (fish != null)
 				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
-			return player.Gold > start;
+			return player.TaskCount > 0 && player.Gold > start;
 		}, 20);
 		game.Until(() => Gold() == player.Gold.ToString());
 	}
