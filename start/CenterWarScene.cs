@@ -12,7 +12,16 @@ namespace Start
 		public static List<GameObject> Build()
 		{
 			var root = GameStart.Root("CenterWarControler", typeof(CenterWarControler));
-			var control = root.GetComponent<CenterWarControler>();
+			Sized(root.GetComponent<CenterWarControler>());
+			return GameStart.Roots(root,
+				GameStart.Root("CenterWarFactory", typeof(CenterWarFactory)),
+				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));
+		}
+
+		/// <summary>What the controller indexes and spawns (the scene's root, or the table's overlay "Dialog/CenterWar").</summary>
+		public static void Sized(CenterWarControler control)
+		{
+			var root = control.gameObject;
 			GameStart.Size(control, "MultiButtons", CenterWarControler.TypeMultiMap.Count);
 			GameStart.Size(control, "ChipButtons", CenterWarControler.TypeMultiMap.Count);
 			GameStart.Size(control.ForceRankControl, "NickNameTexts", 3);
@@ -27,9 +36,6 @@ namespace Start
 				winText.AddComponent<Text>();
 				winText.transform.SetParent(balance.transform, false);
 			}
-			return GameStart.Roots(root,
-				GameStart.Root("CenterWarFactory", typeof(CenterWarFactory)),
-				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));
 		}
 
 		/// <summary>The horn banner under a controller (the scene holds one; the stand-in leaves singletons out).</summary>

@@ -13,8 +13,17 @@ namespace Start
 		public static List<GameObject> Build()
 		{
 			var root = GameStart.Root("FruitMachineController", typeof(FruitMachineController));
-			var control = root.GetComponent<FruitMachineController>();
-			control._Parent = root;
+			Sized(root.GetComponent<FruitMachineController>(), root);
+			return GameStart.Roots(root,
+				GameStart.Root("FriutMachineFactory", typeof(SpawnPool), typeof(FriutMachineFactory)),
+				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));
+		}
+
+		/// <summary>What the controller indexes (the scene's root, or the canvas of the table's overlay "FruitMachine").</summary>
+		public static void Sized(FruitMachineController control, GameObject parent)
+		{
+			var root = control.gameObject;
+			control._Parent = parent;
 			control.LoudSpeakerInstance = CenterWarScene.Horn(root);
 			GameStart.Size(control, "BetItems", 8);
 			foreach (var item in control.BetItems)
@@ -31,9 +40,6 @@ namespace Start
 				Child(slot.transform, "icon", typeof(Image));
 				Child(slot.transform, "New");
 			}
-			return GameStart.Roots(root,
-				GameStart.Root("FriutMachineFactory", typeof(SpawnPool), typeof(FriutMachineFactory)),
-				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));
 		}
 
 		static GameObject Child(Transform parent, string name, params System.Type[] components)

@@ -35,6 +35,7 @@ namespace Start
 				GameStart.Root("FishSpeakFactory", typeof(SpawnPool), typeof(FishSpeakFactory)),
 				fish, bullets);
 			roots.AddRange(GameStart.Roots(extra));
+			roots.AddRange(TableOverlays.Prepare());
 			var table = GameStart.Root("GameControler", typeof(DropManager), controller);
 			var c = (GameControler)table.GetComponent(controller);
 			GameStart.Size(c, "WaitingForJoins", 4);
