@@ -79,9 +79,118 @@ public class OverlayAndPayTests : System.IDisposable
 		var control = TestGame.Live<FruitMachineController>();
 		game.Until(() => control.ChangeMultiButton.GetComponent<Image>().sprite != null);
 		game.Do("click FruitMachineController.OnBetButtonClick 0");
-		game.Do("click FruitMachineController.OnClickGameStart false");
-		game.Until(() => p.Gold != gold);
-		Assert.Equal(gold - 10 + p.FruitWin, p.Gold);
+		// The marquee stops on light 4 (symbol 0 at 5 times): one unit of 10 pays 50.
+		var draw = GameServer.FruitMachineRoutes.Light;
+		GameServer.FruitMachineRoutes.Light = () => 4;
+		try
+		{
+			game.Do("click FruitMachineController.OnClickGameStart false");
+			game.Until(() => p.Gold != gold);
+		}
+		finally { GameServer.FruitMachineRoutes.Light = draw; }
+		Assert.Equal(gold - 10 + 50, p.Gold);
 		game.Until(() => Gold() == p.Gold.ToString());
+	}
+
+	static string Box()
+	{
+		var box = Object.FindObjectsOfType(typeof(MessageBox)).OfType<MessageBox>().LastOrDefault(b => b.gameObject.activeInHierarchy);
+		return box == null ? null : box.MessageText.text;
+	}
+
+	/// <summary>The CenterWar overlay at the table; the server's gold set to this much.</summary>
+	static CenterWarControler War(TestGame game, GameServer.Player p, long gold)
+	{
+		lock (TestGame.Server.Lock)
+			p.Gold = gold;
+		game.Do("click GameControler.OnCenterWarButtonClicked");
+		game.Until(() => TestGame.Live<CenterWarControler>() != null);
+		return TestGame.Live<CenterWarControler>();
+	}
+
+	[Fact]
+	public void D1_ShortOfGoldAChipOpensTheQuickPayWhoseUnpaidOrderGrantsNothing()
+	{
+		using var game = new TestGame();
+		var p = Sit(game);
+		// The seat still shows 10000: the chip lights, the server answers FA_MONEY_TOO_LESS and the quick pay opens.
+		var control = War(game, p, 5000);
+		game.Until(() => control.MultiButtons[0].IsEnable);
+		game.Until(() =>
+		{
+			game.Do("click CenterWarControler.OnChipButtonClicked 0");
+			game.Do("wait 0.3");
+			return TestGame.Live<GoldQuickPay>() != null;
+		}, 10);
+		Assert.Equal("80000", TestGame.Live<GoldQuickPay>().BottomGoldText.text);
+		game.Do("click GoldQuickPay.OnQuickPayButtonClick");
+		game.Until(() => Box() == Word.PayUnCompleted);
+		Assert.Equal(5000, p.Gold);
+	}
+
+	[Fact]
+	public void D2_BelowTheCasinosVipLevelTheLotteryButtonOffersVipAndItsButtonOpensTheShop()
+	{
+		TestGame.Server.Settings.MiniEnterVip = 1;
+		try
+		{
+			using var game = new TestGame();
+			Sit(game);
+			game.Do("click GameControler.OnLotteryButtonClick");
+			game.Until(() => TestGame.Live<VIPQuickPay>() != null);
+			Assert.Null(TestGame.Live<Lottery>());
+			game.Do("click VIPQuickPay.OnVIPPayButtonClicked");
+			game.Until(() => TestGame.Live<Shop>() != null && TestGame.Live<VIPQuickPay>() == null);
+		}
+		finally { TestGame.Server.Settings.MiniEnterVip = 0; }
+	}
+
+	[Fact]
+	public void CW7_TheOverlaysRechargeShowsTheDiscountPacksAndAnUnpaidOrderGrantsNothing()
+	{
+		using var game = new TestGame();
+		var p = Sit(game);
+		War(game, p, 20000);
+		game.Do("click CenterWarControler.OnRechargeButtonClicked");
+		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
+		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
+		game.Until(() => Box() == Word.PayUnCompleted);
+		Assert.Equal(20000, p.Gold);
+	}
+
+	[Fact]
+	public void LT5_TheLotterysRechargeAtTheTableOpensTheShop()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnLotteryButtonClick");
+		game.Until(() => TestGame.Live<Lottery>() != null);
+		game.Do("click Lottery.OnReChargeButtonClick");
+		game.Until(() => TestGame.Live<PreferentialRecharge>() != null);
+		game.Do("click PreferentialRecharge.Close");
+		game.Until(() => TestGame.Live<Good>() != null);
+		game.Do("click Good.OnClicked");
+		game.Until(() => Box() == Word.PayUnCompleted);
+	}
+
+	/// <summary>Each side game's recharge button, entered from the lobby: the discount packs, and an unpaid order grants nothing.</summary>
+	[Theory]
+	[InlineData("OnClickWaterSlotMachine", "WaterSlotControler.OnRechargeButtonClick")]
+	[InlineData("OnClickSlotMachine", "SlotMachineControl.OnReChargeButtonClicked")]
+	[InlineData("OnClickRBWar", "RBWarControler.OnRechargeButtonClicked")]
+	[InlineData("OnLotteryClicked", "Lottery.OnReChargeButtonClick")]
+	public void SideGameRechargeShowsTheDiscountPacksAndAnUnpaidOrderGrantsNothing(string lobbyButton, string recharge)
+	{
+		using var game = new TestGame();
+		var p = game.EnterLobby();
+		game.Until(() => TestGame.Server.SessionOf(p.Uid) != null);
+		long gold = p.Gold;
+		game.Do("click MainPageControler." + lobbyButton);
+		game.Do("wait 2");
+		game.Do("click " + recharge);
+		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
+		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
+		game.Until(() => Box() == Word.PayUnCompleted);
+		Assert.Equal(gold, p.Gold);
 	}
 }

@@ -22,6 +22,8 @@ namespace GameServer
         public const int Unit = 10;
 
         static readonly Random Random = new Random(3);
+        /// <summary>The light a spin stops on (a test may fix it).</summary>
+        public static Func<int> Light = () => { lock (Random) return Random.Next(24); };
 
         /// <summary>The coins a spin pays at this light for these bets (units a symbol).</summary>
         public static long Payout(int light, long[] bets)
@@ -63,9 +65,7 @@ namespace GameServer
             long stake = bets.Sum() * Unit;
             if (p.Gold < stake)
                 return Json.Error(9004); // NOT_ENOUGH_MONEY
-            int light;
-            lock (Random)
-                light = Random.Next(24);
+            int light = Light();
             long pay = Payout(light, bets);
             p.Gold += pay - stake;
             p.FruitWin = pay;

@@ -206,7 +206,8 @@ namespace GameServer
                 bool gold = (q.Value<int?>("type") ?? 1) == 1;
                 s.PushCommand("onGetBrokenSafePay", new JObject
                 {
-                    ["tradeId"] = gold ? 1 : 11, ["payAmount"] = 6, ["goodAmount"] = gold ? 60000 : 60, ["payType"] = gold ? 1 : 0, ["gameType"] = q.Value<bool?>("gameType") ?? false,
+                    // The bankruptcy packs (ShopItemTemplate.QuickShopID): 38 gold, 37 diamonds (the table's DiamonQuickPay).
+                    ["tradeId"] = gold ? 38 : 37, ["payAmount"] = 8, ["goodAmount"] = gold ? 80000 : 80, ["payType"] = gold ? 1 : 0, ["gameType"] = q.Value<bool?>("gameType") ?? false,
                 });
                 return null;
             });
