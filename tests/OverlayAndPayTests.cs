@@ -18,6 +18,8 @@ public class OverlayAndPayTests : System.IDisposable
 		s.WarBetMs = 2500;
 		s.WarBalanceMs = 2000;
 		s.LotteryRoundMs = 4000;
+		// A table's wave timer also clears the seats of players gone: short, so the next test's seat is chair 0.
+		s.FishWaveMs = 400;
 	}
 
 	/// <summary>A new guest in the lobby enters the novice room and sits at the table.</summary>
