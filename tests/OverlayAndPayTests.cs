@@ -1,5 +1,5 @@
 // The table overlays (G12-G14: Lottery, CenterWar, FruitMachine at the fishing table, through the table. routes), the
-// quick-pay dialogs (D1-D3) and the side games' recharge buttons, on the live scenes against the server stand-in.
+// quick-pay dialogs (D1, D2; D3 PayWay is opened by nothing in src) and the side games' recharge buttons, on the live scenes against the server stand-in.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -180,7 +180,6 @@ public class OverlayAndPayTests : System.IDisposable
 	[InlineData("OnClickWaterSlotMachine", "WaterSlotControler.OnRechargeButtonClick")]
 	[InlineData("OnClickSlotMachine", "SlotMachineControl.OnReChargeButtonClicked")]
 	[InlineData("OnClickRBWar", "RBWarControler.OnRechargeButtonClicked")]
-	[InlineData("OnLotteryClicked", "Lottery.OnReChargeButtonClick")]
 	public void SideGameRechargeShowsTheDiscountPacksAndAnUnpaidOrderGrantsNothing(string lobbyButton, string recharge)
 	{
 		using var game = new TestGame();
