@@ -7,9 +7,16 @@ using Xunit;
 
 public class OverlayAndPayTests : System.IDisposable
 {
+	GameServer.Player seated;
+
+	// The seat is freed at once (the server clears a gone player's seat only on the table's next wave), so the
+	// next test at the table sits at chair 0.
 	public void Dispose()
 	{
 		Global.Instance.UID = 0;
+		if (seated != null)
+			lock (TestGame.Server.Lock)
+				GameServer.TableRoutes.Leave(TestGame.Server, seated);
 	}
 
 	static OverlayAndPayTests()
@@ -18,19 +25,17 @@ public class OverlayAndPayTests : System.IDisposable
 		s.WarBetMs = 2500;
 		s.WarBalanceMs = 2000;
 		s.LotteryRoundMs = 4000;
-		// A table's wave timer also clears the seats of players gone: short, so the next test's seat is chair 0.
-		s.FishWaveMs = 400;
 	}
 
 	/// <summary>A new guest in the lobby enters the novice room and sits at the table.</summary>
-	static GameServer.Player Sit(TestGame game)
+	GameServer.Player Sit(TestGame game)
 	{
 		Global.Instance.TableConfig = null;
 		var player = game.EnterLobby();
 		game.Until(() => Global.Instance.TableConfig != null);
 		game.Do("click MainPageControler.EnterRoom 1");
 		game.Until(() => TestGame.Live<GameControler>() != null && GameControler.Instance.Me != null);
-		return player;
+		return seated = player;
 	}
 
 	/// <summary>The gold figure on the player's own seat.</summary>
