@@ -35,12 +35,15 @@ namespace Start
 				GameStart.Root("FishSpeakFactory", typeof(SpawnPool), typeof(FishSpeakFactory)),
 				fish, bullets);
 			roots.AddRange(GameStart.Roots(extra));
+			TableDialogs.Add(roots);
 			roots.AddRange(TableOverlays.Prepare());
 			var table = GameStart.Root("GameControler", typeof(DropManager), controller);
 			var c = (GameControler)table.GetComponent(controller);
 			GameStart.Size(c, "WaitingForJoins", 4);
 			GameStart.Size(c, "InfoBoards", 4);
 			GameStart.Size(c, "PropButtons", (int)SkillTypeEnum.Max - 1);
+			// The skill buttons' cooldown overlays start hidden (no skill is cooling down).
+			c.PropButtons.ForEach(b => b.CDImage.gameObject.SetActive(false));
 			GameStart.Size(c, "PopupBubbles", 4);
 			GameStart.Size(c, "GiftPrefabs", 10);
 			c.CannonPrefab = CannonTemplate();
@@ -50,6 +53,10 @@ namespace Start
 			coins.CoinSizes = new List<float> { 1f, 1f, 1f };
 			// UI panels that tween their anchored position.
 			c.FishingTaskControler.gameObject.AddComponent<RectTransform>();
+			// The golden ticket drawer (G11) is the scene's one.
+			var drawer = GameStart.Root("TicketDrawer", typeof(TicketDrawer));
+			c.LuckyDrawer = drawer.GetComponent<TicketDrawer>();
+			roots.Add(drawer);
 			roots.Add(table);
 			return roots;
 		}

@@ -153,4 +153,197 @@ public class TableTests
 		// The table is read once: the same config object comes back.
 		Assert.Same(ConfigManager.GetCannonMultiConfig(3), ConfigManager.GetCannonMultiConfig(3));
 	}
+
+	[Fact]
+	public void QuickStartFromTheLobbyGoesToTheBestFishingRoom()
+	{
+		using var game = new TestGame();
+		Global.Instance.TableConfig = null;
+		var player = game.EnterLobby();
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.QuicklyStart");
+		game.Until(() => GameControler.Instance != null && GameControler.Instance.Me != null);
+		Assert.NotNull(player.Table);
+	}
+
+	[Fact]
+	public void TheFrozenSkillFreezesTheTableAndSpendsTheItem()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		long jewels = player.Jewels;
+		var frozen = GameControler.Instance.PropButtons[(int)SkillTypeEnum.Frozen - 1];
+		game.Until(() => frozen.IsEnable);
+		frozen.OnClicked();
+		game.Until(() => frozen.IsInProgress);
+		game.Until(() => player.Table.UnFrozen > 0);
+		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+	}
+
+	[Fact]
+	public void BankruptcyReliefPaysTheSeatWithNoGold()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		lock (TestGame.Server.Lock)
+			player.Gold = 0;
+		game.Until(() =>
+		{
+			game.Do("touch 0 100");
+			return Gold() == "0";
+		});
+		game.Do("click GameControler.ApplyBankSafe");
+		game.Until(() => Gold() == TestGame.Server.Settings.BrokenSafeReward.ToString());
+		Assert.Equal(TestGame.Server.Settings.BrokenSafeReward, player.Gold);
+	}
+
+	[Fact]
+	public void TheTicketDrawerShowsTheGoldenPool()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		game.Do("click GameControler.OnClickTicketsDrawer");
+		game.Until(() => GameControler.Instance.LuckyDrawer.IsOpen);
+		Assert.Equal(GameServer.TableRoutes.GoldenPool(player).ToString(), GameControler.Instance.LuckyDrawer.GoldPool.text);
+	}
+
+	[Fact]
+	public void ALevelUpFromACatchShowsTheRewardPanel()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		lock (TestGame.Server.Lock)
+			player.Exp = player.NextExp - 1;
+		int level = player.Level;
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
+			if (fish != null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
+			return player.Level > level;
+		}, 20);
+		game.Until(() => TestGame.Live<GameLevelUpCanvas>() != null);
+	}
+
+	[Fact]
+	public void APlayTimeNoticeTellsThePlayerHowLongTheyPlayed()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.PlcTimeTipsMs = 1000;
+		try
+		{
+			Sit(game);
+			game.Until(() => TestGame.Live<MessageBox>() != null && TestGame.Live<MessageBox>().MessageText.text == string.Format(Word.AddictionTimeOut, "1秒"));
+			// A player whose phone is authenticated only reads the notice.
+			game.Do("click MessageBox.OnOKButtonClicked");
+			game.Until(() => TestGame.Live<MessageBox>() == null);
+		}
+		finally
+		{
+			TestGame.Server.Settings.PlcTimeTipsMs = 0;
+		}
+	}
+
+	[Fact]
+	public void TheLuckyDrawWithFiveBonusFishPaysGoldAndEmptiesThePool()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		lock (TestGame.Server.Lock)
+			player.LuckDrawPoints = 100;
+		long gold = player.Gold;
+		game.Do("click GameControler.ShowLuckyDraw");
+		game.Until(() => TestGame.Live<GameLuckDraw>() != null && TestGame.Live<GameLuckDraw>().ProgressText.text == "1000/2000");
+		game.Do("click GameLuckDraw.OnStartButtonClicked");
+		game.Until(() => TestGame.Live<LuckyDrawAnimation>() != null);
+		Assert.Equal(0, player.LuckDrawPoints);
+		Assert.Contains(player.Gold - gold, GameServer.TableRoutes.LuckDrawGold);
+	}
+
+	[Fact]
+	public void AutoFireWithoutTheNobleRightOffersTheNobleGift()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnAutoFireButtonClicked");
+		game.Until(() => GameObject.Find("NobleGift") != null);
+		Assert.False(GameControler.Instance.Me.IsAutoFire);
+	}
+
+	[Fact]
+	public void ASkinAboveTheVipLevelSendsThePlayerToTheShop()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.ShowEquipment");
+		var equipment = TestGame.Live<Equipment>();
+		Assert.Equal(EquipmentItem.EquipmentStateEnum.OwnUse, equipment.Items[0].EquipmentState);
+		Assert.Equal(EquipmentItem.EquipmentStateEnum.NotOwn, equipment.Items[1].EquipmentState);
+		equipment.OnClickItem(equipment.Items[1]);
+		game.Do("click Equipment.OnButtonClick");
+		game.Until(() => TestGame.Live<Shop>() != null);
+	}
+
+	[Fact]
+	public void ClickingTheOwnHeaderShowsTheOwnDetails()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		game.Do("click GameControler.OnHeaderClicked 0");
+		game.Until(() => TestGame.Live<SelfUserInfo>() != null && TestGame.Live<SelfUserInfo>().NickName.text == player.Nickname);
+	}
+
+	[Fact]
+	public void RechargeFromTheTableOffersTheDiscountThenTheShop()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnReChangeButtonClicked");
+		game.Until(() => TestGame.Live<PreferentialRecharge>() != null);
+		game.Do("click PreferentialRecharge.Close");
+		game.Until(() => TestGame.Live<Shop>() != null);
+	}
+
+	[Fact]
+	public void TheRoomDiagramOpensFromTheTable()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnDiagramClick");
+		game.Until(() => TestGame.Live<Diagram>() != null);
+	}
+
+	[Fact]
+	public void TheLampSummonsAFishForDiamondsAndStartsTheButtonsCooldown()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		int fishes = player.Table.NextFish;
+		long jewels = player.Jewels;
+		// A new player holds no lamp: the lamp costs its diamonds.
+		var lamp = GameControler.Instance.PropButtons[(int)SkillTypeEnum.Lamp - 1];
+		game.Until(() => lamp.IsEnable);
+		lamp.OnClicked();
+		game.Until(() => player.Jewels == jewels - ConfigManager.ItemTemplateConfig[(int)DropTypeEnum.Lamp].jewel);
+		game.Until(() => lamp.IsInProgress);
+		Assert.Contains(player.Table.Fishes.Values, f => (int)f["type"] == 6 && (int)f["Id"] >= fishes);
+		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+	}
+
+	[Fact]
+	public void ASkillTheServerFindsNoDiamondsForIsRefusedWithATip()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		var lamp = GameControler.Instance.PropButtons[(int)SkillTypeEnum.Lamp - 1];
+		game.Until(() => lamp.IsEnable);
+		lock (TestGame.Server.Lock)
+			player.Jewels = 0;
+		lamp.OnClicked();
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(MessageText)).Cast<MessageText>().Any(t => t.ContentText.text == "钻石不足"));
+		Assert.Equal(0, player.Jewels);
+		Assert.False(lamp.IsInProgress);
+	}
 }
