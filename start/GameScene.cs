@@ -36,6 +36,7 @@ namespace Start
 				fish, bullets);
 			roots.AddRange(GameStart.Roots(extra));
 			TableDialogs.Add(roots);
+			roots.AddRange(TableOverlays.Prepare());
 			var table = GameStart.Root("GameControler", typeof(DropManager), controller);
 			var c = (GameControler)table.GetComponent(controller);
 			GameStart.Size(c, "WaitingForJoins", 4);
