@@ -303,4 +303,55 @@ public class ArenaTests : IDisposable
 		Assert.Null(me.Arena);
 		Assert.False(ArenaRoutes.Queues.ContainsKey(2));
 	}
+	/// <summary>Four players in a quick match, the fight started and the PVP table loaded.</summary>
+	static (GameServer.Player me, System.Collections.Generic.List<OtherClient> rivals) Fight(TestGame game)
+	{
+		TestGame.Server.Settings.PvpRoundSeconds = 3;
+		var me = Lobby(game);
+		ArenaPage(game).Do("click MainPageControler.OnClickQuicklyCompetitive");
+		game.Until(() => TestGame.Live<Competitive>() != null && TestGame.Live<Competitive>().EntranceNameText.text != "");
+		game.Do("click Competitive.OnRoomTypeSelectedChanged 0").Do("click Competitive.OnEnterButtonClick");
+		SignUpScene(game);
+		game.Until(() => me.Arena != null);
+		var rivals = Enumerable.Range(0, 3).Select(_ => new OtherClient()).ToList();
+		rivals.ForEach(r => r.Request("connector.entryPvPTableHandler.enter", new JObject { ["level"] = 1 }));
+		game.Until(() => GameControler.Instance is PVPGameControler && GameControler.Instance.Me != null, 20);
+		return (me, rivals);
+	}
+
+	[Fact]
+	public void P4_TheRankBoardShowsTheRoundsScoresAndTimeLeft()
+	{
+		using var game = new TestGame();
+		var (me, rivals) = Fight(game);
+		Assert.Same(me.Table, rivals[0].Player.Table);
+		lock (TestGame.Server.Lock)
+			me.PvpScore = 40;
+		var pvp = (PVPGameControler)GameControler.Instance;
+		game.Until(() => pvp.RankControl.RankItems[0].ScoreText.text == "40");
+		Assert.Equal("1", pvp.RankControl.RankItems[0].RankText.text);
+		Assert.StartsWith("00:0", pvp.LeftTime.text);
+		rivals.ForEach(r => r.Dispose());
+	}
+
+	[Fact]
+	public void P5_TheRoundEndsWithTheResultAndTheBestScoreTakesTheFirstReward()
+	{
+		using var game = new TestGame();
+		var (me, rivals) = Fight(game);
+		long gold;
+		lock (TestGame.Server.Lock)
+		{
+			me.PvpScore = 40;
+			gold = me.Gold;
+		}
+		game.Until(() => TestGame.Live<PVPBalance>() != null, 10);
+		var balance = TestGame.Live<PVPBalance>();
+		Assert.Equal("1", balance.RankText.text);
+		Assert.Equal("20000", balance.RankItems[0].RewardText.text);
+		Assert.Equal(gold + 20000, me.Gold);
+		game.Do("click PVPBalance.OnCloseButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>() != null, 10);
+		rivals.ForEach(r => r.Dispose());
+	}
 }

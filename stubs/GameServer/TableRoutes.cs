@@ -102,7 +102,7 @@ namespace GameServer
             s.PushCommand(command, body, "onTableChat");
         }
 
-        static JObject Enter(Session s, int roomType)
+        public static JObject Enter(Session s, int roomType)
         {
             var p = s.Player;
             if (p == null)
@@ -211,6 +211,7 @@ namespace GameServer
             p.Table.Hits.Remove(fishId);
             int price = FishPrice[(int)fish["type"]];
             p.Gold += (long)price * multi;
+            p.PvpScore += (long)price * multi;
             p.Exp += price * multi;
             if (p.Exp >= p.NextExp)
             {

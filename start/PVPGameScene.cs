@@ -1,0 +1,33 @@
+// The PVPGame scene as the start builds it: the fishing table run by PVPGameControler, with its rank board (a row a
+// player) and the round's result dialog.
+using System.Collections.Generic;
+using PathologicalGames;
+using UnityEngine;
+
+namespace Start
+{
+	public static class PVPGameScene
+	{
+		public static List<GameObject> Build()
+		{
+			var roots = GameScene.BuildTable(typeof(PVPGameControler));
+			var c = roots[roots.Count - 1].GetComponent<PVPGameControler>();
+			GameStart.Size(c.RankControl, "RankItems", 4);
+			Prefab<PVPBalance>(roots, ("RankItems", 4));
+			return roots;
+		}
+
+		/// <summary>A dialog prefab of the scene's dialog factory carrying its class, with these list fields sized.</summary>
+		public static T Prefab<T>(List<GameObject> roots, params (string field, int n)[] sizes) where T : Component
+		{
+			var go = GameStart.MakePrefab(typeof(T).Name);
+			var c = go.GetComponent<T>();
+			foreach (var (field, n) in sizes)
+				GameStart.Size(c, field, n);
+			var dialogs = roots.Find(r => r.GetComponent<DialogFactory>() != null);
+			var pool = dialogs != null ? dialogs.GetComponent<SpawnPool>() : DialogFactory.Instance.GetComponent<SpawnPool>();
+			pool.prefabs[go.name] = go.transform;
+			return c;
+		}
+	}
+}
