@@ -354,4 +354,39 @@ public class ArenaTests : IDisposable
 		game.Until(() => TestGame.Live<MainPageControler>() != null, 10);
 		rivals.ForEach(r => r.Dispose());
 	}
+
+	/// <summary>A new guest takes the grand competition's free challenge and sits at its table with a full clip.</summary>
+	static GameServer.Player GrandTable(TestGame game)
+	{
+		var me = Lobby(game);
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
+		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
+		game.Do("click GrandCompetitive.OnChallengeButtonClicked");
+		game.Until(() => GameControler.Instance != null && GameControler.Instance.IsGrandPVP && GameControler.Instance.Me != null, 20);
+		return me;
+	}
+
+	[Fact]
+	public void GP1_ARoundsLastBulletWeighsItAndTheBalanceShowsTheScore()
+	{
+		using var game = new TestGame();
+		var me = GrandTable(game);
+		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text == TestGame.Server.Settings.RankBullets.ToString());
+		lock (TestGame.Server.Lock)
+		{
+			me.RankScore = 321;
+			me.RankBullets = 1;
+		}
+		UnityEngine.Player.SleepMs = 30;
+		game.Until(() =>
+		{
+			game.Do("touch 0 100");
+			return me.RankBullets == 0;
+		});
+		game.Until(() => TestGame.Live<GrandCompetitiveShop>() != null);
+		game.Do("click GrandCompetitiveShop.OnCloseButtonClicked");
+		game.Until(() => TestGame.Live<GrandCompetitiveBalance>() != null);
+		Assert.Equal("321", TestGame.Live<GrandCompetitiveBalance>().CurrentRoundScore.text);
+		Assert.Equal(321, me.RankWeekScore);
+	}
 }

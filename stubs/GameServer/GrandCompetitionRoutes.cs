@@ -68,6 +68,8 @@ namespace GameServer
             p.RankScore = 0;
             p.RankBullets = s.Server.Settings.RankBullets;
             p.RankPlayed = true;
+            p.RankPacks = 0;
+            p.ScoreChanceUsed = false;
             var info = new JObject { ["jewel"] = p.Jewels, ["score"] = p.RankScore, ["bullet"] = p.RankBullets, ["uid"] = p.Uid, ["rewardLine"] = new JArray() };
             s.PushCommand("onResetPlayerRank", info, "onTableChat");
             return Json.Ok();

@@ -75,7 +75,7 @@ namespace GameServer
             {
                 ["chairId"] = p.Chair, ["gold"] = p.Gold, ["jewel"] = p.Jewels, ["cannonType"] = p.Cannon, ["energyCannon"] = p.CurrentEnergy,
                 ["uid"] = p.Uid, ["nickName"] = p.Nickname, ["avatar"] = p.Avatar, ["level"] = p.Level, ["vip"] = p.Vip,
-                ["score"] = 0, ["bulletCount"] = 0, ["hitExp"] = 0, ["count"] = 0,
+                ["score"] = p.RankScore, ["bulletCount"] = p.RankBullets, ["hitExp"] = 0, ["count"] = 0,
             };
         }
 
@@ -120,6 +120,7 @@ namespace GameServer
             p.Chair = Array.IndexOf(t.Chairs, null);
             t.Chairs[p.Chair] = p;
             p.Table = t;
+            GrandTableRoutes.Seated(s.Server, p);
             p.TableStart = Now;
             p.CurrentEnergy = (int)Math.Min(p.Energy, Multi.Length - 1);
             foreach (var other in t.Seated.Where(o => o != p))
@@ -212,6 +213,7 @@ namespace GameServer
             int price = FishPrice[(int)fish["type"]];
             p.Gold += (long)price * multi;
             p.PvpScore += (long)price * multi;
+            GrandTableRoutes.Scored(server, p, (long)price * multi);
             p.Exp += price * multi;
             if (p.Exp >= p.NextExp)
             {
@@ -246,7 +248,7 @@ namespace GameServer
         static void Caught(Server server, Player p, JArray caught)
         {
             if (caught.Count > 0)
-                Broadcast(server, p.Table, "onChairCatchFish", new JObject { ["catchFish"] = caught, ["money"] = p.Gold, ["bulletCount"] = 0, ["score"] = 0, ["highestScore"] = 0 });
+                Broadcast(server, p.Table, "onChairCatchFish", new JObject { ["catchFish"] = caught, ["money"] = p.Gold, ["bulletCount"] = p.RankBullets, ["score"] = p.RankScore, ["highestScore"] = 0 });
         }
 
         static int[] Ids(JObject q, string key)
@@ -282,13 +284,14 @@ namespace GameServer
                     return error;
                 }
                 p.Gold -= cost;
+                GrandTableRoutes.Fired(s.Server, p);
                 var bullet = new JObject
                 {
                     ["chairId"] = p.Chair, ["cannonType"] = p.Cannon, ["energyCannon"] = p.CurrentEnergy, ["Id"] = p.Table.NextBullet++,
                     ["speedMulti"] = 1, ["createTime"] = Now, ["rotation"] = (float?)q["Angle"] ?? 0, ["position"] = new JObject { ["x"] = 0, ["y"] = 0 },
                     ["targetId"] = (int?)q["targetId"] ?? 0, ["type"] = 0, ["bulletId"] = clientId, ["hitRewardType"] = 0,
                 };
-                Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = p.Gold, ["bulletCount"] = 0 });
+                Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = p.Gold, ["bulletCount"] = p.RankBullets });
                 var reply = Json.Ok();
                 reply["chairId"] = p.Chair;
                 reply["bulletId"] = clientId;
