@@ -13,7 +13,10 @@ public class ArenaTests : IDisposable
 	public void Dispose()
 	{
 		Clear();
+		TestGame.Server.Settings.CatchFactor = _catchFactor;
 	}
+
+	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor;
 
 	static void Clear()
 	{
@@ -366,27 +369,96 @@ public class ArenaTests : IDisposable
 		return me;
 	}
 
-	[Fact]
-	public void GP1_ARoundsLastBulletWeighsItAndTheBalanceShowsTheScore()
+	/// <summary>At the grand table, the round's last bullet is fired with this score: the bullet shop opens.</summary>
+	static GameServer.Player LastBullet(TestGame game, int score)
 	{
-		using var game = new TestGame();
+		// No catch moves the score the test sets.
+		TestGame.Server.Settings.CatchFactor = 0;
 		var me = GrandTable(game);
 		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text == TestGame.Server.Settings.RankBullets.ToString());
 		lock (TestGame.Server.Lock)
 		{
-			me.RankScore = 321;
+			me.RankScore = score;
 			me.RankBullets = 1;
 		}
 		UnityEngine.Player.SleepMs = 30;
+		// One touch at a time, each let go before the next (a touch held down keeps firing).
 		game.Until(() =>
 		{
-			game.Do("touch 0 100");
+			game.Do("touch 0 100").Do("wait 0.2");
 			return me.RankBullets == 0;
 		});
 		game.Until(() => TestGame.Live<GrandCompetitiveShop>() != null);
+		return me;
+	}
+
+	/// <summary>The shop closed without buying: the round's balance.</summary>
+	static GrandCompetitiveBalance Balance(TestGame game)
+	{
 		game.Do("click GrandCompetitiveShop.OnCloseButtonClicked");
 		game.Until(() => TestGame.Live<GrandCompetitiveBalance>() != null);
-		Assert.Equal("321", TestGame.Live<GrandCompetitiveBalance>().CurrentRoundScore.text);
+		return TestGame.Live<GrandCompetitiveBalance>();
+	}
+
+	[Fact]
+	public void GP1_ARoundsLastBulletWeighsItAndTheBalanceShowsTheScore()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 321);
+		Assert.Equal("321", Balance(game).CurrentRoundScore.text);
 		Assert.Equal(321, me.RankWeekScore);
+	}
+
+	[Fact]
+	public void GP2_TheScoreChanceAddsItsShareToTheRound()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 500);
+		var balance = Balance(game);
+		long gold = me.Gold;
+		game.Do("click GrandCompetitiveBalance.OnPrepareLuckyDrawButtonClicked").Do("click GrandCompetitiveBalance.OnClickLuckyDraw");
+		game.Until(() => balance.EnhanceText.text == "20%");
+		Assert.Equal(600, me.RankScore);
+		Assert.Equal(gold - TestGame.Server.Settings.ScoreChanceGold, me.Gold);
+		game.Do("click GrandCompetitiveBalance.OnBackButtonClicked");
+		game.Until(() => balance.CurrentRoundScore.text == "600");
+	}
+
+	[Fact]
+	public void GP3_ABulletPackGoesOnWithTheRound()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 10);
+		long gold = me.Gold;
+		game.Do("click GrandCompetitiveShop.OnBuyBulletButtonClick");
+		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text != "0");
+		Assert.Equal(1, me.RankPacks);
+		Assert.True(me.Gold <= gold - TestGame.Server.Settings.RankPackGold[0]);
+		Assert.Null(TestGame.Live<GrandCompetitiveShop>());
+	}
+
+	[Fact]
+	public void GP3_ABulletPackAboveTheGoldIsRefused()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 10);
+		lock (TestGame.Server.Lock)
+			me.Gold = 10;
+		game.Do("click GrandCompetitiveShop.OnBuyBulletButtonClick");
+		game.Until(() => TestGame.Live<MessageBox>() != null);
+		Assert.Equal(Word.NOT_ENOUGH_MONEY, TestGame.Live<MessageBox>().MessageText.text);
+		Assert.Equal(0, me.RankBullets);
+	}
+
+	[Fact]
+	public void GP4_GoingOnStartsANewRoundWithAFullClip()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 10);
+		Balance(game);
+		game.Do("click GrandCompetitiveBalance.OnGoOnButtonClicked");
+		game.Until(() => long.Parse(GameControler.Instance.GrandProgres.BulletLabel.text) > 200);
+		Assert.Equal(0, me.RankPacks);
+		Assert.False(me.ScoreChanceUsed);
 	}
 }
