@@ -461,4 +461,21 @@ public class ArenaTests : IDisposable
 		Assert.Equal(0, me.RankPacks);
 		Assert.False(me.ScoreChanceUsed);
 	}
+
+	[Fact]
+	public void GF1_EnteringTheGoldFingerRoomShowsTheWeeklyRankWithOnesOwnPlace()
+	{
+		using var game = new TestGame();
+		Global.Instance.TableConfig = null;
+		var me = Lobby(game);
+		lock (TestGame.Server.Lock)
+			me.GoldFingerScore = 777777;
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.EnterRoom 6");
+		game.Until(() => GameControler.Instance is GoldFingerGameControler && GameControler.Instance.Me != null);
+		var rank = ((GoldFingerGameControler)GameControler.Instance).WeeklyRank;
+		game.Until(() => rank.SelfScoreText.text == "777777");
+		Assert.Equal("1", rank.SelfRankText.text);
+		Assert.True(rank.gameObject.activeSelf);
+	}
 }

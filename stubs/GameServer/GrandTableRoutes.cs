@@ -55,6 +55,7 @@ namespace GameServer
         {
             if (AtGrandTable(server, p))
                 p.RankScore += (int)gold;
+            GoldFingerRoutes.Scored(p, gold);
         }
 
         static JObject Range(int from, int to, long gold)
