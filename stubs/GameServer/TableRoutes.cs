@@ -109,6 +109,9 @@ namespace GameServer
                 return Json.Error(500, "not entered");
             if (p.Table != null)
                 Leave(s.Server, p);
+            // Players gone from the server leave before a seat is chosen.
+            foreach (var gone in Tables.SelectMany(x => x.Seated).Where(o => s.Server.SessionOf(o.Uid) == null).ToList())
+                Leave(s.Server, gone);
             var t = Tables.FirstOrDefault(x => x.RoomType == roomType && x.Seated.Count() < 4);
             if (t == null)
             {
@@ -128,8 +131,17 @@ namespace GameServer
             var reply = Json.Ok();
             reply["table"] = TableJson(t);
             reply["chairId"] = p.Chair;
-            // The table's fishing task (G19) arrives once the player sits.
-            ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(200); lock (s.Server.Lock) if (p.Table == t) Tell(s, "onSendPlayerQuest", Quest(s.Server, p)); });
+            // The table's fishing task (G19) and the role's refresh (which sets the skill buttons against the VIP level) arrive once the player sits.
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                Thread.Sleep(200);
+                lock (s.Server.Lock)
+                    if (p.Table == t)
+                    {
+                        Tell(s, "onSendPlayerQuest", Quest(s.Server, p));
+                        Tell(s, "onRefreshRole", new JObject { ["chairId"] = p.Chair, ["role"] = Role(p), ["modifyMoney"] = 0, ["modifyJewel"] = 0 });
+                    }
+            });
             return reply;
         }
 
@@ -188,7 +200,7 @@ namespace GameServer
                     if (p.TableStart > 0 && now - p.TableStart >= server.Settings.PlcTimeTipsMs)
                     {
                         p.TableStart = 0;
-                        server.PushToPlayer(p.Uid, "onTableChat", new JObject { ["command"] = "onPlcTimeTips", ["onChaireFlag"] = false, ["playTime"] = server.Settings.PlcTimeTipsMs / 60000 });
+                        server.PushToPlayer(p.Uid, "onTableChat", new JObject { ["command"] = "onPlcTimeTips", ["onChaireFlag"] = false, ["playTime"] = server.Settings.PlcTimeTipsMs / 1000 });
                     }
         }
 
@@ -337,7 +349,7 @@ namespace GameServer
                 int type = (int?)q["Type"] ?? p.Cannon, energy = (int?)q["Energy"] ?? p.CurrentEnergy;
                 if (energy < 0 || energy > p.Energy)
                     return Json.Error(11010, "multiple locked");
-                if (type != p.Cannon && p.Vip < type - 1)
+                if (type != p.Cannon && p.Vip < type)
                     return Json.Error(11011, "cannon needs VIP");
                 p.Cannon = type;
                 p.CurrentEnergy = energy;
@@ -352,7 +364,7 @@ namespace GameServer
                 if (next >= Multi.Length)
                     return Json.Error(11012, "top multiple");
                 if (p.Jewels < UnlockJewels(next))
-                    return Json.Error(1005, "not enough diamonds");
+                    return Json.Error(9019, "钻石不足");
                 p.Jewels -= UnlockJewels(next);
                 p.Energy = next;
                 p.CurrentEnergy = next;
@@ -379,7 +391,7 @@ namespace GameServer
                 else if (p.Jewels >= SkillPrice[type])
                     p.Jewels -= SkillPrice[type];
                 else
-                    return Json.Error(1005, "not enough diamonds");
+                    return Json.Error(9019, "钻石不足");
                 long now = Now, end = now + 10000;
                 var t = p.Table;
                 switch (type)
@@ -436,7 +448,7 @@ namespace GameServer
                 return reply;
             });
 
-            // The lucky draw: points from the fish caught; a draw needs LuckDrawCost points.
+            // The lucky draw (G10): points from the fish caught; a draw needs LuckDrawCount bonus fish of LuckDrawCost points.
             r.Add("table.tableHandler.onGetLuckDraw", (s, q) =>
             {
                 s.PushCommand("onGetLuckDraw", LuckDraw(s.Player));
@@ -445,18 +457,20 @@ namespace GameServer
             r.Add("table.tableHandler.onUseLuckDraw", (s, q) =>
             {
                 var p = s.Player;
-                if (p.LuckDrawPoints < LuckDrawCost)
+                int tier = ((int?)q["Type"] ?? 0) - 1;
+                long pool = GoldenPool(p);
+                if (tier < 0 || tier >= LuckDrawTiers.Length || p.LuckDrawPoints / LuckDrawCost < LuckDrawCount || pool < LuckDrawTiers[tier])
                     return Json.Error(11015, "not enough points");
-                p.LuckDrawPoints -= LuckDrawCost;
+                p.LuckDrawPoints = 0;
                 int index = Rnd.Next(LuckDrawGold.Length);
-                p.Gold += LuckDrawGold[index];
+                p.Gold += LuckDrawGold[index] * (tier + 1);
                 s.PushCommand("onUseLuckDraw", new JObject { ["uid"] = p.Uid, ["index"] = index, ["money"] = p.Gold, ["jewel"] = p.Jewels });
                 return null;
             });
 
             r.Add("table.tableHandler.onGetGoldenInfo", (s, q) =>
             {
-                s.PushCommand("onGetGoldenInfo", new JObject { ["pool"] = 50000 + s.Player.LuckDrawPoints * 10, ["count"] = s.Player.LuckDrawPoints / LuckDrawCost });
+                s.PushCommand("onGetGoldenInfo", new JObject { ["pool"] = GoldenPool(s.Player), ["count"] = s.Player.LuckDrawPoints / LuckDrawCost });
                 return null;
             });
 
@@ -468,13 +482,25 @@ namespace GameServer
             });
         }
 
-        const int LuckDrawCost = 20;
-        static readonly long[] LuckDrawGold = { 200, 500, 1000, 2000, 5000, 10000 };
+        /// <summary>The gold pool of the lucky draw and the golden tickets: ten a point of the fish caught.</summary>
+        public static long GoldenPool(Player p) { return p.LuckDrawPoints * 10L; }
 
+        /// <summary>Points a bonus fish; bonus fish a draw needs (the ticket drawer counts to 5).</summary>
+        const int LuckDrawCost = 20, LuckDrawCount = 5;
+        /// <summary>The six tiers' lowest pools (a tier reaches to the next one's), and a tier-one draw's gold rewards (tier n pays n times).</summary>
+        public static readonly long[] LuckDrawTiers = { 6, 2000, 5000, 10000, 20000, 50000 };
+        public static readonly long[] LuckDrawGold = { 200, 500, 1000, 2000, 5000, 10000 };
+
+        /// <summary>The lucky draw page as S_LuckDrawInfo: the tiers with their gold rewards, the pool and the bonus fish.</summary>
         static JObject LuckDraw(Player p)
         {
-            var list = new JArray(LuckDrawGold.Select((g, i) => new JObject { ["index"] = i, ["type"] = 0, ["id"] = 1, ["count"] = g }));
-            return new JObject { ["list"] = list, ["pool"] = p.LuckDrawPoints, ["count"] = p.LuckDrawPoints / LuckDrawCost };
+            var list = new JArray(LuckDrawTiers.Select((min, t) => new JObject
+            {
+                ["id"] = t + 1, ["name"] = "tier " + (t + 1), ["minCount"] = LuckDrawCount, ["minGold"] = min,
+                ["maxGold"] = t + 1 < LuckDrawTiers.Length ? LuckDrawTiers[t + 1] - 1 : int.MaxValue,
+                ["rewardInfo"] = new JArray(LuckDrawGold.Select(g => new JObject { ["type"] = 0, ["id"] = 1, ["count"] = g * (t + 1) })),
+            }));
+            return new JObject { ["list"] = list, ["pool"] = GoldenPool(p), ["count"] = p.LuckDrawPoints / LuckDrawCost };
         }
     }
 }
