@@ -13,7 +13,10 @@ public class ArenaTests : IDisposable
 	public void Dispose()
 	{
 		Clear();
+		TestGame.Server.Settings.CatchFactor = _catchFactor;
 	}
+
+	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor;
 
 	static void Clear()
 	{
@@ -302,5 +305,177 @@ public class ArenaTests : IDisposable
 		game.Until(() => TestGame.Live<MainPageControler>() != null);
 		Assert.Null(me.Arena);
 		Assert.False(ArenaRoutes.Queues.ContainsKey(2));
+	}
+	/// <summary>Four players in a quick match, the fight started and the PVP table loaded.</summary>
+	static (GameServer.Player me, System.Collections.Generic.List<OtherClient> rivals) Fight(TestGame game)
+	{
+		TestGame.Server.Settings.PvpRoundSeconds = 3;
+		var me = Lobby(game);
+		ArenaPage(game).Do("click MainPageControler.OnClickQuicklyCompetitive");
+		game.Until(() => TestGame.Live<Competitive>() != null && TestGame.Live<Competitive>().EntranceNameText.text != "");
+		game.Do("click Competitive.OnRoomTypeSelectedChanged 0").Do("click Competitive.OnEnterButtonClick");
+		SignUpScene(game);
+		game.Until(() => me.Arena != null);
+		var rivals = Enumerable.Range(0, 3).Select(_ => new OtherClient()).ToList();
+		rivals.ForEach(r => r.Request("connector.entryPvPTableHandler.enter", new JObject { ["level"] = 1 }));
+		game.Until(() => GameControler.Instance is PVPGameControler && GameControler.Instance.Me != null, 20);
+		return (me, rivals);
+	}
+
+	[Fact]
+	public void P4_TheRankBoardShowsTheRoundsScoresAndTimeLeft()
+	{
+		using var game = new TestGame();
+		var (me, rivals) = Fight(game);
+		Assert.Same(me.Table, rivals[0].Player.Table);
+		lock (TestGame.Server.Lock)
+			me.PvpScore = 40;
+		var pvp = (PVPGameControler)GameControler.Instance;
+		game.Until(() => pvp.RankControl.RankItems[0].ScoreText.text == "40");
+		Assert.Equal("1", pvp.RankControl.RankItems[0].RankText.text);
+		Assert.StartsWith("00:0", pvp.LeftTime.text);
+		rivals.ForEach(r => r.Dispose());
+	}
+
+	[Fact]
+	public void P5_TheRoundEndsWithTheResultAndTheBestScoreTakesTheFirstReward()
+	{
+		using var game = new TestGame();
+		var (me, rivals) = Fight(game);
+		long gold;
+		lock (TestGame.Server.Lock)
+		{
+			me.PvpScore = 40;
+			gold = me.Gold;
+		}
+		game.Until(() => TestGame.Live<PVPBalance>() != null, 10);
+		var balance = TestGame.Live<PVPBalance>();
+		Assert.Equal("1", balance.RankText.text);
+		Assert.Equal("20000", balance.RankItems[0].RewardText.text);
+		Assert.Equal(gold + 20000, me.Gold);
+		game.Do("click PVPBalance.OnCloseButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>() != null, 10);
+		rivals.ForEach(r => r.Dispose());
+	}
+
+	/// <summary>A new guest takes the grand competition's free challenge and sits at its table with a full clip.</summary>
+	static GameServer.Player GrandTable(TestGame game)
+	{
+		var me = Lobby(game);
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
+		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
+		game.Do("click GrandCompetitive.OnChallengeButtonClicked");
+		game.Until(() => GameControler.Instance != null && GameControler.Instance.IsGrandPVP && GameControler.Instance.Me != null, 20);
+		return me;
+	}
+
+	/// <summary>At the grand table, the round's last bullet is fired with this score: the bullet shop opens.</summary>
+	static GameServer.Player LastBullet(TestGame game, int score)
+	{
+		// No catch moves the score the test sets.
+		TestGame.Server.Settings.CatchFactor = 0;
+		var me = GrandTable(game);
+		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text == TestGame.Server.Settings.RankBullets.ToString());
+		lock (TestGame.Server.Lock)
+		{
+			me.RankScore = score;
+			me.RankBullets = 1;
+		}
+		UnityEngine.Player.SleepMs = 30;
+		// One touch at a time, each let go before the next (a touch held down keeps firing).
+		game.Until(() =>
+		{
+			game.Do("touch 0 100").Do("wait 0.2");
+			return me.RankBullets == 0;
+		});
+		game.Until(() => TestGame.Live<GrandCompetitiveShop>() != null);
+		return me;
+	}
+
+	/// <summary>The shop closed without buying: the round's balance.</summary>
+	static GrandCompetitiveBalance Balance(TestGame game)
+	{
+		game.Do("click GrandCompetitiveShop.OnCloseButtonClicked");
+		game.Until(() => TestGame.Live<GrandCompetitiveBalance>() != null);
+		return TestGame.Live<GrandCompetitiveBalance>();
+	}
+
+	[Fact]
+	public void GP1_ARoundsLastBulletWeighsItAndTheBalanceShowsTheScore()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 321);
+		Assert.Equal("321", Balance(game).CurrentRoundScore.text);
+		Assert.Equal(321, me.RankWeekScore);
+	}
+
+	[Fact]
+	public void GP2_TheScoreChanceAddsItsShareToTheRound()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 500);
+		var balance = Balance(game);
+		long gold = me.Gold;
+		game.Do("click GrandCompetitiveBalance.OnPrepareLuckyDrawButtonClicked").Do("click GrandCompetitiveBalance.OnClickLuckyDraw");
+		game.Until(() => balance.EnhanceText.text == "20%");
+		Assert.Equal(600, me.RankScore);
+		Assert.Equal(gold - TestGame.Server.Settings.ScoreChanceGold, me.Gold);
+		game.Do("click GrandCompetitiveBalance.OnBackButtonClicked");
+		game.Until(() => balance.CurrentRoundScore.text == "600");
+	}
+
+	[Fact]
+	public void GP3_ABulletPackGoesOnWithTheRound()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 10);
+		long gold = me.Gold;
+		game.Do("click GrandCompetitiveShop.OnBuyBulletButtonClick");
+		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text != "0");
+		Assert.Equal(1, me.RankPacks);
+		Assert.True(me.Gold <= gold - TestGame.Server.Settings.RankPackGold[0]);
+		Assert.Null(TestGame.Live<GrandCompetitiveShop>());
+	}
+
+	[Fact]
+	public void GP3_ABulletPackAboveTheGoldIsRefused()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 10);
+		lock (TestGame.Server.Lock)
+			me.Gold = 10;
+		game.Do("click GrandCompetitiveShop.OnBuyBulletButtonClick");
+		game.Until(() => TestGame.Live<MessageBox>() != null);
+		Assert.Equal(Word.NOT_ENOUGH_MONEY, TestGame.Live<MessageBox>().MessageText.text);
+		Assert.Equal(0, me.RankBullets);
+	}
+
+	[Fact]
+	public void GP4_GoingOnStartsANewRoundWithAFullClip()
+	{
+		using var game = new TestGame();
+		var me = LastBullet(game, 10);
+		Balance(game);
+		game.Do("click GrandCompetitiveBalance.OnGoOnButtonClicked");
+		game.Until(() => long.Parse(GameControler.Instance.GrandProgres.BulletLabel.text) > 200);
+		Assert.Equal(0, me.RankPacks);
+		Assert.False(me.ScoreChanceUsed);
+	}
+
+	[Fact]
+	public void GF1_EnteringTheGoldFingerRoomShowsTheWeeklyRankWithOnesOwnPlace()
+	{
+		using var game = new TestGame();
+		Global.Instance.TableConfig = null;
+		var me = Lobby(game);
+		lock (TestGame.Server.Lock)
+			me.GoldFingerScore = 777777;
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.EnterRoom 6");
+		game.Until(() => GameControler.Instance is GoldFingerGameControler && GameControler.Instance.Me != null);
+		var rank = ((GoldFingerGameControler)GameControler.Instance).WeeklyRank;
+		game.Until(() => rank.SelfScoreText.text == "777777");
+		Assert.Equal("1", rank.SelfRankText.text);
+		Assert.True(rank.gameObject.activeSelf);
 	}
 }
