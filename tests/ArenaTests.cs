@@ -82,6 +82,11 @@ public class ArenaTests : IDisposable
 	}
 
 	/// <summary>The arena page, once its entries know their opening times.</summary>
+	static bool Shown(string message)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(MessageBox)).Cast<MessageBox>().Any(b => b.MessageText.text == message);
+	}
+
 	static TestGame ArenaPage(TestGame game)
 	{
 		game.Do("click MainPageControler.OnClickCompetitive");
@@ -229,6 +234,23 @@ public class ArenaTests : IDisposable
 		Assert.Equal("Neptune", page.WeekTop.NickNameText.text);
 		game.Do("click GrandCompetitive.OnChallengeButtonClicked");
 		Assert.Equal(5, ((GameContext)Global.Instance.Context).RoomType);
+	}
+
+	[Fact]
+	public void M41_RedeemingACdkCodeOnTheGrandCompetitionPagePaysItsGoldOnce()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		long gold = me.Gold, reward = GameServer.ProfileRoutes.Cdks["WELCOME"];
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
+		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
+		game.Do("click GrandCompetitive.OnCDKButtonClicked");
+		game.Do("type ConvertCode.CDKeyInput WELCOME").Do("click ConvertCode.OnOKButtonClick");
+		game.Until(() => me.Gold == gold + reward && Shown(Word.ConvertSuccess));
+		// The same code a second time is refused and pays nothing.
+		game.Do("click ConvertCode.OnOKButtonClick");
+		game.Until(() => Shown(Word.FA_SPREE_TYPE_NOT_IN_DB));
+		Assert.Equal(gold + reward, me.Gold);
 	}
 
 	[Fact]
