@@ -17,33 +17,15 @@ namespace GameServer
         public static readonly string[] Faces = { "none", "pairs", "straight", "flower", "flush", "leopard" };
         public static readonly int[] LuckyMulti = { 0, 1, 2, 3, 5, 10 };
 
-        public class Black
+        public class Black : BetBook
         {
             public SideTable Table;
             public readonly Player[] Seat = new Player[Seats];
-            public readonly Dictionary<int, long[]> Bets = new Dictionary<int, long[]>();
             public readonly List<JObject> Outcome = new List<JObject>();
             public readonly Dictionary<int, long> Score = new Dictionary<int, long>();
             public long Pool = 200000;
             public JObject BigWinner = new JObject { ["nickname"] = "none", ["avatar"] = "", ["specialReward"] = 0 };
             public Random Random = new Random(7);
-
-            public long[] BetsOf(Player p)
-            {
-                long[] b;
-                if (!Bets.TryGetValue(p.Uid, out b))
-                    Bets[p.Uid] = b = new long[Doors];
-                return b;
-            }
-
-            public long[] TableBets()
-            {
-                var t = new long[Doors];
-                foreach (var b in Bets.Values)
-                    for (int i = 0; i < Doors; i++)
-                        t[i] += b[i];
-                return t;
-            }
 
             public int ChairOf(Player p)
             {
@@ -58,7 +40,7 @@ namespace GameServer
         {
             return Games.GetValue(server, s =>
             {
-                var g = new Black();
+                var g = new Black { Width = Doors };
                 g.Table = new SideTable(s, "onBlackChat") { BetMs = () => s.Settings.BlackBetMs, BalanceMs = () => s.Settings.BlackBalanceMs };
                 g.Table.OnStart = () =>
                 {

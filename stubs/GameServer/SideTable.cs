@@ -8,6 +8,30 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+    /// <summary>Each player's bets on a side game's doors (areas) this round, and the table's totals.</summary>
+    public class BetBook
+    {
+        public int Width;
+        public readonly Dictionary<int, long[]> Bets = new Dictionary<int, long[]>();
+
+        public long[] BetsOf(Player p)
+        {
+            long[] b;
+            if (!Bets.TryGetValue(p.Uid, out b))
+                Bets[p.Uid] = b = new long[Width];
+            return b;
+        }
+
+        public long[] TableBets()
+        {
+            var t = new long[Width];
+            foreach (var b in Bets.Values)
+                for (int i = 0; i < Width; i++)
+                    t[i] += b[i];
+            return t;
+        }
+    }
+
     public class SideTable
     {
         public readonly Server Server;

@@ -15,10 +15,9 @@ namespace GameServer
         public static readonly int[] Multi = { 2, 3, 5, 8, 10, 15, 20, 40 };
         public static readonly string[] Names = { "Cherry", "Orange", "Lemon", "Bell", "Melon", "Star", "Seven", "Bar" };
 
-        public class Shake
+        public class Shake : BetBook
         {
             public SideTable Table;
-            public readonly Dictionary<int, long[]> Bets = new Dictionary<int, long[]>();
             public readonly List<int> Outcome = new List<int>();
             public readonly List<Player> BankerQueue = new List<Player>();
             public readonly Dictionary<int, long> Score = new Dictionary<int, long>();
@@ -29,23 +28,6 @@ namespace GameServer
             public long Pool = 100000;
             public JObject FirstPrize;
             public Random Random = new Random(5);
-
-            public long[] BetsOf(Player p)
-            {
-                long[] b;
-                if (!Bets.TryGetValue(p.Uid, out b))
-                    Bets[p.Uid] = b = new long[Areas];
-                return b;
-            }
-
-            public long[] TableBets()
-            {
-                var t = new long[Areas];
-                foreach (var b in Bets.Values)
-                    for (int i = 0; i < Areas; i++)
-                        t[i] += b[i];
-                return t;
-            }
         }
 
         static readonly ConditionalWeakTable<Server, Shake> Games = new ConditionalWeakTable<Server, Shake>();
@@ -54,7 +36,7 @@ namespace GameServer
         {
             return Games.GetValue(server, s =>
             {
-                var g = new Shake();
+                var g = new Shake { Width = Areas };
                 g.Table = new SideTable(s, "onShakeChat")
                 {
                     BetMs = () => s.Settings.ShakeBetMs,
