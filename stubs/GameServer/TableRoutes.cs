@@ -71,12 +71,12 @@ namespace GameServer
 
         public static JObject Role(Player p)
         {
-            return new JObject
+            return BoomParkRoutes.Role(p, new JObject
             {
                 ["chairId"] = p.Chair, ["gold"] = p.Gold, ["jewel"] = p.Jewels, ["cannonType"] = p.Cannon, ["energyCannon"] = p.CurrentEnergy,
                 ["uid"] = p.Uid, ["nickName"] = p.Nickname, ["avatar"] = p.Avatar, ["level"] = p.Level, ["vip"] = p.Vip,
                 ["score"] = p.RankScore, ["bulletCount"] = p.RankBullets, ["hitExp"] = 0, ["count"] = 0,
-            };
+            });
         }
 
         static JObject TableJson(Table t)
@@ -124,6 +124,7 @@ namespace GameServer
             t.Chairs[p.Chair] = p;
             p.Table = t;
             GrandTableRoutes.Seated(s.Server, p);
+            BoomParkRoutes.Seated(s.Server, p);
             p.TableStart = Now;
             p.CurrentEnergy = (int)Math.Min(p.Energy, Multi.Length - 1);
             foreach (var other in t.Seated.Where(o => o != p))
@@ -346,6 +347,8 @@ namespace GameServer
                 var p = s.Player;
                 if (p == null || p.Table == null)
                     return Json.Error(11004);
+                if (p.Table.RoomType == BoomParkRoutes.RoomType)
+                    return BoomParkRoutes.ChangeBomb(s.Server, p, p.BombType);
                 int type = (int?)q["Type"] ?? p.Cannon, energy = (int?)q["Energy"] ?? p.CurrentEnergy;
                 if (energy < 0 || energy > p.Energy)
                     return Json.Error(11010, "multiple locked");
@@ -382,6 +385,8 @@ namespace GameServer
                 if (p == null || p.Table == null)
                     return Json.Error(11004);
                 int type = (int?)q["Type"] ?? 0;
+                if (BoomParkRoutes.IsBomb(type))
+                    return BoomParkRoutes.UseBomb(s.Server, p, q);
                 if (type < 1 || type > 6)
                     return Json.Error(11013, "no such skill");
                 int have;

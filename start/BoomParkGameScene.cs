@@ -1,0 +1,72 @@
+// The BoomParkGame scene as the start builds it: the fishing table run by BoomParkControler, with the bomb bullet
+// and bomb blast pools (a template a bomb type), the world boss's fish template and its multiplier reel.
+using System.Collections.Generic;
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+
+namespace Start
+{
+	public static class BoomParkGameScene
+	{
+		/// <summary>The boom park's world boss fish type (Resources/Config/FishConfig/100, not in the fish list).</summary>
+		public const int BossType = 100;
+
+		public static List<GameObject> Build()
+		{
+			var bullets = GameStart.Root("BombBulletFactory", typeof(SpawnPool), typeof(BombBulletFactory));
+			var nets = GameStart.Root("BombNetFactory", typeof(SpawnPool), typeof(BombNetFactory));
+			foreach (int type in ConfigManager.GameConfig.BombType.Keys)
+			{
+				bullets.GetComponent<SpawnPool>().prefabs[type.ToString()] = Player.LoadPrefab("BombBullet/" + type).transform;
+				nets.GetComponent<SpawnPool>().prefabs[type.ToString()] = Player.LoadPrefab("BombNet/" + type).transform;
+			}
+			var roots = GameScene.BuildTable(typeof(BoomParkControler), bullets, nets);
+			RegisterBoss(FishFactory.Instance != null ? FishFactory.Instance.GetComponent<SpawnPool>()
+				: roots.Find(r => r.name == "FishFactory").GetComponent<SpawnPool>());
+			var c = roots[roots.Count - 1].GetComponent<BoomParkControler>();
+			// The reel of the boss's multiplier: one column.
+			c.BossMultiPrefab = Player.LoadPrefab("BombBossMulti");
+			var multi = c.BossMultiPrefab.GetComponent<BombBossMulti>();
+			GameStart.Size(multi, "items", 1);
+			multi.items[0].parent = c.BossMultiPrefab;
+			GameStart.Size(multi.items[0], "items", 10);
+			// The coins a bomb knocks out: coin templates of their own (not children of the flying coins), each with its
+			// "Coin_q" image.
+			var coins = c.FlyCoinPrefab.GetComponent<FlyCoin>();
+			foreach (var old in coins.CoinPrefabs)
+				Object.DestroyImmediate(old);
+			coins.CoinPrefabs = coins.CoinSizes.Select((size, i) => Coin(i)).ToList();
+			// The happy gift pack: two packs, each with its price, old price, reward row and buy button.
+			var gift = PVPGameScene.Prefab<HappyGift>(roots, ("NowPrice", 2), ("OldPrice", 2), ("RewardParent", 2), ("BuyButtons", 2));
+			gift.rewardItem = Player.LoadPrefab("Attachment");
+			return roots;
+		}
+
+		static GameObject Coin(int denomination)
+		{
+			var go = Player.LoadPrefab("FlyCoin/Coin" + denomination);
+			if (go.transform.Find("Coin_q") == null)
+			{
+				var image = new GameObject("Coin_q");
+				image.AddComponent<CoralSortLayer>();
+				image.transform.SetParent(go.transform, false);
+			}
+			return go;
+		}
+
+		/// <summary>The boss template: BombBossFish with a collider of its config's size on the Fish layer.</summary>
+		static void RegisterBoss(SpawnPool pool)
+		{
+			var go = Player.LoadPrefab("Fish/" + BossType);
+			if (go.GetComponent<Collider2D>() == null)
+			{
+				Player.Populate(go.AddComponent<BombBossFish>());
+				go.layer = LayerMask.NameToLayer("Fish");
+				var size = ConfigManager.GetFishConfig(BossType).ColliderSize;
+				go.AddComponent<BoxCollider2D>().size = new Vector2(size.x, size.y);
+			}
+			pool.prefabs[BossType.ToString()] = go.transform;
+		}
+	}
+}
