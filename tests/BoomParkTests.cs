@@ -90,7 +90,7 @@ public class BoomParkTests : IDisposable
 		game.Until(() => Bombed(game, me), 10);
 		// The bomb's gold is paid and the fish knocks out gold × its multiplier / 10; the seat shows the gold after the bomb.
 		Assert.True(me.Gold > 50000);
-		game.Until(() => Board.GoldText.text == "50000");
+		game.Until(() => Board.GoldText.text == me.Gold.ToString());
 		game.Until(() => TestGame.Live<Score>() != null);
 	}
 
@@ -167,6 +167,7 @@ public class BoomParkTests : IDisposable
 		game.Until(() => Bombed(game, me, f => f is BombBossFish), 10);
 		// The bomb's 10000 empties the pool: the boss pays 10000 × 20 and swims off.
 		Assert.Equal(200000, me.Gold);
+		game.Until(() => Board.GoldText.text == "200000");
 		game.Until(() => !FishFactory.Instance.FishPool.Values.Any(f => f is BombBossFish), 10);
 		game.Until(() => TestGame.Live<BombBossMulti>() != null);
 	}

@@ -120,8 +120,15 @@ namespace GameServer
                 TableRoutes.Broadcast(server, p.Table, "onWorldBombBossDeathEnd", new JObject { ["uid"] = p.Uid, ["id"] = boss.Id, ["coin"] = coin, ["money"] = p.Gold, ["bossMulti"] = server.Settings.BossMulti });
                 boss.Id = 0;
                 boss.Timer.Change(server.Settings.BossComeMs, Timeout.Infinite);
+                Refresh(server, p, coin);
             }
             return true;
+        }
+
+        /// <summary>The seats learn the gold a bomb or the boss paid (the coins' push carries no new figure the client reads).</summary>
+        static void Refresh(Server server, Player p, long gold)
+        {
+            TableRoutes.Broadcast(server, p.Table, "onRefreshRole", new JObject { ["chairId"] = p.Chair, ["role"] = TableRoutes.Role(p), ["modifyMoney"] = gold, ["modifyJewel"] = 0 });
         }
 
         /// <summary>The bomb type changes (BP1); in the park the table's cannon change answers the same way.</summary>
@@ -184,6 +191,8 @@ namespace GameServer
                 ["reward"] = reward, ["killBoss"] = false, ["chairId"] = p.Chair, ["uid"] = p.Uid, ["x"] = 0, ["y"] = 0,
                 ["money"] = p.Gold, ["id"] = target, ["timer"] = 0, ["speed"] = speed,
             });
+            if (reward > 0)
+                Refresh(server, p, reward);
             return null;
         }
 
