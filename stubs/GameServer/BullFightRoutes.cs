@@ -14,6 +14,12 @@ namespace GameServer
         public long BullWin;
     }
 
+    public partial class Settings
+    {
+        /// <summary>Bull fight: the table opens with stand-in players (no client): a banker, one in chair 2 and the "hit" hero.</summary>
+        public bool BullGuests;
+    }
+
     public static class BullFightRoutes
     {
         static readonly string[] Faces = { "无牛", "牛一", "牛二", "牛三", "牛四", "牛五", "牛六", "牛七", "牛八", "牛九", "牛牛" };
@@ -76,6 +82,14 @@ namespace GameServer
                 return;
             server = s;
             Next("rest", s.Settings.BullRestMs);
+            if (s.Settings.BullGuests)
+            {
+                var banker = s.Players.Create("", "", "BullBanker", s.Settings);
+                banker.Gold = 1000000;
+                Seat(s, banker, 0, 500000);
+                Seat(s, s.Players.Create("", "", "BullGuest", s.Settings), 2);
+                Seat(s, s.Players.Create("", "", "BullHero", s.Settings), 1);
+            }
             timer = new Timer(_ => { lock (server.Lock) try { Tick(); } catch (Exception e) { Console.WriteLine("GameServer bull fight: " + e); } }, null, 100, 100);
         }
 
@@ -234,6 +248,67 @@ namespace GameServer
             Push("onLeaveUpChair", new JObject { ["chairId"] = "0" });
         }
 
+        /// <summary>Seats a player who has no client (a stand-in): chair 0 is the banker's (with that stake from his
+        /// gold), 1 and 5 the "hit" and "sco" heroes', 2-8 the table's.</summary>
+        public static void Seat(Server s, Player p, int chair, long stake = 0)
+        {
+            lock (s.Lock)
+            {
+                Open(s);
+                if (chair == 1 || chair == 5)
+                {
+                    if (chair == 1)
+                        hitHero = p.Uid;
+                    else
+                        scoHero = p.Uid;
+                    Push("onBullRefreshHero", Hero(chair == 1 ? "hit" : "sco", p.Uid));
+                    return;
+                }
+                chairs[chair] = p.Uid;
+                if (chair == 0)
+                {
+                    p.Gold -= stake;
+                    bankerStake = stake;
+                }
+                Push("onSitDownChair", new JObject { ["role"] = Role(p.Uid, chair, chair == 0 ? stake : -1) });
+            }
+        }
+
+        /// <summary>A player leaves the table: his seat, the banker's chair or its queue (with the money brought), and
+        /// the hero chairs he holds (onBullClearHero flag 1 "sco", 2 "hit", 3 both).</summary>
+        public static void Leave(Server s, int uid)
+        {
+            lock (s.Lock)
+            {
+                int chair = ChairOf(uid);
+                if (chair != NoSeatChair && chair != 0)
+                {
+                    chairs[chair] = 0;
+                    Push("onLeaveUpChair", new JObject { ["chairId"] = chair.ToString() });
+                }
+                int i = queue.FindIndex(e => e.Key == uid);
+                if (i >= 0)
+                {
+                    P(uid).Gold += queue[i].Value;
+                    queue.RemoveAt(i);
+                }
+                if (chairs[0] == uid)
+                    OffBanker();
+                int flag = HeroFlag(uid);
+                if (flag != 0)
+                {
+                    if (scoHero == uid)
+                        scoHero = 0;
+                    if (hitHero == uid)
+                        hitHero = 0;
+                    Push("onBullClearHero", new JObject { ["flag"] = flag });
+                }
+                room.Remove(uid);
+            }
+        }
+
+        static int HeroFlag(int uid) { return (scoHero == uid ? 1 : 0) + (hitHero == uid ? 2 : 0); }
+
         static JObject Header(int code, string command)
         {
             var reply = code == 0 ? Json.Ok() : Json.Error(code);
@@ -287,6 +362,11 @@ namespace GameServer
                 bets[p.Uid][type] += multi;
                 tableMulti[type] += multi;
                 s.Push("onBullChat", new JObject { ["command"] = "onPlayerBullMulti", ["uid"] = p.Uid, ["money"] = p.Gold, ["type"] = type, ["coin"] = multi, ["modify"] = multi });
+                // A hero's bet flies from his hero chair on the others' tables (onHeroBullMulti, flag as onBullClearHero).
+                int flag = HeroFlag(p.Uid);
+                if (flag != 0)
+                    foreach (var uid in room.Where(u => u != p.Uid).ToArray())
+                        server.PushToPlayer(uid, "onBullChat", new JObject { ["command"] = "onHeroBullMulti", ["flag"] = flag, ["modify"] = multi, ["money"] = p.Gold, ["type"] = type, ["coin"] = multi });
                 var cache = new JObject { ["multiCache"] = new JArray(new JObject { ["chairId"] = ChairOf(p.Uid), ["modify"] = multi, ["money"] = p.Gold, ["type"] = type }), ["command"] = "onPushMultiCache" };
                 foreach (var uid in room.Where(u => u != p.Uid).ToArray())
                     server.PushToPlayer(uid, "onBullChat", cache);
@@ -479,23 +559,7 @@ namespace GameServer
 
             r.Add("miniBull.bullHandler.onLeaveTable", (s, q) =>
             {
-                int uid = s.Player.Uid;
-                int chair = ChairOf(uid);
-                if (chair != NoSeatChair && chair != 0)
-                {
-                    chairs[chair] = 0;
-                    Push("onLeaveUpChair", new JObject { ["chairId"] = chair.ToString() });
-                }
-                // Leaving gives up the banker's chair or the place in its queue, with the money brought.
-                int i = queue.FindIndex(e => e.Key == uid);
-                if (i >= 0)
-                {
-                    s.Player.Gold += queue[i].Value;
-                    queue.RemoveAt(i);
-                }
-                if (chairs[0] == uid)
-                    OffBanker();
-                room.Remove(uid);
+                Leave(s.Server, s.Player.Uid);
                 return Json.Ok();
             });
         }
