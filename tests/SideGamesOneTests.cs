@@ -173,6 +173,99 @@ public class SideGamesOneTests
 		Assert.Contains(Word.FA_MASTER_BANKER, Message());
 	}
 
+	/// <summary>A player without a client (the server's stand-in) sits in that chair: 0 the banker's, 1 the "hit" hero's.</summary>
+	static GameServer.Player Guest(int chair, long stake = 0)
+	{
+		var guest = TestGame.Server.Players.Create("", "", "", Settings);
+		guest.Gold = 100000;
+		GameServer.BullFightRoutes.Seat(TestGame.Server, guest, chair, stake);
+		return guest;
+	}
+
+	[Fact]
+	public void FollowThePlayerBankerThenTheRoundGivesTheStakeBack()
+	{
+		using var game = new TestGame();
+		var bull = Bull(game);
+		var p = TestGame.Server.Players.Get(Global.Instance.UID);
+		var banker = Guest(0, 50000);
+		try
+		{
+			game.Until(() => bull.MasterSeat.NickNameText.text == banker.Nickname);
+			game.Until(() => bull.FellowBankerButton.interactable);
+			game.Do("click BullFight.OnFellowBankerButtonClicked");
+			game.Until(() => bull.MasterSeat.FellowerCountText.text == "1");
+			Assert.Equal(9000, bull.Self.Money);
+			Assert.Equal(9000, p.Gold);
+			Assert.False(bull.FellowBankerButton.interactable);
+			// Nobody bet: the banker neither won nor lost, so the follower's stake comes back whole.
+			game.Until(() => bull.Self.Money == 10000);
+			Assert.Equal(10000, p.Gold);
+		}
+		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, banker.Uid); }
+	}
+
+	[Fact]
+	public void FollowingTheBankerNeedsTheStake()
+	{
+		using var game = new TestGame();
+		var bull = Bull(game);
+		TestGame.Server.Players.Get(Global.Instance.UID).Gold = 500;
+		var banker = Guest(0, 50000);
+		try
+		{
+			game.Until(() => bull.FellowBankerButton.interactable);
+			game.Do("click BullFight.OnFellowBankerButtonClicked");
+			game.Until(() => Message() != null);
+			Assert.Contains(Word.NotEnoughMoneyFellowBanker, Message());
+			Assert.Equal("", bull.MasterSeat.FellowerCountText.text);
+		}
+		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, banker.Uid); }
+	}
+
+	[Fact]
+	public void ViewASeatedPlayerAndAddHimAsAFriend()
+	{
+		using var game = new TestGame();
+		var bull = Bull(game);
+		var p = TestGame.Server.Players.Get(Global.Instance.UID);
+		var guest = Guest(2);
+		try
+		{
+			game.Until(() => bull.SeatPlayers[2].NickNameText.text == guest.Nickname);
+			game.Do("click BullFight.OnClickSeat SeatPlayers2");
+			game.Until(() => TestGame.Live<BullFightPlayerDetail>() != null);
+			Assert.Equal("UID:" + guest.Uid, TestGame.Live<BullFightPlayerDetail>().UIDText.text);
+			game.Do("click BullFightPlayerDetail.OnAddFriendButtonClicked");
+			game.Until(() => Message() != null);
+			Assert.Contains(Word.AddFriendSuccess, Message());
+			Assert.Contains(guest.Socials, x => x.From == p.Uid && !x.Accepted);
+		}
+		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, guest.Uid); }
+	}
+
+	[Fact]
+	public void TheHeroAlreadyAFriendIsNotAskedAgainAndHisChairClearsWhenHeLeaves()
+	{
+		using var game = new TestGame();
+		var bull = Bull(game);
+		var p = TestGame.Server.Players.Get(Global.Instance.UID);
+		var hero = Guest(1);
+		GameServer.FriendRoutes.Request(p, hero);
+		try
+		{
+			game.Until(() => bull.SeatPlayers[1].NickNameText.text == hero.Nickname);
+			game.Do("click BullFight.OnClickSeat SeatPlayers1");
+			game.Until(() => TestGame.Live<BullFightSpecialPlayerDetail>() != null);
+			Assert.Equal(hero.Nickname, TestGame.Live<BullFightSpecialPlayerDetail>().NickName.text);
+			game.Do("click BullFightSpecialPlayerDetail.OnAddFriendButtonClicked");
+			game.Until(() => Message() != null);
+			Assert.Contains(Word.HAS_SOCIAL_ALREADY, Message());
+		}
+		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, hero.Uid); }
+		game.Until(() => bull.SeatPlayers[1].NickNameText.text == "");
+	}
+
 	[Fact]
 	public void TrendStandingPlayersRankRulesAndPool()
 	{
