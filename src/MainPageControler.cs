@@ -2407,8 +2407,8 @@ public class MainPageControler : WorldBehaviour
                         case 1000://贵族类型
                             ShowNobelGift();
                             break;
-                        // Jump 1002 is accepted but does nothing.
                         case 1002:
+                            DialogFactory.Instance.Spwan(DialogFactory.PrefabTypeEnum.RechargeLuckyDraw);
                             break;
                         case 1001:
                             OnPreferentialRechargeButtonClicked();

@@ -4,7 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the dialogs that sell something for money (shop, quick pays, gift packs). A purchase
-/// creates an order with the payment service and asks the player to pay it. A paid order is
+/// asks for the pay method (the PayWay dialog; AiPay directly when the version check's payFlag
+/// set Global.IsSwitch2AiPay), then creates an order with the payment service and asks the player
+/// to pay it. A paid order is
 /// reported to the game server (onPlayerAuthOrder), which grants the goods; an unpaid one shows
 /// Word.PayUnCompleted and grants nothing. The pending order is kept in Global (PlayerPrefs
 /// PayOrderID, PayGoodID, PayGoodPrice) while the payment runs.
@@ -29,8 +31,28 @@ public abstract class OfficialDialog : DialogBase
         {
             return;
         }
-        int channel = (int)(Global.Instance.IsSwitch2AiPay ? PayWay.PayWayEnum.AiPay : PayWay.PayWayEnum.AliPay);
-        PayOrder order = PaymentService.CreateOrder(item.id, item.pay, channel);
+        if (Global.Instance.IsSwitch2AiPay)
+        {
+            Pay(item, PayWay.PayWayEnum.AiPay, parent);
+            return;
+        }
+        // The player picks the pay method first; closing the picker (Invalide) makes no order.
+        Transform picker = DialogFactory.Instance.Spwan(DialogFactory.PrefabTypeEnum.PayWay);
+        picker.GetComponent<PayWay>().SelectedPayWay = way => Pay(item, way, parent);
+    }
+
+    void Pay(S_TradeItem item, PayWay.PayWayEnum way, object parent)
+    {
+        Transform parentTransform = parent as Transform;
+        if (way == PayWay.PayWayEnum.Invalide)
+        {
+            if (parentTransform != null)
+            {
+                parentTransform.gameObject.SetActive(true);
+            }
+            return;
+        }
+        PayOrder order = PaymentService.CreateOrder(item.id, item.pay, (int)way);
         Global.Instance.PayGoodID = item.id;
         Global.Instance.PayGoodPrice = item.pay;
         Global.Instance.PayOrderID = order.OrderID;
@@ -51,7 +73,6 @@ public abstract class OfficialDialog : DialogBase
             MessageBox.ShowDialog(Word.PayUnCompleted, MessageBox.StyleEnum.OK, null);
         }
 
-        Transform parentTransform = parent as Transform;
         if (parentTransform != null)
         {
             parentTransform.gameObject.SetActive(true);

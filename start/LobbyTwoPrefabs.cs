@@ -48,6 +48,13 @@ namespace Start
 			if (lucky.RechargeItems.Count == 0)
 				GameStart.Size(lucky, "RechargeItems", 2);
 			Classed<NobelGift>("NobleGift");
+			var draw = Prefab<RechargeLuckyDraw>("RechargeLuckyDraw");
+			if (draw.TabItems.Count == 0)
+			{
+				GameStart.Size(draw, "TabItems", 3);
+				GameStart.Size(draw, "DrawItems", 6);
+				GameStart.Size(Prefab<RechargeLuckyDrawAnimation>("RechargeLuckyDrawAnimation"), "EegItems", 6);
+			}
 			var captcha = Prefab<ImageAuthenCode>("ImageAuthenCode");
 			if (captcha.NumberImages.Count == 0)
 				GameStart.Size(captcha, "NumberImages", 4);

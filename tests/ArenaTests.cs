@@ -28,7 +28,7 @@ public class ArenaTests : IDisposable
 	}
 
 	/// <summary>A second player on his own connection, as a second client would be.</summary>
-	sealed class OtherClient : IDisposable
+	internal sealed class OtherClient : IDisposable
 	{
 		readonly TcpClient _tcp = new TcpClient();
 		public readonly GameServer.Player Player;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,6 +50,7 @@ public class LobbyTwoTests
 		game.Until(() => TestGame.Live<Good>() != null);
 		Assert.Equal("6万金币", TestGame.Live<Shop>().GridLayout.GetChild(0).GetComponent<Good>().GoldPriceText.text);
 		game.Do("click Good.OnClicked");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() != null);
 		Assert.Equal(Word.PayUnCompleted, Box());
 		Assert.Equal(gold, player.Gold);
@@ -67,6 +69,7 @@ public class LobbyTwoTests
 			game.Do("click MainPageControler.ShowFirstPay");
 			game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
 			game.Do("click FirstPay.OnBuyButtonClick");
+			game.Do("click PayWay.OnClick 1");
 		}
 		finally
 		{
@@ -85,6 +88,7 @@ public class LobbyTwoTests
 		game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
 		Assert.Equal(string.Format(Word.GoodGold, 100000), TestGame.Live<FirstPay>().GoldAttachment.text);
 		game.Do("click FirstPay.OnBuyButtonClick");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 		Assert.Equal(0, player.VipExp);
 	}
@@ -99,6 +103,7 @@ public class LobbyTwoTests
 		var items = All<PreferentialRechargeItem>();
 		Assert.Equal(2, items.Length);
 		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 	}
 
@@ -121,6 +126,7 @@ public class LobbyTwoTests
 		game.Until(() => TestGame.Live<SuperLuckydrawRecharge>() != null && TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text != "");
 		Assert.Equal("lucky pay 50", TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text);
 		game.Do("click SuperLuckydrawRecharge.OnBuyButtonClicked 0");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 	}
 
@@ -133,6 +139,7 @@ public class LobbyTwoTests
 		game.Until(() => TestGame.Live<NobelGift>() != null && TestGame.Live<Attachment>() != null);
 		Assert.Equal(string.Format(Word.NobleGiftLeftTime, 0), TestGame.Live<NobelGift>().LeftTimeText.text);
 		game.Do("click NobelGift.OnBuyButtonClick");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 		Assert.False(player.IsNoble);
 	}
@@ -483,5 +490,129 @@ public class LobbyTwoTests
 		game.Do("click Addiction.OnGoButtonClicked");
 		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
 		Assert.Null(TestGame.Live<Addiction>());
+	}
+
+	[Fact]
+	public void M52_FollowAFriendToHisFishingTable()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		using var friend = new ArenaTests.OtherClient();
+		lock (TestGame.Server.Lock)
+			GameServer.FriendRoutes.Request(friend.Player, player).Accepted = true;
+		friend.Request("connector.entryTableHandler.enter", new JObject { ["enterType"] = 2 });
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		game.Do("click FriendChat.Track");
+		game.Until(() => TestGame.Live<GameControler>() != null && GameControler.Instance.Me != null);
+		Assert.Same(friend.Player.Table, player.Table);
+		Assert.Equal(friend.Player.Gold.ToString(), GameControler.Instance.InfoBoards[friend.Player.Chair].GoldText.text);
+	}
+
+	[Fact]
+	public void M52_JoinAFriendsPrivateRoomFromHisInvitation()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		using var friend = new ArenaTests.OtherClient();
+		GameServer.Social social;
+		lock (TestGame.Server.Lock)
+			(social = GameServer.FriendRoutes.Request(friend.Player, player)).Accepted = true;
+		string room = (string)friend.Request("connector.entryPrivateHandler.enter", new JObject { ["count"] = 2, ["money"] = 0, ["type"] = 4 })["tableId"];
+		game.Do("click MainPageControler.ShowFriend");
+		game.Until(() => TestGame.Live<FriendItem>() != null);
+		friend.Request("social.socialHandler.onSocialInvitationMessage", new JObject { ["socialId"] = social.Id, ["type"] = 0, ["param"] = room });
+		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
+		Assert.Contains(room, TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
+		game.Do("click FriendChat.GoToPrivateCompetitive " + room);
+		game.Until(() => TestGame.Live<SignUp>() != null);
+		game.Until(() => player.Arena != null);
+		Assert.Same(friend.Player.Arena, player.Arena);
+	}
+
+	[Fact]
+	public void APrivateRoomThatIsGoneIsRefused()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.ShowFriend");
+		game.Do("click FriendChat.GoToPrivateCompetitive 1");
+		game.Until(() => Box() != null);
+		Assert.Equal(Word.FA_HAVE_NO_PRIVATE_ROOM, Box());
+	}
+
+	/// <summary>The activity page's last activity, the recharge lucky draw, and its go button.</summary>
+	static RechargeLuckyDraw OpenLuckyDraw(TestGame game)
+	{
+		game.Do("click MainPageControler.ShowActivity");
+		game.Do("click ActivityNotice.OnActivityTabClicked");
+		game.Until(() => All<NewActivityItem>().Any(i => i.Title.text == "充值抽奖"));
+		game.Do("click NewActivityItem.OnClick");
+		Assert.Equal("去抽奖", TestGame.Live<NewActivity>().GoButtonText.text);
+		game.Do("click NewActivity.Go");
+		game.Until(() => TestGame.Live<RechargeLuckyDraw>() != null && TestGame.Live<RechargeLuckyDraw>().ProgressText.text != "");
+		return TestGame.Live<RechargeLuckyDraw>();
+	}
+
+	[Fact]
+	public void M38_TheRechargeLuckyDrawPaysThePrizeOfThePickedEgg()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		lock (TestGame.Server.Lock)
+			player.LuckDrawPool = 50;
+		long gold = player.Gold;
+		var draw = OpenLuckyDraw(game);
+		Assert.Equal("50/50", draw.ProgressText.text);
+		Assert.True(draw.StartButton.interactable);
+		game.Do("click RechargeLuckyDraw.OnLuckyDrawButtonClicked");
+		game.Do("click RechargeLuckyDrawAnimation.OnItemClicked 2");
+		game.Until(() => TestGame.Live<RewardAttachment>() != null && TestGame.Live<RewardAttachment>().NumText.text != "");
+		Assert.Equal(Utility.ConvertNumber2String((int)(player.Gold - gold)), TestGame.Live<RewardAttachment>().NumText.text);
+		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == player.Gold.ToString());
+		Assert.Equal(0, player.LuckDrawPool);
+	}
+
+	[Fact]
+	public void AnEmptyRechargePoolLeavesTheDrawShut()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		var draw = OpenLuckyDraw(game);
+		Assert.Equal("0/50", draw.ProgressText.text);
+		Assert.False(draw.StartButton.interactable);
+	}
+
+	[Fact]
+	public void D3_ClosingThePayWayPickerMakesNoOrderAndShowsTheOfferAgain()
+	{
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.ShowNobelGift");
+		game.Until(() => TestGame.Live<NobelGift>() != null && TestGame.Live<Attachment>() != null);
+		game.Do("click NobelGift.OnBuyButtonClick");
+		Assert.Null(TestGame.Live<NobelGift>());
+		Assert.NotNull(TestGame.Live<PayWay>());
+		game.Do("click PayWay.OnClickCloseButton");
+		Assert.NotNull(TestGame.Live<NobelGift>());
+		Assert.Null(Box());
+		Assert.Equal(0, Global.Instance.PayGoodID);
+	}
+
+	[Fact]
+	public void D3_WithThePayFlagAPurchaseGoesStraightToAiPay()
+	{
+		TestGame.Server.Settings.PayFlag = true;
+		try
+		{
+			using var game = new TestGame();
+			Enter(game);
+			game.Do("click MainPageControler.ShowFirstPay");
+			game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
+			game.Do("click FirstPay.OnBuyButtonClick");
+			Assert.Null(TestGame.Live<PayWay>());
+			Assert.Equal(Word.PayUnCompleted, Box());
+		}
+		finally { TestGame.Server.Settings.PayFlag = false; }
 	}
 }

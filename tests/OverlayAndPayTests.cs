@@ -131,6 +131,7 @@ public class OverlayAndPayTests : System.IDisposable
 		}, 10);
 		Assert.Equal("80000", TestGame.Live<GoldQuickPay>().BottomGoldText.text);
 		game.Do("click GoldQuickPay.OnQuickPayButtonClick");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 		Assert.Equal(5000, p.Gold);
 	}
@@ -161,6 +162,7 @@ public class OverlayAndPayTests : System.IDisposable
 		game.Do("click CenterWarControler.OnRechargeButtonClicked");
 		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
 		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 		Assert.Equal(20000, p.Gold);
 	}
@@ -177,6 +179,7 @@ public class OverlayAndPayTests : System.IDisposable
 		game.Do("click PreferentialRecharge.Close");
 		game.Until(() => TestGame.Live<Good>() != null);
 		game.Do("click Good.OnClicked");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 	}
 
@@ -196,6 +199,7 @@ public class OverlayAndPayTests : System.IDisposable
 		game.Do("click " + recharge);
 		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
 		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => Box() == Word.PayUnCompleted);
 		Assert.Equal(gold, p.Gold);
 	}

@@ -26,8 +26,6 @@ namespace GameServer
         public List<Social> Socials = new List<Social>();
         /// <summary>Players this one has put on the blacklist.</summary>
         public HashSet<int> Ignored = new HashSet<int>();
-        /// <summary>The table the player sits at (0: none); a friend may follow him there.</summary>
-        public int TableId;
     }
 
     public static class FriendRoutes
@@ -49,7 +47,7 @@ namespace GameServer
             {
                 ["socialId"] = social == null ? "ignore" + other.Uid : social.Id, ["uid"] = other.Uid,
                 ["unRead"] = social != null && social.Unread.Contains(me.Uid), ["online"] = server.SessionOf(other.Uid) != null,
-                ["table"] = other.TableId != 0, ["nickname"] = other.Nickname, ["sex"] = other.Sex, ["avatar"] = other.Avatar,
+                ["table"] = other.Table != null, ["nickname"] = other.Nickname, ["sex"] = other.Sex, ["avatar"] = other.Avatar,
                 ["vip"] = other.Vip, ["hasInvited"] = false,
             };
         }
@@ -227,14 +225,36 @@ namespace GameServer
                 return null;
             });
 
-            // A friend may be followed only while he is online and sits at a table.
+            // A friend may be followed only while he is online and sits at a fishing table with a free seat.
             r.Add("object.playerHandler.onSocialCanTrack", (s, q) =>
             {
                 var friend = s.Server.Players.Get(q.Value<int?>("uid") ?? 0);
                 if (friend == null || s.Server.SessionOf(friend.Uid) == null)
                     return Json.Error(9013);
-                if (friend.TableId == 0)
+                if (friend.Table == null)
                     return Json.Error(11007);
+                if (friend.Table.Seated.Count() >= 4)
+                    return Json.Error(1008);
+                return null;
+            });
+
+            // A friend's invitation to a private room (param: the room number) arrives as a chat message.
+            r.Add("social.socialHandler.onSocialInvitationMessage", (s, q) =>
+            {
+                var p = s.Player;
+                var social = Find(p, Json.Str(q, "socialId"));
+                if (social == null)
+                    return Json.Error(50001);
+                if (!social.Accepted)
+                    return Json.Error(50002);
+                var message = new JObject
+                {
+                    ["socialId"] = social.Id, ["source"] = p.Uid, ["point"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                    ["msg"] = string.Format("{0}邀请你好友约战，房号{1}", p.Nickname, Json.Str(q, "param")),
+                };
+                int other = social.Other(p.Uid);
+                social.Unread.Add(other);
+                Push(s.Server, other, "onSocialInvitationMessage", message);
                 return null;
             });
         }

@@ -20,7 +20,7 @@ namespace GameServer
             r["/version/auth"] = q => new JObject
             {
                 ["error"] = settings.UpdateAvailable || settings.ForceUpdate, ["code"] = 200, ["change"] = settings.ForceUpdate,
-                ["url"] = settings.UpdateUrl, ["isOpen"] = true, ["payFlag"] = false,
+                ["url"] = settings.UpdateUrl, ["isOpen"] = true, ["payFlag"] = settings.PayFlag,
                 ["status"] = 0, ["comment"] = "", ["miniMoney"] = 0, ["miniVip"] = settings.MiniEnterVip, ["appMask"] = 0, ["miniMask"] = 207, ["iconFlag"] = 0, // 207: 15, bit 6 (the gift pawn shop) and bit 7 (GameConfig.ChatOffset, the table chat)
             };
 

@@ -21,6 +21,8 @@ namespace GameServer
         /// <summary>The version check answers that a newer version exists (at UpdateUrl); ForceUpdate makes it compulsory.</summary>
         public bool UpdateAvailable;
         public bool ForceUpdate;
+        /// <summary>The version check's payFlag: purchases go straight to AiPay instead of the pay-method picker (D3).</summary>
+        public bool PayFlag;
         public string UpdateUrl = "http://127.0.0.1/fish.apk";
         public long StartGold = 10000;
         public long StartJewels = 100;

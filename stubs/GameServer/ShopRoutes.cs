@@ -15,6 +15,8 @@ namespace GameServer
 
     public static class ShopRoutes
     {
+        static readonly Random Rnd = new Random();
+
         /// <summary>Every trade the stand-in sells: id, price, count, type (1 gold, 0 diamond).</summary>
         static readonly int[,] Trades =
         {
@@ -172,9 +174,11 @@ namespace GameServer
                 int tier = q.Value<int?>("Type") ?? 1;
                 if (p.LuckDrawPool < 50 * tier)
                     return Json.Error(3001, "the pool is short of this tier");
+                // The prize is one of the tier's six rewards (tier × 1000 × (index + 1) gold).
+                int index = Rnd.Next(6);
                 p.LuckDrawPool = 0;
-                p.Gold += 1000 * tier;
-                s.PushCommand("onUsePaidLuckDraw", new JObject { ["uid"] = p.Uid, ["index"] = 0, ["money"] = p.Gold, ["jewel"] = p.Jewels });
+                p.Gold += 1000 * tier * (index + 1);
+                s.PushCommand("onUsePaidLuckDraw", new JObject { ["uid"] = p.Uid, ["index"] = index, ["money"] = p.Gold, ["jewel"] = p.Jewels });
                 return null;
             });
 

@@ -102,7 +102,7 @@ namespace GameServer
             s.PushCommand(command, body, "onTableChat");
         }
 
-        public static JObject Enter(Session s, int roomType)
+        public static JObject Enter(Session s, int roomType, Table at = null)
         {
             var p = s.Player;
             if (p == null)
@@ -112,7 +112,7 @@ namespace GameServer
             // Players gone from the server leave before a seat is chosen.
             foreach (var gone in Tables.SelectMany(x => x.Seated).Where(o => s.Server.SessionOf(o.Uid) == null).ToList())
                 Leave(s.Server, gone);
-            var t = Tables.FirstOrDefault(x => x.RoomType == roomType && x.Seated.Count() < 4);
+            var t = at ?? Tables.FirstOrDefault(x => x.RoomType == roomType && x.Seated.Count() < 4);
             if (t == null)
             {
                 t = new Table { Id = "table-" + roomType + "-" + Guid.NewGuid().ToString("N").Substring(0, 6), RoomType = roomType };
@@ -274,10 +274,13 @@ namespace GameServer
             r.Add("connector.entryTableHandler.enter", (s, q) => Enter(s, (int?)q["enterType"] ?? 1));
             r.Add("connector.entryTrackTableHandler.enter", (s, q) =>
             {
+                // M52: the player sits at his friend's own table.
                 var friend = s.Server.Players.Get((int?)q["uid"] ?? 0);
                 if (friend == null || friend.Table == null)
-                    return Json.Error(1011, "friend not at a table");
-                return Enter(s, friend.Table.RoomType);
+                    return Json.Error(11007, "friend not at a table");
+                if (friend.Table.Seated.Count() >= 4)
+                    return Json.Error(1008, "the friend's table is full");
+                return Enter(s, friend.Table.RoomType, friend.Table);
             });
 
             r.Add("table.tableHandler.onTableChairFire", (s, q) =>

@@ -85,6 +85,7 @@ namespace GameServer
                 new JObject { ["quest"] = 1, ["count"] = 0, ["status"] = 0, ["title"] = "每日签到有礼", ["flags"] = 1, ["jump"] = 25, ["rule"] = true, ["lasttime"] = 0, ["content"] = "每天签到领取金币，连续签到还有额外大奖。", ["button_text"] = "去签到" },
                 new JObject { ["quest"] = 2, ["count"] = 0, ["status"] = 0, ["title"] = "捕鱼狂欢周", ["flags"] = 3, ["jump"] = 1, ["rule"] = true, ["lasttime"] = 0, ["content"] = "本周捕鱼奖励翻倍。", ["button_text"] = "去捕鱼" },
                 new JObject { ["quest"] = 3, ["count"] = 0, ["status"] = 0, ["title"] = "排行榜大奖", ["flags"] = 0, ["jump"] = 12, ["rule"] = false, ["lasttime"] = 0, ["content"] = "每周排行榜前十名获得奖励。", ["button_text"] = "" },
+                new JObject { ["quest"] = 4, ["count"] = 0, ["status"] = 0, ["title"] = "充值抽奖", ["flags"] = 0, ["jump"] = 1002, ["rule"] = false, ["lasttime"] = 0, ["content"] = "充值满额即可砸蛋抽奖。", ["button_text"] = "去抽奖" },
             };
         }
 
