@@ -36,9 +36,20 @@ public abstract class OfficialDialog : DialogBase
             Pay(item, PayWay.PayWayEnum.AiPay, parent);
             return;
         }
-        // The player picks the pay method first; closing the picker (Invalide) makes no order.
-        Transform picker = DialogFactory.Instance.Spwan(DialogFactory.PrefabTypeEnum.PayWay);
-        picker.GetComponent<PayWay>().SelectedPayWay = way => Pay(item, way, parent);
+        // The player picks the pay method first; closing the picker (Invalide) makes no order. The
+        // picker opens in the factory that holds this dialog: the dialog factory, or a side game's
+        // own factory, which spawns a dialog from its pool and creates it.
+        PayWay picker;
+        if (DialogFactory.Instance != null && transform.parent == DialogFactory.Instance.transform)
+        {
+            picker = DialogFactory.Instance.Spwan(DialogFactory.PrefabTypeEnum.PayWay).GetComponent<PayWay>();
+        }
+        else
+        {
+            picker = transform.parent.GetComponent<PathologicalGames.SpawnPool>().Spawn("PayWay").GetComponent<PayWay>();
+            picker.Create();
+        }
+        picker.SelectedPayWay = way => Pay(item, way, parent);
     }
 
     void Pay(S_TradeItem item, PayWay.PayWayEnum way, object parent)
