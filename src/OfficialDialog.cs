@@ -6,8 +6,8 @@ using UnityEngine;
 /// Base of the dialogs that sell something for money (shop, quick pays, gift packs). A purchase
 /// asks for the pay method (the PayWay dialog; AiPay directly when the version check's payFlag
 /// set Global.IsSwitch2AiPay), then creates an order with the payment service and asks the player
-/// to pay it. A paid order is
-/// reported to the game server (onPlayerAuthOrder), which grants the goods; an unpaid one shows
+/// to pay it. A paid order is reported to the game server (onPlayerAuthOrder), which grants the
+/// goods; an unpaid one shows
 /// Word.PayUnCompleted and grants nothing. The pending order is kept in Global (PlayerPrefs
 /// PayOrderID, PayGoodID, PayGoodPrice) while the payment runs.
 /// </summary>
