@@ -6,19 +6,19 @@ using Xunit;
 public class BoomParkTests : IDisposable
 {
 	readonly GameServer.Settings _s = TestGame.Server.Settings;
-	readonly int _wave, _come, _live, _cool;
+	readonly int _wave, _perWave, _come, _live, _cool;
 	readonly long _pool;
 
 	public BoomParkTests()
 	{
-		_wave = _s.FishWaveMs; _come = _s.BossComeMs; _live = _s.BossLiveMs; _cool = _s.BombCoolDownMs; _pool = _s.BossPool;
+		_wave = _s.FishWaveMs; _perWave = _s.FishPerWave; _come = _s.BossComeMs; _live = _s.BossLiveMs; _cool = _s.BombCoolDownMs; _pool = _s.BossPool;
 		_s.FishWaveMs = 400;
 		_s.BombCoolDownMs = 200;
 	}
 
 	public void Dispose()
 	{
-		_s.FishWaveMs = _wave; _s.BossComeMs = _come; _s.BossLiveMs = _live; _s.BombCoolDownMs = _cool; _s.BossPool = _pool;
+		_s.FishWaveMs = _wave; _s.FishPerWave = _perWave; _s.BossComeMs = _come; _s.BossLiveMs = _live; _s.BombCoolDownMs = _cool; _s.BossPool = _pool;
 	}
 
 	static GameServer.Player Lobby(TestGame game)
@@ -150,6 +150,8 @@ public class BoomParkTests : IDisposable
 		game.Until(() => TestGame.Live<HappyGift>() != null && TestGame.Live<HappyGift>().NowPrice[1].text == "30");
 		Assert.Equal("¥12", TestGame.Live<HappyGift>().OldPrice[0].text);
 		game.Do("click HappyGift.Go2BuyGiftClick 85");
+		game.Until(() => TestGame.Live<PayWay>() != null);
+		game.Do("click PayWay.OnClick 1");
 		game.Until(() => TestGame.Live<MessageBox>() != null);
 		Assert.Equal(Word.PayUnCompleted, TestGame.Live<MessageBox>().MessageText.text);
 		Assert.Equal(10000, me.Gold);
@@ -162,6 +164,8 @@ public class BoomParkTests : IDisposable
 		_s.BossComeMs = 300;
 		_s.BossLiveMs = 20000;
 		_s.BossPool = 10000;
+		// No other fish to catch the touch before the boss does.
+		_s.FishPerWave = 0;
 		var me = Park(game, 10000);
 		game.Until(() => FishFactory.Instance.FishPool.Values.Any(f => f is BombBossFish), 10);
 		game.Until(() => Bombed(game, me, f => f is BombBossFish), 10);

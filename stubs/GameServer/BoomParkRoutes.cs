@@ -157,11 +157,11 @@ namespace GameServer
             var t = p.Table;
             Boss boss;
             bool isBoss = Bosses.TryGetValue(t, out boss) && boss.Id != 0 && boss.Id == target;
-            if (!isBoss && !t.Fishes.ContainsKey(target))
-                return Json.Error(11019, "no such fish");
             long now = TableRoutes.Now;
             if (now - p.BombTime < server.Settings.BombCoolDownMs)
                 return Json.Error(11020, "bomb cooling down");
+            if (!isBoss && !t.Fishes.ContainsKey(target))
+                return Json.Error(11019, "no such fish");
             int bombs = Bombs(p, type);
             if (bombs > 0)
                 p.Bag[BombItem[type]] = bombs - 1;
