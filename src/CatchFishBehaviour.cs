@@ -128,6 +128,7 @@ public abstract class CatchFishBehaviour : MonoBehaviour
         else
         {
             RegisterEvent();
+            StartCoroutine(CheckTime());
             EnterTable();
         }
     }
@@ -1241,8 +1242,8 @@ public abstract class CatchFishBehaviour : MonoBehaviour
     #region 服务器时间矫正
 
     /// <summary>
-    /// Runs until a sync reply arrives with a short enough round trip. It is started only after the
-    /// first successful ServerProxy.Init, once the server time has been seeded.
+    /// Runs until a sync reply arrives with a short enough round trip. It is started when the table
+    /// starts, once the server time has been seeded.
     /// </summary>
     protected IEnumerator CheckTime()
     {

@@ -194,8 +194,10 @@ public static class GameStart
 	static void Click(string target, string arg)
 	{
 		int dot = target.LastIndexOf('.');
-		Component c = FindComponent(target.Substring(0, dot));
 		string methodName = target.Substring(dot + 1);
+		// An object's name (a skill button, PropButtons0) picks that object's component with the method.
+		var named = Game.GetType(target.Substring(0, dot)) == null ? GameObject.Find(target.Substring(0, dot)) : null;
+		Component c = named != null ? named.GetComponents<Component>().First(x => x.GetType().GetMethods().Any(m => m.Name == methodName)) : FindComponent(target.Substring(0, dot));
 		var methods = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 			.Where(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1)).ToArray();
 		if (methods.Length == 0)

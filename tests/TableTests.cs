@@ -12,11 +12,12 @@ public class TableTests
 	}
 
 	/// <summary>A new guest in the lobby enters the novice room and sits at the table.</summary>
-	static GameServer.Player Sit(TestGame game, int room = 1)
+	static GameServer.Player Sit(TestGame game, int room = 1, System.Action<GameServer.Player> inLobby = null)
 	{
 		// The rooms of this lobby's entry, not those a former test left in Global.
 		Global.Instance.TableConfig = null;
 		var player = game.EnterLobby();
+		inLobby?.Invoke(player);
 		game.Until(() => Global.Instance.TableConfig != null);
 		game.Do("click MainPageControler.EnterRoom " + room);
 		game.Until(() => GameControler.Instance != null && GameControler.Instance.Me != null);
@@ -345,5 +346,159 @@ public class TableTests
 		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(MessageText)).Cast<MessageText>().Any(t => t.ContentText.text == "钻石不足"));
 		Assert.Equal(0, player.Jewels);
 		Assert.False(lamp.IsInProgress);
+	}
+
+	/// <summary>Touches a fish of the given types swimming on the screen; false while there is none.</summary>
+	static bool TouchFish(TestGame game, params int[] types)
+	{
+		var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < 500 && Mathf.Abs(f.transform.position.y) < 300
+			&& (types.Length == 0 || types.Contains(f.FishConfig.Type)));
+		if (fish != null)
+			game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
+		return fish != null;
+	}
+
+	static PropButton Skill(SkillTypeEnum skill)
+	{
+		return GameControler.Instance.PropButtons[(int)skill - 1];
+	}
+
+	[Fact]
+	public void TheLockSpendsALockFromTheBagAndTheCannonShootsTheTouchedFish()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		var locking = Skill(SkillTypeEnum.Locking);
+		game.Until(() => locking.IsEnable && locking.Count == 5);
+		game.Do("click PropButtons0.OnClicked");
+		game.Until(() => locking.IsInProgress && locking.Count == 4);
+		Assert.Equal(4, player.Bag[1]);
+		game.Until(() => GameControler.Instance.TargetFish != null || !TouchFish(game));
+		game.Until(() => TouchFish(game) && GameControler.Instance.TargetFish != null);
+		long bullets = player.Table.NextBullet;
+		game.Until(() => player.Table.NextBullet > bullets + 2);
+	}
+
+	[Fact]
+	public void CrazyPaysItsDiamondsAndTurnsTheCannonCrazy()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		long jewels = player.Jewels;
+		var crazy = Skill(SkillTypeEnum.Crazy);
+		game.Until(() => crazy.IsEnable);
+		game.Do("click PropButtons4.OnClicked");
+		game.Until(() => GameControler.Instance.Me.IsCrazy && crazy.IsInProgress);
+		Assert.Equal(jewels - ConfigManager.ItemTemplateConfig[(int)SkillTypeEnum.Crazy].jewel, player.Jewels);
+		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+	}
+
+	[Fact]
+	public void TheBombFallsWhereTheTableIsTouchedAndShowsItsMultiplier()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		long jewels = player.Jewels;
+		var bomb = Skill(SkillTypeEnum.Bomb);
+		game.Until(() => bomb.IsEnable);
+		game.Do("click PropButtons3.OnClicked");
+		Assert.True(bomb.IsInProgress);
+		game.Do("touch 100 50");
+		game.Until(() => player.Jewels == jewels - ConfigManager.ItemTemplateConfig[(int)SkillTypeEnum.Bomb].jewel);
+		game.Until(() => TestGame.Live<GoldFingerAnimation>() != null);
+		System.Console.WriteLine(game.Show());
+	}
+
+	[Fact]
+	public void TheGoldFingerCatchesTheTouchedSmallFish()
+	{
+		using var game = new TestGame();
+		var player = Sit(game, 1, p =>
+		{
+			lock (TestGame.Server.Lock)
+				GameServer.BagRoutes.AddItem(p, (int)SkillTypeEnum.GoldFinger, 1);
+		});
+		Player.SleepMs = 30;
+		var finger = Skill(SkillTypeEnum.GoldFinger);
+		game.Until(() => finger.IsEnable && finger.Count == 1);
+		game.Do("click PropButtons5.OnClicked");
+		Assert.True(finger.IsInProgress);
+		long gold = player.Gold;
+		// A touch on a small fish spends the gold finger and the server catches the fish.
+		game.Until(() =>
+		{
+			if (!player.Bag.ContainsKey((int)SkillTypeEnum.GoldFinger))
+				return true;
+			TouchFish(game, 1, 2);
+			return false;
+		}, 20);
+		game.Until(() => player.Gold > gold && Gold() == player.Gold.ToString());
+	}
+
+	[Fact]
+	public void TheGoldFingerWithoutOneInTheBagTellsThePlayerSo()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		var finger = Skill(SkillTypeEnum.GoldFinger);
+		game.Until(() => finger.IsEnable);
+		game.Do("click PropButtons5.OnClicked");
+		game.Until(() => TestGame.Live<MessageBox>() != null && TestGame.Live<MessageBox>().MessageText.text == Word.LackOfGoldFinger);
+		Assert.False(finger.IsInProgress);
+	}
+
+	[Fact]
+	public void TheSpeciesSheetOfTheNoviceRoomOpens()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.ShowSpeciesInstructions");
+		game.Until(() => GameObject.Find("Low") != null);
+		Assert.Null(GameObject.Find("Middle"));
+		Assert.Null(GameObject.Find("Heigh"));
+	}
+
+	[Fact]
+	public void TheSettingsOpenFromTheTable()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnSettingButtonClicked");
+		game.Until(() => GameObject.Find("Setting") != null);
+	}
+
+	[Fact]
+	public void TheTablesClockSyncSetsALateClientClockToTheServersTime()
+	{
+		using var game = new TestGame();
+		Global.Instance.TableConfig = null;
+		game.EnterLobby();
+		game.Until(() => Global.Instance.TableConfig != null);
+		// The device's clock fell 1.5 s behind the server's since the lobby set it.
+		TimeStampManager.ServerTime = GameServer.TableRoutes.Now - 1500;
+		game.Do("click MainPageControler.EnterRoom 1");
+		game.Until(() => GameControler.Instance != null && GameControler.Instance.Me != null);
+		game.Until(() => System.Math.Abs(TimeStampManager.Now - GameServer.TableRoutes.Now) < 300, 10);
+	}
+
+	[Fact]
+	public void AShotWhosePushIsLostWarnsOfTheNetworkUntilTheBulletCheckDropsIt()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		TestGame.Server.Settings.LoseFirePushes = true;
+		try
+		{
+			game.Until(() => { game.Do("touch 0 100"); return BulletFactory.Instance.ClientBulletCount > 0; });
+			var warning = string.Format(Word.NetWorkWarningText, 1);
+			game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(MessageText)).Cast<MessageText>().Any(t => t.ContentText.text == warning), 10);
+			game.Until(() => BulletFactory.Instance.ClientBulletCount == 0 && GameControler.Instance.IsHeighNetWorkQuality, 10);
+		}
+		finally
+		{
+			TestGame.Server.Settings.LoseFirePushes = false;
+		}
 	}
 }

@@ -29,6 +29,7 @@ namespace GameServer
         {
             new Item { Id = 1, Name = "锁定", Des = "锁定一条鱼", Gold = 100, Jewel = 2, Mask = Buy | Sell, Jump = 1 },
             new Item { Id = 2, Name = "冰冻", Des = "冰冻全场的鱼", Gold = 100, Jewel = 2, Mask = Buy | Sell, Jump = 1 },
+            new Item { Id = 6, Name = "金手指", Des = "点中一条小鱼即捕获", Jump = 1 },
             new Item { Id = 16, Name = "鱼券", Des = "可在兑换商城兑换奖品", Mask = Give, Jump = 1003 },
             new Item { Id = 233, Name = "红宝石", Des = "锻造炮台的材料", Gold = 5000, Mask = Sell | Give },
             new Item { Id = 215, Name = "鲜花", Des = "送给好友的礼物", Gold = 1000, Mask = Pawn },

@@ -24,6 +24,8 @@ namespace GameServer
         public long TaskReward = 500;
         /// <summary>Milliseconds at a table before the anti-addiction time notice (0: never).</summary>
         public int PlcTimeTipsMs = 0;
+        /// <summary>The table's onChairFire pushes are lost on the way (a bad network: the client's bullet check, G22).</summary>
+        public bool LoseFirePushes = false;
     }
 
     public partial class Player
@@ -35,6 +37,8 @@ namespace GameServer
         public int TaskCount;
         public int LuckDrawPoints;
         public long TableStart;
+        /// <summary>The client ids of the shots the server took (checkBullet finds them).</summary>
+        public readonly HashSet<string> FiredBullets = new HashSet<string>();
     }
 
     public class Table
@@ -297,13 +301,15 @@ namespace GameServer
                 }
                 p.Gold -= cost;
                 GrandTableRoutes.Fired(s.Server, p);
+                p.FiredBullets.Add(clientId);
                 var bullet = new JObject
                 {
                     ["chairId"] = p.Chair, ["cannonType"] = p.Cannon, ["energyCannon"] = p.CurrentEnergy, ["Id"] = p.Table.NextBullet++,
                     ["speedMulti"] = 1, ["createTime"] = Now, ["rotation"] = (float?)q["Angle"] ?? 0, ["position"] = new JObject { ["x"] = 0, ["y"] = 0 },
                     ["targetId"] = (int?)q["targetId"] ?? 0, ["type"] = 0, ["bulletId"] = clientId, ["hitRewardType"] = 0,
                 };
-                Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = p.Gold, ["bulletCount"] = p.RankBullets });
+                if (!s.Server.Settings.LoseFirePushes)
+                    Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = p.Gold, ["bulletCount"] = p.RankBullets });
                 var reply = Json.Ok();
                 reply["chairId"] = p.Chair;
                 reply["bulletId"] = clientId;
@@ -332,7 +338,13 @@ namespace GameServer
             });
 
             r.Add("table.tableHandler.checkTime", (s, q) => new JObject { ["error"] = false, ["code"] = 200, ["clientTime"] = q["time"], ["serverTime"] = Now });
-            r.Add("table.tableHandler.checkBullet", (s, q) => { var reply = Json.Ok(); reply["clientId"] = q["clientId"]; return reply; });
+            // A shot the server took answers ok (the client drops its copy); one it never got answers 11005 (the client waits on).
+            r.Add("table.tableHandler.checkBullet", (s, q) =>
+            {
+                var reply = s.Player.FiredBullets.Contains(Json.Str(q, "clientId")) ? Json.Ok() : Json.Error(11005, "no such bullet");
+                reply["clientId"] = q["clientId"];
+                return reply;
+            });
             r.Add("table.tableHandler.checkMoney", (s, q) =>
             {
                 var reply = Json.Ok();
@@ -418,7 +430,8 @@ namespace GameServer
                         break;
                     case 6:
                         int target = (int?)q["targetId"] ?? 0;
-                        Broadcast(s.Server, t, "onTableChairFinger", new JObject { ["chairId"] = p.Chair, ["FingerTime"] = now, ["targetId"] = target, ["jewel"] = p.Jewels, ["endTime"] = end });
+                        // GoldFingerControl takes endTime as the length of its next cooldown, not as a time.
+                        Broadcast(s.Server, t, "onTableChairFinger", new JObject { ["chairId"] = p.Chair, ["FingerTime"] = now, ["targetId"] = target, ["jewel"] = p.Jewels, ["endTime"] = end - now });
                         if (t.Fishes.ContainsKey(target))
                             Caught(s.Server, p, new JArray(Catch(s.Server, p, target, 0, Multi[p.CurrentEnergy])));
                         break;
