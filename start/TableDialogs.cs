@@ -1,4 +1,4 @@
-// The fishing table's dialog prefabs as the start makes them (the lucky draw and its card animation), and the
+// The fishing table's dialog prefabs as the start makes them (the lucky draw and its card animation, the species sheets), and the
 // black backdrop the table's animations find by name.
 using System.Collections.Generic;
 using PathologicalGames;
@@ -22,6 +22,13 @@ namespace Start
 			page.AnimationPrefab = Player.LoadPrefab("LuckyDrawAnimation");
 			GameStart.Size(page.AnimationPrefab.GetComponent<LuckyDrawAnimation>(), "LuckDrawItems", 6);
 			dialogs.GetComponent<SpawnPool>().prefabs[draw.name] = draw.transform;
+			// The rooms' fish species sheets (G16) are static dialogs: the src class SpeciesInstructions.
+			foreach (var name in new[] { "Low", "Middle", "Heigh" })
+			{
+				var sheet = GameStart.MakePrefab(name);
+				Player.Populate(sheet.AddComponent<SpeciesInstructions>());
+				dialogs.GetComponent<SpawnPool>().prefabs[name] = sheet.transform;
+			}
 			roots.Add(GameStart.Root("BlackImage", typeof(Image), typeof(GUIRayIgnore)));
 		}
 	}

@@ -351,7 +351,8 @@ public class TableTests
 	/// <summary>Touches a fish of the given types swimming on the screen; false while there is none.</summary>
 	static bool TouchFish(TestGame game, params int[] types)
 	{
-		var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < 500 && Mathf.Abs(f.transform.position.y) < 300
+		var config = ConfigManager.GameConfig;
+		var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Mathf.Abs(f.transform.position.x) < config.ScreenXMax - 20 && Mathf.Abs(f.transform.position.y) < config.ScreenYMax - 20 && f.transform.position != Vector3.zero
 			&& (types.Length == 0 || types.Contains(f.FishConfig.Type)));
 		if (fish != null)
 			game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
@@ -374,10 +375,10 @@ public class TableTests
 		game.Do("click PropButtons0.OnClicked");
 		game.Until(() => locking.IsInProgress && locking.Count == 4);
 		Assert.Equal(4, player.Bag[1]);
-		game.Until(() => GameControler.Instance.TargetFish != null || !TouchFish(game));
 		game.Until(() => TouchFish(game) && GameControler.Instance.TargetFish != null);
-		long bullets = player.Table.NextBullet;
-		game.Until(() => player.Table.NextBullet > bullets + 2);
+		int id = GameControler.Instance.TargetFish.ActionConfig.ID;
+		// The cannon shoots the locked fish by itself until it is caught.
+		game.Until(() => !player.Table.Fishes.ContainsKey(id) && player.TaskCount > 0);
 	}
 
 	[Fact]
@@ -406,8 +407,9 @@ public class TableTests
 		Assert.True(bomb.IsInProgress);
 		game.Do("touch 100 50");
 		game.Until(() => player.Jewels == jewels - ConfigManager.ItemTemplateConfig[(int)SkillTypeEnum.Bomb].jewel);
+		Assert.Equal(new Vector3(100, 50, 0), GameObject.Find("BombAim").transform.position);
+		// The bomber comes, and the explosion shows the cannon's multiplier.
 		game.Until(() => TestGame.Live<GoldFingerAnimation>() != null);
-		System.Console.WriteLine(game.Show());
 	}
 
 	[Fact]
@@ -428,11 +430,11 @@ public class TableTests
 		// A touch on a small fish spends the gold finger and the server catches the fish.
 		game.Until(() =>
 		{
-			if (!player.Bag.ContainsKey((int)SkillTypeEnum.GoldFinger))
+			if (player.Bag[(int)SkillTypeEnum.GoldFinger] == 0)
 				return true;
 			TouchFish(game, 1, 2);
 			return false;
-		}, 20);
+		});
 		game.Until(() => player.Gold > gold && Gold() == player.Gold.ToString());
 	}
 
@@ -455,6 +457,7 @@ public class TableTests
 		Sit(game);
 		game.Do("click GameControler.ShowSpeciesInstructions");
 		game.Until(() => GameObject.Find("Low") != null);
+		Assert.DoesNotContain("error", game.Output.ToString());
 		Assert.Null(GameObject.Find("Middle"));
 		Assert.Null(GameObject.Find("Heigh"));
 	}
