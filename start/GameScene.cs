@@ -47,6 +47,10 @@ namespace Start
 			GameStart.Size(c, "PopupBubbles", 4);
 			GameStart.Size(c, "GiftPrefabs", 10);
 			c.CannonPrefab = CannonTemplate();
+			// The multiplier a bomb's explosion shows (G7): one digit renderer a place.
+			var multi = Player.LoadPrefab("GoldFingerMulti").GetComponent<GoldFingerAnimation>();
+			if (multi.Renders == null || multi.Renders.Count == 0)
+				GameStart.Size(multi, "Renders", 8);
 			// The flying coins: one coin prefab and size a denomination.
 			var coins = c.FlyCoinPrefab.GetComponent<FlyCoin>();
 			GameStart.Size(coins, "CoinPrefabs", Enum.GetValues(typeof(Denomination)).Length);

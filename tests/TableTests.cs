@@ -409,7 +409,7 @@ public class TableTests
 		game.Until(() => player.Jewels == jewels - ConfigManager.ItemTemplateConfig[(int)SkillTypeEnum.Bomb].jewel);
 		Assert.Equal(new Vector3(100, 50, 0), GameObject.Find("BombAim").transform.position);
 		// The bomber comes, and the explosion shows the cannon's multiplier.
-		game.Until(() => TestGame.Live<GoldFingerAnimation>() != null);
+		game.Until(() => TestGame.Live<GoldFingerAnimation>() != null && TestGame.Live<GoldFingerAnimation>().Renders[0].gameObject.activeSelf);
 	}
 
 	[Fact]
