@@ -171,6 +171,7 @@ namespace GameServer
                 return;
             t.Chairs[p.Chair] = null;
             p.Table = null;
+            p.FiredBullets.Clear();
             Broadcast(server, t, "onLeaveUpChair", new JObject { ["chairId"] = p.Chair, ["uid"] = p.Uid });
             if (!t.Seated.Any())
             {
