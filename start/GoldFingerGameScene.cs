@@ -1,5 +1,5 @@
 // The GoldFingerGame scene as the start builds it: the fishing table run by GoldFingerGameControler, with its weekly
-// rank list's row template.
+// rank list's row template, the frog entrance's crystal counts and the frog's compose dialog.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +12,14 @@ namespace Start
 			var roots = GameScene.BuildTable(typeof(GoldFingerGameControler));
 			var c = roots[roots.Count - 1].GetComponent<GoldFingerGameControler>();
 			c.WeeklyRank.ListBox.ItemPrefab = GameStart.MakePrefab("GFWeeklyRankItem");
+			// One count a crystal colour (233-236), one position a crystal of a set.
+			GameStart.Size(c.ForgEntrance, "CrtstalTexts", 4);
+			var frog = PVPGameScene.Prefab<GoldFingerFrog>(roots, ("Crystals", 4), ("CrystalSelectionCounts", 4), ("CrystalOwnTexts", 4), ("CrystalPlaceHoldCountTexts", 4));
+			frog.AttachmentPrefab = GameStart.MakePrefab("Attachment");
+			var recipe = GameStart.MakePrefab("GoldFingerForgItem");
+			GameStart.Size(recipe.GetComponent<GoldFingerForgItem>(), "StoneImage", 4);
+			GameStart.Size(recipe.GetComponent<GoldFingerForgItem>(), "Attachments", 2);
+			frog.ListBox.ItemPrefab = recipe;
 			return roots;
 		}
 	}

@@ -455,7 +455,7 @@ public class ArenaTests : IDisposable
 		game.Do("click GrandCompetitiveShop.OnBuyBulletButtonClick");
 		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text != "0");
 		Assert.Equal(1, me.RankPacks);
-		Assert.True(me.Gold <= gold - TestGame.Server.Settings.RankPackGold[0]);
+		Assert.Equal(gold - TestGame.Server.Settings.RankPackGold[0], me.Gold);
 		Assert.Null(TestGame.Live<GrandCompetitiveShop>());
 	}
 
@@ -469,6 +469,28 @@ public class ArenaTests : IDisposable
 		game.Do("click GrandCompetitiveShop.OnBuyBulletButtonClick");
 		game.Until(() => TestGame.Live<MessageBox>() != null);
 		Assert.Equal(Word.NOT_ENOUGH_MONEY, TestGame.Live<MessageBox>().MessageText.text);
+		Assert.Equal(0, me.RankBullets);
+	}
+
+	[Fact]
+	public void GP1_AShotTheRoundHasNoBulletLeftForIsRefusedAndCostsNoGold()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.CatchFactor = 0;
+		var me = GrandTable(game);
+		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text == TestGame.Server.Settings.RankBullets.ToString());
+		// The client still counts the round's bullets when the server has none left (as when its push is late).
+		long gold;
+		lock (TestGame.Server.Lock)
+		{
+			me.RankBullets = 0;
+			gold = me.Gold;
+		}
+		UnityEngine.Player.SleepMs = 30;
+		for (int i = 0; i < 3; i++)
+			game.Do("touch 0 100").Do("wait 0.3");
+		game.Do("wait 0.5");
+		Assert.Equal(gold, me.Gold);
 		Assert.Equal(0, me.RankBullets);
 	}
 
@@ -499,5 +521,87 @@ public class ArenaTests : IDisposable
 		game.Until(() => rank.SelfScoreText.text == "777777");
 		Assert.Equal("1", rank.SelfRankText.text);
 		Assert.True(rank.gameObject.activeSelf);
+	}
+
+	/// <summary>A new guest seated in the gold-finger room (a new player's bag holds two red crystals).</summary>
+	static GameServer.Player GoldFingerTable(TestGame game)
+	{
+		Global.Instance.TableConfig = null;
+		var me = Lobby(game);
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.EnterRoom 6");
+		game.Until(() => GameControler.Instance is GoldFingerGameControler && GameControler.Instance.Me != null);
+		return me;
+	}
+
+	/// <summary>The frog's compose dialog with both red crystals placed, which the server confirms as a set.</summary>
+	static GoldFingerFrog TwoReds(TestGame game)
+	{
+		game.Do("click GoldFingerGameControler.OnClickFrogEntrance");
+		game.Until(() => TestGame.Live<GoldFingerFrog>() != null);
+		var frog = TestGame.Live<GoldFingerFrog>();
+		game.Do("click GoldFingerFrog.OnOwnCrystalClick 0").Do("click GoldFingerFrog.OnOwnCrystalClick 0");
+		game.Until(() => frog.FrogTimesText.text == "1/1");
+		return frog;
+	}
+
+	[Fact]
+	public void GF2_TheFrogComposesTwoRedCrystalsIntoTheirGold()
+	{
+		using var game = new TestGame();
+		var me = GoldFingerTable(game);
+		var entrance = ((GoldFingerGameControler)GameControler.Instance).ForgEntrance;
+		game.Until(() => entrance.CrtstalTexts[0].text == "2");
+		var frog = TwoReds(game);
+		Assert.Contains("\"gold\":5000", frog.Tips.text);
+		long gold;
+		lock (TestGame.Server.Lock)
+			gold = me.Gold;
+		game.Do("click GoldFingerFrog.StartFrog");
+		game.Until(() => entrance.CrtstalTexts[0].text == "0");
+		Assert.False(me.Bag.ContainsKey(233));
+		Assert.True(me.Gold >= gold + 5000);
+		game.Until(() => GameControler.Instance.Me.Gold == me.Gold);
+	}
+
+	[Fact]
+	public void GF2_TakingACrystalOutOfTheSetStopsTheCompose()
+	{
+		using var game = new TestGame();
+		GoldFingerTable(game);
+		var frog = TwoReds(game);
+		game.Do("click GoldFingerFrog.OnCrystalAddClick 1").Do("click GoldFingerFrog.OnCrystalSelectionClick 4");
+		game.Until(() => frog.FrogTimesText.text == "0/0");
+		Assert.Equal("{\"gold\":0,\"jewel\":0,\"items\":[]}", frog.Tips.text);
+		Assert.False(frog.FrogButton.GetComponent<UnityEngine.UI.Button>().enabled);
+	}
+
+	[Fact]
+	public void GF2_CatchesInTheGoldFingerRoomDropCrystalsForTheFrog()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.CatchFactor = 100;
+		var me = GoldFingerTable(game);
+		var entrance = ((GoldFingerGameControler)GameControler.Instance).ForgEntrance;
+		UnityEngine.Player.SleepMs = 30;
+		int Owned() { lock (TestGame.Server.Lock) return Enumerable.Range(233, 4).Sum(id => me.Bag.TryGetValue(id, out int n) ? n : 0); }
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Math.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
+			if (fish != null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.1");
+			return Owned() > 2;
+		}, 20);
+		game.Until(() => Enumerable.Range(0, 4).All(i => entrance.CrtstalTexts[i].text == (me.Bag.TryGetValue(233 + i, out int n) ? n : 0).ToString()), 10);
+	}
+
+	[Fact]
+	public void GF3_TheMagicGiftButtonOpensTheMagicGiftPacks()
+	{
+		using var game = new TestGame();
+		GoldFingerTable(game);
+		Assert.DoesNotContain("MagicGift", game.Show());
+		game.Do("click GoldFingerGameControler.OnMagicGiftButtonClick");
+		game.Until(() => game.Show().Contains("MagicGift"));
 	}
 }

@@ -250,11 +250,13 @@ namespace GameServer
                 }
             }
             p.LuckDrawPoints += price;
-            return new JObject
+            var caught = new JObject
             {
                 ["id"] = fishId, ["fishPrice"] = price * multi, ["hitType"] = hitType, ["chairId"] = p.Chair, ["bulletID"] = bulletId,
                 ["isdrop"] = false, ["isPSR"] = false, ["hitExp"] = price, ["hitExpTotal"] = p.Exp, ["hitReward"] = 0, ["fishScore"] = 0,
             };
+            GoldFingerFrogRoutes.Dropped(p, (int)fish["type"], caught);
+            return caught;
         }
 
         static void Caught(Server server, Player p, JArray caught)
@@ -288,9 +290,11 @@ namespace GameServer
                 // The client's bullet ids count down from the top of ulong: they go back as the string they came in.
                 string clientId = Json.Str(q, "bulletId");
                 int cost = Multi[p.CurrentEnergy];
-                if (p.Gold < cost)
+                // A shot at the grand table needs a bullet of the round left (11016), as the client's count may be behind.
+                bool noBullet = p.Table.RoomType == s.Server.Settings.GrandPVPType && p.RankBullets <= 0;
+                if (p.Gold < cost || noBullet)
                 {
-                    var error = Json.Error(11003, "not enough gold");
+                    var error = noBullet ? Json.Error(11016, "no bullets left") : Json.Error(11003, "not enough gold");
                     error["chairId"] = p.Chair;
                     error["bulletId"] = clientId;
                     return error;
