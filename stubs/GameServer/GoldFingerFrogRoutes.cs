@@ -1,6 +1,5 @@
 // Game-server stand-in: the gold-finger frog (GF2): crystals (bag items 233-236) drop from catches in the gold-finger
 // room, and the frog composes a set of them (one recipe a set, order free) into its reward, count times at once.
-using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
