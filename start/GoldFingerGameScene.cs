@@ -1,5 +1,5 @@
 // The GoldFingerGame scene as the start builds it: the fishing table run by GoldFingerGameControler, with its weekly
-// rank list's row template, the frog entrance's crystal counts and the frog's compose dialog.
+// rank list's row template, the frog entrance's crystal counts, the frog's compose dialog and the magic gift packs.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,6 +20,11 @@ namespace Start
 			GameStart.Size(recipe.GetComponent<GoldFingerForgItem>(), "StoneImage", 4);
 			GameStart.Size(recipe.GetComponent<GoldFingerForgItem>(), "Attachments", 2);
 			frog.ListBox.ItemPrefab = recipe;
+			// The magic gift packs (GF3): the happy gift's dialog under the name MagicGift, two packs.
+			var gift = PVPGameScene.Prefab<HappyGift>(roots, ("NowPrice", 2), ("OldPrice", 2), ("RewardParent", 2), ("BuyButtons", 2));
+			gift.rewardItem = Player.LoadPrefab("Attachment");
+			gift.gameObject.name = "MagicGift";
+			roots.Find(r => r.GetComponent<DialogFactory>() != null).GetComponent<PathologicalGames.SpawnPool>().prefabs["MagicGift"] = gift.transform;
 			return roots;
 		}
 	}

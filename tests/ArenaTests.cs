@@ -596,12 +596,16 @@ public class ArenaTests : IDisposable
 	}
 
 	[Fact]
-	public void GF3_TheMagicGiftButtonOpensTheMagicGiftPacks()
+	public void GF3_TheMagicGiftButtonOpensTheMagicGiftPacksAndBuyingOneStaysUnpaid()
 	{
 		using var game = new TestGame();
 		GoldFingerTable(game);
 		Assert.DoesNotContain("MagicGift", game.Show());
 		game.Do("click GoldFingerGameControler.OnMagicGiftButtonClick");
 		game.Until(() => game.Show().Contains("MagicGift"));
+		game.Do("click HappyGift.Go2BuyGiftClick 87");
+		game.Do("click PayWay.OnClick 1");
+		game.Until(() => TestGame.Live<MessageBox>() != null);
+		Assert.Equal(Word.PayUnCompleted, TestGame.Live<MessageBox>().MessageText.text);
 	}
 }
