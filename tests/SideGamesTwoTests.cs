@@ -153,6 +153,8 @@ public class SideGamesTwoTests : System.IDisposable
 		using var game = new TestGame();
 		var p = Enter<RBWarControler>(game, "OnClickRBWar");
 		var g = GameServer.RBWarRoutes.Game(TestGame.Server);
+		// The bet goes in while the round takes bets, with time to spare.
+		game.Until(() => g.Table.Betting && g.Table.LeftMs > 1000);
 		int rounds = g.Outcome.Count;
 		game.Do("click RBWarControler.OnMultiAreaClicked 0");
 		game.Until(() => g.Outcome.Count > rounds, 10);
