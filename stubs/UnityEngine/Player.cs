@@ -116,12 +116,13 @@ namespace UnityEngine
         public static bool RunUntil(Func<bool> cond, float timeoutSeconds)
         {
             var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!cond() && watch.Elapsed.TotalSeconds < timeoutSeconds)
+            bool met;
+            while (!(met = cond()) && watch.Elapsed.TotalSeconds < timeoutSeconds)
             {
                 Step();
                 if (SleepMs > 0) Thread.Sleep(SleepMs);
             }
-            return cond();
+            return met;
         }
 
         public static void Reset()
