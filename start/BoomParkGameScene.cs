@@ -1,7 +1,6 @@
 // The BoomParkGame scene as the start builds it: the fishing table run by BoomParkControler, with the bomb bullet
 // and bomb blast pools (a template a bomb type), the world boss's fish template and its multiplier reel.
 using System.Collections.Generic;
-using System.Linq;
 using PathologicalGames;
 using UnityEngine;
 
@@ -31,28 +30,10 @@ namespace Start
 			GameStart.Size(multi, "items", 1);
 			multi.items[0].parent = c.BossMultiPrefab;
 			GameStart.Size(multi.items[0], "items", 10);
-			// The coins a bomb knocks out: coin templates of their own (not children of the flying coins), each with its
-			// "Coin_q" image.
-			var coins = c.FlyCoinPrefab.GetComponent<FlyCoin>();
-			foreach (var old in coins.CoinPrefabs)
-				Object.DestroyImmediate(old);
-			coins.CoinPrefabs = coins.CoinSizes.Select((size, i) => Coin(i)).ToList();
 			// The happy gift pack: two packs, each with its price, old price, reward row and buy button.
 			var gift = PVPGameScene.Prefab<HappyGift>(roots, ("NowPrice", 2), ("OldPrice", 2), ("RewardParent", 2), ("BuyButtons", 2));
 			gift.rewardItem = Player.LoadPrefab("Attachment");
 			return roots;
-		}
-
-		static GameObject Coin(int denomination)
-		{
-			var go = Player.LoadPrefab("FlyCoin/Coin" + denomination);
-			if (go.transform.Find("Coin_q") == null)
-			{
-				var image = new GameObject("Coin_q");
-				image.AddComponent<CoralSortLayer>();
-				image.transform.SetParent(go.transform, false);
-			}
-			return go;
 		}
 
 		/// <summary>The boss template: BombBossFish with a collider of its config's size on the Fish layer.</summary>

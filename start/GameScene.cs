@@ -2,6 +2,7 @@
 // input listener, one info board and waiting mark a chair, the skill buttons; the fish and bullet templates of the pools.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PathologicalGames;
 using UnityEngine;
 
@@ -51,10 +52,11 @@ namespace Start
 			var multi = Player.LoadPrefab("GoldFingerMulti").GetComponent<GoldFingerAnimation>();
 			if (multi.Renders == null || multi.Renders.Count == 0)
 				GameStart.Size(multi, "Renders", 8);
-			// The flying coins: one coin prefab and size a denomination.
+			// The flying coins: one size and coin template a denomination. The templates are not children of the flying
+			// coins (which fly all their children), and each has its "Coin_q" image.
 			var coins = c.FlyCoinPrefab.GetComponent<FlyCoin>();
-			GameStart.Size(coins, "CoinPrefabs", Enum.GetValues(typeof(Denomination)).Length);
 			coins.CoinSizes = new List<float> { 1f, 1f, 1f };
+			coins.CoinPrefabs = coins.CoinSizes.Select((size, i) => Coin(i)).ToList();
 			// UI panels that tween their anchored position.
 			c.FishingTaskControler.gameObject.AddComponent<RectTransform>();
 			// The golden ticket drawer (G11) is the scene's one.
@@ -63,6 +65,18 @@ namespace Start
 			roots.Add(drawer);
 			roots.Add(table);
 			return roots;
+		}
+
+		static GameObject Coin(int denomination)
+		{
+			var go = Player.LoadPrefab("FlyCoin/Coin" + denomination);
+			if (go.transform.Find("Coin_q") == null)
+			{
+				var image = new GameObject("Coin_q");
+				image.AddComponent<CoralSortLayer>();
+				image.transform.SetParent(go.transform, false);
+			}
+			return go;
 		}
 
 		/// <summary>The cannon: one gun a skin (and the crazy gun at 10), each with its fire point and animator.</summary>
