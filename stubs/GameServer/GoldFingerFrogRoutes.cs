@@ -25,10 +25,12 @@ namespace GameServer
             new Recipe { Stones = new[] { 233, 234, 235, 236 }, Gold = 100000, Jewel = 50 },
         };
 
+        static bool InRoom(Player p) { return p != null && p.Table != null && p.Table.RoomType == GoldFingerRoutes.RoomType; }
+
         /// <summary>A catch in the gold-finger room drops one crystal, its colour by the fish type (233 + type mod 4).</summary>
         public static void Dropped(Player p, int fishType, JObject caught)
         {
-            if (p.Table == null || p.Table.RoomType != GoldFingerRoutes.RoomType)
+            if (!InRoom(p))
                 return;
             int crystal = FirstCrystal + fishType % Crystals;
             BagRoutes.BagOf(p);
@@ -63,7 +65,7 @@ namespace GameServer
         /// <summary>The header of a compose request that can't go on, or null: not at the gold-finger table, no recipe, too few crystals.</summary>
         static JObject Refused(Player p, int[] stones, int count)
         {
-            if (p == null || p.Table == null || p.Table.RoomType != GoldFingerRoutes.RoomType)
+            if (!InRoom(p))
                 return Json.Error(11008, "not in the gold-finger room");
             if (Find(stones) == null)
             {
@@ -82,7 +84,7 @@ namespace GameServer
             r.Add("table.tableHandler.onGetComposePage", (s, q) =>
             {
                 var p = s.Player;
-                if (p == null || p.Table == null || p.Table.RoomType != GoldFingerRoutes.RoomType)
+                if (!InRoom(p))
                     return Json.Error(11008, "not in the gold-finger room");
                 s.PushCommand("onGetComposePage", new JObject { ["bag"] = BagRoutes.BagJson(p), ["content"] = new JObject { ["tips"] = "放入一组水晶炼制奖励" } }, "onTableChat");
                 return Json.Ok();
