@@ -12,7 +12,7 @@ public class BullfightTrend : MonoBehaviour
 
 	public void SetData (List<List<bool>> data)
     {
-        if (data == null)
+        if (data == null || data.Count == 0)
         {
             return;
         }
@@ -21,19 +21,19 @@ public class BullfightTrend : MonoBehaviour
         // transparent sprite to blank them.
         for (; start + data.Count < TREND_COUNT; start++)
         {
-            for (int j = 0; j < data[start].Count; j++)
+            for (int j = 0; j < data[0].Count; j++)
             {
-                Transform child = VisualTreeHelper.FindChild(Parent, string.Format("{0}_{1}", start + 1, j));
+                Transform child = VisualTreeHelper.FindChild(Parent, string.Format("{0}_{1}", j + 1, start));
                 child.GetComponent<Image>().sprite = TransParentSprite;
             } 
         }
-        for (int i = start; i < data.Count; i++)
+        for (int i = 0; i < data.Count; i++)
 		{
 				for (int j = 0; j < data[i].Count; j++)
 				{
-                    // Child names are "{row}_{column}", with the row counted from 1 and the column
-                    // taken from the outer index.
-                    Transform child = VisualTreeHelper.FindChild(Parent, string.Format("{0}_{1}", j + 1, i));
+                    // Child names are "{row}_{column}", with the row counted from 1 and the rounds
+                    // filling the columns after the blank ones.
+                    Transform child = VisualTreeHelper.FindChild(Parent, string.Format("{0}_{1}", j + 1, start + i));
 					child.GetComponent<Image>().sprite = data[i][j] ? WinSprite : LoseSprite;
 				}
 		}

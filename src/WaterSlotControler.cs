@@ -170,7 +170,7 @@ public class WaterSlotControler : WorldBehaviour
                     ProgressImage.sprite = StartWordSprite;
                     // When the last round had no winning lines, the server cards are left in their
                     // current state.
-                    if (_data.result.lines.Count != 0)
+                    if (_data != null && _data.result.lines.Count != 0)
                     {
                         foreach (var item in ServerSlotItems)
                         {

@@ -45,7 +45,7 @@ namespace Start
 			GameStart.Size(packet, "AmmountText", 3);
 			// The trend's cells are named "{door 1-4}_{round 0-9}" under its Parent.
 			var trend = Prefab(pool, "Trend", "BullfightTrend").GetComponent<BullfightTrend>();
-			for (int row = 1; row <= 10; row++)
+			for (int row = 1; row <= 4; row++)
 				for (int col = 0; col < 10; col++)
 				{
 					var cell = new GameObject(row + "_" + col);

@@ -23,6 +23,10 @@ namespace Start
 				effect.transform.SetParent(flow.OrigianlItems[i], false);
 			}
 			flow.Items = new List<Transform>(flow.OrigianlItems);
+			// The tomorrow gift's button shows a red dot once the gift can be claimed.
+			var dot = new GameObject("RedDot");
+			Player.StandIn(dot);
+			dot.transform.SetParent(main.TomorrowGiftButton, false);
 		}
 	}
 }

@@ -24,7 +24,7 @@ public class ArenaTests : IDisposable
 		Global.Instance.PrivateRoomConfig = null;
 		Global.Instance.EnterPrivateRoomTableID = null;
 		Global.Instance.UID = 0;
-		Global.Instance.PlayerInfo = new S_Player { nickname = "" };
+		Global.Instance.PlayerInfo = null;
 	}
 
 	/// <summary>A second player on his own connection, as a second client would be.</summary>

@@ -12,6 +12,8 @@ public sealed class TestGame : IDisposable
 {
 	public static readonly GameServer.Server Server;
 	public readonly StringWriter Output = new StringWriter();
+	/// <summary>Exceptions that the engine stand-in caught and requests that the server failed during the test.</summary>
+	readonly System.Collections.Concurrent.ConcurrentQueue<string> failures = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
 	static TestGame()
 	{
@@ -33,6 +35,8 @@ public sealed class TestGame : IDisposable
 		Directory.CreateDirectory(saved);
 		GameStart.Setup(GameStart.FindUp("Resources"), saved, "127.0.0.1:" + Server.HttpPort);
 		GameStart.Output = Output;
+		Debug.ExceptionLogged += OnException;
+		Server.Failed += failures.Enqueue;
 		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
 		Player.Run(0.2f);
 	}
@@ -40,13 +44,25 @@ public sealed class TestGame : IDisposable
 	/// <summary>Runs a typed command as the start does.</summary>
 	public TestGame Do(string command)
 	{
+		int start = Output.ToString().Length;
 		Assert.True(GameStart.Execute(command));
+		Assert.DoesNotContain("error:", Output.ToString().Substring(start));
+		NoFailures();
 		return this;
 	}
 
 	public void Until(Func<bool> condition, float seconds = 30)
 	{
 		Assert.True(Player.RunUntil(condition, seconds), "timed out; output: " + Output);
+		NoFailures();
+	}
+
+	void OnException(Exception e) => failures.Enqueue(e.ToString());
+
+	/// <summary>Fails when the engine stand-in caught an exception or the server failed a request.</summary>
+	public void NoFailures()
+	{
+		Assert.True(failures.IsEmpty, string.Join("\n", failures));
 	}
 
 	public string Show(string target = null)
@@ -72,9 +88,12 @@ public sealed class TestGame : IDisposable
 
 	public void Dispose()
 	{
+		Debug.ExceptionLogged -= OnException;
+		Server.Failed -= failures.Enqueue;
 		ServerProxy.Dispose();
 		Global.Instance.Dispose();
 		Player.Reset();
 		LeanTween.cancelAll();
+		NoFailures();
 	}
 }

@@ -90,7 +90,7 @@ namespace GameServer
                 Seat(s, s.Players.Create("", "", "BullGuest", s.Settings), 2);
                 Seat(s, s.Players.Create("", "", "BullHero", s.Settings), 1);
             }
-            timer = new Timer(_ => { lock (server.Lock) try { Tick(); } catch (Exception e) { Console.WriteLine("GameServer bull fight: " + e); } }, null, 100, 100);
+            timer = new Timer(_ => { lock (server.Lock) try { Tick(); } catch (Exception e) { server.Fail("bull fight: " + e); } }, null, 100, 100);
         }
 
         static void Next(string state, int ms)

@@ -34,6 +34,8 @@ namespace GameServer
         {
             r.Add("object.playerHandler.onPlayerOpenMiniPager", (s, q) =>
             {
+                if (s.Player == null)
+                    return Json.Error(500, "not entered");
                 var list = new JArray();
                 for (int i = 0; i < Games.GetLength(0); i++)
                 {

@@ -118,7 +118,7 @@ namespace GameServer
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("GameServer http " + path + " failed: " + e);
+                    _server.Fail("http " + path + " failed: " + e);
                     reply = Json.Error(500, e.Message);
                 }
                 return Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));

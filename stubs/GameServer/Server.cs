@@ -20,6 +20,8 @@ namespace GameServer
         /// <summary>Route handlers, HTTP handlers and timers take this lock while they touch the state.</summary>
         public readonly object Lock = new object();
         public int HttpPort;
+        /// <summary>Told of each request or timer that failed (a test fails on it).</summary>
+        public event Action<string> Failed;
         public int TcpPort;
 
         private readonly List<Session> _sessions = new List<Session>();
@@ -89,7 +91,7 @@ namespace GameServer
             Func<Session, JObject, JObject> handler;
             if (!Router.Routes.TryGetValue(route, out handler))
             {
-                Console.WriteLine("GameServer: no route " + route);
+                Fail("no route " + route);
                 return Json.Error(500, "no route " + route);
             }
             try
@@ -99,9 +101,15 @@ namespace GameServer
             }
             catch (Exception e)
             {
-                Console.WriteLine("GameServer: " + route + " failed: " + e);
+                Fail(route + " failed: " + e);
                 return Json.Error(500, e.Message);
             }
+        }
+
+        internal void Fail(string what)
+        {
+            Console.WriteLine("GameServer: " + what);
+            Failed?.Invoke(what);
         }
 
         internal void Left(Session session)

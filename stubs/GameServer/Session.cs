@@ -83,7 +83,7 @@ namespace GameServer
             catch (ObjectDisposedException) { }
             catch (Exception e)
             {
-                Console.WriteLine("GameServer session: " + e.Message);
+                Server.Fail("session: " + e);
             }
             Close();
             Server.Left(this);

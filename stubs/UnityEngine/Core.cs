@@ -34,7 +34,9 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogException(Exception exception) => Write("Exception: ", exception);
+        /// <summary>Told of each exception that is logged (a test fails on it).</summary>
+        public static event Action<Exception> ExceptionLogged;
+        public static void LogException(Exception exception) { ExceptionLogged?.Invoke(exception); Write("Exception: ", exception); }
         public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 
