@@ -1,4 +1,6 @@
-// Account actions reported by the registration screens.
+/// <summary>
+/// Account actions reported by the registration screens.
+/// </summary>
 public enum ActionEnum
 {
     REGISTER,

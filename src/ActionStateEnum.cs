@@ -1,4 +1,6 @@
-// State of an aimed skill (bomb, gold finger): idle, aiming, released.
+/// <summary>
+/// State of an aimed skill (bomb, gold finger): idle, aiming, released.
+/// </summary>
 public enum ActionStateEnum
 {
     Default,

@@ -1,7 +1,10 @@
-// Tabbed dialog for activities, gift offers and notices; each tab page is a child dialog (NewActivity, Activity, ...).
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Tabbed dialog for activities, gift offers and notices; each tab page is a child dialog
+/// (NewActivity, Activity, ...).
+/// </summary>
 public class ActivityNotice : DialogBase
 {
     public enum TabType

@@ -1,4 +1,6 @@
-// Real-name check methods listed by the server (plcMethod).
+/// <summary>
+/// Real-name check methods listed by the server (plcMethod).
+/// </summary>
 public enum AuthMethod
 {
     Alipay,

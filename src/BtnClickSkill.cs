@@ -1,4 +1,6 @@
-// Skill type sent by onTableChairUseItem: the prop id (same as DropTypeEnum).
+/// <summary>
+/// Skill type sent by onTableChairUseItem: the prop id (same as DropTypeEnum).
+/// </summary>
 public enum BtnClickSkill
 {
     Locking = 1,

@@ -1,4 +1,6 @@
-// Kind of a BusinessCommand flow.
+/// <summary>
+/// Kind of a BusinessCommand flow.
+/// </summary>
 public enum BusinessTypeEnum
 {
     None,

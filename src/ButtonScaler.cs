@@ -1,7 +1,9 @@
-// Shrinks a button a little while it is pressed (newbie-guide highlight buttons).
 using UnityEngine;
 using UnityEngine.EventSystems;
 
+/// <summary>
+/// Shrinks a button a little while it is pressed (newbie-guide highlight buttons).
+/// </summary>
 public class ButtonScaler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
     public float PressedScale = 0.9f;

@@ -1,7 +1,10 @@
-// Banner carousel of the main page: shows one child at a time and turns to the next every Interval seconds.
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Banner carousel of the main page: shows one child at a time and turns to the next every Interval
+/// seconds.
+/// </summary>
 public class Carousel : MonoBehaviour
 {
     public float Interval = 4f;

@@ -1,7 +1,9 @@
-// Missing own class, written from its callers: the center-war "+power" number that floats up after a chip lands.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The center-war "+power" number that floats up after a chip lands.
+/// </summary>
 public class CenterWarFloatNumber : MonoBehaviour
 {
     public Text NumberText;

@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the center-war live ranking of the round's strongest players.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The center-war live ranking of the round's strongest players.
 /// One row a player: nickname and share of the round total. Null clears every row.
 /// </summary>
 public class CenterWarForceRank : MonoBehaviour

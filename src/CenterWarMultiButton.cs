@@ -1,8 +1,8 @@
-// Missing own class, written from its callers: a center-war chip button (CenterWarControler.MultiButtons).
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// A center-war chip button (CenterWarControler.MultiButtons).
 /// A chip the player cannot afford is greyed but still takes clicks: the controller then offers
 /// the quick pay instead of betting.
 /// </summary>

@@ -1,9 +1,11 @@
-// Missing own class, written from its callers: the center-war dialog of online players.
 using System.Collections.Generic;
 using EnhancedUI;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The center-war dialog of online players.
+/// </summary>
 public class CenterWarOnLinePlayers : DialogBase
 {
     public EnhancedScroller ListBox;

@@ -1,7 +1,7 @@
-// Missing own class, written from its callers: the center-war panel of the local player.
 using UnityEngine;
 
 /// <summary>
+/// The center-war panel of the local player.
 /// The same display as a red-black war seat (avatar, money, VIP badge) with a public nickname.
 /// </summary>
 public class CenterWarPlayerInfo : RBWarSeat

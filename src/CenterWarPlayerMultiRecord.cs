@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the center-war feed of the latest bets.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The center-war feed of the latest bets.
 /// One line a bet, newest last, at most MaxCount lines, e.g. "alice gave his warrior 小还丹, power +100000".
 /// </summary>
 public class CenterWarPlayerMultiRecord : MonoBehaviour

@@ -1,7 +1,9 @@
-// Missing own class, written from its callers: the center-war box holding the round's total stake.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The center-war box holding the round's total stake.
+/// </summary>
 public class CenterWarResourceBox : MonoBehaviour
 {
     public Text MoneyText;

@@ -1,6 +1,8 @@
-// Missing own class, written from its callers: the center-war chip side bar, open while bets are taken.
 using UnityEngine;
 
+/// <summary>
+/// The center-war chip side bar, open while bets are taken.
+/// </summary>
 public class CenterWarSideBar : MonoBehaviour
 {
     public GameObject Panel;

@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the center-war portrait of the player's warrior.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The center-war portrait of the player's warrior.
 /// Shows the warrior's level (title), the player's power this round and its share of the round
 /// total. A level rise shows the title level-up effect.
 /// </summary>

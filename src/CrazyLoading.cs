@@ -1,6 +1,9 @@
-// Loading overlay of a dialog waiting for the server; after TimeOut seconds it calls TimeOutHandler once.
 using UnityEngine;
 
+/// <summary>
+/// Loading overlay of a dialog waiting for the server; after TimeOut seconds it calls
+/// TimeOutHandler once.
+/// </summary>
 public class CrazyLoading : MonoBehaviour
 {
     public float TimeOut = 10f;

@@ -1,10 +1,13 @@
-// Bookkeeping of the crystal compose dialog (GoldFingerFrog): owned crystals, the four positions and the forge count.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using SimpleJson;
 
+/// <summary>
+/// Bookkeeping of the crystal compose dialog (GoldFingerFrog): owned crystals, the four positions
+/// and the forge count.
+/// </summary>
 public class CrystalCalculator
 {
     /// <summary>

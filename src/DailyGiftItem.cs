@@ -1,8 +1,10 @@
-// One daily gift offer of DailyRecharge: name, contents, bought count and its pay button.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// One daily gift offer of DailyRecharge: name, contents, bought count and its pay button.
+/// </summary>
 public class DailyGiftItem : MonoBehaviour
 {
     public Text NameText;

@@ -1,4 +1,6 @@
-// Coin face of a flying coin (FlyCoin.GetDenomination).
+/// <summary>
+/// Coin face of a flying coin (FlyCoin.GetDenomination).
+/// </summary>
 public enum Denomination
 {
     D_1,

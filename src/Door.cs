@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: one of the four bull-fight betting doors (BullFight.Doors).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// One of the four bull-fight betting doors (BullFight.Doors).
 /// Shows the table total and the player's own stake, keeps the coins lying on it, and shows its
 /// hand after the deal. Hidden clears it for the next round.
 /// </summary>

@@ -1,10 +1,12 @@
-// Downloads a URL to a file on a worker thread; the caller polls isDone and process (0..1).
 using System;
 using System.IO;
 using System.Net.Http;
 using System.Threading;
 using UnityEngine;
 
+/// <summary>
+/// Downloads a URL to a file on a worker thread; the caller polls isDone and process (0..1).
+/// </summary>
 public class DownloadManager
 {
     private readonly string _url;

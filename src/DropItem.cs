@@ -1,4 +1,6 @@
-// One dropped or rewarded item: a prop id (DropTypeEnum / item template id) and its count.
+/// <summary>
+/// One dropped or rewarded item: a prop id (DropTypeEnum / item template id) and its count.
+/// </summary>
 public class DropItem
 {
     public int id;

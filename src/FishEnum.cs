@@ -1,4 +1,7 @@
-// Fishing enums; RoomType values are GameContext.RoomType (0 private, 1..3 as GameConfig.LowRoomType..HighRoomType).
+/// <summary>
+/// Fishing enums; RoomType values are GameContext.RoomType (0 private, 1..3 as
+/// GameConfig.LowRoomType..HighRoomType).
+/// </summary>
 public class FishEnum
 {
     public enum RoomType

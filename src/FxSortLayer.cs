@@ -1,6 +1,9 @@
-// Puts the renderers (particles, sprites) and canvas of an object on a sorting layer and order, e.g. above a guide mask.
 using UnityEngine;
 
+/// <summary>
+/// Puts the renderers (particles, sprites) and canvas of an object on a sorting layer and order,
+/// e.g. above a guide mask.
+/// </summary>
 public class FxSortLayer : MonoBehaviour
 {
     private string _sortLayerName = "Default";

@@ -1,9 +1,12 @@
-// Weekly gold-finger score ranking panel: the list (GFWeeklyRankItem rows), the player's own rank, score and the pool.
 using System.Collections.Generic;
 using EnhancedUI;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Weekly gold-finger score ranking panel: the list (GFWeeklyRankItem rows), the player's own rank,
+/// score and the pool.
+/// </summary>
 public class GFWeeklyRank : MonoBehaviour
 {
     public EnhancedScroller ListBox;

@@ -1,6 +1,8 @@
-// Lets clicks pass through a backdrop (Isignore true) or blocks them (false).
 using UnityEngine;
 
+/// <summary>
+/// Lets clicks pass through a backdrop (Isignore true) or blocks them (false).
+/// </summary>
 public class GUIRayIgnore : MonoBehaviour
 {
     public bool Isignore { get; set; }

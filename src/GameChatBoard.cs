@@ -1,6 +1,8 @@
-// Chat panel on the player's own info board at the fishing table; opening it shows the table chat.
 using UnityEngine;
 
+/// <summary>
+/// Chat panel on the player's own info board at the fishing table; opening it shows the table chat.
+/// </summary>
 public class GameChatBoard : MonoBehaviour
 {
     public GameObject ChatPanel;

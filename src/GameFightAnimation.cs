@@ -1,6 +1,8 @@
-// The two armies' fight animation of the center war round.
 using UnityEngine;
 
+/// <summary>
+/// The two armies' fight animation of the center war round.
+/// </summary>
 public class GameFightAnimation : MonoBehaviour
 {
     public Animator AnimatorControler;

@@ -1,8 +1,10 @@
-// Countdown on a Text until a timed gift is available again; shows HH:mm:ss, empty once it is due.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Countdown on a Text until a timed gift is available again; shows HH:mm:ss, empty once it is due.
+/// </summary>
 public class GiftTimer : MonoBehaviour
 {
     private Text _text;

@@ -1,6 +1,9 @@
-// Asks how to change the avatar: preset headers, album or camera (PickHeaderEnum), and reports the choice.
 using System;
 
+/// <summary>
+/// Asks how to change the avatar: preset headers, album or camera (PickHeaderEnum), and reports the
+/// choice.
+/// </summary>
 public class HeaderPickWay : DialogBase
 {
     public Action<int> SelectWay;

@@ -1,8 +1,10 @@
-// Text that may hold <a href=URL>...</a> links (mail bodies); clicking it opens the first link.
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Text that may hold <a href=URL>...</a> links (mail bodies); clicking it opens the first link.
+/// </summary>
 public class HyperlinkText : Text
 {
     public void OnHyperlinkClick()

@@ -1,4 +1,6 @@
-// Skill prop ids, keys of ConfigManager.ItemTemplateConfig (same as DropTypeEnum).
+/// <summary>
+/// Skill prop ids, keys of ConfigManager.ItemTemplateConfig (same as DropTypeEnum).
+/// </summary>
 public enum ItemType
 {
     Lock = 1,

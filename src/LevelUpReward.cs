@@ -1,9 +1,12 @@
-// Reward panel for a level-up or the new-player gift: lists the rewards, then flies them to the avatar.
 using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Reward panel for a level-up or the new-player gift: lists the rewards, then flies them to the
+/// avatar.
+/// </summary>
 public class LevelUpReward : MonoBehaviour
 {
     public Text TitleText;

@@ -1,7 +1,9 @@
-// Line markers beside the slot reels; line ids are 1-based (as WaterSlotFactory.SpwanLine).
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Line markers beside the slot reels; line ids are 1-based (as WaterSlotFactory.SpwanLine).
+/// </summary>
 public class LineTypeDot : MonoBehaviour
 {
     public List<GameObject> Dots = new List<GameObject>();

@@ -1,8 +1,10 @@
-// Big-win banner: shows the won amount for a while, then hides; the caller destroys it.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Big-win banner: shows the won amount for a while, then hides; the caller destroys it.
+/// </summary>
 public class LotteryWinAnimation : MonoBehaviour
 {
     public Text NumberText;

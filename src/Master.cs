@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the bull-fight banker seat (BullFight.MasterSeat).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The bull-fight banker seat (BullFight.MasterSeat).
 /// The banker's chair 0: a player, or the system banker when nobody holds it. It also shows the
 /// banker's cards after the deal and the players following the banker.
 /// </summary>

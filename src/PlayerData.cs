@@ -1,4 +1,6 @@
-// Player-side constants: game scenes (report keys) and pay resource types.
+/// <summary>
+/// Player-side constants: game scenes (report keys) and pay resource types.
+/// </summary>
 public class PlayerData
 {
     public enum GameScene

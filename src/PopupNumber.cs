@@ -1,7 +1,9 @@
-// Win or loss number that floats up over a seat, then goes back to the RBWar pool.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Win or loss number that floats up over a seat, then goes back to the RBWar pool.
+/// </summary>
 public class PopupNumber : MonoBehaviour
 {
     public Text NumberText;

@@ -1,10 +1,10 @@
-// Missing own class, written from its callers: one red-black war betting area (RBWarControler.Doors).
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// One red-black war betting area (RBWarControler.Doors).
 /// Shows the table total and the player's own stake, flashes and flags the winning side.
 /// A click bets the selected size on this door (its index in RBWarControler.Doors).
 /// </summary>

@@ -1,6 +1,8 @@
-// Missing own class, written from its callers: the red-black war menu button that folds out rank, rules and more.
 using UnityEngine;
 
+/// <summary>
+/// The red-black war menu button that folds out rank, rules and more.
+/// </summary>
 public class RBWarExpandButton : MonoBehaviour {
 	public GameObject ExpandPanel;
 

@@ -1,8 +1,8 @@
-// Missing own class, written from its callers: a bet-size button of the red-black war (and bull-fight) self seat.
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// A bet-size button of the red-black war (and bull-fight) self seat.
 /// Bet-size button whose sprite and clickability follow CurrentState.
 /// </summary>
 public class RBWarMultiButton : MonoBehaviour {

@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the red-black war card deal and reveal.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The red-black war card deal and reveal.
 /// Deals the two hands face down (State = Send), then SetData turns them over: the black hand
 /// first, then the red one, each with its cards and hand type.
 /// </summary>

@@ -1,7 +1,9 @@
-// Missing own class, written from its callers: the red-black war profile popup of a seated player.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The red-black war profile popup of a seated player.
+/// </summary>
 public class RBWarPlayerInfo : MonoBehaviour {
 	public Image Avatar;
 	public Sprite PlaceHolderSprite;

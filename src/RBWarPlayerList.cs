@@ -1,9 +1,11 @@
-// Missing own class, written from its callers: the red-black war list of players without a seat.
 using System.Collections.Generic;
 using EnhancedUI;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The red-black war list of players without a seat.
+/// </summary>
 public class RBWarPlayerList : MonoBehaviour {
 	public EnhancedScroller ListBox;
 	public Text AcountText;

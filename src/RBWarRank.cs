@@ -1,4 +1,3 @@
-// Missing own class, written from its callers: the red-black war rank dialog.
 using System;
 using System.Collections.Generic;
 using EnhancedUI;
@@ -6,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The red-black war rank dialog.
 /// One ranking page per type; a tab click asks the server for that type and the reply refills
 /// this same dialog. Closing calls the close handler so the controller spawns a new one next time.
 /// </summary>

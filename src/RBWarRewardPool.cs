@@ -1,7 +1,9 @@
-// Missing own class, written from its callers: the red-black war reward pool label.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The red-black war reward pool label.
+/// </summary>
 public class RBWarRewardPool : MonoBehaviour {
 	public Text NumberText;
 

@@ -1,4 +1,6 @@
-// Behaviour-report codes passed to Utility.ReportPlayerBehavior / ReportPlayerBehaviorNew.
+/// <summary>
+/// Behaviour-report codes passed to Utility.ReportPlayerBehavior / ReportPlayerBehaviorNew.
+/// </summary>
 public enum ReportBehavior
 {
     FruitMachineStartButton,

@@ -1,10 +1,10 @@
-// Missing own class, written from its callers: the center-war dialog of past winners.
 using System.Collections.Generic;
 using EnhancedUI;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The center-war dialog of past winners.
 /// Lists the past rounds' winners and highlights the one who won with the smallest share.
 /// </summary>
 public class RewardRecord : DialogBase

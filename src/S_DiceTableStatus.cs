@@ -1,4 +1,6 @@
-// Dice table status shown by RoomStatus: players, bets placed and the total bet.
+/// <summary>
+/// Dice table status shown by RoomStatus: players, bets placed and the total bet.
+/// </summary>
 public class S_DiceTableStatus
 {
     public int userCount;

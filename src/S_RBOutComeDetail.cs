@@ -1,7 +1,7 @@
-// Missing own class, written from its callers: the red-black war trend detail push.
 using System.Collections.Generic;
 
 /// <summary>
+/// The red-black war trend detail push.
 /// blackPercent is a fraction (0.45 shows as 45%).
 /// </summary>
 public class S_RBOutComeDetail

@@ -1,7 +1,7 @@
-// Missing own class, written from its callers: red-black war bet pushes (own bet and the batched cache).
 using System.Collections.Generic;
 
 /// <summary>
+/// Red-black war bet pushes (own bet and the batched cache).
 /// Same fields as S_BullFightMulti: coin is the player's stake on the door, modify the chip just bet.
 /// </summary>
 public class S_RBPlayerMultiInfo : S_BullFightMulti

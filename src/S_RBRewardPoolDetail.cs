@@ -1,6 +1,5 @@
-// Missing own class, written from its callers: the red-black war reward pool push.
-
 /// <summary>
+/// The red-black war reward pool push.
 /// bigWinner.nickname "none" means nobody has won the pool yet.
 /// </summary>
 public class S_RBRewardPoolDetail

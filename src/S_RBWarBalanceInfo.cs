@@ -1,7 +1,7 @@
-// Missing own class, written from its callers: the red-black war settlement push and its per-player parts.
 using System.Collections.Generic;
 
 /// <summary>
+/// The red-black war settlement push and its per-player parts.
 /// The bull-fight settlement plus the winning flags per door and the round's top winner.
 /// cardFace holds the black hand first, then the red one.
 /// </summary>

@@ -1,5 +1,6 @@
-// Missing own class, written from its callers: the seated player's profile sent by onGetBlackRoleInfo.
-
+/// <summary>
+/// The seated player's profile sent by onGetBlackRoleInfo.
+/// </summary>
 public class S_RBWarPlayerDetailInfo
 {
 	public int uid;

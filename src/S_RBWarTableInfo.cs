@@ -1,7 +1,7 @@
-// Missing own class, written from its callers: the red-black war table sent with the enter reply.
 using System.Collections.Generic;
 
 /// <summary>
+/// The red-black war table sent with the enter reply.
 /// tableMulti and selfMulti are indexed by door; timer is in milliseconds.
 /// </summary>
 public class S_RBWarTableInfo

@@ -1,8 +1,10 @@
-// Transition page: shown for a moment, then loads the scene of the page it was sent to.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
+/// <summary>
+/// Transition page: shown for a moment, then loads the scene of the page it was sent to.
+/// </summary>
 public class SceneTransition : MonoBehaviour
 {
     /// <summary>

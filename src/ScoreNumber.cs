@@ -1,7 +1,9 @@
-// Number display of the slot machine's win.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Number display of the slot machine's win.
+/// </summary>
 public class ScoreNumber : MonoBehaviour
 {
     public Text NumberText;

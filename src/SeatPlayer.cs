@@ -1,8 +1,8 @@
-// Missing own class, written from its callers: one bull-fight seat (BullFight.SeatPlayers).
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// One bull-fight seat (BullFight.SeatPlayers).
 /// Shows the seated player's nickname, avatar, money and VIP badge, and the win/loss popups.
 /// An empty seat has no RoleInfo.
 /// </summary>

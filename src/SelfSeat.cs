@@ -1,7 +1,7 @@
-// Missing own class, written from its callers: the local player's bull-fight panel (BullFight.Self).
 using System.Collections.Generic;
 
 /// <summary>
+/// The local player's bull-fight panel (BullFight.Self).
 /// The player's own seat: keeps the profile money in step and drives the bet-size buttons.
 /// The banker cannot bet, so all sizes are disabled while IsSelfMaster is set.
 /// </summary>

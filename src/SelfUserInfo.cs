@@ -1,4 +1,6 @@
-// Profile dialog of the local player at the fishing table; shows Global.Instance.PlayerInfo.
+/// <summary>
+/// Profile dialog of the local player at the fishing table; shows Global.Instance.PlayerInfo.
+/// </summary>
 public class SelfUserInfo : UserInfo
 {
     public override void SetData(int uid, int chairId, bool isInGame)

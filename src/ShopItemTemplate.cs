@@ -1,4 +1,6 @@
-// Trade ids of the quick-pay offers (GameConfig.PayEventMap: 破产钻石/金币 packs).
+/// <summary>
+/// Trade ids of the quick-pay offers (GameConfig.PayEventMap: 破产钻石/金币 packs).
+/// </summary>
 public class ShopItemTemplate
 {
     public enum QuickShopID

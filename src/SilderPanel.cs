@@ -1,7 +1,10 @@
-// Horizontal pager over its child slides: one slide shows at a time, moved left/right with a slide animation.
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Horizontal pager over its child slides: one slide shows at a time, moved left/right with a slide
+/// animation.
+/// </summary>
 public class SilderPanel : MonoBehaviour
 {
     public float PageWidth = 800f;

@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the slot-machine strip of recent results.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The slot-machine strip of recent results.
 /// Shows the latest result ids as icons, newest last; also keeps the marquee index of the last
 /// prize, where the next spin starts.
 /// </summary>

@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the slot-machine popup announcing a prize-pool win.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The slot-machine popup announcing a prize-pool win.
 /// Shows the winner, the prize and the amount for three seconds, then returns to the pool.
 /// </summary>
 public class SlotMachinePoolReward : MonoBehaviour

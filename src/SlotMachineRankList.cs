@@ -1,4 +1,3 @@
-// Missing own class, written from its callers: the slot-machine rank dialog.
 using System;
 using System.Collections.Generic;
 using EnhancedUI;
@@ -6,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The slot-machine rank dialog.
 /// Asks for ranking type 1 when it opens and for another type on a tab click; the reply
 /// (onGetShakeRankList) arrives through RefreshData. CloseHandler runs when it closes.
 /// </summary>

@@ -1,9 +1,9 @@
-// Missing own class, written from its callers: the local player's slot-machine panel (SlotMachineControl.SelfSeat).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The local player's slot-machine panel (SlotMachineControl.SelfSeat).
 /// Shows the player's nickname, avatar and money, and holds the chip buttons that pick the bet
 /// size. The first chip is selected until the player picks another.
 /// </summary>

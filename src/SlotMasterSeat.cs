@@ -1,8 +1,8 @@
-// Missing own class, written from its callers: the slot-machine banker seat (SlotMachineControl.Master).
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The slot-machine banker seat (SlotMachineControl.Master).
 /// The banker: a player, or the system banker while the seat is empty. Also shows the round's
 /// total stake and the banker's last reward.
 /// </summary>

@@ -1,9 +1,11 @@
-// Missing own class, written from its callers: the slot-machine list of standing players.
 using System.Collections.Generic;
 using EnhancedUI;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The slot-machine list of standing players.
+/// </summary>
 public class SlotNoSeatPlayer : MonoBehaviour
 {
     public EnhancedScroller ListBox;

@@ -1,7 +1,9 @@
-// Missing own class, written from its callers: the slot-machine banker profile popup.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The slot-machine banker profile popup.
+/// </summary>
 public class SlotPlayerDetail : MonoBehaviour
 {
     public Image Avatar;

@@ -1,8 +1,8 @@
-// Missing own class, written from its callers: the slot-machine reward pool dialog.
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The slot-machine reward pool dialog.
 /// Shows the pool and the first prize winners of today and of the last day.
 /// </summary>
 public class SlotRewardPool : MonoBehaviour

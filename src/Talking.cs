@@ -1,9 +1,12 @@
-// Chat view with one friend: keeps each conversation's messages (by socialId) and shows the selected one.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Chat view with one friend: keeps each conversation's messages (by socialId) and shows the
+/// selected one.
+/// </summary>
 public class Talking : MonoBehaviour
 {
     public GameObject SelfMessagePrefab;

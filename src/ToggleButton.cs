@@ -1,7 +1,9 @@
-// Tab button that shows a checked or an unchecked look.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Tab button that shows a checked or an unchecked look.
+/// </summary>
 public class ToggleButton : MonoBehaviour
 {
     public Image TargetImage;

@@ -1,9 +1,12 @@
-// Profile dialog of another player (from a cannon or the friend list); asks the server for the player by uid.
 using Newtonsoft.Json;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Profile dialog of another player (from a cannon or the friend list); asks the server for the
+/// player by uid.
+/// </summary>
 public class UserInfo : DialogBase
 {
     public Text NickName;
