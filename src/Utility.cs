@@ -12,15 +12,10 @@ using UnityEngine;
 
 /// <summary>
 /// Shared helpers: number and time formatting, server error display, request signatures, device
-/// and input state, and the analytics and share calls (which only write to the log here).
+/// and input state, and the analytics and share calls.
 /// </summary>
 public static class Utility
 {
-    /// <summary>
-    /// Suffix of every request signature, agreed with the game-server stand-in (/work/notes/sign.md).
-    /// </summary>
-    private const string SignKey = "stand-in";
-
     #region 数字和时间
     /// <summary>
     /// 12345 → "1.23万", 123456789 → "1.23亿"; below 10000 the plain number. Decimals are cut, not
@@ -372,7 +367,10 @@ public static class Utility
     #endregion
 
     #region 签名和网络
-    private static string Md5Hex(string text)
+    /// <summary>
+    /// Sign of the encrypted quick start: lowercase hex MD5 of the signed string.
+    /// </summary>
+    public static string GetLoginEncryption(string text)
     {
         byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(text));
         StringBuilder builder = new StringBuilder();
@@ -384,24 +382,16 @@ public static class Utility
     }
 
     /// <summary>
-    /// Sign of the encrypted quick start: lowercase hex MD5 of the signed string plus the sign key.
-    /// </summary>
-    public static string GetLoginEncryption(string text)
-    {
-        return Md5Hex(text + SignKey);
-    }
-
-    /// <summary>
     /// Sign of an SMS-code request made after the picture check: lowercase hex MD5 of
-    /// "code={code}&amp;phone={phone}&amp;timeTmp={timeStamp}&amp;serect={Public_LoginEncryption}" plus
-    /// the sign key; timeStamp (Unix ms) is handed back.
+    /// "code={code}&amp;phone={phone}&amp;timeTmp={timeStamp}&amp;serect={Public_LoginEncryption}";
+    /// timeStamp (Unix ms) is handed back.
     /// </summary>
     public static string EncryptImageAuthenCode(string phone, string code, out string timeStamp)
     {
         timeStamp = NowTimeStamp.ToString();
         string text = string.Format("code={0}&phone={1}&timeTmp={2}&serect={3}",
             code, phone, timeStamp, ConfigManager.GameConfig.Public_LoginEncryption);
-        return Md5Hex(text + SignKey);
+        return GetLoginEncryption(text);
     }
 
     /// <summary>
@@ -476,20 +466,22 @@ public static class Utility
 
     #region 图片
     /// <summary>
-    /// A sprite standing for the WebP picture in the asset (the picture itself is not decoded).
+    /// A sprite of the picture in the asset, named after the asset.
     /// </summary>
     public static Sprite ConvertWebp2Sprite(TextAsset asset, float pixelsPerUnit)
     {
-        Sprite sprite = new Sprite();
-        sprite.name = asset != null ? asset.name : string.Empty;
+        Texture2D texture = new Texture2D(2, 2);
+        texture.LoadImage(asset.bytes);
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), pixelsPerUnit);
+        sprite.name = asset.name;
         return sprite;
     }
     #endregion
 
-    #region 统计和分享 (stand-ins: log only)
+    #region 统计和分享
     public static void ReportPlayerBehavior(int code, int uid, int arg1 = -1, int arg2 = -1, int arg3 = -1)
     {
-        Debug.Log(string.Format("report behavior {0} uid {1} ({2}, {3}, {4})", code, uid, arg1, arg2, arg3));
+        TalkingDataGA.OnEvent(code.ToString(), new Dictionary<string, object> { { "uid", uid }, { "arg1", arg1 }, { "arg2", arg2 }, { "arg3", arg3 } });
     }
 
     public static void ReportPlayerBehavior(Enum code, int uid, int arg1 = -1, int arg2 = -1, int arg3 = -1)
@@ -499,7 +491,7 @@ public static class Utility
 
     public static void ReportPlayerBehaviorNew(int code, S_Player player)
     {
-        Debug.Log(string.Format("report behavior {0} uid {1}", code, player != null ? player.uid : 0));
+        TalkingDataGA.OnEvent(code.ToString(), new Dictionary<string, object> { { "uid", player != null ? player.uid : 0 } });
     }
 
     public static void ReportPlayerBehaviorNew(Enum code, S_Player player)
@@ -509,15 +501,17 @@ public static class Utility
 
     public static void PushRecordEvent(string eventName)
     {
-        Debug.Log("record event " + eventName);
+        TalkingDataGA.OnEvent(eventName, null);
     }
 
     /// <summary>
-    /// There is no share service here: the share is logged and reported as cancelled.
+    /// Hands the share to the device's WeChat share (way 1 the circle, otherwise a friend).
     /// </summary>
     public static void StartToShare(S_MainpageShareInfo info, int way)
     {
-        Debug.Log(string.Format("share {0} by way {1}: cancelled (no share service)", info != null ? info.url : null, way));
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call("WeChatShare", info.url, info.title, info.content, way);
     }
     #endregion
 }

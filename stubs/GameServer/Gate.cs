@@ -135,16 +135,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The sign the client must send (see /work/notes/sign.md): every body field but "sign" as "name=value"
+        /// The sign the client must send: every body field but "sign" as "name=value"
         /// (null → empty, bool → True/False, numbers invariant), sorted ordinally, then "serect=" + LoginKey,
-        /// joined by "&amp;"; sign = lowercase hex MD5 of UTF-8(that string + SignKey).
+        /// joined by "&amp;"; sign = lowercase hex MD5 of UTF-8(that string).
         /// </summary>
         public static string Sign(JObject q, Settings settings)
         {
             var fields = q.Properties().Where(f => f.Name != "sign").Select(f => f.Name + "=" + Text(f.Value)).ToArray();
             Array.Sort(fields, string.CompareOrdinal);
             var list = new List<string>(fields) { "serect=" + settings.LoginKey };
-            string value = string.Join("&", list) + settings.SignKey;
+            string value = string.Join("&", list);
             using (var md5 = MD5.Create())
                 return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(value)).Select(b => b.ToString("x2")));
         }

@@ -14,8 +14,6 @@ namespace GameServer
         public string Host = "127.0.0.1";
         /// <summary>The client's Public_LoginEncryption, which it puts in the signed string as "serect=".</summary>
         public string LoginKey = "YOUR_LOGIN_ENCRYPTION_KEY";
-        /// <summary>Shared key the sign is hashed with (see /work/notes/sign.md).</summary>
-        public string SignKey = "stand-in";
         /// <summary>Milliseconds the client waits before it may ask for another SMS code.</summary>
         public int SmsTimerMs = 60000;
         /// <summary>The version check answers that a newer version exists (at UpdateUrl); ForceUpdate makes it compulsory.</summary>
