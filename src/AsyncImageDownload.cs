@@ -67,8 +67,9 @@ public class AsyncImageDownload : MonoBehaviour
             Debug.Log(string.Format("AsyncImageDownload {0} failed: {1}", url, www.error));
             yield break;
         }
-        // The picture is not decoded: a placeholder sprite named after the url stands for it.
-        Sprite sprite = new Sprite();
+        Texture2D texture = new Texture2D(2, 2);
+        texture.LoadImage(www.bytes);
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         sprite.name = url;
         _cache[url] = sprite;
         Apply(url, image, sprite, canApply);

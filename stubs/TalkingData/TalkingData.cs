@@ -1,4 +1,6 @@
 // Library stand-in (TalkingData analytics): calls are logged and the values kept; nothing is sent.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class TDGAAccount
@@ -31,5 +33,10 @@ public static class TalkingDataGA
         AppId = appId;
         ChannelId = channelId;
         Debug.Log("TalkingData: start " + appId + " " + channelId);
+    }
+
+    public static void OnEvent(string actionId, Dictionary<string, object> parameters)
+    {
+        Debug.Log("TalkingData: event " + actionId + (parameters == null ? "" : " " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value))));
     }
 }

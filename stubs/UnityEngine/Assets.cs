@@ -27,13 +27,20 @@ namespace UnityEngine
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        internal byte[] Data { get; private set; }
+        public bool LoadImage(byte[] data) { Data = data; return true; }
     }
 
     public class Sprite : Object
     {
         Texture2D textureValue;
         public Texture2D texture { get { if ((object)textureValue == null) textureValue = new Texture2D { name = name }; return textureValue; } internal set => textureValue = value; }
-        public Rect rect => new Rect(0, 0, texture.width, texture.height);
+        Rect? rectValue;
+        public Rect rect => rectValue ?? new Rect(0, 0, texture.width, texture.height);
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+            => new Sprite { textureValue = texture, rectValue = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
     }
 
     public class Shader : Object
