@@ -1569,8 +1569,8 @@ public class FruitMachineController : WorldBehaviour
         // scene changes must run there.
         MainThreadDispatcher.Post(() =>
         {
-            // Closed, disconnected, error and timeout are all handled the same way: the connection
-            // is dropped and the player picks the main page or the login screen.
+            // A lost connection is dropped and the player picks the main page or the login
+            // screen.
             if (state == NetWorkState.Disconnected)
             {
                 //等待重连超时

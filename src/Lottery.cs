@@ -641,7 +641,7 @@ public class Lottery : DialogBase
         {
             if (state == Pomelo.DotNetClient.NetWorkState.Disconnected)
             {
-                // Every fatal network state tears down the proxy and hides loading before asking
+                // A lost connection tears down the proxy and hides loading before asking
                 // the player where to go. The Post moves the handler onto Unity's main thread,
                 // because these events may arrive on a socket thread.
                 ServerProxy.Dispose();

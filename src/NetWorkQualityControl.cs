@@ -92,7 +92,7 @@ public class NetWorkQualityControl
         // Unity's main thread before any UI is touched.
         MainThreadDispatcher.Post(() =>
         {
-            // Connection loss returns to the main page; a client disconnect or a duplicate login
+            // Connection loss returns to the main page; a login elsewhere or a server kick
             // goes back to login. In every case the proxy is disposed before the dialog is shown.
             if (state == NetWorkState.Disconnected)
             {

@@ -135,8 +135,8 @@ public class SignUp : MonoBehaviour
         // thread.
         MainThreadDispatcher.Post(() =>
         {
-            // These states all mean the connection is unusable: state is cleared and the proxy
-            // disposed before asking the player to reconnect or go back to login.
+            // A lost connection is unusable: state is cleared and the proxy disposed before
+            // asking the player to reconnect or go back to login.
             if (state == NetWorkState.Disconnected)
             {
                 Loading.Hidden();
