@@ -9,7 +9,7 @@ namespace Start
 	public static class ArenaPrefabs
 	{
 		/// <summary>A prefab of the pool carrying its class, with these list fields sized.</summary>
-		static T Prefab<T>(SpawnPool pool, params (string field, int n)[] sizes) where T : Component
+		public static T Prefab<T>(SpawnPool pool, params (string field, int n)[] sizes) where T : Component
 		{
 			var go = GameStart.MakePrefab(typeof(T).Name);
 			var c = go.GetComponent<T>();

@@ -21,8 +21,8 @@ namespace Start
 				nets.GetComponent<SpawnPool>().prefabs[type.ToString()] = Player.LoadPrefab("BombNet/" + type).transform;
 			}
 			var roots = GameScene.BuildTable(typeof(BoomParkControler), bullets, nets);
-			RegisterBoss(FishFactory.Instance != null ? FishFactory.Instance.GetComponent<SpawnPool>()
-				: roots.Find(r => r.name == "FishFactory").GetComponent<SpawnPool>());
+			GameScene.RegisterFish(FishFactory.Instance != null ? FishFactory.Instance.GetComponent<SpawnPool>()
+				: roots.Find(r => r.name == "FishFactory").GetComponent<SpawnPool>(), typeof(BombBossFish), BossType);
 			var c = roots[roots.Count - 1].GetComponent<BoomParkControler>();
 			// The reel of the boss's multiplier: one column.
 			c.BossMultiPrefab = Player.LoadPrefab("BombBossMulti");
@@ -34,20 +34,6 @@ namespace Start
 			var gift = PVPGameScene.Prefab<HappyGift>(roots, ("NowPrice", 2), ("OldPrice", 2), ("RewardParent", 2), ("BuyButtons", 2));
 			gift.rewardItem = Player.LoadPrefab("Attachment");
 			return roots;
-		}
-
-		/// <summary>The boss template: BombBossFish with a collider of its config's size on the Fish layer.</summary>
-		static void RegisterBoss(SpawnPool pool)
-		{
-			var go = Player.LoadPrefab("Fish/" + BossType);
-			if (go.GetComponent<Collider2D>() == null)
-			{
-				Player.Populate(go.AddComponent<BombBossFish>());
-				go.layer = LayerMask.NameToLayer("Fish");
-				var size = ConfigManager.GetFishConfig(BossType).ColliderSize;
-				go.AddComponent<BoxCollider2D>().size = new Vector2(size.x, size.y);
-			}
-			pool.prefabs[BossType.ToString()] = go.transform;
 		}
 	}
 }

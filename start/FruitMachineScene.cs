@@ -36,18 +36,10 @@ namespace Start
 				control.marqueeControl.MarqueeItems[i].gameObject.name = i.ToString();
 			for (int i = 0; i < 6; i++)
 			{
-				var slot = Child(control.History.transform, "History" + i, typeof(Image));
-				Child(slot.transform, "icon", typeof(Image));
-				Child(slot.transform, "New");
+				var slot = GameStart.Child(control.History, "History" + i, typeof(Image));
+				GameStart.Child(slot.transform, "icon", typeof(Image));
+				GameStart.Child(slot.transform, "New");
 			}
-		}
-
-		static GameObject Child(Transform parent, string name, params System.Type[] components)
-		{
-			var go = new GameObject(name, components);
-			Player.StandIn(go);
-			go.transform.SetParent(parent, false);
-			return go;
 		}
 	}
 }

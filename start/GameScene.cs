@@ -102,16 +102,19 @@ namespace Start
 			return go;
 		}
 
-		/// <summary>Fish templates by type name: the fish class with a collider of its config's size on the Fish layer.</summary>
-		public static void RegisterFish(SpawnPool pool)
+		/// <summary>
+		/// Fish templates by type name (every fish, or the types given): the fish class (NormalFish unless given) with a
+		/// collider of its config's size on the Fish layer.
+		/// </summary>
+		public static void RegisterFish(SpawnPool pool, System.Type fishClass = null, params int[] types)
 		{
-			foreach (int type in ConfigManager.AllFishes)
+			foreach (int type in types.Length > 0 ? (IEnumerable<int>)types : ConfigManager.AllFishes)
 			{
 				// A prefab asset (Resources "Fish/<type>"), so it outlives the loading scene with the kept pool.
 				var go = Player.LoadPrefab("Fish/" + type);
 				if (go.GetComponent<Collider2D>() == null)
 				{
-					Player.Populate(go.AddComponent<NormalFish>());
+					Player.Populate(go.AddComponent(fishClass ?? typeof(NormalFish)));
 					go.layer = LayerMask.NameToLayer("Fish");
 					var size = ConfigManager.GetFishConfig(type).ColliderSize;
 					go.AddComponent<BoxCollider2D>().size = new Vector2(size.x, size.y);

@@ -28,13 +28,13 @@ namespace Start
 			// both lists show NewActivityItem rows.
 			var notice = Player.LoadPrefab("ActivityNotice").GetComponent<ActivityNotice>();
 			// No row is selected before a list arrives.
-			var activities = Child<NewActivity>(notice, "ActivityPage");
+			var activities = GameStart.Child(notice, "ActivityPage", typeof(NewActivity)).GetComponent<NewActivity>();
 			activities.Scroller.ItemPrefab = Player.LoadPrefab("NewActivityItem");
 			UnityEngine.Object.DestroyImmediate(activities.SelectedItem.gameObject);
-			var notices = Child<Activity>(notice, "NoticePage");
+			var notices = GameStart.Child(notice, "NoticePage", typeof(Activity)).GetComponent<Activity>();
 			notices.Scroller.ItemPrefab = Player.LoadPrefab("NewActivityItem");
 			UnityEngine.Object.DestroyImmediate(notices.SelectedItem.gameObject);
-			notice.Pages = new[] { activities.gameObject, Child<Transform>(notice, "GiftPage").gameObject, notices.gameObject };
+			notice.Pages = new[] { activities.gameObject, GameStart.Child(notice, "GiftPage"), notices.gameObject };
 
 			// Task tabs in badge order (daily, weekly, growth), each tab's ID its page type; one chest a milestone.
 			// A row looks up its Task through its parents, which carry nothing else.
@@ -75,16 +75,6 @@ namespace Start
 				signIn.ContinueRewardItems[i].WhichDay = (ContinueDayEnum)(1 << i);
 				signIn.ContinueRewardItems[i].PropImage.gameObject.AddComponent<RectTransform>();
 			}
-		}
-
-		/// <summary>A child object of a prefab carrying T with its references filled (a page holds only its own class).</summary>
-		static T Child<T>(Component parent, string name) where T : Component
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent.transform, false);
-			var c = go.GetComponent<T>() ?? go.AddComponent<T>();
-			Player.Populate(c);
-			return c;
 		}
 	}
 }

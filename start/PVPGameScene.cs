@@ -24,14 +24,8 @@ namespace Start
 		/// <summary>A dialog prefab of the scene's dialog factory carrying its class, with these list fields sized.</summary>
 		public static T Prefab<T>(List<GameObject> roots, params (string field, int n)[] sizes) where T : Component
 		{
-			var go = GameStart.MakePrefab(typeof(T).Name);
-			var c = go.GetComponent<T>();
-			foreach (var (field, n) in sizes)
-				GameStart.Size(c, field, n);
 			var dialogs = roots.Find(r => r.GetComponent<DialogFactory>() != null);
-			var pool = dialogs != null ? dialogs.GetComponent<SpawnPool>() : DialogFactory.Instance.GetComponent<SpawnPool>();
-			pool.prefabs[go.name] = go.transform;
-			return c;
+			return ArenaPrefabs.Prefab<T>(dialogs != null ? dialogs.GetComponent<SpawnPool>() : DialogFactory.Instance.GetComponent<SpawnPool>(), sizes);
 		}
 	}
 }

@@ -107,6 +107,16 @@ public static class GameStart
 			f.SetValue(c, list);
 	}
 
+	/// <summary>A child object of parent carrying the components with their references filled in (and nothing else).</summary>
+	public static GameObject Child(Component parent, string name, params Type[] components)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		foreach (var type in components)
+			Player.Populate(go.GetComponent(type) ?? go.AddComponent(type));
+		return go;
+	}
+
 	/// <summary>The roots that were made (a kept one is left out).</summary>
 	public static List<GameObject> Roots(params GameObject[] roots)
 	{

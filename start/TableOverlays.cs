@@ -19,7 +19,7 @@ namespace Start
 				var control = war.AddComponent<CenterWarControler>();
 				Player.Populate(control);
 				CenterWarScene.Sized(control);
-				Child(war, "CenterWarFactory", typeof(CenterWarFactory));
+				GameStart.Child(war.transform, "CenterWarFactory", typeof(CenterWarFactory));
 			}
 			var fruit = Player.LoadPrefab("FruitMachine");
 			var canvas = fruit.GetComponent<FruitMachine>().FruitMachineCanves.gameObject;
@@ -28,18 +28,9 @@ namespace Start
 				var control = canvas.AddComponent<FruitMachineController>();
 				Player.Populate(control);
 				FruitMachineScene.Sized(control, fruit);
-				Child(fruit, "FriutMachineFactory", typeof(SpawnPool), typeof(FriutMachineFactory));
+				GameStart.Child(fruit.transform, "FriutMachineFactory", typeof(SpawnPool), typeof(FriutMachineFactory));
 			}
 			return GameStart.Roots(LotteryScene.Factory());
-		}
-
-		static void Child(GameObject parent, string name, params System.Type[] components)
-		{
-			var go = new GameObject(name);
-			Player.StandIn(go);
-			go.transform.SetParent(parent.transform, false);
-			foreach (var type in components)
-				Player.Populate(go.GetComponent(type) ?? go.AddComponent(type));
 		}
 	}
 }
