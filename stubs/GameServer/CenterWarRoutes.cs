@@ -189,17 +189,7 @@ namespace GameServer
                 return null;
             });
 
-            r.Add("miniWar.warHandler.onTableMsgChat", (s, q) =>
-            {
-                var g = Game(s.Server);
-                string message = Json.Str(q, "Message");
-                if (!g.Table.Has(s))
-                    return Json.Error(11001);
-                if (message == "")
-                    return Json.Error(11000);
-                g.Table.Push("onTableMsgChat", new JObject { ["chairId"] = 0, ["newChairId"] = 0, ["massage"] = message, ["player"] = SideTable.Role(s.Player) });
-                return null;
-            });
+            r.Add("miniWar.warHandler.onTableMsgChat", (s, q) => Game(s.Server).Table.Chat(s, Json.Str(q, "Message"), 0));
         }
     }
 }

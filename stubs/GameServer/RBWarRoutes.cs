@@ -260,13 +260,7 @@ namespace GameServer
             r.Add("miniBlack.blackHandler.onTableMsgChat", (s, q) =>
             {
                 var g = Game(s.Server);
-                string message = Json.Str(q, "Massage");
-                if (!g.Table.Has(s))
-                    return Json.Error(11001);
-                if (message == "")
-                    return Json.Error(11000);
-                g.Table.Push("onTableMsgChat", new JObject { ["chairId"] = g.ChairOf(s.Player), ["massage"] = message, ["player"] = SideTable.Role(s.Player) });
-                return null;
+                return g.Table.Chat(s, Json.Str(q, "Massage"), g.ChairOf(s.Player));
             });
         }
     }

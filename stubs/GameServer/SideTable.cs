@@ -131,6 +131,17 @@ namespace GameServer
             }, null, ms, Timeout.Infinite);
         }
 
+        /// <summary>The route onTableMsgChat: a player's chat line (message) goes to everyone at the table, from his chair.</summary>
+        public JObject Chat(Session s, string message, int chair)
+        {
+            if (!Has(s))
+                return Json.Error(11001);
+            if (message == "")
+                return Json.Error(11000);
+            Push("onTableMsgChat", new JObject { ["chairId"] = chair, ["newChairId"] = chair, ["massage"] = message, ["player"] = Role(s.Player) });
+            return null;
+        }
+
         /// <summary>A player as S_BullFightRoleInfo (seats, queues, standing players).</summary>
         public static JObject Role(Player p, int chairId = 0)
         {

@@ -314,16 +314,7 @@ namespace GameServer
             r.Add("miniShake.shakeHandler.onTableMsgChat", (s, q) =>
             {
                 var g = Game(s.Server);
-                string message = Json.Str(q, "Massage");
-                if (!g.Table.Has(s))
-                    return Json.Error(11001);
-                if (message == "")
-                    return Json.Error(11000);
-                g.Table.Push("onTableMsgChat", new JObject
-                {
-                    ["chairId"] = g.Banker == s.Player ? 0 : 1, ["massage"] = message, ["player"] = SideTable.Role(s.Player),
-                });
-                return null;
+                return g.Table.Chat(s, Json.Str(q, "Massage"), g.Banker == s.Player ? 0 : 1);
             });
         }
     }
