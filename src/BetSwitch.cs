@@ -42,5 +42,11 @@ public class BetSwitch : MonoBehaviour {
       }
   }
     public void OnBetButtonClicked(int id) {
+		SoundControler.Instance.PlaySound(SoundTypeEnum.Click);
+		IsPlayerSwitchAlready = true;
+		this._currentLevel = id;
+		for (int i = 0; i < ChipButtons.Count; i++) {
+			ChipButtons[i].GetComponent<Image>().sprite = i == id ? SelectedButtonSprite : NormalButtonSprite;
+		}
 	}
 }

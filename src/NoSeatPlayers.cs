@@ -14,7 +14,12 @@ public class NoSeatPlayers : MonoBehaviour
 		// Rows are built from the roles list, while the count text uses userCount, which may
 		// differ from the number of rows.
 		ListBox.Refresh (roles.ToObjects(),ConfigManager.GameConfig.BullFightItemHgiht);
-		AcountText.text = string.Format(Word.BULL_NOSEAT_PLAYER_COUNT, userCount);
+		AcountText.text = string.Format(CountFormat, userCount);
+	}
+
+	protected virtual string CountFormat
+	{
+		get { return Word.BULL_NOSEAT_PLAYER_COUNT; }
 	}
 
 	public void OnCloseButtonClicked()
@@ -22,6 +27,11 @@ public class NoSeatPlayers : MonoBehaviour
 		// The scroller and count text are cleared before the dialog goes back to the pool.
 		ListBox.Reset ();
 		AcountText.text = string.Empty;
+		DeSpwan ();
+	}
+
+	protected virtual void DeSpwan()
+	{
 		BullFightFactory.Instance.DeSpwan (transform);
 	}
 }

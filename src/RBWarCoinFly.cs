@@ -88,15 +88,15 @@ public class RBWarCoinFly : MonoBehaviour
 		// Fill greedily from the largest multiplier down. The sum must stay strictly below money.
 		// For example, with multipliers 10 and 100 and money 250, this places two 100 chips (200),
 		// then 10 chips until 240, since 250 is not below 250.
-		for (int i = RBWarSelfSeat.Multis.Count - 1; i >= 0; i--)
+		for (int i = SelfSeat.Multis.Count - 1; i >= 0; i--)
 		{
-			if (money < RBWarSelfSeat.Multis[i])
+			if (money < SelfSeat.Multis[i])
 			{
 				continue;
 			}
-			while (num + RBWarSelfSeat.Multis[i] < money)
+			while (num + SelfSeat.Multis[i] < money)
 			{
-				num += RBWarSelfSeat.Multis[i];
+				num += SelfSeat.Multis[i];
 				Transform transform = GenerateChip((RBWarFactory.PrefabTypeEnum)i);
 				GoldPools[(int)area].Add(transform.gameObject);
 				Vector2 randomPos = GetRandomPos(Area[(int)area].position, AreaSize[(int)area].x, AreaSize[(int)area].y, ChipSize[i].x, ChipSize[i].y, Polygons[(int)area]);

@@ -8,9 +8,9 @@ using System.Collections.Generic;
 public class SelfSeat : SeatPlayer
 {
     /// <summary>
-    /// Bet sizes in ascending order; indexes match MultiButtons.
+    /// Bet sizes in ascending order (the red-black war's); indexes match MultiButtons.
     /// </summary>
-    public static readonly List<long> Multis = new List<long> { 1000, 10000, 100000, 500000, 1000000, 10000000 };
+    public static readonly List<long> Multis = RBWarSelfSeat.Multis;
 
     public List<RBWarMultiButton> MultiButtons = new List<RBWarMultiButton>();
 

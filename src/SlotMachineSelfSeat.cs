@@ -1,27 +1,18 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// The local player's slot-machine panel (SlotMachineControl.SelfSeat).
-/// Shows the player's nickname, avatar and money, and holds the chip buttons that pick the bet
-/// size. The first chip is selected until the player picks another.
+/// Shows the player's nickname, avatar and money, and switches the chip that picks the bet size.
+/// The first chip is selected until the player picks another.
 /// </summary>
-public class SlotMachineSelfSeat : MonoBehaviour
+public class SlotMachineSelfSeat : BetSwitch
 {
-    /// <summary>
-    /// Bet size of each chip; indexes match ChipButtons.
-    /// </summary>
-    public static readonly List<long> ChipMoneys = new List<long> { 1000, 10000, 100000, 500000, 1000000 };
-
     public Text NickNameText;
     public Image AvatarImage;
     public Sprite AvatarPlaceHolder;
     public Text GoldText;
     public Text PopupNumberText;
-    public List<SlotMachineChipButton> ChipButtons = new List<SlotMachineChipButton>();
-
-    private int _selectedIndex = 0;
 
     public string NickName
     {
@@ -48,21 +39,6 @@ public class SlotMachineSelfSeat : MonoBehaviour
         {
             _money = value;
             GoldText.text = Utility.ConvertNumber2String(value);
-        }
-    }
-
-    public long CurrentBetLevelMoney
-    {
-        get { return (_selectedIndex >= 0 && _selectedIndex < ChipMoneys.Count) ? ChipMoneys[_selectedIndex] : 0; }
-    }
-
-    public void OnChipButtonClicked(int index)
-    {
-        SoundControler.Instance.PlaySound(SoundTypeEnum.Click);
-        _selectedIndex = index;
-        for (int i = 0; i < ChipButtons.Count; i++)
-        {
-            ChipButtons[i].CurrentState = i == index ? SlotMachineChipButton.StateEnum.Selected : SlotMachineChipButton.StateEnum.Normal;
         }
     }
 

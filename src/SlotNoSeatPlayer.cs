@@ -1,31 +1,15 @@
-using System.Collections.Generic;
-using EnhancedUI;
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// The slot-machine list of standing players.
 /// </summary>
-public class SlotNoSeatPlayer : MonoBehaviour
+public class SlotNoSeatPlayer : NoSeatPlayers
 {
-    public EnhancedScroller ListBox;
-    public Text AcountText;
-
-    public float ITEM_HEIGHT = 80f;
-
-    /// <summary>
-    /// Rows come from roles; the count text shows userCount, which may be larger.
-    /// </summary>
-    public void SetData(List<S_BullFightRoleInfo> roles, int userCount)
+    protected override string CountFormat
     {
-        ListBox.Refresh(roles.ToObjects(), ITEM_HEIGHT);
-        AcountText.text = string.Format(Word.Slot_NOSEAT_PLAYER_COUNT, userCount);
+        get { return Word.Slot_NOSEAT_PLAYER_COUNT; }
     }
 
-    public void OnCloseButtonClicked()
+    protected override void DeSpwan()
     {
-        ListBox.Reset();
-        AcountText.text = string.Empty;
         SlotMachineFactory.Instance.DeSpwan(transform);
     }
 }

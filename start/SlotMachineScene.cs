@@ -17,7 +17,7 @@ namespace Start
 				control.BetButtons[i].BetType = i;
 			GameStart.Size(control.MarqueeControler, "MarqueeItems", 28);
 			GameStart.Size(control.HistoryControl, "HistoryImages", 10);
-			GameStart.Size(control.SelfSeat, "ChipButtons", SlotMachineSelfSeat.ChipMoneys.Count);
+			GameStart.Size(control.SelfSeat, "ChipButtons", 5);
 			control.LoudSpeakerInstance = CenterWarScene.Horn(root);
 			return GameStart.Roots(root,
 				GameStart.Root("SlotMachineFactory", typeof(SpawnPool), typeof(SlotMachineFactory)),
