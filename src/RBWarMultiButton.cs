@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A bet-size button of the red-black war (and bull-fight) self seat.
-/// Bet-size button whose sprite and clickability follow CurrentState.
+/// A bet-size button of the red-black war (and bull-fight) self seat; its sprite and clickability
+/// follow CurrentState.
 /// </summary>
 public class RBWarMultiButton : MonoBehaviour {
 	public enum StateEnum {
