@@ -48,6 +48,7 @@ namespace Start
 		public static void SignUp(SpawnPool pool)
 		{
 			Prefab<PrivateRoomWaiting>(pool, ("WaitingItems", 4));
+			Player.LoadPrefab("InviteFriends").GetComponent<InviteFriends>().ListBox.ItemPrefab = Player.LoadPrefab("InviteFriendItem");
 		}
 	}
 }

@@ -31,7 +31,9 @@ namespace Start
 
 			var factory = GameStart.Root("BullFightFactory", typeof(SpawnPool), typeof(BullFightFactory));
 			var pool = factory.GetComponent<SpawnPool>();
-			Prefab(pool, "NoSeatPlayer", "NoSeatPlayers");
+			// The standing players and the banker queue list BankListItem rows, the rank BullFightRankItem rows.
+			Prefab(pool, "NoSeatPlayer", "NoSeatPlayers").GetComponent<NoSeatPlayers>().ListBox.ItemPrefab = Player.LoadPrefab("BankListItem");
+			Player.LoadPrefab("BankerQueue").GetComponent<BankerQueue>().ListBox.ItemPrefab = Player.LoadPrefab("BankListItem");
 			Prefab(pool, "BullFightChat", "BullFightChat");
 			Prefab(pool, "MessageText", "MessageText");
 			Prefab(pool, "WinPopupNum", "PopupNumber");
@@ -55,6 +57,7 @@ namespace Start
 			var bullFactory = factory.GetComponent<BullFightFactory>();
 			var rank = Prefab(bullFactory.RankPool, "BullFightRank", "BullFightRank").GetComponent<BullFightRank>();
 			GameStart.Size(rank, "RankTabs", 3);
+			rank.ListBox.ItemPrefab = Player.LoadPrefab("BullFightRankItem");
 
 			LotteryScene.Overlay();
 			return GameStart.Roots(

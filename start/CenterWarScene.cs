@@ -28,6 +28,7 @@ namespace Start
 			GameStart.Size(control.ForceRankControl, "PercentTexts", 3);
 			control.LoudSpeakerInstance = Horn(root);
 			control.GameFightPrefab = Player.LoadPrefab("GameFightAnimation");
+			Player.LoadPrefab("CenterWarRank").GetComponent<CenterWarRank>().ListBox.ItemPrefab = Player.LoadPrefab("CenterWarRankItem");
 			// The settlement dialog shows the winner in its child WinText.
 			var balance = Player.LoadPrefab("CenterWarBalance");
 			if (balance.transform.Find("WinText") == null)

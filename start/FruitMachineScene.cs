@@ -31,6 +31,7 @@ namespace Start
 			GameStart.Size(control.SelfMoney, "NumberTexts", 10);
 			GameStart.Size(control.RewardMoney, "NumberTexts", 10);
 			GameStart.Size(control.marqueeControl, "MarqueeItems", 24);
+			Player.LoadPrefab("FruitHistory").GetComponent<FruitHistory>().ListBox.ItemPrefab = Player.LoadPrefab("FruitHistoryItem");
 			// The grand-slam intro reads each light's index from its name.
 			for (int i = 0; i < 24; i++)
 				control.marqueeControl.MarqueeItems[i].gameObject.name = i.ToString();

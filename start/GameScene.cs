@@ -48,6 +48,7 @@ namespace Start
 			GameStart.Size(c, "PopupBubbles", 4);
 			GameStart.Size(c, "GiftPrefabs", 10);
 			c.CannonPrefab = CannonTemplate();
+			Player.LoadPrefab("Chat").GetComponent<Chat>().Scroller.ItemPrefab = Player.LoadPrefab("ChatItem");
 			// The multiplier a bomb's explosion shows (G7): one digit renderer a place.
 			var multi = Player.LoadPrefab("GoldFingerMulti").GetComponent<GoldFingerAnimation>();
 			if (multi.Renders == null || multi.Renders.Count == 0)

@@ -36,9 +36,10 @@ namespace Start
 			Sized(Player.LoadPrefab("Lottery").GetComponent<Lottery>());
 		}
 
-		/// <summary>LotteryDialog with its pool; null when one is already alive.</summary>
+		/// <summary>LotteryDialog with its pool (the rank list's rows are LotteryRankItem); null when one is already alive.</summary>
 		public static GameObject Factory()
 		{
+			Player.LoadPrefab("LotteryRankList").GetComponent<LotteryRankList>().ListBox.ItemPrefab = Player.LoadPrefab("LotteryRankItem");
 			return GameStart.Root("LotteryDialog", typeof(SpawnPool), typeof(LotteryDialog));
 		}
 	}

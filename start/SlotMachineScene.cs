@@ -19,6 +19,10 @@ namespace Start
 			GameStart.Size(control.HistoryControl, "HistoryImages", 10);
 			GameStart.Size(control.SelfSeat, "ChipButtons", SlotMachineSelfSeat.ChipMoneys.Count);
 			control.LoudSpeakerInstance = CenterWarScene.Horn(root);
+			// The rank lists BullFightRankItem rows; the banker queue and the standing players BankListItem rows.
+			Player.LoadPrefab("SlotMachineRankList").GetComponent<SlotMachineRankList>().ListBox.ItemPrefab = Player.LoadPrefab("BullFightRankItem");
+			Player.LoadPrefab("SlotBankerQueue").GetComponent<SlotBankerQueue>().ListBox.ItemPrefab = Player.LoadPrefab("BankListItem");
+			Player.LoadPrefab("SlotNoSeatPlayer").GetComponent<SlotNoSeatPlayer>().ListBox.ItemPrefab = Player.LoadPrefab("BankListItem");
 			return GameStart.Roots(root,
 				GameStart.Root("SlotMachineFactory", typeof(SpawnPool), typeof(SlotMachineFactory)),
 				GameStart.Root("SoundControler", typeof(AudioSource), typeof(SoundControler)));

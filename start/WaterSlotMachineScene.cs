@@ -26,6 +26,7 @@ namespace Start
 				GameStart.Size(page, "HistoryImages", 6);
 				GameStart.Size(page.DiceAnimation, "ResultDiceFaces", 2);
 			}
+			Player.LoadPrefab("WaterSlotRank").GetComponent<WaterSlotRank>().ListBox.ItemPrefab = Player.LoadPrefab("WaterSlotRankItem");
 			LotteryScene.Overlay();
 			return GameStart.Roots(
 				GameStart.Root("Main Camera", typeof(Camera)),
