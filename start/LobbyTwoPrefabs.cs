@@ -23,7 +23,12 @@ namespace Start
 		{
 			var go = Player.LoadPrefab(name);
 			if (go.GetComponents<T>().Length == 0)
+			{
+				// It takes the place of the plain dialog that a dialog prefab carries when no class has its name.
+				foreach (var placeholder in go.GetComponents<GameStart.PlaceholderDialog>())
+					Object.DestroyImmediate(placeholder);
 				Player.Populate(go.AddComponent<T>());
+			}
 			return go.GetComponent<T>();
 		}
 

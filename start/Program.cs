@@ -126,7 +126,22 @@ public static class GameStart
 		Type type = Game.GetType(className);
 		if (type != null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
 			Player.Populate(go.AddComponent(type));
+		// A dialog whose class is not in src carries a plain dialog: its openers set its Parent, and it closes.
+		else if (Enum.IsDefined(typeof(DialogFactory.PrefabTypeEnum), name))
+			go.AddComponent<PlaceholderDialog>();
 		return go;
+	}
+
+	/// <summary>The dialog component of a dialog prefab whose class is not in src: it shows nothing.</summary>
+	public class PlaceholderDialog : DialogBase
+	{
+		protected override void OnCreate()
+		{
+		}
+
+		protected override void OnDispose()
+		{
+		}
 	}
 
 	/// <summary>Runs one typed command; false when the command is quit.</summary>

@@ -26,6 +26,7 @@ namespace Start
 			foreach (var name in new[] { "Low", "Middle", "Heigh" })
 			{
 				var sheet = GameStart.MakePrefab(name);
+				Object.DestroyImmediate(sheet.GetComponent<GameStart.PlaceholderDialog>());
 				Player.Populate(sheet.AddComponent<SpeciesInstructions>());
 				dialogs.GetComponent<SpawnPool>().prefabs[name] = sheet.transform;
 			}
