@@ -123,12 +123,14 @@ namespace UnityEngine
 
         static readonly HashSet<Type> coreTypes = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
 
+        // A script's clone gets the fields Unity serializes (the others keep their initial values); the engine's own
+        // components (this assembly's) copy their whole state, as their native data is serialized.
         static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
         {
             for (var t = src.GetType(); t != null && !coreTypes.Contains(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || (t.Assembly != typeof(Object).Assembly && !Player.Serialized(f))) continue;
                     var v = f.GetValue(src);
                     if (v != null && v.GetType().Namespace == "UnityEngine.Events") continue;
                     f.SetValue(dst, Remap(v, map));

@@ -337,7 +337,7 @@ namespace UnityEngine
             for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                    if (!Serialized(f)) continue;
                     var ft = f.FieldType;
                     var element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                     if (element != null && IsAsset(element) && (f.GetValue(c) as System.Collections.IList)?.Count is null or 0)
@@ -387,6 +387,10 @@ namespace UnityEngine
         }
 
         public static int AssetListSize = 20;
+
+        /// <summary>A field that Unity serializes: public or [SerializeField], neither [NonSerialized] nor readonly.</summary>
+        internal static bool Serialized(FieldInfo f) =>
+            !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 
         static bool IsAsset(Type t) => typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject) && !t.IsAbstract
             && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
