@@ -1,6 +1,8 @@
 // What the lobby (MainPage scene) indexes on entry, sized as the scene would hold it.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Start
 {
@@ -27,6 +29,23 @@ namespace Start
 			var dot = new GameObject("RedDot");
 			Player.StandIn(dot);
 			dot.transform.SetParent(main.TomorrowGiftButton, false);
+			// The casino page holds one entrance a side game of the server's list, named after it; the mask bits are the
+			// four low ones (the server's 15), each entrance with the animator and button it turns off when hidden.
+			var casino = Player.LoadPrefab("CasinoEntrance").GetComponent<CasinoEntrance>();
+			if (casino.CasinoEntranceItems.Count == 0)
+			{
+				var games = (S_EntranceEnum[])Enum.GetValues(typeof(S_EntranceEnum));
+				GameStart.Size(casino, "CasinoEntranceItems", games.Length);
+				for (int i = 0; i < games.Length; i++)
+				{
+					var item = casino.CasinoEntranceItems[i];
+					item.gameObject.name = games[i].ToString();
+					item.ID = (int)games[i];
+					item.Mask = i % 4;
+					item.gameObject.AddComponent<Animator>();
+					item.gameObject.AddComponent<Button>();
+				}
+			}
 		}
 	}
 }
