@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using EnhancedUI;
 using PathologicalGames;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Start
 {
@@ -25,6 +26,16 @@ namespace Start
 			list.ItemPrefab = GameStart.MakePrefab(rowClass);
 		}
 
+		/// <summary>Toggles of one choice: one group, the first toggle on.</summary>
+		static void Group(List<Toggle> toggles)
+		{
+			var group = new GameObject("ToggleGroup").AddComponent<ToggleGroup>();
+			group.transform.SetParent(toggles[0].transform.parent, false);
+			foreach (var toggle in toggles)
+				toggle.group = group;
+			toggles[0].isOn = true;
+		}
+
 		/// <summary>The lobby's arena entries (quick, grand competition, PK) and its arena dialogs.</summary>
 		public static void Lobby(List<GameObject> roots)
 		{
@@ -37,7 +48,9 @@ namespace Start
 				return;
 			Prefab<Competitive>(pool, ("Entrances", 4));
 			Prefab<PKEntrance>(pool, ("PKButtons", 4), ("EnterFeeTexts", 2), ("RewardTexts", 2), ("OpenTimeTexts", 2), ("VIPTexts", 2));
-			Prefab<PrivateRoom>(pool, ("RoomTypeToggle", 2), ("EnterFeeToggle", 4), ("RoomNumberTexts", 6));
+			var room = Prefab<PrivateRoom>(pool, ("RoomTypeToggle", 2), ("EnterFeeToggle", 4), ("RoomNumberTexts", 6));
+			Group(room.RoomTypeToggle);
+			Group(room.EnterFeeToggle);
 			Prefab<GrandCompetitive>(pool).GrandCompetitiveItemPrefab = GameStart.MakePrefab("GrandCompetitiveItem");
 			Rows(Prefab<GrandCompetitiveFamous>(pool, ("Buttons", 2), ("ButtonTexts", 2)).ListBox, "GrandCompetitiveFamousItem");
 			Rows(Prefab<GrandCompetitiveDailyRank>(pool, ("Buttons", 3), ("DateTexts", 3)).ListBox, "GrandCompetitiveDailyRankItem");
