@@ -187,7 +187,7 @@ public static class GameStart
 	/// <summary>An active object by name, or the object of an active component of that class.</summary>
 	static GameObject Find(string name)
 	{
-		var go = GameObject.Find(name);
+		var go = Nth(name) ?? GameObject.Find(name);
 		if (go != null)
 			return go;
 		var c = FindComponent(name);
@@ -196,13 +196,45 @@ public static class GameStart
 
 	static Component FindComponent(string className)
 	{
-		Type type = Game.GetType(className) ?? typeof(Component).Assembly.GetType("UnityEngine.UI." + className);
+		Type type = ClassNamed(className.Split('#')[0]);
 		if (type == null)
 			throw new ArgumentException("no class " + className);
-		var found = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().LastOrDefault(c => c.gameObject.activeInHierarchy);
+		var nth = Nth(className);
+		var found = nth != null ? nth.GetComponents(type).FirstOrDefault()
+			: UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().LastOrDefault(c => c.gameObject.activeInHierarchy);
 		if (found == null)
 			throw new ArgumentException("no active " + className);
 		return found;
+	}
+
+	static Type ClassNamed(string name)
+	{
+		return Game.GetType(name) ?? typeof(Component).Assembly.GetType("UnityEngine.UI." + name);
+	}
+
+	/// <summary>
+	/// "Name#N" or "Class#N": the N-th (from 0) of the active objects of that name or carrying that class, in the
+	/// order show lists them; null for a plain name.
+	/// </summary>
+	static GameObject Nth(string name)
+	{
+		int hash = name.LastIndexOf('#');
+		if (hash < 0)
+			return null;
+		string key = name.Substring(0, hash);
+		Type type = ClassNamed(key);
+		var roots = UnityEngine.Object.FindObjectsOfType(typeof(Component)).Select(c => ((Component)c).transform.root).Distinct();
+		var found = roots.OrderBy(r => r.GetSiblingIndex()).SelectMany(Tree)
+			.Where(go => go.name == key || type != null && go.GetComponents(type).Length > 0)
+			.ElementAtOrDefault(int.Parse(name.Substring(hash + 1)));
+		if (found == null)
+			throw new ArgumentException("no active " + name);
+		return found;
+	}
+
+	static IEnumerable<GameObject> Tree(Transform t)
+	{
+		return t.gameObject.activeInHierarchy ? new[] { t.gameObject }.Concat(t.Cast<Transform>().SelectMany(Tree)) : new GameObject[0];
 	}
 
 	/// <summary>click Class.Method [arg]: what a Button's target in the scene would call.</summary>
@@ -211,7 +243,7 @@ public static class GameStart
 		int dot = target.LastIndexOf('.');
 		string methodName = target.Substring(dot + 1);
 		// An object's name (a skill button, PropButtons0) picks that object's component with the method.
-		var named = Game.GetType(target.Substring(0, dot)) == null ? GameObject.Find(target.Substring(0, dot)) : null;
+		var named = Nth(target.Substring(0, dot)) ?? (Game.GetType(target.Substring(0, dot)) == null ? GameObject.Find(target.Substring(0, dot)) : null);
 		Component c = named != null ? named.GetComponents<Component>().First(x => x.GetType().GetMethods().Any(m => m.Name == methodName)) : FindComponent(target.Substring(0, dot));
 		var methods = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 			.Where(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1)).ToArray();
@@ -233,7 +265,7 @@ public static class GameStart
 		if (typeof(Component).IsAssignableFrom(type))
 		{
 			// An object's name (Doors1) picks that one; a class name picks the live one of the class.
-			var named = GameObject.Find(arg);
+			var named = Nth(arg) ?? GameObject.Find(arg);
 			return named != null && named.GetComponent(type) != null ? named.GetComponent(type) : FindComponent(arg);
 		}
 		return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);

@@ -14,12 +14,14 @@ public class LobbyOneTests
 		return UnityEngine.Object.FindObjectsOfType(typeof(T)).OfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
 	}
 
-	/// <summary>Opens the bag and selects the row of the item.</summary>
+	/// <summary>Opens the bag and clicks the row of the item, picked among the rows as show lists them.</summary>
 	static Bag OpenBag(TestGame game, int itemId)
 	{
 		game.Do("click MainPageControler.ShowBag");
-		game.Until(() => All<BagItem>().Any(b => b.ItemData != null && b.ItemData.id == itemId && b.transform.parent != null && b.transform.parent.name == "Layout"));
-		All<BagItem>().First(b => b.ItemData != null && b.ItemData.id == itemId && b.transform.parent.name == "Layout").OnClicked();
+		Func<BagItem[]> rows = () => All<BagItem>().Where(b => b.ItemData != null && b.transform.parent != null && b.transform.parent.name == "Layout")
+			.OrderBy(b => b.transform.GetSiblingIndex()).ToArray();
+		game.Until(() => rows().Any(b => b.ItemData.id == itemId));
+		game.Do("click BagItem(Clone)#" + Array.FindIndex(rows(), b => b.ItemData.id == itemId) + ".OnClicked");
 		return TestGame.Live<Bag>();
 	}
 
