@@ -151,9 +151,8 @@ public class ArenaTests : IDisposable
 		var me = Lobby(game);
 		game.Do("click MainPageControler.OnPrivateRoomClicked");
 		game.Until(() => TestGame.Live<PrivateRoom>() != null);
-		var dialog = TestGame.Live<PrivateRoom>();
-		dialog.RoomTypeToggle[1].isOn = true;
-		dialog.EnterFeeToggle[0].isOn = true;
+		// The seat toggles are one group: 2 seats picked after 4 leaves only 2 on; the first fee is on from the start.
+		game.Do("click RoomTypeToggle0.set_isOn True").Do("click RoomTypeToggle1.set_isOn True");
 		game.Do("click PrivateRoom.OnCreateButtonClicked");
 		game.Until(() => Global.Instance.PrivateRoomConfig != null);
 		string number = Global.Instance.PrivateRoomConfig.tableId;
