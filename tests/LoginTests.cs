@@ -1,6 +1,8 @@
 // The Login scene's jobs (L1-L12) and the rules they rest on, typed on the live scene against the server stand-in.
 using System;
 using System.Linq;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -140,9 +142,21 @@ public class LoginTests : IDisposable
 		Assert.Equal(new[] { first.Account, second.Account, "gone" }, rows.Select(r => r.NickName.text));
 		game.Do("click SwitchItem.OnDeleteButtonClicked");
 		Assert.False(new Authen().AccountPassWordMap.ContainsKey("gone"));
-		rows[1].OnClick();
+		game.Do("click SwitchItem#1.OnClick");
 		game.Do("click SwitchAccount.OnOKButtonClicked");
 		game.Until(() => InLobbyAs(second.Nickname));
+		// The account signs in on another device: this one is kicked back to Login, whose new list shows each account once.
+		var login = JObject.Parse(new HttpClient().PostAsync("http://127.0.0.1:" + Server.HttpPort + "/user/login",
+			new StringContent(new JObject { ["username"] = second.Account, ["password"] = second.Password }.ToString())).Result.Content.ReadAsStringAsync().Result);
+		using var other = new Pomelo.DotNetClient.PomeloClient();
+		other.initClient("127.0.0.1", Server.TcpPort, () => other.connect(null, _ =>
+			other.request("connector.entryHandler.enter", new SimpleJson.JsonObject { ["token"] = (string)login["token"] }, _ => { })));
+		game.Until(() => Message() == Word.Kick);
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => TestGame.Live<MobileLogin>() != null);
+		Enter(game, "ShowSwitchPage");
+		game.Until(() => TestGame.Live<SwitchAccount>() != null && TestGame.Live<SwitchAccount>().Scroller.Items.Count > 0);
+		Assert.Equal(new[] { first.Account, second.Account }, TestGame.Live<SwitchAccount>().Scroller.Items.Cast<SwitchItem>().Select(r => r.NickName.text));
 	}
 
 	[Fact]
