@@ -70,6 +70,12 @@ public sealed class TestGame : IDisposable
 		return Player.Describe(target == null ? null : GameObject.Find(target));
 	}
 
+	/// <summary>What show prints of a list's rows (their names, texts and sprites).</summary>
+	public static string Rows(EnhancedUI.EnhancedScroller list)
+	{
+		return string.Concat(list.Items.Select(row => Player.Describe(row.gameObject)));
+	}
+
 	public static T Live<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

@@ -286,20 +286,65 @@ public class SideGamesOneTests
 	}
 
 	[Fact]
-	public void TrendStandingPlayersRankRulesAndPool()
+	public void TrendStandingPlayersRulesAndPool()
 	{
 		using var game = new TestGame();
 		var bull = Bull(game);
+		var p = TestGame.Server.Players.Get(Global.Instance.UID);
 		game.Do("click BullFight.OnTrendButtonClicked");
 		game.Until(() => TestGame.Live<BullfightTrend>() != null);
 		game.Do("click BullFight.OnClickStandUser");
-		game.Until(() => TestGame.Live<NoSeatPlayers>() != null);
-		Assert.NotEqual("", TestGame.Live<NoSeatPlayers>().AcountText.text);
-		game.Do("click BullFight.OnRankButtonClicked");
-		game.Until(() => TestGame.Live<BullFightRank>() != null);
+		// The standing players' rows: the player, with his gold.
+		game.Until(() => TestGame.Live<NoSeatPlayers>() != null && TestGame.Rows(TestGame.Live<NoSeatPlayers>().ListBox).Contains("\"" + p.Nickname + "\""));
+		Assert.Contains("GoldText [Text] \"1万\"", TestGame.Rows(TestGame.Live<NoSeatPlayers>().ListBox));
 		game.Do("click BullFight.OnClickRewardPool");
 		game.Until(() => TestGame.Live<RewardPool>() != null);
 		Assert.Equal(bull.PoolText.text, TestGame.Live<RewardPool>().PoolText.text);
+	}
+
+	[Fact]
+	public void TheRankListsTheRoundsWinnerWithHisWinnings()
+	{
+		using var game = new TestGame();
+		var bull = Bull(game, 100000);
+		var p = TestGame.Server.Players.Get(Global.Instance.UID);
+		// A bet on a door each round until one pays: the rank lists the players who won.
+		for (int round = 0; round < 10 && p.BullWin <= 0; round++)
+		{
+			Betting(game, bull);
+			game.Do("click Door.OnClick");
+			game.Until(() => bull.Doors[3].FaceText.text != "");
+			game.Until(() => bull.Doors[3].FaceText.text == "");
+		}
+		game.Do("click BullFight.OnRankButtonClicked");
+		game.Until(() => TestGame.Live<BullFightRank>() != null && TestGame.Rows(TestGame.Live<BullFightRank>().ListBox).Contains("\"" + p.Nickname + "\""));
+		Assert.Contains("\"" + Utility.ConvertNumber2String(p.BullWin) + "\"", TestGame.Rows(TestGame.Live<BullFightRank>().ListBox));
+	}
+
+	[Fact]
+	public void TheBankerQueueListsThePlayerWhileAnotherIsBanker()
+	{
+		using var game = new TestGame();
+		var bull = Bull(game, 100000);
+		var p = TestGame.Server.Players.Get(Global.Instance.UID);
+		var banker = Guest(0, 50000);
+		try
+		{
+			game.Until(() => bull.MasterSeat.NickNameText.text == banker.Nickname);
+			game.Do("click BullFight.OnBankerButtonClicked");
+			game.Until(() => TestGame.Live<BankerQueue>() != null);
+			game.Do("click BankerQueue.OnSliderValueChanged 0.5");
+			string stake = TestGame.Live<BankerQueue>().MoneyText.text;
+			game.Do("click BankerQueue.On2BeBankerButtonClicked");
+			game.Until(() => p.Gold < 100000 && TestGame.Live<BankerQueue>() == null);
+			game.Do("click BullFight.OnBankerButtonClicked");
+			game.Until(() => TestGame.Live<BankerQueue>() != null && TestGame.Rows(TestGame.Live<BankerQueue>().ListBox).Contains("\"" + p.Nickname + "\""));
+			Assert.Contains("GoldText [Text] \"" + stake + "\"", TestGame.Rows(TestGame.Live<BankerQueue>().ListBox));
+			// Leaving the table takes the player out of the queue.
+			game.Do("click BullFight.Exit");
+			game.Until(() => TestGame.Live<MainPageControler>() != null);
+		}
+		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, banker.Uid); }
 	}
 
 	[Fact]
@@ -374,14 +419,23 @@ public class SideGamesOneTests
 	public void LotteryMultiplierTrendRankAndReturn()
 	{
 		using var game = new TestGame();
-		Enter(game, "OnLotteryClicked", 10000);
-		game.Until(() => TestGame.Live<Lottery>() != null);
+		var p = Enter(game, "OnLotteryClicked", 10000);
+		game.Until(() => TestGame.Live<Lottery>() != null && TestGame.Live<Lottery>().CountDownText.text != "");
+		var lottery = TestGame.Live<Lottery>();
+		// After a draw (it offers to repeat the bet) and its drawing, a bet on every target wins the next one.
+		game.Do("click Lottery.OnBetButtonClicked 0");
+		game.Until(() => lottery.ContinueButton.interactable);
+		game.Do("wait 8");
+		for (int target = 0; target < 6; target++)
+			game.Do("click Lottery.OnBetButtonClicked " + target);
+		game.Until(() => p.LotteryWin > 0);
 		game.Do("click Lottery.OnChangeMultiButtonClicked");
 		Assert.Equal(5, PlayerPrefs.GetInt("LotteryCurrentMulti"));
 		game.Do("click Lottery.OnTrendButtonClicked");
 		game.Do("click Lottery.OnRankListButtonClicked");
 		Assert.NotNull(TestGame.Live<LotteryTrend>());
-		Assert.NotNull(TestGame.Live<LotteryRankList>());
+		game.Until(() => TestGame.Rows(TestGame.Live<LotteryRankList>().ListBox).Contains("\"" + p.Nickname + "\""));
+		Assert.Contains("\"" + Utility.ConvertNumber2String(p.LotteryWin) + "\"", TestGame.Rows(TestGame.Live<LotteryRankList>().ListBox));
 		game.Do("click Lottery.OnReturnButtonClicked");
 		game.Until(() => TestGame.Live<MainPageControler>() != null);
 	}
@@ -404,7 +458,9 @@ public class SideGamesOneTests
 			game.Do("click WaterSlotControler.OnStartButtonClicked");
 			game.Until(() => slot.GoldText.text == p.Gold.ToString());
 			game.Do("click WaterSlotControler.OnWaterSlotHistoryButtonClicked");
-			game.Until(() => TestGame.Live<WaterSlotRank>() != null);
+			// The big wins: the player's two spins, each paying 27000.
+			game.Until(() => TestGame.Live<WaterSlotRank>() != null && TestGame.Rows(TestGame.Live<WaterSlotRank>().ListBox).Contains("\"" + p.Nickname + "\""));
+			Assert.Contains("ScoreText [Text] \"2.7万\"", TestGame.Rows(TestGame.Live<WaterSlotRank>().ListBox));
 			game.Do("click WaterSlotControler.OnDiceBetButtonClicked 0");
 			game.Do("click WaterSlotDice.OnBigButtonClicked");
 			game.Until(() => TestGame.Live<WaterSlotDice>() == null || TestGame.Live<WaterSlotDice>().WinText.text != "");

@@ -56,7 +56,7 @@ public class SideGamesTwoTests : System.IDisposable
 	}
 
 	[Fact]
-	public void SM3_AfterTheBalanceTheLastBetIsPlacedAgain()
+	public void SM3_SM6_AfterTheBalanceTheLastBetIsPlacedAgainAndTheRankListsThePlayer()
 	{
 		using var game = new TestGame();
 		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
@@ -69,6 +69,11 @@ public class SideGamesTwoTests : System.IDisposable
 		game.Do("click SlotMachineControl.OnContinueButtonClicked");
 		game.Until(() => control.BetButtons[0].SelfBetText.text == "1000");
 		Assert.Equal(before - 1000, p.Gold);
+		// The rank's rows: the player with what the settled round won or lost him.
+		game.Do("click SlotMachineControl.OnSlotRankButtonClicked");
+		game.Until(() => TestGame.Live<SlotMachineRankList>() != null && TestGame.Rows(TestGame.Live<SlotMachineRankList>().ListBox).Contains("\"" + p.Nickname + "\""));
+		long score = GameServer.SlotMachineRoutes.Game(TestGame.Server).Score[p.Uid];
+		Assert.Contains("GoldText [Text] \"" + Utility.ConvertNumber2String(score) + "\"", TestGame.Rows(TestGame.Live<SlotMachineRankList>().ListBox));
 	}
 
 	[Fact]
@@ -85,17 +90,15 @@ public class SideGamesTwoTests : System.IDisposable
 	}
 
 	[Fact]
-	public void SM5_SM6_StandingPlayersPoolAndRankDialogsOpen()
+	public void SM5_SM6_StandingPlayersAndPoolDialogsOpen()
 	{
 		using var game = new TestGame();
-		Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
 		game.Do("click SlotMachineControl.OnClickNoSeatPlayerButton");
-		game.Until(() => Shows("当前玩家人数:1"));
+		game.Until(() => Shows("当前玩家人数:1") && TestGame.Rows(TestGame.Live<SlotNoSeatPlayer>().ListBox).Contains("\"" + p.Nickname + "\""));
 		game.Do("click SlotMachineControl.OnSlotRewardPoolClick");
 		game.Until(() => TestGame.Live<SlotRewardPool>() != null);
 		Assert.Equal(TestGame.Live<SlotMachineControl>().RewardPoolNumber.text, TestGame.Live<SlotRewardPool>().PoolText.text);
-		game.Do("click SlotMachineControl.OnSlotRankButtonClicked");
-		game.Until(() => TestGame.Live<SlotMachineRankList>() != null);
 	}
 
 	[Fact]
@@ -211,7 +214,7 @@ public class SideGamesTwoTests : System.IDisposable
 	// ---- center war ----
 
 	[Fact]
-	public void CW1_CW2_AChipGoesIntoThePotAndTheBalancePaysIt()
+	public void CW1_CW2_CW3_AChipGoesIntoThePotTheBalancePaysItAndTheDailyRankListsThePlayer()
 	{
 		using var game = new TestGame();
 		var p = Enter<CenterWarControler>(game, "OnClickCenterWar");
@@ -223,15 +226,17 @@ public class SideGamesTwoTests : System.IDisposable
 		// The only stake takes the whole pot.
 		game.Until(() => p.Gold == 10000, 10);
 		game.Until(() => control.PlayerInfoControler.GoldText.text == "1万", 30);
+		// The day's rank: the player, his pot less his stake.
+		game.Do("click CenterWarControler.OnRankButtonClicked");
+		game.Until(() => TestGame.Live<CenterWarRank>() != null && TestGame.Rows(TestGame.Live<CenterWarRank>().ListBox).Contains("\"" + p.Nickname + "\""));
+		Assert.Contains("RewardMoneyText [Text] \"0\"", TestGame.Rows(TestGame.Live<CenterWarRank>().ListBox));
 	}
 
 	[Fact]
-	public void CW3_CW4_CW5_RankOnlinePlayersAndRecord()
+	public void CW4_CW5_OnlinePlayersAndRecord()
 	{
 		using var game = new TestGame();
 		Enter<CenterWarControler>(game, "OnClickCenterWar");
-		game.Do("click CenterWarControler.OnRankButtonClicked");
-		game.Until(() => TestGame.Live<CenterWarRank>() != null);
 		game.Do("click CenterWarControler.OnLinePlayerButtonClicked");
 		game.Until(() => Shows("当前玩家人数:1"));
 		game.Do("click CenterWarControler.OnRewardRecordButtonClicked");
@@ -277,8 +282,11 @@ public class SideGamesTwoTests : System.IDisposable
 		long win = p.FruitWin;
 		Assert.Equal(10000 - 20 + win, p.Gold);
 		game.Until(() => control.RewardMoney.NumberTexts[0].text == (win % 10).ToString(), 20);
+		game.Until(() => control.Historys.Count == 1, 20);
 		game.Do("click FruitMachineController.OnOpenHistoryClick");
-		Assert.NotNull(TestGame.Live<FruitHistory>());
+		// The history's row: the spin's bet of 20 and what it paid less the bet.
+		game.Until(() => TestGame.Live<FruitHistory>() != null && TestGame.Rows(TestGame.Live<FruitHistory>().ListBox).Contains("Bet [Text] \"20\""));
+		Assert.Contains("RealWin [Text] \"" + (win - 20) + "\"", TestGame.Rows(TestGame.Live<FruitHistory>().ListBox));
 	}
 
 	[Fact]

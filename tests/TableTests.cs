@@ -105,11 +105,15 @@ public class TableTests
 	public void TableChatReachesTheChatHistory()
 	{
 		using var game = new TestGame();
-		Sit(game);
+		var player = Sit(game);
 		game.Do("click GameControler.ShowChatDialog");
 		game.Do("type Chat.InputText hello table");
 		game.Do("click Chat.OnSendButtonClicked");
+		// The chat dialog's rows show the message with the player's name.
 		game.Until(() => GameControler.Instance._chatHistory.Any(c => c.Message == "hello table"));
+		game.Do("click GameControler.ShowChatDialog");
+		game.Until(() => TestGame.Rows(TestGame.Live<Chat>().Scroller).Contains("ContentText [Text] \"hello table\""));
+		Assert.Contains("NickNameText [Text] \"" + player.Nickname + ":\"", TestGame.Rows(TestGame.Live<Chat>().Scroller));
 	}
 
 	[Fact]
