@@ -176,6 +176,30 @@ public class ArenaTests : IDisposable
 	}
 
 	[Fact]
+	public void P2_TheInviteListShowsTheFriendsAndInvitesOne()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		using var friend = new OtherClient();
+		friend.Request("social.socialHandler.onRequestSocialByUid", new JObject { ["uid"] = me.Uid });
+		game.Do("click MainPageControler.ShowFriend").Do("click FriendChat.OnTabItemClicked 2");
+		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
+		game.Do("click ApplyItemRender.OnAgreeButtonClicked");
+		game.Until(() => me.Socials.Any(x => x.Accepted));
+		game.Do("click MainPageControler.OnPrivateRoomClicked");
+		game.Until(() => TestGame.Live<PrivateRoom>() != null);
+		game.Do("click PrivateRoom.OnCreateButtonClicked");
+		SignUpScene(game);
+		game.Until(() => TestGame.Live<PrivateRoomWaiting>() != null);
+		game.Do("click PrivateRoomWaiting.OnGameFriendClicked");
+		// The friend's row (name and uid); its button invites him to the room.
+		game.Until(() => TestGame.Live<InviteFriends>() != null && TestGame.Rows(TestGame.Live<InviteFriends>().ListBox).Contains("\"" + friend.Player.Nickname + "\""));
+		Assert.Contains("UIDText [Text] \"" + friend.Player.Uid + "\"", TestGame.Rows(TestGame.Live<InviteFriends>().ListBox));
+		game.Do("click InviteFriendItem#0.OnInvertButtonClicked");
+		game.Until(() => me.Socials[0].Unread.Contains(friend.Player.Uid));
+	}
+
+	[Fact]
 	public void M10_JoinAPrivateRoomByItsNumber()
 	{
 		using var game = new TestGame();

@@ -172,6 +172,24 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
+	public void M45_M47_ChangePasswordAndCancelAccountOpenAndCloseBackToTheProfile()
+	{
+		using var game = new TestGame();
+		var player = Enter(game);
+		RealName(game);
+		game.Do("click MainPageControler.ShowUserInfo");
+		// Neither dialog has a class of its own: each opens blank and closing it shows the profile again.
+		foreach (var (button, dialog) in new[] { ("OnChangePassWordButtonClicked", "ChangePassword"), ("OnLogoutAccountClick", "LogoutAccount") })
+		{
+			game.Until(() => TestGame.Live<UserDetailInfo>() != null && TestGame.Live<UserDetailInfo>().UID.text == player.Uid.ToString());
+			game.Do("click UserDetailInfo." + button);
+			game.Until(() => GameObject.Find(dialog) != null && TestGame.Live<UserDetailInfo>() == null);
+			game.Do("click " + dialog + ".Close");
+		}
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null && TestGame.Live<UserDetailInfo>().UID.text == player.Uid.ToString());
+	}
+
+	[Fact]
 	public void AnEmptyNicknameIsRefusedBeforeAskingTheServer()
 	{
 		using var game = new TestGame();
