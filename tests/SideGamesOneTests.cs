@@ -306,19 +306,24 @@ public class SideGamesOneTests
 	public void TheRankListsTheRoundsWinnerWithHisWinnings()
 	{
 		using var game = new TestGame();
-		var bull = Bull(game, 100000);
+		var bull = Bull(game);
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
-		// A bet on a door each round until one pays: the rank lists the players who won.
-		for (int round = 0; round < 10 && p.BullWin <= 0; round++)
+		// The banker is dealt no bull (A A 2 2 3) and the fourth door bull-bull (10 J Q K 10), which pays 3 times the bet.
+		int[] banker = { 0, 13, 1, 14, 2 }, fourth = { 9, 10, 11, 12, 22 };
+		var rest = Enumerable.Range(0, 52).Except(banker).Except(fourth).ToList();
+		var shuffled = GameServer.BullFightRoutes.Deck;
+		GameServer.BullFightRoutes.Deck = () => banker.Concat(rest.Take(15)).Concat(fourth).Concat(rest.Skip(15)).ToList();
+		try
 		{
 			Betting(game, bull);
 			game.Do("click Door.OnClick");
-			game.Until(() => bull.Doors[3].FaceText.text != "");
-			game.Until(() => bull.Doors[3].FaceText.text == "");
+			game.Until(() => p.BullWin == 30000);
+			// The rank lists the players who won: the player with his 3万.
+			game.Do("click BullFight.OnRankButtonClicked");
+			game.Until(() => TestGame.Live<BullFightRank>() != null && TestGame.Rows(TestGame.Live<BullFightRank>().ListBox).Contains("\"" + p.Nickname + "\""));
+			Assert.Contains("GoldText [Text] \"3万\"", TestGame.Rows(TestGame.Live<BullFightRank>().ListBox));
 		}
-		game.Do("click BullFight.OnRankButtonClicked");
-		game.Until(() => TestGame.Live<BullFightRank>() != null && TestGame.Rows(TestGame.Live<BullFightRank>().ListBox).Contains("\"" + p.Nickname + "\""));
-		Assert.Contains("\"" + Utility.ConvertNumber2String(p.BullWin) + "\"", TestGame.Rows(TestGame.Live<BullFightRank>().ListBox));
+		finally { GameServer.BullFightRoutes.Deck = shuffled; }
 	}
 
 	[Fact]

@@ -31,6 +31,8 @@ namespace GameServer
         static Server server;
         static Timer timer;
         static readonly Random random = new Random();
+        /// <summary>The cards a round deals, five a hand: the banker's, then the four doors'.</summary>
+        public static Func<List<int>> Deck = () => Enumerable.Range(0, 52).OrderBy(_ => random.Next()).ToList();
         static string status = "rest";
         static DateTime phaseEnd = DateTime.UtcNow;
         static readonly int[] chairs = new int[9];
@@ -145,7 +147,7 @@ namespace GameServer
 
         static void Balance()
         {
-            var deck = Enumerable.Range(0, 52).OrderBy(_ => random.Next()).ToList();
+            var deck = Deck();
             var hands = Enumerable.Range(0, 5).Select(i => deck.GetRange(i * 5, 5)).ToList();
             var types = hands.Select(Type).ToList();
             var faces = new JArray();
