@@ -151,9 +151,8 @@ public class ArenaTests : IDisposable
 		var me = Lobby(game);
 		game.Do("click MainPageControler.OnPrivateRoomClicked");
 		game.Until(() => TestGame.Live<PrivateRoom>() != null);
-		var dialog = TestGame.Live<PrivateRoom>();
-		dialog.RoomTypeToggle[1].isOn = true;
-		dialog.EnterFeeToggle[0].isOn = true;
+		// The seat toggles are one group: 2 seats picked after 4 leaves only 2 on; the first fee is on from the start.
+		game.Do("click RoomTypeToggle0.set_isOn True").Do("click RoomTypeToggle1.set_isOn True");
 		game.Do("click PrivateRoom.OnCreateButtonClicked");
 		game.Until(() => Global.Instance.PrivateRoomConfig != null);
 		string number = Global.Instance.PrivateRoomConfig.tableId;
@@ -174,6 +173,30 @@ public class ArenaTests : IDisposable
 		game.Until(() => SceneControler.CurrentPage == SceneControler.PageEnum.PVPGame);
 		Assert.Equal(2, ((S_Table)Global.Instance.Context).role.Count);
 		Assert.Equal(0, me.Gold);
+	}
+
+	[Fact]
+	public void P2_TheInviteListShowsTheFriendsAndInvitesOne()
+	{
+		using var game = new TestGame();
+		var me = Lobby(game);
+		using var friend = new OtherClient();
+		friend.Request("social.socialHandler.onRequestSocialByUid", new JObject { ["uid"] = me.Uid });
+		game.Do("click MainPageControler.ShowFriend").Do("click FriendChat.OnTabItemClicked 2");
+		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
+		game.Do("click ApplyItemRender.OnAgreeButtonClicked");
+		game.Until(() => me.Socials.Any(x => x.Accepted));
+		game.Do("click MainPageControler.OnPrivateRoomClicked");
+		game.Until(() => TestGame.Live<PrivateRoom>() != null);
+		game.Do("click PrivateRoom.OnCreateButtonClicked");
+		SignUpScene(game);
+		game.Until(() => TestGame.Live<PrivateRoomWaiting>() != null);
+		game.Do("click PrivateRoomWaiting.OnGameFriendClicked");
+		// The friend's row (name and uid); its button invites him to the room.
+		game.Until(() => TestGame.Live<InviteFriends>() != null && TestGame.Rows(TestGame.Live<InviteFriends>().ListBox).Contains("\"" + friend.Player.Nickname + "\""));
+		Assert.Contains("UIDText [Text] \"" + friend.Player.Uid + "\"", TestGame.Rows(TestGame.Live<InviteFriends>().ListBox));
+		game.Do("click InviteFriendItem#0.OnInvertButtonClicked");
+		game.Until(() => me.Socials[0].Unread.Contains(friend.Player.Uid));
 	}
 
 	[Fact]
