@@ -240,10 +240,11 @@ public static class GameStart
 		textProperty.SetValue(holder, text);
 	}
 
+	/// <summary>The nearest data folder of that name up from the build output: the one that holds the configs.</summary>
 	public static string FindUp(string name)
 	{
 		for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-			if (Directory.Exists(Path.Combine(dir.FullName, name)))
+			if (Directory.Exists(Path.Combine(dir.FullName, name, "Config")))
 				return Path.Combine(dir.FullName, name);
 		return Path.Combine(Directory.GetCurrentDirectory(), name);
 	}

@@ -14,11 +14,15 @@ public sealed class TestGame : IDisposable
 	public readonly StringWriter Output = new StringWriter();
 	/// <summary>Exceptions that the engine stand-in caught and requests that the server failed during the test.</summary>
 	readonly System.Collections.Concurrent.ConcurrentQueue<string> failures = new System.Collections.Concurrent.ConcurrentQueue<string>();
+	/// <summary>The server's settings as the run started; a test's changes are undone when its game ends.</summary>
+	static readonly System.Reflection.FieldInfo[] SettingFields = typeof(GameServer.Settings).GetFields();
+	static readonly object[] StartSettings;
 
 	static TestGame()
 	{
 		Server = new GameServer.Server(new GameServer.Settings { HttpPort = 0, TcpPort = 0 });
 		Server.Start();
+		StartSettings = SettingFields.Select(f => f.GetValue(Server.Settings)).ToArray();
 		// The CDN hosts that the code names reach the stand-in through the proxy, as the start command sets it.
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.HttpPort);
 		Debug.Quiet = Environment.GetEnvironmentVariable("TEST_LOG") == null;
@@ -94,6 +98,9 @@ public sealed class TestGame : IDisposable
 		Global.Instance.Dispose();
 		Player.Reset();
 		LeanTween.cancelAll();
+		lock (Server.Lock)
+			for (int i = 0; i < SettingFields.Length; i++)
+				SettingFields[i].SetValue(Server.Settings, StartSettings[i]);
 		NoFailures();
 	}
 }

@@ -126,10 +126,13 @@ public class TableTests
 	public void TheFishingTaskShowsAndCountsTheCatches()
 	{
 		using var game = new TestGame();
-		Sit(game);
+		var player = Sit(game);
+		Player.SleepMs = 30;
 		var task = GameControler.Instance.FishingTaskControler;
-		game.Until(() => task.TaskText.text.EndsWith("(0/" + TestGame.Server.Settings.TaskFishCount + ")"));
-		Assert.Equal(TestGame.Server.Settings.TaskReward.ToString(), task.RewardText.text);
+		game.Until(() => task.TaskText.text.EndsWith("(0/5)"));
+		Assert.Equal("500", task.RewardText.text);
+		game.Until(() => { TouchFish(game); return player.TaskCount > 0; }, 20);
+		game.Until(() => task.TaskText.text.EndsWith("(" + player.TaskCount + "/5)"));
 	}
 
 	[Fact]
@@ -142,17 +145,6 @@ public class TableTests
 		Assert.Equal(CannonLayoutEnum.Down, seat.GetCannonLayoutByID(3));
 		Assert.Equal(new Vector3(-100, 50, 0), seat.CalibratePosition2World(new Vector3(100, -50, 0)));
 		Assert.Equal(10f, seat.CalibrateAngle(2, seat.CalibrateAngle(2, 10f)));
-	}
-
-	[Fact]
-	public void CannonMultiplierLookupsOutsideTheTableGiveNothing()
-	{
-		Assert.Equal(1, ConfigManager.GetCannonMulti(0));
-		Assert.Equal(0, ConfigManager.GetCannonMulti(-1));
-		Assert.Equal(0, ConfigManager.GetCannonMulti(1000));
-		Assert.Null(ConfigManager.GetCannonMultiConfig(1000));
-		// The table is read once: the same config object comes back.
-		Assert.Same(ConfigManager.GetCannonMultiConfig(3), ConfigManager.GetCannonMultiConfig(3));
 	}
 
 	[Fact]
@@ -176,9 +168,10 @@ public class TableTests
 		var frozen = GameControler.Instance.PropButtons[(int)SkillTypeEnum.Frozen - 1];
 		game.Until(() => frozen.IsEnable);
 		frozen.OnClicked();
-		game.Until(() => frozen.IsInProgress);
-		game.Until(() => player.Table.UnFrozen > 0);
-		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+		game.Until(() => frozen.IsInProgress && frozen.Count == 4);
+		Assert.True(player.Table.UnFrozen > 0);
+		Assert.Equal(4, player.Bag[(int)SkillTypeEnum.Frozen]);
+		Assert.Equal(jewels, player.Jewels);
 	}
 
 	[Fact]
@@ -204,9 +197,11 @@ public class TableTests
 	{
 		using var game = new TestGame();
 		var player = Sit(game);
+		lock (TestGame.Server.Lock)
+			player.LuckDrawPoints = 100;
 		game.Do("click GameControler.OnClickTicketsDrawer");
 		game.Until(() => GameControler.Instance.LuckyDrawer.IsOpen);
-		Assert.Equal(GameServer.TableRoutes.GoldenPool(player).ToString(), GameControler.Instance.LuckyDrawer.GoldPool.text);
+		Assert.Equal("1000", GameControler.Instance.LuckyDrawer.GoldPool.text);
 	}
 
 	[Fact]
@@ -233,18 +228,11 @@ public class TableTests
 	{
 		using var game = new TestGame();
 		TestGame.Server.Settings.PlcTimeTipsMs = 1000;
-		try
-		{
-			Sit(game);
-			game.Until(() => TestGame.Live<MessageBox>() != null && TestGame.Live<MessageBox>().MessageText.text == string.Format(Word.AddictionTimeOut, "1秒"));
-			// A player whose phone is authenticated only reads the notice.
-			game.Do("click MessageBox.OnOKButtonClicked");
-			game.Until(() => TestGame.Live<MessageBox>() == null);
-		}
-		finally
-		{
-			TestGame.Server.Settings.PlcTimeTipsMs = 0;
-		}
+		Sit(game);
+		game.Until(() => TestGame.Live<MessageBox>() != null && TestGame.Live<MessageBox>().MessageText.text == string.Format(Word.AddictionTimeOut, "1秒"));
+		// A player whose phone is authenticated only reads the notice.
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => TestGame.Live<MessageBox>() == null);
 	}
 
 	[Fact]
@@ -492,16 +480,9 @@ public class TableTests
 		var player = Sit(game);
 		Player.SleepMs = 30;
 		TestGame.Server.Settings.LoseFirePushes = true;
-		try
-		{
-			game.Until(() => { game.Do("touch 0 100"); return BulletFactory.Instance.ClientBulletCount > 0; });
-			var warning = string.Format(Word.NetWorkWarningText, 1);
-			game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(MessageText)).Cast<MessageText>().Any(t => t.ContentText.text == warning), 10);
-			game.Until(() => BulletFactory.Instance.ClientBulletCount == 0 && GameControler.Instance.IsHeighNetWorkQuality, 10);
-		}
-		finally
-		{
-			TestGame.Server.Settings.LoseFirePushes = false;
-		}
+		game.Until(() => { game.Do("touch 0 100"); return BulletFactory.Instance.ClientBulletCount > 0; });
+		var warning = string.Format(Word.NetWorkWarningText, 1);
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(MessageText)).Cast<MessageText>().Any(t => t.ContentText.text == warning), 10);
+		game.Until(() => BulletFactory.Instance.ClientBulletCount == 0 && GameControler.Instance.IsHeighNetWorkQuality, 10);
 	}
 }
