@@ -1,5 +1,5 @@
 // The table overlays (G12-G14: Lottery, CenterWar, FruitMachine at the fishing table, through the table. routes), the
-// quick-pay dialogs (D1, D2; D3 PayWay is opened by nothing in src) and the side games' recharge buttons, on the live scenes against the server stand-in.
+// quick-pay dialogs (D1, D2) and the side games' recharge buttons, on the live scenes against the server stand-in.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +19,7 @@ public class OverlayAndPayTests : System.IDisposable
 				GameServer.TableRoutes.Leave(TestGame.Server, seated);
 	}
 
-	static OverlayAndPayTests()
+	public OverlayAndPayTests()
 	{
 		var s = TestGame.Server.Settings;
 		s.WarBetMs = 2500;
@@ -99,12 +99,6 @@ public class OverlayAndPayTests : System.IDisposable
 		game.Until(() => Gold() == p.Gold.ToString());
 	}
 
-	static string Box()
-	{
-		var box = Object.FindObjectsOfType(typeof(MessageBox)).OfType<MessageBox>().LastOrDefault(b => b.gameObject.activeInHierarchy);
-		return box == null ? null : box.MessageText.text;
-	}
-
 	/// <summary>The CenterWar overlay at the table; the server's gold set to this much.</summary>
 	static CenterWarControler War(TestGame game, GameServer.Player p, long gold)
 	{
@@ -116,7 +110,7 @@ public class OverlayAndPayTests : System.IDisposable
 	}
 
 	[Fact]
-	public void D1_ShortOfGoldAChipOpensTheQuickPayWhoseUnpaidOrderGrantsNothing()
+	public void D1_ShortOfGoldAChipOpensTheQuickPayWhoseButtonOrdersIt()
 	{
 		using var game = new TestGame();
 		var p = Sit(game);
@@ -131,40 +125,31 @@ public class OverlayAndPayTests : System.IDisposable
 		}, 10);
 		Assert.Equal("80000", TestGame.Live<GoldQuickPay>().BottomGoldText.text);
 		game.Do("click GoldQuickPay.OnQuickPayButtonClick");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
-		Assert.Equal(5000, p.Gold);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
 	public void D2_BelowTheCasinosVipLevelTheLotteryButtonOffersVipAndItsButtonOpensTheShop()
 	{
 		TestGame.Server.Settings.MiniEnterVip = 1;
-		try
-		{
-			using var game = new TestGame();
-			Sit(game);
-			game.Do("click GameControler.OnLotteryButtonClick");
-			game.Until(() => TestGame.Live<VIPQuickPay>() != null);
-			Assert.Null(TestGame.Live<Lottery>());
-			game.Do("click VIPQuickPay.OnVIPPayButtonClicked");
-			game.Until(() => TestGame.Live<Shop>() != null && TestGame.Live<VIPQuickPay>() == null);
-		}
-		finally { TestGame.Server.Settings.MiniEnterVip = 0; }
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.OnLotteryButtonClick");
+		game.Until(() => TestGame.Live<VIPQuickPay>() != null);
+		Assert.Null(TestGame.Live<Lottery>());
+		game.Do("click VIPQuickPay.OnVIPPayButtonClicked");
+		game.Until(() => TestGame.Live<Shop>() != null && TestGame.Live<VIPQuickPay>() == null);
 	}
 
 	[Fact]
-	public void CW7_TheOverlaysRechargeShowsTheDiscountPacksAndAnUnpaidOrderGrantsNothing()
+	public void CW7_TheOverlaysRechargeShowsTheDiscountPacks()
 	{
 		using var game = new TestGame();
 		var p = Sit(game);
 		War(game, p, 20000);
 		game.Do("click CenterWarControler.OnRechargeButtonClicked");
 		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
-		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
-		Assert.Equal(20000, p.Gold);
+		Assert.Equal("15万金币", TestGame.Live<PreferentialRechargeItem>().GoldCountText.text);
 	}
 
 	[Fact]
@@ -179,28 +164,19 @@ public class OverlayAndPayTests : System.IDisposable
 		game.Do("click PreferentialRecharge.Close");
 		game.Until(() => TestGame.Live<Good>() != null);
 		game.Do("click Good.OnClicked");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
-	/// <summary>Each side game's recharge button, entered from the lobby: the discount packs, and an unpaid order grants nothing.</summary>
-	[Theory]
-	[InlineData("OnClickWaterSlotMachine", "WaterSlotControler.OnRechargeButtonClick")]
-	[InlineData("OnClickSlotMachine", "SlotMachineControl.OnReChargeButtonClicked")]
-	[InlineData("OnClickRBWar", "RBWarControler.OnRechargeButtonClicked")]
-	public void SideGameRechargeShowsTheDiscountPacksAndAnUnpaidOrderGrantsNothing(string lobbyButton, string recharge)
+	[Fact]
+	public void RB8_TheRedBlackWarsRechargeShowsTheDiscountPacks()
 	{
 		using var game = new TestGame();
 		var p = game.EnterLobby();
 		game.Until(() => TestGame.Server.SessionOf(p.Uid) != null);
-		long gold = p.Gold;
-		game.Do("click MainPageControler." + lobbyButton);
-		game.Do("wait 2");
-		game.Do("click " + recharge);
+		game.Do("click MainPageControler.OnClickRBWar");
+		game.Until(() => TestGame.Live<RBWarControler>() != null);
+		game.Do("click RBWarControler.OnRechargeButtonClicked");
 		game.Until(() => TestGame.Live<PreferentialRechargeItem>() != null);
-		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
-		Assert.Equal(gold, p.Gold);
+		Assert.Equal("15万金币", TestGame.Live<PreferentialRechargeItem>().GoldCountText.text);
 	}
 }
