@@ -62,6 +62,7 @@ public class NetWorkQualityControl
                 {
                     ServerProxy.Dispose();
                     SceneControler.Go2MainPage();
+                    yield break;
                 }
                 if (CheckNetWorkQualityCount >= 1)
                 {

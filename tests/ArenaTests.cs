@@ -1,10 +1,9 @@
 // Arena, grand competition and sign-up jobs (M6–M13, P1–P3) through the live scenes against the server stand-in.
 using System;
 using System.Linq;
-using System.Net.Sockets;
-using System.Text;
 using GameServer;
 using Newtonsoft.Json.Linq;
+using Pomelo.DotNetClient;
 using Xunit;
 
 public class ArenaTests : IDisposable
@@ -13,10 +12,7 @@ public class ArenaTests : IDisposable
 	public void Dispose()
 	{
 		Clear();
-		TestGame.Server.Settings.CatchFactor = _catchFactor;
 	}
-
-	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor;
 
 	static void Clear()
 	{
@@ -27,10 +23,10 @@ public class ArenaTests : IDisposable
 		Global.Instance.PlayerInfo = null;
 	}
 
-	/// <summary>A second player on his own connection, as a second client would be.</summary>
+	/// <summary>A second player on a Pomelo client of his own, as a second game would be.</summary>
 	internal sealed class OtherClient : IDisposable
 	{
-		readonly TcpClient _tcp = new TcpClient();
+		readonly PomeloClient _client = new PomeloClient();
 		public readonly GameServer.Player Player;
 
 		public OtherClient()
@@ -40,35 +36,22 @@ public class ArenaTests : IDisposable
 				Player = TestGame.Server.Players.Create("", "", "rival" + Guid.NewGuid().ToString("N").Substring(0, 6), TestGame.Server.Settings);
 				TestGame.Server.Players.NewToken(Player);
 			}
-			_tcp.Connect("127.0.0.1", TestGame.Server.TcpPort);
+			bool connected = false;
+			_client.initClient("127.0.0.1", TestGame.Server.TcpPort, () => connected = true);
+			Assert.True(UnityEngine.Player.RunUntil(() => connected, 10));
 			Request("connector.entryHandler.enter", new JObject { ["token"] = Player.Token });
 		}
 
-		/// <summary>Sends a request and reads frames until its reply (pushes are skipped).</summary>
+		/// <summary>Sends a request; the frames run until its reply comes (the client hands it to the player loop).</summary>
 		public JObject Request(string route, JObject body)
 		{
-			var frame = Encoding.UTF8.GetBytes(new JObject { ["id"] = 1, ["route"] = route, ["body"] = body }.ToString());
-			var stream = _tcp.GetStream();
-			stream.Write(new[] { (byte)(frame.Length >> 24), (byte)(frame.Length >> 16), (byte)(frame.Length >> 8), (byte)frame.Length }, 0, 4);
-			stream.Write(frame, 0, frame.Length);
-			while (true)
-			{
-				var head = Read(4);
-				var reply = JObject.Parse(Encoding.UTF8.GetString(Read((head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3])));
-				if ((long)reply["id"] == 1)
-					return (JObject)reply["body"];
-			}
+			SimpleJson.JsonObject reply = null;
+			_client.request(route, (SimpleJson.JsonObject)SimpleJson.SimpleJson.DeserializeObject(body.ToString()), r => reply = r);
+			Assert.True(UnityEngine.Player.RunUntil(() => reply != null, 10), "no reply to " + route);
+			return JObject.Parse(reply.ToString());
 		}
 
-		byte[] Read(int n)
-		{
-			var b = new byte[n];
-			for (int read = 0; read < n;)
-				read += _tcp.GetStream().Read(b, read, n - read);
-			return b;
-		}
-
-		public void Dispose() { _tcp.Close(); }
+		public void Dispose() { _client.Dispose(); }
 	}
 
 	/// <summary>A new guest in the lobby with no arena choice left from an earlier game.</summary>
@@ -138,8 +121,16 @@ public class ArenaTests : IDisposable
 		Assert.Equal(Word.VIP_TOO_LOW, TestGame.Live<MessageBox>().MessageText.text);
 		Assert.Null(Global.Instance.SelectedPVPConfig);
 
-		Global.Instance.PlayerInfo.vip_level = 1;
-		game.Do("click PKEntrance.OnJoinInButtonClick 0");
+		// A paid gold good (the payment service's test answer) raises the player to VIP 1 or more.
+		game.Do("click MessageBox.OnOKButtonClicked").Do("click MainPageControler.ShowGoldShop");
+		game.Until(() => TestGame.Live<PreferentialRecharge>() != null);
+		game.Do("click PreferentialRecharge.Close");
+		game.Until(() => TestGame.Live<Good>() != null);
+		Payment.PaymentService.TestAnswer = Payment.PayStatus.Paid;
+		try { game.Do("click Good.OnClicked").Do("click PayWay.OnClick 1"); }
+		finally { Payment.PaymentService.TestAnswer = null; }
+		game.Until(() => Global.Instance.PlayerInfo.vip_level > 0);
+		game.Do("click Shop.Close").Do("click PKEntrance.OnJoinInButtonClick 0");
 		Assert.Equal(2, Global.Instance.SelectedPVPConfig.count);
 		Assert.Equal(1, Global.Instance.SelectedPVPConfig.room);
 	}
@@ -473,25 +464,31 @@ public class ArenaTests : IDisposable
 	}
 
 	[Fact]
-	public void GP1_AShotTheRoundHasNoBulletLeftForIsRefusedAndCostsNoGold()
+	public void GP1_AShotTheRoundHasNoBulletLeftForIsRefusedAndTheScoreShowsNothing()
 	{
 		using var game = new TestGame();
-		TestGame.Server.Settings.CatchFactor = 0;
+		TestGame.Server.Settings.CatchFactor = 100;
 		var me = GrandTable(game);
-		game.Until(() => GameControler.Instance.GrandProgres.BulletLabel.text == TestGame.Server.Settings.RankBullets.ToString());
-		// The client still counts the round's bullets when the server has none left (as when its push is late).
-		long gold;
+		var progress = GameControler.Instance.GrandProgres;
+		UnityEngine.Player.SleepMs = 30;
+		game.Until(() => { TouchFish(game); return progress.ScoreLabel.text != "0"; }, 20);
+		// The client still counts the round's bullets when the server has none left (as when its push is late); no
+		// later catch moves the score.
 		lock (TestGame.Server.Lock)
 		{
 			me.RankBullets = 0;
-			gold = me.Gold;
+			TestGame.Server.Settings.CatchFactor = 0;
 		}
-		UnityEngine.Player.SleepMs = 30;
-		for (int i = 0; i < 3; i++)
-			game.Do("touch 0 100").Do("wait 0.3");
-		game.Do("wait 0.5");
-		Assert.Equal(gold, me.Gold);
+		game.Until(() => { game.Do("touch 0 100").Do("wait 0.2"); return progress.ScoreLabel.text == "0"; });
 		Assert.Equal(0, me.RankBullets);
+		Assert.NotEqual("0", progress.BulletLabel.text);
+	}
+
+	static void TouchFish(TestGame game)
+	{
+		var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Math.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
+		if (fish != null)
+			game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.1");
 	}
 
 	[Fact]
@@ -585,13 +582,7 @@ public class ArenaTests : IDisposable
 		var entrance = ((GoldFingerGameControler)GameControler.Instance).ForgEntrance;
 		UnityEngine.Player.SleepMs = 30;
 		int Owned() { lock (TestGame.Server.Lock) return Enumerable.Range(233, 4).Sum(id => me.Bag.TryGetValue(id, out int n) ? n : 0); }
-		game.Until(() =>
-		{
-			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Math.Abs(f.transform.position.x) < 500 && f.transform.position.y > -200);
-			if (fish != null)
-				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.1");
-			return Owned() > 2;
-		}, 20);
+		game.Until(() => { TouchFish(game); return Owned() > 2; }, 20);
 		game.Until(() => Enumerable.Range(0, 4).All(i => entrance.CrtstalTexts[i].text == (me.Bag.TryGetValue(233 + i, out int n) ? n : 0).ToString()), 10);
 	}
 

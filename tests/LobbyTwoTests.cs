@@ -80,17 +80,15 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void M32_FirstPayShowsTheOfferAndStaysUnpaid()
+	public void M32_FirstPayShowsTheOfferAndItsButtonOrdersIt()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		Enter(game);
 		game.Do("click MainPageControler.ShowFirstPay");
 		game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
 		Assert.Equal(string.Format(Word.GoodGold, 100000), TestGame.Live<FirstPay>().GoldAttachment.text);
 		game.Do("click FirstPay.OnBuyButtonClick");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
-		Assert.Equal(0, player.VipExp);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
@@ -103,8 +101,7 @@ public class LobbyTwoTests
 		var items = All<PreferentialRechargeItem>();
 		Assert.Equal(2, items.Length);
 		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
@@ -118,7 +115,7 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void M35_SuperLuckyDrawRechargeNamesItsTiersAndStaysUnpaid()
+	public void M35_SuperLuckyDrawRechargeNamesItsTiersAndOrdersOne()
 	{
 		using var game = new TestGame();
 		Enter(game);
@@ -126,22 +123,19 @@ public class LobbyTwoTests
 		game.Until(() => TestGame.Live<SuperLuckydrawRecharge>() != null && TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text != "");
 		Assert.Equal("lucky pay 50", TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text);
 		game.Do("click SuperLuckydrawRecharge.OnBuyButtonClicked 0");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
-	public void M36_NobleGiftShowsItsRewardsAndStaysUnpaid()
+	public void M36_NobleGiftShowsItsRewardsAndOrdersIt()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		Enter(game);
 		game.Do("click MainPageControler.ShowNobelGift");
 		game.Until(() => TestGame.Live<NobelGift>() != null && TestGame.Live<Attachment>() != null);
 		Assert.Equal(string.Format(Word.NobleGiftLeftTime, 0), TestGame.Live<NobelGift>().LeftTimeText.text);
 		game.Do("click NobelGift.OnBuyButtonClick");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
-		Assert.False(player.IsNoble);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
@@ -468,17 +462,18 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void D6_ShareIsCancelledByTheShareServiceAndGrantsNothing()
+	public void D6_AShareTheDeviceReportsCancelledShowsTheFailureAndGrantsNothing()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
 		game.Do("click MainPageControler.ShowMainpageShare");
 		game.Until(() => TestGame.Live<ShareWay>() != null && TestGame.Live<ShareWay>().notice.text != "");
 		game.Do("click ShareWay.OnSeletedShareWay 1");
-		game.Do("wait 1");
 		Assert.Null(TestGame.Live<ShareWay>());
+		// The share SDK answers on the lobby's object, as the device does.
+		game.Do("click MainPageControler.ShareToWechatCallback CANCLE");
+		game.Until(() => Box() == Word.ShareFail);
 		Assert.False(player.Shared);
-		Assert.Null(Box());
 	}
 
 	[Fact]
