@@ -138,8 +138,7 @@ public class FriendChat : DialogBase
         TalkingControler.Clear();
         _selectedFriendItem = null;
         // Cleared so the search and unread handlers do not work on the previous tab's data until
-        // the new list arrives; handlers that read it without a null check will throw in that
-        // window.
+        // the new list arrives.
         _currentSocialList = null;
 
         switch (_currentTab)
@@ -440,8 +439,9 @@ public class FriendChat : DialogBase
         Debug.Log(json.ToString());
         var basePacket = JsonConvert.DeserializeObject<S_CallBackPacketHeader>(json.ToString());
         // Code 50003 is handled the same as success, so the unread flag is cleared in that case
-        // too.
-        if (!basePacket.error || basePacket.code == 50003)
+        // too. While a tab's list is being fetched there is nothing to mark: the new list brings
+        // the flags.
+        if ((!basePacket.error || basePacket.code == 50003) && _currentSocialList != null)
         {
             string socialId = json["socialId"].ToString();
             // 如果在好友tab，需要刷新当前选中状态

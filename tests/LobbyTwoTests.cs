@@ -183,7 +183,7 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+		var other = Second();
 		RealName(game);
 		game.Do("click MainPageControler.ShowUserInfo");
 		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
@@ -229,7 +229,8 @@ public class LobbyTwoTests
 
 	static GameServer.Player Second()
 	{
-		return TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+		lock (TestGame.Server.Lock)
+			return TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
 	}
 
 	[Fact]
@@ -247,22 +248,29 @@ public class LobbyTwoTests
 		Assert.Contains(other.Socials, x => x.From == player.Uid && !x.Accepted);
 	}
 
+	/// <summary>A second player on his own client, who has asked this player to be friends.</summary>
+	static ArenaTests.OtherClient Asking(GameServer.Player player)
+	{
+		var other = new ArenaTests.OtherClient();
+		other.Request("social.socialHandler.onRequestSocialByUid", new JObject { ["uid"] = player.Uid });
+		return other;
+	}
+
 	[Fact]
 	public void M50_AcceptARequestAndTheFriendIsListed()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = Second();
-		GameServer.FriendRoutes.Request(other, player);
+		using var other = Asking(player);
 		game.Do("click MainPageControler.ShowFriend");
 		game.Do("click FriendChat.OnTabItemClicked 2");
 		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
-		Assert.Equal(other.Nickname, TestGame.Live<ApplyItemRender>().Name.text);
+		Assert.Equal(other.Player.Nickname, TestGame.Live<ApplyItemRender>().Name.text);
 		game.Do("click ApplyItemRender.OnAgreeButtonClicked");
 		game.Until(() => player.Socials.Count == 1 && player.Socials[0].Accepted);
 		game.Do("click FriendChat.OnTabItemClicked 0");
 		game.Until(() => TestGame.Live<FriendItem>() != null);
-		Assert.Equal(other.Nickname, TestGame.Live<FriendItem>().NameText.text);
+		Assert.Equal(other.Player.Nickname, TestGame.Live<FriendItem>().NameText.text);
 	}
 
 	[Fact]
@@ -278,11 +286,17 @@ public class LobbyTwoTests
 		Assert.Equal(Word.YOU_CAN_NOT_OP_SELF, Box());
 	}
 
-	static GameServer.Player Friend(GameServer.Player player)
+	/// <summary>Second players whose requests the player agrees to all at once: the friends tab lists them.</summary>
+	static ArenaTests.OtherClient[] Friends(TestGame game, GameServer.Player player, int count = 1)
 	{
-		var other = Second();
-		GameServer.FriendRoutes.Request(other, player).Accepted = true;
-		return other;
+		var others = Enumerable.Range(0, count).Select(_ => Asking(player)).ToArray();
+		game.Do("click MainPageControler.ShowFriend").Do("click FriendChat.OnTabItemClicked 2");
+		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
+		game.Do("click FriendChat.AdreeAll");
+		game.Until(() => player.Socials.Count(x => x.Accepted) == count);
+		game.Do("click FriendChat.OnTabItemClicked 0");
+		game.Until(() => All<FriendItem>().Length == count);
+		return others;
 	}
 
 	[Fact]
@@ -290,10 +304,7 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = Friend(player);
-		var third = Friend(player);
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
+		var friends = Friends(game, player, 2);
 		game.Do("click FriendChat.DeleteFriend");
 		game.Do("click MessageBox.OnOKButtonClicked");
 		game.Until(() => player.Socials.Count == 1);
@@ -303,6 +314,7 @@ public class LobbyTwoTests
 		game.Do("click FriendChat.OnTabItemClicked 1");
 		game.Until(() => TestGame.Live<FriendItem>() != null);
 		Assert.Single(All<FriendItem>());
+		System.Array.ForEach(friends, f => f.Dispose());
 	}
 
 	[Fact]
@@ -310,14 +322,12 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = Friend(player);
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
+		using var other = Friends(game, player)[0];
 		game.Do("type FriendChat.MessageInput hello there");
 		game.Do("click FriendChat.SendMsg");
 		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
 		Assert.Equal("hello there", TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
-		Assert.Contains(other.Uid, other.Socials[0].Unread);
+		Assert.Contains(other.Player.Uid, other.Player.Socials[0].Unread);
 	}
 
 	[Fact]
@@ -325,9 +335,9 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		Friend(player);
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
+		var friend = Friends(game, player)[0];
+		friend.Dispose();
+		game.Until(() => TestGame.Server.SessionOf(friend.Player.Uid) == null);
 		game.Do("click FriendChat.Track");
 		game.Until(() => Box() != null);
 		Assert.Equal(Word.TRACK_PLAYER_NOT_LOGIN, Box());
@@ -492,12 +502,8 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		using var friend = new ArenaTests.OtherClient();
-		lock (TestGame.Server.Lock)
-			GameServer.FriendRoutes.Request(friend.Player, player).Accepted = true;
+		using var friend = Friends(game, player)[0];
 		friend.Request("connector.entryTableHandler.enter", new JObject { ["enterType"] = 2 });
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
 		game.Do("click FriendChat.Track");
 		game.Until(() => TestGame.Live<GameControler>() != null && GameControler.Instance.Me != null);
 		Assert.Same(friend.Player.Table, player.Table);
@@ -509,14 +515,9 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		using var friend = new ArenaTests.OtherClient();
-		GameServer.Social social;
-		lock (TestGame.Server.Lock)
-			(social = GameServer.FriendRoutes.Request(friend.Player, player)).Accepted = true;
+		using var friend = Friends(game, player)[0];
 		string room = (string)friend.Request("connector.entryPrivateHandler.enter", new JObject { ["count"] = 2, ["money"] = 0, ["type"] = 4 })["tableId"];
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
-		friend.Request("social.socialHandler.onSocialInvitationMessage", new JObject { ["socialId"] = social.Id, ["type"] = 0, ["param"] = room });
+		friend.Request("social.socialHandler.onSocialInvitationMessage", new JObject { ["socialId"] = player.Socials[0].Id, ["type"] = 0, ["param"] = room });
 		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
 		Assert.Contains(room, TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
 		game.Do("click FriendChat.GoToPrivateCompetitive " + room);
