@@ -65,9 +65,8 @@ public class LobbyOneTests
 		var player = game.EnterLobby();
 		OpenBag(game, 2);
 		game.Do("click Bag.OnBuyButtonClicked");
-		game.Until(() => Lobby.DiamonText.text == "98");
+		game.Until(() => Lobby.DiamonText.text == "98" && TestGame.Live<Bag>().ProductNum.text == "6");
 		Assert.Equal(6, player.Bag[2]);
-		Assert.Equal("6", TestGame.Live<Bag>().ProductNum.text);
 	}
 
 	[Fact]
@@ -186,22 +185,24 @@ public class LobbyOneTests
 	{
 		using var game = new TestGame();
 		var player = game.EnterLobby();
-		lock (TestGame.Server.Lock)
-		{
-			GameServer.SignInRoutes.DaysSigned(player);
-			player.SignDays = 0x7f; // signed every day of this week
-		}
+		// Today's sign-in completes the daily task.
+		game.Do("click MainPageControler.OnSignInButtonClick");
+		game.Until(() => TestGame.Live<WeeklySignIn>() != null && TestGame.Live<WeeklySignIn>().DayCountText.text == "0");
+		game.Do("click WeeklySignIn.OnClickSignInButton");
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		game.Do("click RewardCanvas.OnClickGetRewardClick");
+		long gold = player.Gold;
 		game.Do("click MainPageControler.OnClickCDKButton");
 		game.Until(() => All<TaskItem>().Length == 3 && TestGame.Live<Task>().TipText[0].text == "1");
 		All<TaskItem>().First(t => t.TaskNameText.text == "每日签到").OnGetRewardButtonClicked();
 		game.Until(() => TestGame.Live<RewardCanvas>() != null);
 		game.Do("click RewardCanvas.OnClickGetRewardClick");
-		Assert.Equal("11000", Lobby.GoldText.text);
+		Assert.Equal((gold + 1000).ToString(), Lobby.GoldText.text);
 		game.Until(() => TestGame.Live<Task>().ActiveDegreeText.text == "40");
 		TestGame.Live<Task>().GiftBoxes[0].OnButtonClicked();
 		game.Until(() => TestGame.Live<RewardCanvas>() != null);
 		game.Do("click RewardCanvas.OnClickGetRewardClick");
-		Assert.Equal("12000", Lobby.GoldText.text);
+		Assert.Equal((gold + 2000).ToString(), Lobby.GoldText.text);
 	}
 
 	[Fact]
