@@ -9,7 +9,7 @@ public class SideGamesOneTests
 {
 	static GameServer.Settings Settings => TestGame.Server.Settings;
 
-	static SideGamesOneTests()
+	public SideGamesOneTests()
 	{
 		Settings.BullBetMs = 1500;
 		Settings.BullRestMs = 1500;
@@ -24,12 +24,18 @@ public class SideGamesOneTests
 		return p;
 	}
 
-	/// <summary>A new guest in the lobby with this much gold, then into the side game of that lobby button.</summary>
+	/// <summary>A new guest who starts with this much gold, in the lobby.</summary>
+	static GameServer.Player Lobby(TestGame game, long gold)
+	{
+		lock (TestGame.Server.Lock)
+			Settings.StartGold = gold;
+		return Lobby(game);
+	}
+
+	/// <summary>A new guest with this much gold, into the side game of that lobby button.</summary>
 	static GameServer.Player Enter(TestGame game, string button, long gold)
 	{
-		var p = Lobby(game);
-		p.Gold = gold;
-		Global.Instance.PlayerInfo.money = gold;
+		var p = Lobby(game, gold);
 		game.Do("click MainPageControler." + button);
 		return p;
 	}
@@ -83,8 +89,7 @@ public class SideGamesOneTests
 	public void CasinoEntranceWithTooLittleGoldAsksToBuyGold()
 	{
 		using var game = new TestGame();
-		var p = Lobby(game);
-		p.Gold = 10;
+		Lobby(game, 10);
 		game.Do("click MainPageControler.OnBullFightClicked");
 		game.Until(() => Message() != null);
 		Assert.Contains(Word.TooPoorOnGold, Message());
@@ -107,18 +112,14 @@ public class SideGamesOneTests
 	}
 
 	[Fact]
-	public void BetIsRefusedOutsideTheBettingPhase()
+	public void NoChipIsOfferedOutsideTheBettingPhase()
 	{
 		using var game = new TestGame();
 		var bull = Bull(game);
-		var p = TestGame.Server.Players.Get(Global.Instance.UID);
 		Betting(game, bull);
-		game.Until(() => !bull.Doors[3].DoorButton.interactable);
-		bull.Self.MultiButtons[0].CurrentState = RBWarMultiButton.StateEnum.Selected;
-		game.Do("click Door.OnClick");
-		game.Until(() => TestGame.Live<MessageText>() != null);
-		Assert.Equal(Word.CanNotBetNow, TestGame.Live<MessageText>().ContentText.text);
-		Assert.Equal(10000, p.Gold);
+		Assert.Equal(10000, bull.Self.CurrentMulti);
+		game.Until(() => !bull.Doors[3].DoorButton.interactable && bull.Self.CurrentMulti == 0);
+		Assert.All(bull.Self.MultiButtons, b => Assert.Equal(RBWarMultiButton.StateEnum.Disable, b.CurrentState));
 	}
 
 	[Fact]
@@ -161,25 +162,16 @@ public class SideGamesOneTests
 		game.Until(() => p.Gold == 100000 + p.BullWin);
 	}
 
-	[Fact]
-	public void FollowingTheSystemBankerIsRefused()
-	{
-		using var game = new TestGame();
-		var bull = Bull(game);
-		Betting(game, bull);
-		bull.FellowBankerButton.interactable = true;
-		game.Do("click BullFight.OnFellowBankerButtonClicked");
-		game.Until(() => Message() != null);
-		Assert.Contains(Word.FA_MASTER_BANKER, Message());
-	}
-
 	/// <summary>A player without a client (the server's stand-in) sits in that chair: 0 the banker's, 1 the "hit" hero's.</summary>
 	static GameServer.Player Guest(int chair, long stake = 0)
 	{
-		var guest = TestGame.Server.Players.Create("", "", "", Settings);
-		guest.Gold = 100000;
-		GameServer.BullFightRoutes.Seat(TestGame.Server, guest, chair, stake);
-		return guest;
+		lock (TestGame.Server.Lock)
+		{
+			var guest = TestGame.Server.Players.Create("", "", "", Settings);
+			guest.Gold = 100000;
+			GameServer.BullFightRoutes.Seat(TestGame.Server, guest, chair, stake);
+			return guest;
+		}
 	}
 
 	[Fact]
@@ -188,6 +180,9 @@ public class SideGamesOneTests
 		using var game = new TestGame();
 		var bull = Bull(game);
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
+		// The system banks: there is no one to follow.
+		Betting(game, bull);
+		Assert.False(bull.FellowBankerButton.interactable);
 		var banker = Guest(0, 50000);
 		try
 		{
@@ -209,12 +204,14 @@ public class SideGamesOneTests
 	public void FollowingTheBankerNeedsTheStake()
 	{
 		using var game = new TestGame();
-		var bull = Bull(game);
-		TestGame.Server.Players.Get(Global.Instance.UID).Gold = 500;
+		var bull = Bull(game, 1000);
 		var banker = Guest(0, 50000);
 		try
 		{
 			game.Until(() => bull.FellowBankerButton.interactable);
+			// The whole 1000 goes on a door: nothing is left for the stake.
+			game.Do("click Door.OnClick");
+			game.Until(() => bull.Self.Money == 0);
 			game.Do("click BullFight.OnFellowBankerButtonClicked");
 			game.Until(() => Message() != null);
 			Assert.Contains(Word.NotEnoughMoneyFellowBanker, Message());
@@ -245,13 +242,12 @@ public class SideGamesOneTests
 	}
 
 	[Fact]
-	public void TheHeroAlreadyAFriendIsNotAskedAgainAndHisChairClearsWhenHeLeaves()
+	public void TheHeroAddedOnceIsNotAskedAgainAndHisChairClearsWhenHeLeaves()
 	{
 		using var game = new TestGame();
 		var bull = Bull(game);
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
 		var hero = Guest(1);
-		GameServer.FriendRoutes.Request(p, hero);
 		try
 		{
 			game.Until(() => bull.SeatPlayers[1].NickNameText.text == hero.Nickname);
@@ -259,8 +255,12 @@ public class SideGamesOneTests
 			game.Until(() => TestGame.Live<BullFightSpecialPlayerDetail>() != null);
 			Assert.Equal(hero.Nickname, TestGame.Live<BullFightSpecialPlayerDetail>().NickName.text);
 			game.Do("click BullFightSpecialPlayerDetail.OnAddFriendButtonClicked");
-			game.Until(() => Message() != null);
-			Assert.Contains(Word.HAS_SOCIAL_ALREADY, Message());
+			game.Until(() => Message() != null && Message().Contains(Word.AddFriendSuccess));
+			game.Do("click MessageBox.OnOKButtonClicked").Do("click BullFight.OnClickSeat SeatPlayers1");
+			game.Until(() => TestGame.Live<BullFightSpecialPlayerDetail>() != null);
+			game.Do("click BullFightSpecialPlayerDetail.OnAddFriendButtonClicked");
+			game.Until(() => Message() != null && Message().Contains(Word.HAS_SOCIAL_ALREADY));
+			Assert.Contains(hero.Socials, x => x.From == p.Uid);
 		}
 		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, hero.Uid); }
 		game.Until(() => bull.SeatPlayers[1].NickNameText.text == "");
@@ -329,14 +329,11 @@ public class SideGamesOneTests
 		game.Do("click Lottery.OnBetButtonClicked 2");
 		game.Until(() => lottery.MyGoldText.text == "9000");
 		Assert.Equal(1, lottery.DisplayNumbers[2].Number);
-		// The draw clears the bets and offers to repeat them.
-		game.Until(() => lottery.ContinueButton.interactable);
-		// The drawing shows for some seconds; the bet buttons wait for it.
-		game.Do("wait 8");
+		// The draw clears the bets and offers to repeat them; the repeat waits for the drawing to end.
+		game.Until(() => lottery.ContinueButton.interactable && lottery.DisplayNumbers[2].Number == 0);
 		long before = p.Gold;
-		game.Do("click Lottery.OnContinueButtonClicked");
-		game.Until(() => p.Gold == before - 1000);
-		game.Until(() => lottery.DisplayNumbers[2].Number == 1);
+		game.Until(() => game.Do("click Lottery.OnContinueButtonClicked") != null && Player.RunUntil(() => lottery.DisplayNumbers[2].Number == 1, 1));
+		Assert.Equal(before - 1000, p.Gold);
 	}
 
 	[Fact]
@@ -346,7 +343,7 @@ public class SideGamesOneTests
 		var p = Enter(game, "OnLotteryClicked", 500);
 		game.Until(() => TestGame.Live<Lottery>() != null);
 		game.Do("click Lottery.OnBetButtonClicked 0");
-		game.Do("wait 1");
+		game.Until(() => TestGame.Live<GoldQuickPay>() != null);
 		Assert.Equal(500, p.Gold);
 		Assert.Equal(0, TestGame.Live<Lottery>().DisplayNumbers[0].Number);
 	}
