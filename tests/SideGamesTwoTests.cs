@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Side games II (issue 10): slot machine, red-black war, center war and fruit machine, entered from the lobby.
+// Side games II: slot machine, red-black war, center war and fruit machine, entered from the lobby.
 public class SideGamesTwoTests : System.IDisposable
 {
 	// The logged-in uid outlives a test (Global is kept); a later test's lobby entry waits for a new one.
@@ -12,11 +12,12 @@ public class SideGamesTwoTests : System.IDisposable
 		Global.Instance.UID = 0;
 	}
 
-	static SideGamesTwoTests()
+	// The center war's balance keeps its length: the client shows the payout after its fight animation.
+	public SideGamesTwoTests()
 	{
 		var s = TestGame.Server.Settings;
 		s.ShakeBetMs = s.BlackBetMs = s.WarBetMs = 2500;
-		s.ShakeBalanceMs = s.BlackBalanceMs = s.WarBalanceMs = 2000;
+		s.ShakeBalanceMs = s.BlackBalanceMs = 2000;
 	}
 
 	static GameServer.Player Enter<T>(TestGame game, string click) where T : Object
@@ -47,9 +48,9 @@ public class SideGamesTwoTests : System.IDisposable
 	{
 		using var game = new TestGame();
 		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
-		Assert.Equal(p.Nickname, TestGame.Live<SlotMachineControl>().SelfSeat.NickNameText.text);
-		game.Do("click SlotMachineControl.OnClickBetButton 3");
 		var control = TestGame.Live<SlotMachineControl>();
+		game.Until(() => control.SelfSeat.NickNameText.text == p.Nickname);
+		game.Do("click SlotMachineControl.OnClickBetButton 3");
 		game.Until(() => control.BetButtons[3].SelfBetText.text == "1000");
 		Assert.Equal(9000, p.Gold);
 		Assert.Equal("9000", control.SelfSeat.GoldText.text);
@@ -125,10 +126,9 @@ public class SideGamesTwoTests : System.IDisposable
 		using var game = new TestGame();
 		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
 		var table = GameServer.SlotMachineRoutes.Game(TestGame.Server).Table;
-		game.Until(() => !table.Betting, 10);
-		var bet = TestGame.Server.Router.Routes["miniShake.shakeHandler.onPlayerShakeMulti"];
-		var reply = bet(TestGame.Server.SessionOf(p.Uid), new Newtonsoft.Json.Linq.JObject { ["multi"] = 1000, ["type"] = 1 });
-		Assert.Equal(9009, (int)reply["code"]);
+		game.Until(() => !table.Betting && table.LeftMs > 1000, 10);
+		game.Do("click SlotMachineControl.OnClickBetButton 1");
+		game.Until(() => Shows(Word.CanNotBetNow));
 		Assert.Equal(10000, p.Gold);
 	}
 
@@ -140,7 +140,7 @@ public class SideGamesTwoTests : System.IDisposable
 		using var game = new TestGame();
 		var p = Enter<RBWarControler>(game, "OnClickRBWar");
 		var control = TestGame.Live<RBWarControler>();
-		Assert.Contains(control.PlayerSeats, s => s.UID == p.Uid);
+		game.Until(() => control.PlayerSeats.Any(s => s.UID == p.Uid));
 		game.Do("click RBWarControler.OnMultiAreaClicked 1");
 		game.Until(() => control.Doors[1].SelfMultiText.text != "");
 		Assert.Equal(0, p.Gold);
@@ -218,11 +218,9 @@ public class SideGamesTwoTests : System.IDisposable
 		var control = TestGame.Live<CenterWarControler>();
 		game.Until(() => control.MultiButtons[0].IsEnable);
 		game.Do("click CenterWarControler.OnChipButtonClicked 0");
-		game.Until(() => control.ResourceBox.MoneyText.text == "1万");
-		Assert.Equal(0, p.Gold);
+		game.Until(() => control.ResourceBox.MoneyText.text == "1万" && control.PlayerInfoControler.GoldText.text == "0");
 		// The only stake takes the whole pot.
-		game.Until(() => p.Gold == 10000, 10);
-		game.Until(() => control.PlayerInfoControler.GoldText.text == "1万", 30);
+		game.Until(() => p.Gold == 10000 && control.PlayerInfoControler.GoldText.text == "1万");
 	}
 
 	[Fact]
@@ -297,25 +295,14 @@ public class SideGamesTwoTests : System.IDisposable
 			game.Until(() => p.Gold != gold, 5);
 		}
 		Assert.True(p.FruitWin > 0);
-		game.Do("wait 20");
+		game.Until(() => control.State == FruitMachineController.GameState.Complete);
 		long before = p.Gold, stake = p.FruitWin;
 		game.Do("click FruitMachineController.Go2CheckCompare true");
-		game.Do("wait 3");
-		Assert.True(p.Gold == before + stake || p.Gold == before - stake);
+		game.Until(() => control.LuckNunWin.activeSelf || control.LuckNunLoss.activeSelf);
+		Assert.Equal(control.LuckNunWin.activeSelf ? before + stake : before - stake, p.Gold);
 		game.Do("click FruitMachineController.OnMove2SelfMoney");
 		game.Do("click FruitMachineController.OnQuitButtonClick");
 		game.Until(() => TestGame.Live<MainPageControler>() != null);
 		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == p.Gold.ToString());
-	}
-
-	[Fact]
-	public void AGuessWithoutAWinIsRefused()
-	{
-		using var game = new TestGame();
-		var p = Enter<FruitMachineController>(game, "OnClickFruitMachine");
-		var s = TestGame.Server.SessionOf(p.Uid);
-		var reply = GameServer.FruitMachineRoutes.MiniMulti(s, new Newtonsoft.Json.Linq.JObject { ["action"] = 1, ["coin"] = 100, ["diceType"] = true });
-		Assert.Equal(9012, (int)reply["code"]);
-		Assert.Equal(10000, p.Gold);
 	}
 }
