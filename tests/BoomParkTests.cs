@@ -3,22 +3,14 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BoomParkTests : IDisposable
+public class BoomParkTests
 {
 	readonly GameServer.Settings _s = TestGame.Server.Settings;
-	readonly int _wave, _perWave, _come, _live, _cool;
-	readonly long _pool;
 
 	public BoomParkTests()
 	{
-		_wave = _s.FishWaveMs; _perWave = _s.FishPerWave; _come = _s.BossComeMs; _live = _s.BossLiveMs; _cool = _s.BombCoolDownMs; _pool = _s.BossPool;
 		_s.FishWaveMs = 400;
 		_s.BombCoolDownMs = 200;
-	}
-
-	public void Dispose()
-	{
-		_s.FishWaveMs = _wave; _s.FishPerWave = _perWave; _s.BossComeMs = _come; _s.BossLiveMs = _live; _s.BombCoolDownMs = _cool; _s.BossPool = _pool;
 	}
 
 	static GameServer.Player Lobby(TestGame game)
@@ -127,18 +119,21 @@ public class BoomParkTests : IDisposable
 	}
 
 	[Fact]
-	public void ABombInTheCooldownIsRefused()
+	public void ABombInTheCooldownIsHeldBack()
 	{
 		using var game = new TestGame();
-		_s.BombCoolDownMs = 60000;
+		_s.BombCoolDownMs = 1000;
 		var me = Park(game, 100000);
+		var park = (BoomParkControler)GameControler.Instance;
 		game.Until(() => Bombed(game, me), 10);
-		long gold = me.Gold, time = me.BombTime;
-		// A second bomb straight after (as the lock mode would send it) is refused: no gold is paid.
-		GameControler.Instance.ReleaseSkill(237, 0, 0, FishFactory.Instance.FishPool.Keys.First());
-		game.Do("wait 0.5");
-		Assert.Equal(gold, me.Gold);
+		long time = me.BombTime;
+		// The server's cooldown holds the park's bomb lock: a touch on a fish in it throws nothing.
+		TouchFish(game);
+		Assert.True(park.IsProcess);
 		Assert.Equal(time, me.BombTime);
+		// Once the cooldown is over, the lock lets the next bomb go.
+		game.Until(() => !park.IsProcess);
+		game.Until(() => { TouchFish(game); return me.BombTime > time; }, 10);
 	}
 
 	[Fact]
@@ -171,9 +166,9 @@ public class BoomParkTests : IDisposable
 		game.Until(() => Bombed(game, me, f => f is BombBossFish), 10);
 		// The bomb's 10000 empties the pool: the boss pays 10000 × 20 and swims off.
 		Assert.Equal(200000, me.Gold);
+		game.Until(() => TestGame.Live<BombBossMulti>() != null);
 		game.Until(() => Board.GoldText.text == "200000");
 		game.Until(() => !FishFactory.Instance.FishPool.Values.Any(f => f is BombBossFish), 10);
-		game.Until(() => TestGame.Live<BombBossMulti>() != null);
 	}
 
 	[Fact]
