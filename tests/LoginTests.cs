@@ -93,13 +93,16 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
-	public void L3_GuestQuickStartSavesTheNewAccount()
+	public void L3_GuestQuickStartSavesTheNewAccountAndEntersTheLobbyWithTheServersFigures()
 	{
 		using var game = new TestGame();
 		var player = game.EnterLobby();
 		var saved = new Authen();
 		Assert.Equal(player.Nickname, saved.CurUserName);
 		Assert.Equal(player.Password, saved.AccountPassWordMap[player.Nickname]);
+		var lobby = TestGame.Live<MainPageControler>();
+		Assert.Equal(player.Gold.ToString(), lobby.GoldText.text);
+		Assert.Equal(player.Jewels.ToString(), lobby.DiamonText.text);
 	}
 
 	[Fact]
