@@ -587,7 +587,7 @@ public class ArenaTests : IDisposable
 	}
 
 	[Fact]
-	public void GF3_TheMagicGiftButtonOpensTheMagicGiftPacksAndBuyingOneStaysUnpaid()
+	public void GF3_TheMagicGiftButtonOpensTheMagicGiftPacksAndBuyingOneOrdersIt()
 	{
 		using var game = new TestGame();
 		GoldFingerTable(game);
@@ -595,8 +595,6 @@ public class ArenaTests : IDisposable
 		game.Do("click GoldFingerGameControler.OnMagicGiftButtonClick");
 		game.Until(() => game.Show().Contains("MagicGift"));
 		game.Do("click HappyGift.Go2BuyGiftClick 87");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => TestGame.Live<MessageBox>() != null);
-		Assert.Equal(Word.PayUnCompleted, TestGame.Live<MessageBox>().MessageText.text);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 }

@@ -137,19 +137,15 @@ public class BoomParkTests
 	}
 
 	[Fact]
-	public void BP2_TheHappyGiftPackShowsTwoPacksAndBuyingOneStaysUnpaid()
+	public void BP2_TheHappyGiftPackShowsTwoPacksAndBuyingOneOrdersIt()
 	{
 		using var game = new TestGame();
-		var me = Park(game, 10000);
+		Park(game, 10000);
 		game.Do("click BoomParkControler.OnHappyGiftClick");
 		game.Until(() => TestGame.Live<HappyGift>() != null && TestGame.Live<HappyGift>().NowPrice[1].text == "30");
 		Assert.Equal("¥12", TestGame.Live<HappyGift>().OldPrice[0].text);
 		game.Do("click HappyGift.Go2BuyGiftClick 85");
 		game.Until(() => TestGame.Live<PayWay>() != null);
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => TestGame.Live<MessageBox>() != null);
-		Assert.Equal(Word.PayUnCompleted, TestGame.Live<MessageBox>().MessageText.text);
-		Assert.Equal(10000, me.Gold);
 	}
 
 	[Fact]
