@@ -124,6 +124,8 @@ public class BoomParkTests
 		using var game = new TestGame();
 		_s.BombCoolDownMs = 1000;
 		var me = Park(game, 100000);
+		// Frames at about the pace of the clock, so the fish the server bombs still swim on the screen.
+		Player.SleepMs = 30;
 		var park = (BoomParkControler)GameControler.Instance;
 		game.Until(() => Bombed(game, me), 10);
 		long time = me.BombTime;

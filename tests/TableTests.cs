@@ -24,9 +24,10 @@ public class TableTests
 		return player;
 	}
 
-	static string Gold(int board = 0)
+	/// <summary>The gold on the player's own seat (a former player may still hold chair 0).</summary>
+	static string Gold()
 	{
-		return GameControler.Instance.InfoBoards[board].GoldText.text;
+		return GameControler.Instance.Me._board.GoldText.text;
 	}
 
 	[Fact]
@@ -98,7 +99,7 @@ public class TableTests
 		game.Until(() => GameControler.Instance.Me.MaxEnergyCannon == 2);
 		Assert.Equal(2, player.Energy);
 		Assert.Equal(jewels - GameServer.TableRoutes.UnlockJewels(2), player.Jewels);
-		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+		game.Until(() => GameControler.Instance.Me._board.DiamondText.text == player.Jewels.ToString());
 	}
 
 	[Fact]
@@ -318,7 +319,7 @@ public class TableTests
 		game.Until(() => player.Jewels == jewels - ConfigManager.ItemTemplateConfig[(int)DropTypeEnum.Lamp].jewel);
 		game.Until(() => lamp.IsInProgress);
 		Assert.Contains(player.Table.Fishes.Values, f => (int)f["type"] == 6 && (int)f["Id"] >= fishes);
-		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+		game.Until(() => GameControler.Instance.Me._board.DiamondText.text == player.Jewels.ToString());
 	}
 
 	[Fact]
@@ -380,7 +381,7 @@ public class TableTests
 		game.Do("click PropButtons4.OnClicked");
 		game.Until(() => GameControler.Instance.Me.IsCrazy && crazy.IsInProgress);
 		Assert.Equal(jewels - ConfigManager.ItemTemplateConfig[(int)SkillTypeEnum.Crazy].jewel, player.Jewels);
-		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+		game.Until(() => GameControler.Instance.Me._board.DiamondText.text == player.Jewels.ToString());
 	}
 
 	[Fact]
