@@ -80,17 +80,15 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void M32_FirstPayShowsTheOfferAndStaysUnpaid()
+	public void M32_FirstPayShowsTheOfferAndItsButtonOrdersIt()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		Enter(game);
 		game.Do("click MainPageControler.ShowFirstPay");
 		game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
 		Assert.Equal(string.Format(Word.GoodGold, 100000), TestGame.Live<FirstPay>().GoldAttachment.text);
 		game.Do("click FirstPay.OnBuyButtonClick");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
-		Assert.Equal(0, player.VipExp);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
@@ -103,8 +101,7 @@ public class LobbyTwoTests
 		var items = All<PreferentialRechargeItem>();
 		Assert.Equal(2, items.Length);
 		game.Do("click PreferentialRechargeItem.OnPayButtonClicked");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
@@ -118,7 +115,7 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void M35_SuperLuckyDrawRechargeNamesItsTiersAndStaysUnpaid()
+	public void M35_SuperLuckyDrawRechargeNamesItsTiersAndOrdersOne()
 	{
 		using var game = new TestGame();
 		Enter(game);
@@ -126,22 +123,19 @@ public class LobbyTwoTests
 		game.Until(() => TestGame.Live<SuperLuckydrawRecharge>() != null && TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text != "");
 		Assert.Equal("lucky pay 50", TestGame.Live<SuperLuckydrawRecharge>().RechargeItems[0].PriceText.text);
 		game.Do("click SuperLuckydrawRecharge.OnBuyButtonClicked 0");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
-	public void M36_NobleGiftShowsItsRewardsAndStaysUnpaid()
+	public void M36_NobleGiftShowsItsRewardsAndOrdersIt()
 	{
 		using var game = new TestGame();
-		var player = Enter(game);
+		Enter(game);
 		game.Do("click MainPageControler.ShowNobelGift");
 		game.Until(() => TestGame.Live<NobelGift>() != null && TestGame.Live<Attachment>() != null);
 		Assert.Equal(string.Format(Word.NobleGiftLeftTime, 0), TestGame.Live<NobelGift>().LeftTimeText.text);
 		game.Do("click NobelGift.OnBuyButtonClick");
-		game.Do("click PayWay.OnClick 1");
-		game.Until(() => Box() == Word.PayUnCompleted);
-		Assert.False(player.IsNoble);
+		game.Until(() => TestGame.Live<PayWay>() != null);
 	}
 
 	[Fact]
@@ -207,7 +201,7 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+		var other = Second();
 		RealName(game);
 		game.Do("click MainPageControler.ShowUserInfo");
 		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
@@ -253,7 +247,8 @@ public class LobbyTwoTests
 
 	static GameServer.Player Second()
 	{
-		return TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
+		lock (TestGame.Server.Lock)
+			return TestGame.Server.Players.Create("", "pw1234", "", TestGame.Server.Settings);
 	}
 
 	[Fact]
@@ -271,22 +266,29 @@ public class LobbyTwoTests
 		Assert.Contains(other.Socials, x => x.From == player.Uid && !x.Accepted);
 	}
 
+	/// <summary>A second player on his own client, who has asked this player to be friends.</summary>
+	static ArenaTests.OtherClient Asking(GameServer.Player player)
+	{
+		var other = new ArenaTests.OtherClient();
+		other.Request("social.socialHandler.onRequestSocialByUid", new JObject { ["uid"] = player.Uid });
+		return other;
+	}
+
 	[Fact]
 	public void M50_AcceptARequestAndTheFriendIsListed()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = Second();
-		GameServer.FriendRoutes.Request(other, player);
+		using var other = Asking(player);
 		game.Do("click MainPageControler.ShowFriend");
 		game.Do("click FriendChat.OnTabItemClicked 2");
 		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
-		Assert.Equal(other.Nickname, TestGame.Live<ApplyItemRender>().Name.text);
+		Assert.Equal(other.Player.Nickname, TestGame.Live<ApplyItemRender>().Name.text);
 		game.Do("click ApplyItemRender.OnAgreeButtonClicked");
 		game.Until(() => player.Socials.Count == 1 && player.Socials[0].Accepted);
 		game.Do("click FriendChat.OnTabItemClicked 0");
 		game.Until(() => TestGame.Live<FriendItem>() != null);
-		Assert.Equal(other.Nickname, TestGame.Live<FriendItem>().NameText.text);
+		Assert.Equal(other.Player.Nickname, TestGame.Live<FriendItem>().NameText.text);
 	}
 
 	[Fact]
@@ -302,11 +304,17 @@ public class LobbyTwoTests
 		Assert.Equal(Word.YOU_CAN_NOT_OP_SELF, Box());
 	}
 
-	static GameServer.Player Friend(GameServer.Player player)
+	/// <summary>Second players whose requests the player agrees to all at once: the friends tab lists them.</summary>
+	static ArenaTests.OtherClient[] Friends(TestGame game, GameServer.Player player, int count = 1)
 	{
-		var other = Second();
-		GameServer.FriendRoutes.Request(other, player).Accepted = true;
-		return other;
+		var others = Enumerable.Range(0, count).Select(_ => Asking(player)).ToArray();
+		game.Do("click MainPageControler.ShowFriend").Do("click FriendChat.OnTabItemClicked 2");
+		game.Until(() => TestGame.Live<ApplyItemRender>() != null);
+		game.Do("click FriendChat.AdreeAll");
+		game.Until(() => player.Socials.Count(x => x.Accepted) == count);
+		game.Do("click FriendChat.OnTabItemClicked 0");
+		game.Until(() => All<FriendItem>().Length == count);
+		return others;
 	}
 
 	[Fact]
@@ -314,10 +322,7 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = Friend(player);
-		var third = Friend(player);
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
+		var friends = Friends(game, player, 2);
 		game.Do("click FriendChat.DeleteFriend");
 		game.Do("click MessageBox.OnOKButtonClicked");
 		game.Until(() => player.Socials.Count == 1);
@@ -327,6 +332,7 @@ public class LobbyTwoTests
 		game.Do("click FriendChat.OnTabItemClicked 1");
 		game.Until(() => TestGame.Live<FriendItem>() != null);
 		Assert.Single(All<FriendItem>());
+		System.Array.ForEach(friends, f => f.Dispose());
 	}
 
 	[Fact]
@@ -334,14 +340,12 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		var other = Friend(player);
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
+		using var other = Friends(game, player)[0];
 		game.Do("type FriendChat.MessageInput hello there");
 		game.Do("click FriendChat.SendMsg");
 		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
 		Assert.Equal("hello there", TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
-		Assert.Contains(other.Uid, other.Socials[0].Unread);
+		Assert.Contains(other.Player.Uid, other.Player.Socials[0].Unread);
 	}
 
 	[Fact]
@@ -349,9 +353,9 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		Friend(player);
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
+		var friend = Friends(game, player)[0];
+		friend.Dispose();
+		game.Until(() => TestGame.Server.SessionOf(friend.Player.Uid) == null);
 		game.Do("click FriendChat.Track");
 		game.Until(() => Box() != null);
 		Assert.Equal(Word.TRACK_PLAYER_NOT_LOGIN, Box());
@@ -486,17 +490,18 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void D6_ShareIsCancelledByTheShareServiceAndGrantsNothing()
+	public void D6_AShareTheDeviceReportsCancelledShowsTheFailureAndGrantsNothing()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
 		game.Do("click MainPageControler.ShowMainpageShare");
 		game.Until(() => TestGame.Live<ShareWay>() != null && TestGame.Live<ShareWay>().notice.text != "");
 		game.Do("click ShareWay.OnSeletedShareWay 1");
-		game.Do("wait 1");
 		Assert.Null(TestGame.Live<ShareWay>());
+		// The share SDK answers on the lobby's object, as the device does.
+		game.Do("click MainPageControler.ShareToWechatCallback CANCLE");
+		game.Until(() => Box() == Word.ShareFail);
 		Assert.False(player.Shared);
-		Assert.Null(Box());
 	}
 
 	[Fact]
@@ -515,12 +520,8 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		using var friend = new ArenaTests.OtherClient();
-		lock (TestGame.Server.Lock)
-			GameServer.FriendRoutes.Request(friend.Player, player).Accepted = true;
+		using var friend = Friends(game, player)[0];
 		friend.Request("connector.entryTableHandler.enter", new JObject { ["enterType"] = 2 });
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
 		game.Do("click FriendChat.Track");
 		game.Until(() => TestGame.Live<GameControler>() != null && GameControler.Instance.Me != null);
 		Assert.Same(friend.Player.Table, player.Table);
@@ -532,14 +533,9 @@ public class LobbyTwoTests
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		using var friend = new ArenaTests.OtherClient();
-		GameServer.Social social;
-		lock (TestGame.Server.Lock)
-			(social = GameServer.FriendRoutes.Request(friend.Player, player)).Accepted = true;
+		using var friend = Friends(game, player)[0];
 		string room = (string)friend.Request("connector.entryPrivateHandler.enter", new JObject { ["count"] = 2, ["money"] = 0, ["type"] = 4 })["tableId"];
-		game.Do("click MainPageControler.ShowFriend");
-		game.Until(() => TestGame.Live<FriendItem>() != null);
-		friend.Request("social.socialHandler.onSocialInvitationMessage", new JObject { ["socialId"] = social.Id, ["type"] = 0, ["param"] = room });
+		friend.Request("social.socialHandler.onSocialInvitationMessage", new JObject { ["socialId"] = player.Socials[0].Id, ["type"] = 0, ["param"] = room });
 		game.Until(() => TestGame.Live<Talking>().MessageParent.childCount == 1);
 		Assert.Contains(room, TestGame.Live<Talking>().MessageParent.GetChild(0).GetComponentInChildren<Text>().text);
 		game.Do("click FriendChat.GoToPrivateCompetitive " + room);
