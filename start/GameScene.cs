@@ -60,10 +60,13 @@ namespace Start
 			coins.CoinPrefabs = coins.CoinSizes.Select((size, i) => Coin(i)).ToList();
 			// UI panels that tween their anchored position.
 			c.FishingTaskControler.gameObject.AddComponent<RectTransform>();
-			// The golden ticket drawer (G11) is the scene's one.
+			// The golden ticket drawer (G11) and the cannon unlock drawer (G5) are the scene's ones.
 			var drawer = GameStart.Root("TicketDrawer", typeof(TicketDrawer));
 			c.LuckyDrawer = drawer.GetComponent<TicketDrawer>();
 			roots.Add(drawer);
+			var unlock = GameStart.Root("UnLockCannonDrawer", typeof(UnLockCannonDrawer));
+			c.Drawer = unlock.GetComponent<UnLockCannonDrawer>();
+			roots.Add(unlock);
 			roots.Add(table);
 			return roots;
 		}

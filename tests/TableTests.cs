@@ -95,6 +95,9 @@ public class TableTests
 		using var game = new TestGame();
 		var player = Sit(game);
 		long jewels = player.Jewels;
+		game.Do("click GameControler.OnClickOpenUnlockCannonDrawer");
+		game.Until(() => GameControler.Instance.Drawer.IsOpen);
+		Assert.Equal(ConfigManager.GetCannonMulti(2).ToString(), GameControler.Instance.Drawer.MultiText.text);
 		game.Do("click GameControler.UnLockCannonMulti");
 		game.Until(() => GameControler.Instance.Me.MaxEnergyCannon == 2);
 		Assert.Equal(2, player.Energy);
