@@ -405,13 +405,24 @@ public static class Utility
     }
 
     /// <summary>
-    /// Keeps the gate domain in PlayerPrefs ServerGateBASE (set by whoever starts the game) and
-    /// fetches no domain list.
+    /// Fetches the domain list and keeps the gate it names in PlayerPrefs ServerGateBASE; without
+    /// an answer the saved gate stays.
     /// </summary>
     public static IEnumerator ChooseDomain()
     {
+        WWW www = new WWW(ConfigManager.GameConfig.ChooseDomainURL);
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.LogError(www.error);
+            yield break;
+        }
+        S_ChooseDomainInfo info = JsonConvert.DeserializeObject<S_ChooseDomainInfo>(www.text);
+        if (info != null && info.urls != null && info.urls.Count > 0)
+        {
+            GameConfig.ServerGateBASE = info.urls[0];
+        }
         Debug.Log("server gate: " + GameConfig.ServerGate);
-        yield return null;
     }
 
     /// <summary>

@@ -17,6 +17,10 @@ namespace Start
 			// The rows are the headers the dialog looks up by id.
 			mail.TitleContainer = mail.Scroller.listItemContainer;
 
+			// The reward dialogs (a noble reward, the newbie gift) list their loot, an Attachment a prize.
+			foreach (var reward in new[] { "LevelUpReward", "NewRoleGift" })
+				Player.LoadPrefab(reward).GetComponent<LevelUpReward>().AttachmentPrefab = Player.LoadPrefab("Attachment");
+
 			var rank = Player.LoadPrefab("GlobalRank").GetComponent<GlobalRank>();
 			rank.ListBox.ItemPrefab = Player.LoadPrefab("GlobalRankItem");
 			GameStart.Size(rank, "RankTabs", 5);

@@ -16,6 +16,9 @@ public static class GameStart
 	{
 		["MailDetail"] = "MailDetal",
 		["LogIn"] = "NickNameLogin",
+		// The newbie gift's package, and the reward dialog it opens.
+		["GiftPackage"] = "NewRoleGift",
+		["NewRoleGift"] = "LevelUpReward",
 	};
 
 	static readonly Assembly Game = typeof(GameStart).Assembly;

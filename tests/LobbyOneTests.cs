@@ -232,6 +232,9 @@ public class LobbyOneTests
 		{
 			using var game = new TestGame();
 			game.EnterLobby();
+			// The server offers the gift: the lobby shows its button, without the red dot before the first look.
+			Assert.True(Lobby.TomorrowGiftButton.gameObject.activeSelf);
+			Assert.False(Lobby.TomorrowGiftButton.Find("RedDot").gameObject.activeSelf);
 			game.Do("click MainPageControler.OnTomorrowGiftButtonClicked");
 			game.Until(() => TestGame.Live<TomorrowGift>() != null && TestGame.Live<TomorrowGift>().ActionImage.text == "领取奖励");
 			game.Do("click TomorrowGift.OnKnownButtonClicked");
@@ -243,32 +246,47 @@ public class LobbyOneTests
 	}
 
 	[Fact]
-	public void M28_TheDailyNobleRewardArrivesAfterTheSignInNotice()
+	public void M28_APaidNobleGiftsDailyRewardArrivesAfterTheSignInNoticeOnTheNextEntry()
 	{
 		using var game = new TestGame();
 		var player = game.EnterLobby();
-		lock (TestGame.Server.Lock)
+		Payment.PaymentService.TestAnswer = Payment.PayStatus.Paid;
+		try
 		{
-			player.IsNoble = player.NeedNobleReward = true;
-			TestGame.Server.SessionOf(player.Uid).PushCommand("onSignInNotify", new JObject { ["isNoble"] = true, ["needNobleReward"] = true });
+			game.Do("click MainPageControler.ShowNobelGift");
+			game.Until(() => TestGame.Live<NobelGift>() != null && TestGame.Live<Attachment>() != null);
+			game.Do("click NobelGift.OnBuyButtonClick").Do("click PayWay.OnClick 1");
 		}
+		finally
+		{
+			Payment.PaymentService.TestAnswer = null;
+		}
+		// The noble gift's 300 diamonds; the game starts again and logs into the saved account.
+		game.Until(() => Lobby.DiamonText.text == "400");
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
+		game.Until(() => TestGame.Live<MobileLogin>() != null);
+		game.Do("click MobileLogin.OnQuicklyStartButtonClicked").Do("click CheckAdultService.OnOkButtonClick").Do("click MobileLogin.OnQuicklyStartButtonClicked");
 		game.Until(() => TestGame.Live<ActivityNotice>() != null);
 		game.Do("click ActivityNotice.OnCloseButtonClicked");
 		game.Until(() => TestGame.Live<LevelUpReward>() != null);
-		game.Until(() => Lobby.DiamonText.text == "110");
-		Assert.False(player.NeedNobleReward);
+		Assert.Equal("10", TestGame.Live<LevelUpReward>().GetComponentInChildren<Attachment>().NumText.text);
+		game.Until(() => Lobby.DiamonText.text == "410");
 	}
 
 	[Fact]
-	public void M29_TheServerGrantsTheOnlineRewardWithANotice()
+	public void M29_AFirstEntryBringsTheNewbieGiftAndTheServerGrantsTheOnlineRewardWithANotice()
 	{
+		using var game = new TestGame();
+		game.EnterLobby();
+		game.Until(() => TestGame.Live<NewRoleGift>() != null);
+		game.Do("click NewRoleGift.OnGetGiftBagClick");
+		// The gift holds the starting items: 5 locks, 5 freezes, 10 fish tickets, 2 rubies, 3 flowers, a kiss.
+		game.Until(() => TestGame.Live<LevelUpReward>() != null);
+		Assert.Equal(Word.NewRoleGiftBagTitle, TestGame.Live<LevelUpReward>().TitleText.text);
+		Assert.Equal("5 5 10 2 3 1", string.Join(" ", TestGame.Live<LevelUpReward>().GetComponentsInChildren<Attachment>().Select(a => a.NumText.text)));
+		// The online reward is granted once the player has been in the world long enough (here at once).
 		WithSettings(s => s.OnlineRewardSeconds = 0, s => s.OnlineRewardSeconds = new GameServer.Settings().OnlineRewardSeconds, () =>
-		{
-			using var game = new TestGame();
-			game.EnterLobby();
-			game.Until(() => TestGame.Live<RewardCanvas>() != null && Lobby.GoldText.text == "12000");
-			game.Until(() => game.Show().Contains("在线奖励：获得2000金币"));
-		});
+			game.Until(() => TestGame.Live<RewardCanvas>() != null && Lobby.GoldText.text == "12000" && game.Show().Contains("在线奖励：获得2000金币")));
 	}
 
 	[Fact]

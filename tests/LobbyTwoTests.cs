@@ -19,17 +19,37 @@ public class LobbyTwoTests
 		return player;
 	}
 
-	/// <summary>Real-name by the ID-card form; the profile opens only afterwards.</summary>
+	/// <summary>The ID-card form once the server's methods came (they clear it), so that what is typed stays.</summary>
+	static void RealNameForm(TestGame game)
+	{
+		game.Until(() => TestGame.Live<CheckUserLisence>() != null && !TestGame.Live<CheckUserLisence>().AliContent.activeSelf);
+		game.Do("type CheckUserLisence.UserName Zhang San");
+	}
+
+	/// <summary>Real-name by the ID-card form with the phone it asks of a player without one; the profile opens only afterwards.</summary>
 	static void RealName(TestGame game)
 	{
+		string phone = "136" + Global.Instance.UID.ToString("D8");
 		game.Do("click MainPageControler.OnRealNameButtonClicked");
-		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
-		game.Do("type CheckUserLisence.UserName Zhang San");
+		RealNameForm(game);
 		game.Do("type CheckUserLisence.LisenceNo 110101199001011234");
+		game.Do("type CheckUserLisence.PhoneNo " + phone).Do("click CheckUserLisence.OnGetPlcCodeClick");
+		game.Do("type CheckUserLisence.AuthCode " + SmsCode(game, phone));
 		game.Do("click CheckUserLisence.OnAuthenClcik");
 		game.Until(() => Box() == Word.RealNameOK);
 		game.Do("click MessageBox.OnOKButtonClicked");
 		game.Until(() => Global.Instance.PlayerInfo.newAuthPlayer);
+	}
+
+	/// <summary>Types the digits the captcha's images show, and returns the SMS code the server then "sent" to the phone.</summary>
+	static string SmsCode(TestGame game, string phone)
+	{
+		game.Until(() => TestGame.Live<ImageAuthenCode>() != null);
+		string digits = string.Concat(TestGame.Live<ImageAuthenCode>().NumberImages.Select(i => i.sprite.name.Substring("NumberSprites".Length)));
+		game.Do("type ImageAuthenCode.InputText " + digits);
+		game.Do("click ImageAuthenCode.OnOKButtonClciked");
+		game.Until(() => TestGame.Server.SmsCodes.ContainsKey(phone));
+		return TestGame.Server.SmsCodes[phone];
 	}
 
 	static string Box()
@@ -202,20 +222,15 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void M49_RealNameByIdCardOpensTheProfileAfterwards()
+	public void M49_RealNameByIdCardBindsThePhoneItAsksForAndOpensTheProfileAfterwards()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		game.Do("click MainPageControler.ShowUserInfo");
-		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
-		game.Do("type CheckUserLisence.UserName Zhang San");
-		game.Do("type CheckUserLisence.LisenceNo 110101199001011234");
-		game.Do("click CheckUserLisence.OnAuthenClcik");
-		game.Until(() => Box() != null);
-		Assert.Equal(Word.RealNameOK, Box());
+		RealName(game);
 		Assert.Equal("Zhang San", player.RealName);
-		game.Do("click MessageBox.OnOKButtonClicked");
-		game.Until(() => Global.Instance.PlayerInfo.newAuthPlayer);
+		Assert.Equal("136" + player.Uid.ToString("D8"), player.Phone);
+		game.Do("click MainPageControler.ShowUserInfo");
+		game.Until(() => TestGame.Live<UserDetailInfo>() != null && TestGame.Live<UserDetailInfo>().UID.text == player.Uid.ToString());
 	}
 
 	[Fact]
@@ -224,9 +239,8 @@ public class LobbyTwoTests
 		using var game = new TestGame();
 		var player = Enter(game);
 		game.Do("click MainPageControler.ShowUserInfo");
-		game.Until(() => TestGame.Live<CheckUserLisence>() != null);
-		game.Do("type CheckUserLisence.UserName Zhang San");
-		game.Do("type CheckUserLisence.LisenceNo 1234");
+		RealNameForm(game);
+		game.Do("type CheckUserLisence.LisenceNo 1234").Do("type CheckUserLisence.PhoneNo 13500000000").Do("type CheckUserLisence.AuthCode 0");
 		game.Do("click CheckUserLisence.OnAuthenClcik");
 		game.Until(() => Box() != null);
 		Assert.Equal(Word.CheckAuthLogin_Fail, Box());
@@ -340,23 +354,6 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void M40_ExchangeTicketsForGold()
-	{
-		using var game = new TestGame();
-		var player = Enter(game);
-		long gold = player.Gold;
-		game.Do("click MainPageControler.ShowConverter");
-		game.Do("click Shop.OnShopBarClick 2");
-		game.Until(() => TestGame.Live<ConverterItem>() != null);
-		var converter = TestGame.Live<Shop>().ConvertPanl.GetComponent<Converter>();
-		Assert.Equal("150", converter.TicketCountText.text);
-		converter.ItemsContainer.GetChild(0).GetComponent<ConverterItem>().OnClick();
-		game.Until(() => Box() == Word.ConvertSuccess);
-		Assert.Equal("50", converter.TicketCountText.text);
-		Assert.Equal(gold + 10000, player.Gold);
-	}
-
-	[Fact]
 	public void TooFewTicketsForPhoneCreditAreRefusedOnThePage()
 	{
 		using var game = new TestGame();
@@ -371,52 +368,69 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void M44_PickAPresetAvatar()
+	public void M44_APresetAvatarAndThenAnUploadedAlbumPictureShowInTheLobby()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
+		var avatar = TestGame.Live<MainPageControler>().AvatarImage;
 		RealName(game);
 		game.Do("click MainPageControler.ShowUserInfo");
 		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
-		game.Do("click UserDetailInfo.OnChangeHeaderButtonClicked");
-		game.Do("click HeaderPickWay.OnSystemHeaderClicked");
+		game.Do("click UserDetailInfo.OnChangeHeaderButtonClicked").Do("click HeaderPickWay.OnSystemHeaderClicked");
 		game.Until(() => TestGame.Live<HeaderItem>() != null);
 		game.Do("click HeaderItem.OnClick");
 		string url = ConfigManager.GameConfig.HeaderURLs[9];
-		game.Until(() => player.Avatar == url);
-		game.Until(() => Global.Instance.PlayerInfo.avatar == url);
-	}
-
-	/// <summary>Opens the phone binding from the profile and types the phone number.</summary>
-	static void PhoneForm(TestGame game, string phone)
-	{
-		RealName(game);
+		game.Until(() => player.Avatar == url && avatar.sprite?.name == url);
+		// The album hands the picked picture's path back to the profile, which uploads it.
 		game.Do("click MainPageControler.ShowUserInfo");
 		game.Until(() => TestGame.Live<UserDetailInfo>() != null);
-		game.Do("click UserDetailInfo.OnBindPhoneNoClick");
+		game.Do("click UserDetailInfo.OnChangeHeaderButtonClicked").Do("click HeaderPickWay.OnAlbumbClicked");
+		game.Do("click UserDetailInfo.OnPickImageCallBack " + System.IO.Path.Combine(TestGame.Server.Settings.DataFolder, "cdn", "header", "header1.png"));
+		url = string.Format(ConfigManager.GameConfig.PutImageURL, player.Uid);
+		game.Until(() => Box() == Word.UpLoadSuccess && avatar.sprite?.name == url);
+		Assert.Equal(url, player.Avatar);
+	}
+
+	/// <summary>Picks the exchange's first item (10000 gold for 100 tickets).</summary>
+	static Converter Exchange(TestGame game)
+	{
+		game.Until(() => TestGame.Live<ConverterItem>() != null);
+		var converter = TestGame.Live<Shop>().ConvertPanl.GetComponent<Converter>();
+		converter.ItemsContainer.GetChild(0).GetComponent<ConverterItem>().OnClick();
+		return converter;
+	}
+
+	/// <summary>A player without a phone is sent from the exchange to bind one; the phone number is typed and the SMS code asked for.</summary>
+	static void PhoneForm(TestGame game, string phone)
+	{
+		game.Do("click MainPageControler.ShowConverter").Do("click Shop.OnShopBarClick 2");
+		Exchange(game);
+		Assert.Equal(Word.RealNamebeforeConvert, Box());
+		game.Do("click MessageBox.OnOKButtonClicked");
 		game.Until(() => TestGame.Live<RegisterAccount>() != null);
 		game.Do("type RegisterAccount.PhoneNoText " + phone);
 		game.Do("click RegisterAccount.OnClickgetPLCButton");
-		game.Until(() => TestGame.Live<ImageAuthenCode>() != null);
-		// The captcha's digits, as the player reads them off the images.
-		string digits = string.Concat(TestGame.Live<ImageAuthenCode>().NumberImages.Select(i => i.sprite.name.Substring("NumberSprites".Length)));
-		game.Do("type ImageAuthenCode.InputText " + digits);
-		game.Do("click ImageAuthenCode.OnOKButtonClciked");
-		game.Until(() => TestGame.Server.SmsCodes.ContainsKey(phone));
+		SmsCode(game, phone);
 	}
 
 	[Fact]
-	public void M46_D4_BindAPhoneWithTheSmsCode()
+	public void M40_M46_D4_TheExchangeAsksForAPhoneAndOnceTheSmsCodeBindsItPaysTheTickets()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
+		long gold = player.Gold;
 		string phone = "139" + player.Uid.ToString("D8");
 		PhoneForm(game, phone);
 		game.Do("type RegisterAccount.AuthenCodeText " + TestGame.Server.SmsCodes[phone]);
 		game.Do("click RegisterAccount.OnOKButtonClicked");
-		game.Until(() => Box() != null);
-		Assert.Equal(Word.AuthenCompleted, Box());
+		game.Until(() => Box() == Word.AuthenCompleted);
 		Assert.Equal(phone, player.Phone);
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Until(() => Global.Instance.PlayerInfo.authPhone);
+		var converter = Exchange(game);
+		game.Until(() => Box() == Word.ConvertSuccess);
+		Assert.Equal("50", converter.TicketCountText.text);
+		Assert.Equal(gold + 10000, player.Gold);
 	}
 
 	[Fact]

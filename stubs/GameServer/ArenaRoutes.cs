@@ -147,8 +147,9 @@ namespace GameServer
                 p.Gold -= (long)t.Config["gold"];
                 p.PvpScore = 0;
             }
-            ArenaTableRoutes.Seat(server, t);
-            PushAll(server, t, "onPvPTableStartFight", new JObject { ["table"] = TableJson(t), ["timer"] = t.Config["timer"], ["levelInfo"] = t.Config });
+            var table = TableJson(t);
+            table["id"] = ArenaTableRoutes.Seat(server, t);
+            PushAll(server, t, "onPvPTableStartFight", new JObject { ["table"] = table, ["timer"] = t.Config["timer"], ["levelInfo"] = t.Config });
             Timer timer = null;
             timer = new Timer(_ =>
             {

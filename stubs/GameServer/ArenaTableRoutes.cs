@@ -10,24 +10,29 @@ namespace GameServer
     {
         /// <summary>When the running PVP round ends (unix ms).</summary>
         public long PvpEnds;
+        /// <summary>The fight whose table the player sits at; its rank board answers until he leaves the table.</summary>
+        public ArenaTable Fight;
     }
 
     public static class ArenaTableRoutes
     {
         static int _nextRoom = 1000;
 
-        /// <summary>The fight starts: its players sit at a fishing table of their own, in sign-up order.</summary>
-        public static void Seat(Server server, ArenaTable t)
+        /// <summary>The fight starts: its players sit at a fishing table of their own, in sign-up order; returns its id.</summary>
+        public static string Seat(Server server, ArenaTable t)
         {
             int room = _nextRoom++;
             long ends = TableRoutes.Now + (int)t.Config["timer"] * 1000L;
+            string id = t.Id;
             foreach (var p in t.Players)
             {
                 p.PvpEnds = ends;
+                p.Fight = t;
                 var s = server.SessionOf(p.Uid);
                 if (s != null)
-                    TableRoutes.Enter(s, room);
+                    id = (string)TableRoutes.Enter(s, room)["table"]["id"];
             }
+            return id;
         }
 
         public static void Register(Router r)
@@ -35,8 +40,8 @@ namespace GameServer
             // P4: the round's scores, best first, and the milliseconds left.
             r.Add("table.tableHandler.onGetPlayerCheckRank", (s, q) =>
             {
-                var t = s.Player == null ? null : s.Player.Arena;
-                if (t == null || !t.Started)
+                var t = s.Player == null || s.Player.Table == null ? null : s.Player.Fight;
+                if (t == null)
                     return Json.Error(11001);
                 var list = new JArray(t.Players.OrderByDescending(p => p.PvpScore).Select((p, i) => new JObject
                 {

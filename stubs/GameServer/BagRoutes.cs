@@ -54,6 +54,16 @@ namespace GameServer
             return p.Bag;
         }
 
+        /// <summary>The newbie gift (onRewardPlayerLootInfo): the starting items, which it puts in the bag.</summary>
+        public static JObject NewbieGift(Player p)
+        {
+            BagOf(p);
+            var items = new JArray();
+            for (int i = 0; i < StartItems.GetLength(0); i++)
+                items.Add(new JObject { ["id"] = StartItems[i, 0], ["count"] = StartItems[i, 1] });
+            return new JObject { ["uid"] = p.Uid, ["lootInfo"] = new JObject { ["gold"] = 0, ["jewel"] = 0, ["items"] = items } };
+        }
+
         public static void AddItem(Player p, int id, int count)
         {
             int have;

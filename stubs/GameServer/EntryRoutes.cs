@@ -4,6 +4,12 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+    public partial class Player
+    {
+        /// <summary>Set on entering the world: the entry's notices go out with the player's info, which the client asks for once it listens.</summary>
+        public bool EntryNotices;
+    }
+
     public static class EntryRoutes
     {
         /// <summary>Rooms as S_TableConfig: index = id (0-3 fishing rooms, 6 Gold-Finger, 7 Boom-park).</summary>
@@ -31,6 +37,7 @@ namespace GameServer
                 if (p == null)
                     return Json.Error(4005, "invalid token");
                 s.Server.Enter(s, p);
+                p.EntryNotices = true;
                 return new JObject
                 {
                     ["error"] = false, ["code"] = 200, ["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), ["player"] = p.ToJson(),
@@ -42,6 +49,16 @@ namespace GameServer
                 if (s.Player == null)
                     return Json.Error(500, "not entered");
                 s.PushCommand("onGetPlayerInfo", new JObject { ["player"] = s.Player.ToJson() });
+                var p = s.Player;
+                if (p.EntryNotices)
+                {
+                    // A new player's first entry brings the newbie gift; a pending noble reward is announced.
+                    p.EntryNotices = false;
+                    if (!p.BagStarted)
+                        s.PushCommand("onRewardPlayerLootInfo", BagRoutes.NewbieGift(p));
+                    if (p.NeedNobleReward)
+                        s.PushCommand("onSignInNotify", new JObject { ["isNoble"] = p.IsNoble, ["needNobleReward"] = true });
+                }
                 return Json.Ok();
             });
 

@@ -17,6 +17,9 @@ namespace GameServer
             var players = server.Players;
             var settings = server.Settings;
 
+            // The domain list (ChooseDomainURL): this gate.
+            r["/uri.json"] = q => new JObject { ["ips"] = new JArray(settings.Host), ["urls"] = new JArray(settings.Host + ":" + server.HttpPort) };
+
             r["/version/auth"] = q => new JObject
             {
                 ["error"] = settings.UpdateAvailable || settings.ForceUpdate, ["code"] = 200, ["change"] = settings.ForceUpdate,

@@ -18,6 +18,8 @@ namespace GameServer
 
         private readonly Server _server;
         private TcpListener _listener;
+        /// <summary>Path → the bytes a PUT uploaded there (an avatar from the album).</summary>
+        private readonly Dictionary<string, byte[]> _uploads = new Dictionary<string, byte[]>();
 
         public HttpGate(Server server)
         {
@@ -79,7 +81,7 @@ namespace GameServer
                     }
                     int status;
                     string contentType;
-                    byte[] content = Handle(parts.Length > 1 ? parts[1] : "/", Encoding.UTF8.GetString(body), out status, out contentType);
+                    byte[] content = Handle(parts[0], parts.Length > 1 ? parts[1] : "/", body, out status, out contentType);
                     var head = string.Format("HTTP/1.1 {0} {1}\r\nContent-Type: {2}\r\nContent-Length: {3}\r\nConnection: close\r\n\r\n",
                         status, status == 200 ? "OK" : "Not Found", contentType, content.Length);
                     var headBytes = Encoding.ASCII.GetBytes(head);
@@ -94,7 +96,7 @@ namespace GameServer
         }
 
         /// <summary>Routes by path; a request that came through http_proxy has an absolute URI.</summary>
-        private byte[] Handle(string target, string body, out int status, out string contentType)
+        private byte[] Handle(string method, string target, byte[] body, out int status, out string contentType)
         {
             string path = target;
             if (target.StartsWith("http://") || target.StartsWith("https://"))
@@ -112,7 +114,7 @@ namespace GameServer
                 JObject reply;
                 try
                 {
-                    var request = Json.Parse(body);
+                    var request = Json.Parse(Encoding.UTF8.GetString(body));
                     lock (_server.Lock)
                         reply = handler(request);
                 }
@@ -124,8 +126,23 @@ namespace GameServer
                 return Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
             }
 
+            // A PUT keeps its bytes, which a GET of the same path serves back.
+            lock (_server.Lock)
+            {
+                if (method == "PUT")
+                    _uploads[path] = body;
+                if (_uploads.TryGetValue(path, out byte[] uploaded))
+                {
+                    contentType = "image/png";
+                    return uploaded;
+                }
+            }
+
             string root = Path.GetFullPath(Path.Combine(_server.Settings.DataFolder, "cdn"));
             string file = Path.GetFullPath(Path.Combine(root, path.TrimStart('/')));
+            // A preset avatar without art of its own is the blank picture.
+            if (path.StartsWith("/header/") && !File.Exists(file))
+                file = Path.Combine(root, "header", "header1.png");
             if (file.StartsWith(root + Path.DirectorySeparatorChar) && File.Exists(file))
             {
                 contentType = file.EndsWith(".json") ? "application/json" : "text/plain; charset=utf-8";

@@ -54,7 +54,7 @@ namespace GameServer
                 p.Gold += reward;
                 p.LotteryWin += reward;
                 lastCoin += reward;
-                server.PushToPlayer(p.Uid, "onWorldChat", new JObject { ["command"] = "onPlayerColorReward", ["uid"] = p.Uid, ["total"] = reward });
+                server.PushToPlayer(p.Uid, "onWorldChat", new JObject { ["command"] = "onPlayerColorReward", ["uid"] = p.Uid, ["total"] = reward, ["money"] = p.Gold });
             }
             bets.Clear();
             foreach (var s in server.Sessions)

@@ -193,6 +193,9 @@ namespace GameServer
                     p.Gold += Trades[i, 2];
                 else
                     p.Jewels += Trades[i, 2];
+                // The noble gift makes the player noble, the day's noble reward pending.
+                if (Trades[i, 0] == 61)
+                    p.IsNoble = p.NeedNobleReward = true;
                 p.VipExp += Trades[i, 1];
                 p.LuckDrawPool += Trades[i, 1];
                 while (p.Vip + 1 < VipSteps.Length && p.VipExp >= VipSteps[p.Vip + 1])

@@ -71,6 +71,14 @@ namespace GameServer
             };
         }
 
+        /// <summary>S_Player.tomorrow: 1 while a gift is pending, 2 when it may be claimed, 0 when all are claimed.</summary>
+        public static int Tomorrow(Player p)
+        {
+            if (p.TomorrowClaimed >= TomorrowGifts.GetLength(0))
+                return 0;
+            return p.TomorrowAt != default(DateTime) && DateTime.Now >= p.TomorrowAt ? 2 : 1;
+        }
+
         static TimeSpan TomorrowWait(Session s)
         {
             return TimeSpan.FromSeconds(s.Server.Settings.TomorrowGiftSeconds);

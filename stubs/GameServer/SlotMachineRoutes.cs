@@ -121,7 +121,7 @@ namespace GameServer
                     });
             }
             if (first != null)
-                g.FirstPrize = new JObject { ["avatar"] = first["avatar"], ["uid"] = 0, ["nickname"] = first["nickname"], ["reward"] = firstReward };
+                g.FirstPrize = new JObject { ["avatar"] = first["avatar"], ["uid"] = 0, ["name"] = first["nickname"], ["coin"] = firstReward };
             g.LastReward = bankerResult;
             g.Table.Push("onGameBalance", new JObject
             {

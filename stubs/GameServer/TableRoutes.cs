@@ -39,6 +39,8 @@ namespace GameServer
         public long TableStart;
         /// <summary>The client ids of the shots the server took (checkBullet finds them).</summary>
         public readonly HashSet<string> FiredBullets = new HashSet<string>();
+        /// <summary>When the crazy skill ends (unix ms): the shots fired before are crazy bullets.</summary>
+        public long CrazyEnds;
     }
 
     public class Table
@@ -315,7 +317,7 @@ namespace GameServer
                 {
                     ["chairId"] = p.Chair, ["cannonType"] = p.Cannon, ["energyCannon"] = p.CurrentEnergy, ["Id"] = p.Table.NextBullet++,
                     ["speedMulti"] = 1, ["createTime"] = Now, ["rotation"] = (float?)q["Angle"] ?? 0, ["position"] = new JObject { ["x"] = 0, ["y"] = 0 },
-                    ["targetId"] = (int?)q["targetId"] ?? 0, ["type"] = 0, ["bulletId"] = clientId, ["hitRewardType"] = 0,
+                    ["targetId"] = (int?)q["targetId"] ?? 0, ["type"] = Now < p.CrazyEnds ? 1 : 0, ["bulletId"] = clientId, ["hitRewardType"] = 0,
                 };
                 if (!s.Server.Settings.LoseFirePushes)
                     Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = p.Gold, ["bulletCount"] = p.RankBullets });
@@ -439,6 +441,7 @@ namespace GameServer
                         Broadcast(s.Server, t, "onTableChairBomb", new JObject { ["BombTime"] = now, ["chairId"] = p.Chair, ["position"] = new JObject { ["x"] = x, ["y"] = y }, ["jewel"] = p.Jewels, ["multi"] = Multi[p.CurrentEnergy] });
                         break;
                     case 5:
+                        p.CrazyEnds = end;
                         Broadcast(s.Server, t, "onTableCrazy", new JObject { ["chairId"] = p.Chair, ["CrazyTime"] = now, ["endTime"] = end, ["jewel"] = p.Jewels });
                         break;
                     case 6:

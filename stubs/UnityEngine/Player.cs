@@ -436,6 +436,7 @@ namespace UnityEngine
                 if (Prop(c, "text") is string s) sb.Append(" [").Append(type.Name).Append("] \"").Append(s.Replace("\n", "\\n")).Append('"');
                 if (type.GetProperty("sprite") != null) { var sp = Prop(c, "sprite") as Object; if (sp != null) sb.Append(" sprite=").Append(sp.name); }
                 if (Prop(c, "isOn") is bool on) sb.Append(" isOn=").Append(on);
+                if (Prop(c, "WebpBytes") is byte[] webp) sb.Append(" image=").Append(webp.Length).Append(" bytes");
                 if (type.Name == "Slider" && Prop(c, "value") is float v) sb.Append(" value=").Append(v);
                 if (Prop(c, "interactable") is bool i && !i) sb.Append(" interactable=false");
             }

@@ -1,4 +1,5 @@
-// Engine stand-in: WWW and UnityWebRequest with real HTTP through one HttpClient (honours http_proxy).
+// Engine stand-in: WWW and UnityWebRequest with real HTTP through one HttpClient (honours http_proxy). It speaks no
+// TLS: an https address goes out as plain http, so it takes the same proxy as the others.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -19,7 +20,7 @@ namespace UnityEngine.Networking
             {
                 try
                 {
-                    var req = new HttpRequestMessage(new HttpMethod(method), url);
+                    var req = new HttpRequestMessage(new HttpMethod(method), url.StartsWith("https://") ? "http://" + url.Substring(8) : url);
                     if (body != null) req.Content = new ByteArrayContent(body);
                     if (headers != null)
                         foreach (var h in headers)
