@@ -14,9 +14,10 @@ public class ArenaTests : IDisposable
 	{
 		Clear();
 		TestGame.Server.Settings.CatchFactor = _catchFactor;
+		TestGame.Server.Settings.FishWaveMs = _fishWaveMs;
 	}
 
-	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor;
+	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor, _fishWaveMs = TestGame.Server.Settings.FishWaveMs;
 
 	static void Clear()
 	{
@@ -329,9 +330,9 @@ public class ArenaTests : IDisposable
 		Assert.False(ArenaRoutes.Queues.ContainsKey(2));
 	}
 	/// <summary>Four players in a quick match, the fight started and the PVP table loaded.</summary>
-	static (GameServer.Player me, System.Collections.Generic.List<OtherClient> rivals) Fight(TestGame game)
+	static (GameServer.Player me, System.Collections.Generic.List<OtherClient> rivals) Fight(TestGame game, int seconds = 3)
 	{
-		TestGame.Server.Settings.PvpRoundSeconds = 3;
+		TestGame.Server.Settings.PvpRoundSeconds = seconds;
 		var me = Lobby(game);
 		ArenaPage(game).Do("click MainPageControler.OnClickQuicklyCompetitive");
 		game.Until(() => TestGame.Live<Competitive>() != null && TestGame.Live<Competitive>().EntranceNameText.text != "");
@@ -345,17 +346,27 @@ public class ArenaTests : IDisposable
 	}
 
 	[Fact]
-	public void P4_TheRankBoardShowsTheRoundsScoresAndTimeLeft()
+	public void P4_FishSwimAtTheRoundsTableAndTheRankBoardShowsTheScoreACatchMakes()
 	{
 		using var game = new TestGame();
-		var (me, rivals) = Fight(game);
+		TestGame.Server.Settings.CatchFactor = 100;
+		TestGame.Server.Settings.FishWaveMs = 400;
+		var (me, rivals) = Fight(game, 8);
 		Assert.Same(me.Table, rivals[0].Player.Table);
-		lock (TestGame.Server.Lock)
-			me.PvpScore = 40;
 		var pvp = (PVPGameControler)GameControler.Instance;
-		game.Until(() => pvp.RankControl.RankItems[0].ScoreText.text == "40");
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => UnityEngine.Mathf.Abs(f.transform.position.x) < 500 && UnityEngine.Mathf.Abs(f.transform.position.y) < 300);
+			if (fish != null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y);
+			return me.PvpScore > 0;
+		});
+		game.Until(() => pvp.RankControl.RankItems[0].ScoreText.text == me.PvpScore.ToString());
 		Assert.Equal("1", pvp.RankControl.RankItems[0].RankText.text);
 		Assert.StartsWith("00:0", pvp.LeftTime.text);
+		// The settled round's board still answers the players at its table.
+		game.Until(() => TestGame.Live<PVPBalance>() != null, 15);
+		Assert.Equal(200, (int)rivals[0].Request("table.tableHandler.onGetPlayerCheckRank", new JObject())["code"]);
 		rivals.ForEach(r => r.Dispose());
 	}
 

@@ -45,16 +45,21 @@ public class OverlayAndPayTests : System.IDisposable
 	}
 
 	[Fact]
-	public void G12_TheLotteryOpensAtTheTableAndABetLowersTheSeatsGold()
+	public void G12_TheLotteryAtTheTableTakesTheBetsAndTheDrawPaysTheSeat()
 	{
 		using var game = new TestGame();
 		var p = Sit(game);
-		long gold = p.Gold;
 		game.Do("click GameControler.OnLotteryButtonClick");
 		game.Until(() => TestGame.Live<Lottery>() != null);
-		game.Do("wait 0.5");
-		game.Do("click Lottery.OnBetButtonClicked 2");
-		game.Until(() => p.Gold < gold);
+		var lottery = TestGame.Live<Lottery>();
+		// A bet on each target not yet bet this round, until a draw pays one.
+		game.Until(() =>
+		{
+			int free = lottery.DisplayNumbers.FindIndex(n => n.Number == 0);
+			if (p.LotteryWin == 0 && free >= 0 && p.Gold >= 1000)
+				game.Do("click Lottery.OnBetButtonClicked " + free);
+			return p.LotteryWin > 0;
+		});
 		game.Until(() => Gold() == p.Gold.ToString());
 	}
 

@@ -85,15 +85,27 @@ public class SideGamesTwoTests : System.IDisposable
 	}
 
 	[Fact]
-	public void SM5_SM6_StandingPlayersPoolAndRankDialogsOpen()
+	public void SM5_SM6_StandingPlayersPoolWithTheRoundsFirstPrizeAndRankDialogsOpen()
 	{
 		using var game = new TestGame();
-		Enter<SlotMachineControl>(game, "OnClickSlotMachine");
+		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
 		game.Do("click SlotMachineControl.OnClickNoSeatPlayerButton");
 		game.Until(() => Shows("当前玩家人数:1"));
+		// 1000 on each area not yet bet this round, until a round's draw makes the player its first prize.
+		var control = TestGame.Live<SlotMachineControl>();
+		var shake = GameServer.SlotMachineRoutes.Game(TestGame.Server);
+		game.Until(() =>
+		{
+			int free = control.BetButtons.FindIndex(b => b.SelfBetText.text == "0");
+			if (free >= 0 && p.Gold >= 1000)
+				game.Do("click SlotMachineControl.OnClickBetButton " + free);
+			return (string)shake.FirstPrize?["name"] == p.Nickname;
+		});
 		game.Do("click SlotMachineControl.OnSlotRewardPoolClick");
-		game.Until(() => TestGame.Live<SlotRewardPool>() != null);
-		Assert.Equal(TestGame.Live<SlotMachineControl>().RewardPoolNumber.text, TestGame.Live<SlotRewardPool>().PoolText.text);
+		var pool = TestGame.Live<SlotRewardPool>();
+		game.Until(() => pool.TodayNickNameText.text == p.Nickname);
+		Assert.Equal(Utility.ConvertNumber2String((long)shake.FirstPrize["coin"]), pool.TodayCoinText.text);
+		Assert.Equal(control.RewardPoolNumber.text, pool.PoolText.text);
 		game.Do("click SlotMachineControl.OnSlotRankButtonClicked");
 		game.Until(() => TestGame.Live<SlotMachineRankList>() != null);
 	}

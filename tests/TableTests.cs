@@ -382,10 +382,11 @@ public class TableTests
 	}
 
 	[Fact]
-	public void CrazyPaysItsDiamondsAndTurnsTheCannonCrazy()
+	public void CrazyPaysItsDiamondsAndItsShotsOpenTheCrazyNet()
 	{
 		using var game = new TestGame();
 		var player = Sit(game);
+		Player.SleepMs = 30;
 		long jewels = player.Jewels;
 		var crazy = Skill(SkillTypeEnum.Crazy);
 		game.Until(() => crazy.IsEnable);
@@ -393,6 +394,9 @@ public class TableTests
 		game.Until(() => GameControler.Instance.Me.IsCrazy && crazy.IsInProgress);
 		Assert.Equal(jewels - ConfigManager.ItemTemplateConfig[(int)SkillTypeEnum.Crazy].jewel, player.Jewels);
 		game.Until(() => GameControler.Instance.InfoBoards[0].DiamondText.text == player.Jewels.ToString());
+		// A shot while crazy lasts is a crazy bullet: where it hits a fish, the crazy net opens.
+		string net = ConfigManager.GameConfig.CrazyBulletNetPrefabType.ToString();
+		game.Until(() => TouchFish(game) && NetFactory.Instance.transform.Cast<Transform>().Any(n => n.name == net && n.gameObject.activeSelf));
 	}
 
 	[Fact]
