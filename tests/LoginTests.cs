@@ -79,6 +79,16 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
+	public void L1_TheDomainListNamesTheGateTheGameKeeps()
+	{
+		using var game = new TestGame();
+		// A gate saved earlier gives way to the one the domain list names when the login screen opens.
+		PlayerPrefs.SetString("ServerGateBASE", "gate.example");
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
+		game.Until(() => GameConfig.ServerGateBASE == "127.0.0.1:" + Server.HttpPort);
+	}
+
+	[Fact]
 	public void L2_TermsAndAdulthoodMustBeAcceptedBeforeEntry()
 	{
 		using var game = new TestGame();

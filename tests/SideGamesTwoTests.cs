@@ -321,6 +321,18 @@ public class SideGamesTwoTests : System.IDisposable
 	}
 
 	[Fact]
+	public void FM6_TheRulesShowTheRuleImageTheCdnServes()
+	{
+		using var game = new TestGame();
+		Enter<FruitMachineController>(game, "OnClickFruitMachine");
+		game.Do("click FruitMachineController.OnRuleClick");
+		var image = TestGame.Live<FruitMachineRule>().RuleImage;
+		var served = System.IO.File.ReadAllBytes(System.IO.Path.Combine(TestGame.Server.Settings.DataFolder, "cdn", "guizeneirong.bytes"));
+		game.Until(() => image.GetComponent<WebpImage>().WebpBytes?.Length == served.Length);
+		Assert.Equal(1f, image.color.a);
+	}
+
+	[Fact]
 	public void AGuessWithoutAWinIsRefused()
 	{
 		using var game = new TestGame();

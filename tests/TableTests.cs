@@ -61,6 +61,19 @@ public class TableTests
 	}
 
 	[Fact]
+	public void GL1_AHitFishSaysAPhraseOfTheFishPhrasesTheLoadingFetched()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		Player.SleepMs = 30;
+		var phrases = System.IO.File.ReadAllText(System.IO.Path.Combine(TestGame.Server.Settings.DataFolder, "cdn", "config", "fishphrase.json"));
+		// One hit in thirty makes the fish speak.
+		game.Until(() => TouchFish(game) && TestGame.Live<FishSpeakerControl>() != null, 60);
+		string said = TestGame.Live<FishSpeakerControl>().SpeakText.text;
+		Assert.Contains("\"" + said + "\"", phrases);
+	}
+
+	[Fact]
 	public void TooLittleGoldForTheShotIsRefusedAndTheSeatShowsNoGold()
 	{
 		using var game = new TestGame();
