@@ -287,7 +287,10 @@ public static class GameStart
 			else if (lines.IsCompleted)
 				break;
 			else
+			{
 				Player.Step();
+				Thread.Sleep(Player.SleepMs);
+			}
 		}
 		Player.Reset();
 	}
