@@ -91,15 +91,27 @@ public class SideGamesTwoTests : System.IDisposable
 	}
 
 	[Fact]
-	public void SM5_SM6_StandingPlayersAndPoolDialogsOpen()
+	public void SM5_SM6_StandingPlayersAndThePoolWithTheRoundsFirstPrize()
 	{
 		using var game = new TestGame();
 		var p = Enter<SlotMachineControl>(game, "OnClickSlotMachine");
 		game.Do("click SlotMachineControl.OnClickNoSeatPlayerButton");
 		game.Until(() => Shows("当前玩家人数:1") && TestGame.Rows(TestGame.Live<SlotNoSeatPlayer>().ListBox).Contains("\"" + p.Nickname + "\""));
+		// 1000 on each area not yet bet this round, until a round's draw makes the player its first prize.
+		var control = TestGame.Live<SlotMachineControl>();
+		var shake = GameServer.SlotMachineRoutes.Game(TestGame.Server);
+		game.Until(() =>
+		{
+			int free = control.BetButtons.FindIndex(b => b.SelfBetText.text == "0");
+			if (free >= 0 && p.Gold >= 1000)
+				game.Do("click SlotMachineControl.OnClickBetButton " + free);
+			return (string)shake.FirstPrize?["name"] == p.Nickname;
+		});
 		game.Do("click SlotMachineControl.OnSlotRewardPoolClick");
-		game.Until(() => TestGame.Live<SlotRewardPool>() != null);
-		Assert.Equal(TestGame.Live<SlotMachineControl>().RewardPoolNumber.text, TestGame.Live<SlotRewardPool>().PoolText.text);
+		var pool = TestGame.Live<SlotRewardPool>();
+		game.Until(() => pool.TodayNickNameText.text == p.Nickname);
+		Assert.Equal(Utility.ConvertNumber2String((long)shake.FirstPrize["coin"]), pool.TodayCoinText.text);
+		Assert.Equal(control.RewardPoolNumber.text, pool.PoolText.text);
 	}
 
 	[Fact]
@@ -312,5 +324,17 @@ public class SideGamesTwoTests : System.IDisposable
 		game.Do("click FruitMachineController.OnQuitButtonClick");
 		game.Until(() => TestGame.Live<MainPageControler>() != null);
 		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == p.Gold.ToString());
+	}
+
+	[Fact]
+	public void FM6_TheRulesShowTheRuleImageTheCdnServes()
+	{
+		using var game = new TestGame();
+		Enter<FruitMachineController>(game, "OnClickFruitMachine");
+		game.Do("click FruitMachineController.OnRuleClick");
+		var image = TestGame.Live<FruitMachineRule>().RuleImage;
+		var served = System.IO.File.ReadAllBytes(System.IO.Path.Combine(TestGame.Server.Settings.DataFolder, "cdn", "guizeneirong.bytes"));
+		game.Until(() => image.GetComponent<WebpImage>().WebpBytes?.Length == served.Length);
+		Assert.Equal(1f, image.color.a);
 	}
 }

@@ -62,6 +62,19 @@ public class TableTests
 	}
 
 	[Fact]
+	public void GL1_AHitFishSaysAPhraseOfTheFishPhrasesTheLoadingFetched()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		Player.SleepMs = 30;
+		var phrases = System.IO.File.ReadAllText(System.IO.Path.Combine(TestGame.Server.Settings.DataFolder, "cdn", "config", "fishphrase.json"));
+		// One hit in thirty makes the fish speak.
+		game.Until(() => TouchFish(game) && TestGame.Live<FishSpeakerControl>() != null, 60);
+		string said = TestGame.Live<FishSpeakerControl>().SpeakText.text;
+		Assert.Contains("\"" + said + "\"", phrases);
+	}
+
+	[Fact]
 	public void TooLittleGoldForTheShotIsRefusedAndTheSeatShowsNoGold()
 	{
 		using var game = new TestGame();
@@ -378,10 +391,11 @@ public class TableTests
 	}
 
 	[Fact]
-	public void CrazyPaysItsDiamondsAndTurnsTheCannonCrazy()
+	public void CrazyPaysItsDiamondsAndItsShotsOpenTheCrazyNet()
 	{
 		using var game = new TestGame();
 		var player = Sit(game);
+		Player.SleepMs = 30;
 		long jewels = player.Jewels;
 		var crazy = Skill(SkillTypeEnum.Crazy);
 		game.Until(() => crazy.IsEnable);
@@ -389,6 +403,9 @@ public class TableTests
 		game.Until(() => GameControler.Instance.Me.IsCrazy && crazy.IsInProgress);
 		Assert.Equal(jewels - ConfigManager.ItemTemplateConfig[(int)SkillTypeEnum.Crazy].jewel, player.Jewels);
 		game.Until(() => GameControler.Instance.Me._board.DiamondText.text == player.Jewels.ToString());
+		// A shot while crazy lasts is a crazy bullet: where it hits a fish, the crazy net opens.
+		string net = ConfigManager.GameConfig.CrazyBulletNetPrefabType.ToString();
+		game.Until(() => TouchFish(game) && NetFactory.Instance.transform.Cast<Transform>().Any(n => n.name == net && n.gameObject.activeSelf));
 	}
 
 	[Fact]
