@@ -13,10 +13,14 @@ public class ArenaTests : IDisposable
 	public void Dispose()
 	{
 		Clear();
-		TestGame.Server.Settings.CatchFactor = _catchFactor;
+		var s = TestGame.Server.Settings;
+		s.CatchFactor = _catchFactor;
+		(s.RankBullets, s.RankDaySeconds) = (_rankBullets, _rankDaySeconds);
 	}
 
 	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor;
+	readonly long _rankBullets = TestGame.Server.Settings.RankBullets;
+	readonly double _rankDaySeconds = TestGame.Server.Settings.RankDaySeconds;
 
 	static void Clear()
 	{
@@ -231,7 +235,6 @@ public class ArenaTests : IDisposable
 		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
 		var page = TestGame.Live<GrandCompetitive>();
 		Assert.Equal(Word.GrandCompetitiveChallengeFree, page.StartButtonNormalText.text);
-		Assert.Equal("Neptune", page.WeekTop.NickNameText.text);
 		game.Do("click GrandCompetitive.OnChallengeButtonClicked");
 		Assert.Equal(5, ((GameContext)Global.Instance.Context).RoomType);
 	}
@@ -253,39 +256,70 @@ public class ArenaTests : IDisposable
 		Assert.Equal(gold + reward, me.Gold);
 	}
 
-	[Fact]
-	public void M12_GrandCompetitionRankingsListPastChampionsAndDays()
+	/// <summary>A new guest plays a short ranked round of real catches, then leaves its balance for the lobby; the round's score.</summary>
+	static (GameServer.Player me, int score) PlayedRound(TestGame game)
 	{
-		using var game = new TestGame();
-		Lobby(game);
-		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
-		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
-		game.Do("click GrandCompetitive.OnClickFamous").Do("click GrandCompetitiveFamous.OnTabButtonClicked 1");
-		game.Until(() => TestGame.Live<GrandCompetitiveFamousItem>() != null);
-		Assert.Contains("Marlin", game.Show("GrandCompetitiveFamous"));
-		game.Do("click GrandCompetitiveFamous.Close");
-		game.Until(() => TestGame.Live<GrandCompetitive>() != null);
-		game.Do("click GrandCompetitive.OnClickDaily");
-		game.Until(() => TestGame.Live<GrandCompetitiveDailyRankItem>() != null);
-		Assert.Contains("Coral", game.Show("GrandCompetitiveDailyRank"));
+		TestGame.Server.Settings.RankBullets = 4;
+		TestGame.Server.Settings.CatchFactor = 100;
+		var me = GrandTable(game);
+		UnityEngine.Player.SleepMs = 30;
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Math.Abs(f.transform.position.x) < 500 && Math.Abs(f.transform.position.y) < 250 && f.transform.position.y > -200);
+			if (fish != null && TestGame.Live<GrandCompetitiveShop>() == null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.3");
+			return TestGame.Live<GrandCompetitiveShop>() != null;
+		});
+		var balance = Balance(game);
+		game.Until(() => balance.CurrentRoundScore.text != "" && balance.CurrentRoundScore.text != "0");
+		int score = int.Parse(balance.CurrentRoundScore.text);
+		game.Do("click GrandCompetitiveBalance.OnCloseButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>() != null && TestGame.Live<MainPageControler>().NickText.text == me.Nickname);
+		return (me, score);
 	}
 
 	[Fact]
-	public void M13_ClaimTheGrandCompetitionRankRewardOnce()
+	public void M12_M23_TheWeekListsRankTheRoundsPlayedByScore()
 	{
 		using var game = new TestGame();
-		var me = Lobby(game);
-		long gold = me.Gold;
+		Clear();
+		var (me, score) = PlayedRound(game);
+		game.Do("click MainPageControler.ShowRankList").Do("click GlobalRank.OnClickRankTab 3");
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(GlobalRankItem)).Cast<GlobalRankItem>().Any(r => r.NickNameText.text == me.Nickname));
+		game.Do("click GlobalRank.Close");
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive").Do("click GrandCompetitive.OnClickFamous");
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveFamousItem)).Cast<GrandCompetitiveFamousItem>().Any(r => r.NickNameText.text == me.Nickname));
+		var rows = UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveFamousItem)).Cast<GrandCompetitiveFamousItem>().Where(r => r.gameObject.activeInHierarchy).ToList();
+		Assert.Equal(string.Format(Word.GrandCompetitiveFamousScore, score), rows.First(r => r.NickNameText.text == me.Nickname).ScoreText.text);
+		var scores = rows.Select(r => int.Parse(r.ScoreText.text.TrimEnd('分'))).ToList();
+		Assert.Equal(scores.OrderByDescending(x => x), scores);
+	}
+
+	[Fact]
+	public void M13_AClosedDaysRankIsRewardedOnceAndListed()
+	{
+		using var game = new TestGame();
+		Clear();
+		var (me, score) = PlayedRound(game);
+		// The day ends; the next look at the competition closes it.
+		TestGame.Server.Settings.RankDaySeconds = 0.2;
+		game.Do("wait 0.3");
 		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
 		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
-		game.Do("click GrandCompetitive.OnClickReward");
+		TestGame.Server.Settings.RankDaySeconds = _rankDaySeconds;
+		game.Do("click GrandCompetitive.OnClickDaily");
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveDailyRankItem)).Cast<GrandCompetitiveDailyRankItem>().Any(r => r.NickNameText.text == me.Nickname));
+		var row = UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveDailyRankItem)).Cast<GrandCompetitiveDailyRankItem>().First(r => r.NickNameText.text == me.Nickname);
+		Assert.Equal(string.Format(Word.GrandCompetitiveScore, score), row.ScoreText.text);
+		game.Do("click GrandCompetitiveDailyRank.Close").Do("click GrandCompetitive.OnClickReward");
 		game.Until(() => TestGame.Live<GrandCompetitiveRewardItem>() != null);
-		Assert.Equal(Word.GetRewared, TestGame.Live<GrandCompetitiveRewardItem>().ButtonText.text);
+		var item = TestGame.Live<GrandCompetitiveRewardItem>();
+		Assert.Equal("day rank " + row.RankText.text + ": " + row.RewardText.text, item.DisplayText.text);
+		long gold = me.Gold, reward = long.Parse(row.RewardText.text.Split(' ')[0]);
 		game.Do("click GrandCompetitiveRewardItem.OnReceiveButtonClicked");
-		game.Until(() => TestGame.Live<RewardCanvas>() != null);
-		game.Until(() => TestGame.Live<GrandCompetitiveRewardItem>().ButtonText.text == Word.AlreadGetReward);
-		Assert.Equal(gold + 2000, me.Gold);
-		Assert.False(TestGame.Live<GrandCompetitiveRewardItem>().RecieveButton.interactable);
+		game.Until(() => item.ButtonText.text == Word.AlreadGetReward);
+		Assert.Equal(gold + reward, me.Gold);
+		Assert.False(item.RecieveButton.interactable);
 	}
 
 	[Fact]

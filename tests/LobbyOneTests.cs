@@ -161,8 +161,6 @@ public class LobbyOneTests
 		var rank = TestGame.Live<GlobalRank>();
 		Assert.Equal(player.Nickname, rank.SelfNickName.text);
 		Assert.Equal("10000", rank.SelfOtherText.text);
-		game.Do("click GlobalRank.OnClickRankTab 3");
-		game.Until(() => All<GlobalRankItem>().Any(r => r.OhterText.text.EndsWith("金币")));
 	}
 
 	[Fact]

@@ -67,7 +67,7 @@ namespace GameServer
         static JObject Balance(Server server, Player p)
         {
             var st = server.Settings;
-            p.RankWeekScore = Math.Max(p.RankWeekScore, p.RankScore);
+            GrandCompetitionRoutes.Weighed(server, p);
             var week = server.Players.ByUid.Values.Where(x => x.RankWeekScore > 0).OrderByDescending(x => x.RankWeekScore).ToList();
             int rank = week.IndexOf(p) + 1;
             var packs = new JArray(st.RankPackBullets.Select((n, i) => new JObject { ["id"] = i + 1, ["count"] = n, ["money"] = st.RankPackGold[i], ["vip"] = 0 }));
@@ -125,7 +125,7 @@ namespace GameServer
                 p.Gold -= st.ScoreChanceGold;
                 p.ScoreChanceUsed = true;
                 p.RankScore += (int)(p.RankScore * st.ScoreChanceRate);
-                p.RankWeekScore = Math.Max(p.RankWeekScore, p.RankScore);
+                GrandCompetitionRoutes.Weighed(s.Server, p);
                 TableRoutes.Broadcast(s.Server, p.Table, "onBuyPlayerScoreChance", new JObject
                 {
                     ["chairId"] = p.Chair, ["uid"] = p.Uid, ["jewel"] = p.Jewels, ["money"] = p.Gold, ["nextMoney"] = 0, ["rate"] = st.ScoreChanceRate,

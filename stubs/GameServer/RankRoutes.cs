@@ -1,5 +1,5 @@
-// Game-server stand-in: the lobby rankings (M23): gold, level, diamond and match lists of all players, and the weekly list.
-using System;
+// Game-server stand-in: the lobby rankings (M23): gold, level, diamond and match lists of all players (the weekly list is the
+// grand competition's, GrandCompetitionRoutes).
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -41,19 +41,6 @@ namespace GameServer
                 var reply = Json.Ok();
                 reply["rankOpenList"] = new JArray(0, 1, 2, 3, 4);
                 return reply;
-            });
-
-            // The weekly grand-competition list: this week's best cannon multiples and their prizes.
-            r.Add("world.rankFishHandler.onGetWeekRankList", (s, q) =>
-            {
-                var ranked = s.Server.Players.ByUid.Values.OrderByDescending(p => p.Energy).ThenBy(p => p.Uid).Take(10).ToList();
-                var list = new JArray(ranked.Select((p, i) => new JObject
-                {
-                    ["uid"] = p.Uid, ["nickName"] = p.Nickname, ["score"] = p.Energy, ["level"] = p.Level, ["vip"] = p.Vip, ["avatar"] = p.Avatar,
-                    ["rewardContent"] = (Math.Max(1, 10 - i) * 1000) + "金币", ["index"] = i,
-                }));
-                s.PushCommand("onGetWeekRankList", new JObject { ["rankList"] = list });
-                return null;
             });
         }
     }

@@ -41,6 +41,9 @@ namespace GameServer
         public int GrandPVPType = 5;
         /// <summary>Bullets of a grand-competition round.</summary>
         public long RankBullets = 300;
+        /// <summary>Seconds of a grand-competition day: the first look at the competition after it closes the day (every seventh
+        /// also its week) and rewards its ranks.</summary>
+        public double RankDaySeconds = 86400;
         /// <summary>Least VIP level that opens the casino's side games (M5).</summary>
         public int MiniEnterVip = 0;
         /// <summary>Slot machine (miniShake): betting and balance phases (ms), least money to queue as banker.</summary>
