@@ -630,6 +630,43 @@ public class ArenaTests : IDisposable
 	}
 
 	[Fact]
+	public void GF2_G7_FourPurpleCrystalsComposeTheGoldFingerThatCatchesAFish()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.CatchFactor = 100;
+		var me = GoldFingerTable(game);
+		var entrance = ((GoldFingerGameControler)GameControler.Instance).ForgEntrance;
+		UnityEngine.Player.SleepMs = 30;
+		// The purple crystal drops from the fish that carry its mark.
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => f.ActionConfig.CrystalType == 236 && Math.Abs(f.transform.position.x) < 500 && Math.Abs(f.transform.position.y) < 250 && f.transform.position.y > -200);
+			if (fish != null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.1");
+			return int.TryParse(entrance.CrtstalTexts[3].text, out int purple) && purple >= 4;
+		}, 60);
+		game.Do("click GoldFingerGameControler.OnClickFrogEntrance");
+		game.Until(() => TestGame.Live<GoldFingerFrog>() != null);
+		var frog = TestGame.Live<GoldFingerFrog>();
+		for (int i = 0; i < 4; i++)
+			game.Do("click GoldFingerFrog.OnOwnCrystalClick 3");
+		game.Until(() => frog.Tips.text.Contains("{\"id\":6,\"count\":1}"));
+		game.Do("click GoldFingerFrog.StartFrog");
+		var finger = GameControler.Instance.PropButtons[(int)SkillTypeEnum.GoldFinger - 1];
+		game.Until(() => finger.Count == 1);
+		game.Do("click PropButtons5.OnClicked");
+		long gold = me.Gold;
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => f.FishConfig.Type <= 2 && Math.Abs(f.transform.position.x) < 500 && Math.Abs(f.transform.position.y) < 250);
+			if (fish != null && finger.Count == 1)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.2");
+			return me.Bag[(int)SkillTypeEnum.GoldFinger] == 0 && me.Gold > gold;
+		});
+		game.Until(() => GameControler.Instance.Me.Gold == me.Gold);
+	}
+
+	[Fact]
 	public void GF3_TheMagicGiftButtonOpensTheMagicGiftPacksAndBuyingOneStaysUnpaid()
 	{
 		using var game = new TestGame();

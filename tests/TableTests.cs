@@ -382,6 +382,19 @@ public class TableTests
 	}
 
 	[Fact]
+	public void G7_ASkillComesFromTheBagBeforeTheBagWasAskedFor()
+	{
+		using var game = new TestGame();
+		// A second client that sits down and uses a lock at once, before any look at its bag.
+		using var rival = new ArenaTests.OtherClient();
+		long jewels = rival.Player.Jewels;
+		rival.Request("connector.entryTableHandler.enter", new Newtonsoft.Json.Linq.JObject { ["enterType"] = 1 });
+		Assert.False((bool)rival.Request("table.tableHandler.onTableChairUseItem", new Newtonsoft.Json.Linq.JObject { ["Type"] = 1 })["error"]);
+		Assert.Equal(jewels, rival.Player.Jewels);
+		Assert.Equal(4, rival.Player.Bag[1]);
+	}
+
+	[Fact]
 	public void CrazyPaysItsDiamondsAndTurnsTheCannonCrazy()
 	{
 		using var game = new TestGame();

@@ -1,5 +1,6 @@
-// Game-server stand-in: the gold-finger frog (GF2): crystals (bag items 233-236) drop from catches in the gold-finger
-// room, and the frog composes a set of them (one recipe a set, order free) into its reward, count times at once.
+// Game-server stand-in: the gold-finger frog (GF2): crystals (bag items 233-236) drop from the crystal-marked fish caught in
+// the gold-finger room, and the frog composes a set of them (one recipe a set, order free) into its reward, count times at once.
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -7,14 +8,12 @@ namespace GameServer
 {
     public static class GoldFingerFrogRoutes
     {
-        public const int FirstCrystal = 233, Crystals = 4;
-
         /// <summary>A recipe: the crystals it takes (sorted) and its reward per compose.</summary>
         public class Recipe
         {
             public int[] Stones;
             public long Gold;
-            public int Jewel;
+            public int Jewel, Item;
         }
 
         public static readonly Recipe[] Recipes =
@@ -23,16 +22,27 @@ namespace GameServer
             new Recipe { Stones = new[] { 233, 234 }, Jewel = 20 },
             new Recipe { Stones = new[] { 233, 234, 235 }, Gold = 20000 },
             new Recipe { Stones = new[] { 233, 234, 235, 236 }, Gold = 100000, Jewel = 50 },
+            new Recipe { Stones = new[] { 236, 236, 236, 236 }, Item = 6 },
         };
+
+        /// <summary>The crystal a fish species carries in the gold-finger room (its mark, S_Fish.isPSR): the bigger the fish, the rarer.</summary>
+        static readonly Dictionary<int, int> Marks = new Dictionary<int, int> { { 1, 233 }, { 2, 234 }, { 4, 235 }, { 5, 236 }, { 6, 236 } };
 
         static bool InRoom(Player p) { return p != null && p.Table != null && p.Table.RoomType == GoldFingerRoutes.RoomType; }
 
-        /// <summary>A catch in the gold-finger room drops one crystal, its colour by the fish type (233 + type mod 4).</summary>
+        /// <summary>The crystal mark of a new fish at this table, or 0.</summary>
+        public static int Mark(Table t, int fishType)
+        {
+            int crystal;
+            return t.RoomType == GoldFingerRoutes.RoomType && Marks.TryGetValue(fishType, out crystal) ? crystal : 0;
+        }
+
+        /// <summary>A catch of a crystal-marked fish drops its crystal.</summary>
         public static void Dropped(Player p, int fishType, JObject caught)
         {
-            if (!InRoom(p))
+            int crystal = InRoom(p) ? Mark(p.Table, fishType) : 0;
+            if (crystal == 0)
                 return;
-            int crystal = FirstCrystal + fishType % Crystals;
             BagRoutes.BagOf(p);
             BagRoutes.AddItem(p, crystal, 1);
             caught["isdrop"] = true;
@@ -42,6 +52,12 @@ namespace GameServer
         static JObject Loot(long gold, int jewel, JArray items = null)
         {
             return new JObject { ["gold"] = gold, ["jewel"] = jewel, ["items"] = items ?? new JArray() };
+        }
+
+        /// <summary>The item a recipe gives, count times, as loot items.</summary>
+        static JArray Items(Recipe recipe, int count)
+        {
+            return recipe.Item > 0 ? new JArray(new JObject { ["id"] = recipe.Item, ["count"] = count }) : null;
         }
 
         /// <summary>The crystals the positions first..fourth hold (0: empty), sorted.</summary>
@@ -90,7 +106,7 @@ namespace GameServer
                 return Json.Ok();
             });
 
-            // The recipes as GoldFingerFrogConfig (a compose entry of type 0 is gold, or diamonds when its id is 0).
+            // The recipes as GoldFingerFrogConfig (a compose entry of type 0 is gold, or diamonds when its id is 0; type 1 an item).
             r.Add("table.tableHandler.onGetGoldStoneConfig", (s, q) =>
             {
                 var reply = Json.Ok();
@@ -98,7 +114,8 @@ namespace GameServer
                 {
                     ["stone"] = new JArray(x.Stones),
                     ["compose"] = new JArray(new[] { x.Gold > 0 ? new JObject { ["id"] = 1, ["count"] = x.Gold, ["type"] = 0 } : null,
-                        x.Jewel > 0 ? new JObject { ["id"] = 0, ["count"] = x.Jewel, ["type"] = 0 } : null }.Where(o => o != null)),
+                        x.Jewel > 0 ? new JObject { ["id"] = 0, ["count"] = x.Jewel, ["type"] = 0 } : null,
+                        x.Item > 0 ? new JObject { ["id"] = x.Item, ["count"] = 1, ["type"] = 1 } : null }.Where(o => o != null)),
                 }));
                 return reply;
             });
@@ -112,7 +129,7 @@ namespace GameServer
                     return refused;
                 var recipe = Find(stones);
                 var reply = Json.Ok();
-                reply["composeInfo"] = Loot(recipe.Gold, recipe.Jewel);
+                reply["composeInfo"] = Loot(recipe.Gold, recipe.Jewel, Items(recipe, 1));
                 return reply;
             });
 
@@ -130,10 +147,12 @@ namespace GameServer
                     BagRoutes.AddItem(p, id, -count);
                 p.Gold += recipe.Gold * count;
                 p.Jewels += recipe.Jewel * count;
+                if (recipe.Item > 0)
+                    BagRoutes.AddItem(p, recipe.Item, count);
                 TableRoutes.Broadcast(s.Server, p.Table, "onUseStoneCompose", new JObject
                 {
                     ["uid"] = p.Uid, ["money"] = p.Gold, ["jewel"] = p.Jewels, ["bag"] = BagRoutes.BagJson(p),
-                    ["lootInfo"] = Loot(recipe.Gold * count, recipe.Jewel * count),
+                    ["lootInfo"] = Loot(recipe.Gold * count, recipe.Jewel * count, Items(recipe, count)),
                 });
                 return Json.Ok();
             });

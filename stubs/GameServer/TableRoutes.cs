@@ -216,7 +216,7 @@ namespace GameServer
             {
                 ["Id"] = t.NextFish++, ["moveSpeed"] = FishSpeed[type], ["createTime"] = createTime, ["pathId"] = path, ["pathDelay"] = delay,
                 ["pathOffset"] = new JObject { ["x"] = 0, ["y"] = Rnd.Next(-40, 40) }, ["type"] = type, ["specialType"] = 0,
-                ["startDuration"] = 0, ["endDuration"] = 0, ["isPSR"] = 0, ["isSummon"] = false,
+                ["startDuration"] = 0, ["endDuration"] = 0, ["isPSR"] = GoldFingerFrogRoutes.Mark(t, type), ["isSummon"] = false,
             };
             t.Fishes[(int)fish["Id"]] = fish;
             return fish;
@@ -410,7 +410,7 @@ namespace GameServer
                 if (type < 1 || type > 6)
                     return Json.Error(11013, "no such skill");
                 int have;
-                p.Bag.TryGetValue(type, out have);
+                BagRoutes.BagOf(p).TryGetValue(type, out have);
                 if (have > 0)
                     p.Bag[type] = have - 1;
                 else if (p.Jewels >= SkillPrice[type])
