@@ -156,6 +156,19 @@ public class TableTests
 	}
 
 	[Fact]
+	public void M2_RoomThreeAsksANewPlayerForItsThirtyTimesCannon()
+	{
+		using var game = new TestGame();
+		Global.Instance.TableConfig = null;
+		game.EnterLobby();
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.EnterRoom 3");
+		game.Until(() => TestGame.Live<MessageBox>() != null);
+		Assert.Equal(string.Format(Word.CAN_NOT_ENTER_HEIGH_MULTI_ROOM, 30), TestGame.Live<MessageBox>().MessageText.text);
+		Assert.Null(GameControler.Instance);
+	}
+
+	[Fact]
 	public void QuickStartFromTheLobbyGoesToTheBestFishingRoom()
 	{
 		using var game = new TestGame();

@@ -6,13 +6,14 @@ namespace GameServer
 {
     public static class EntryRoutes
     {
-        /// <summary>Rooms as S_TableConfig: index = id (0-3 fishing rooms, 6 Gold-Finger, 7 Boom-park).</summary>
+        /// <summary>Rooms as S_TableConfig: index = id (0-3 fishing rooms, 6 Gold-Finger, 7 Boom-park); the client reads minMulti and
+        /// maxMulti as cannon levels, so the rooms' least and most cannon multiples go out as the levels that fire them.</summary>
         public static JArray TableConfig()
         {
             var list = new JArray();
             int[,] rooms = { { 1, 1000, 0 }, { 1, 30, 0 }, { 10, 1000, 0 }, { 30, 1000, 100000 }, { 1, 1000, 0 }, { 1, 1000, 0 }, { 1, 1000, 0 }, { 1, 1000, 0 } };
             for (int id = 0; id < rooms.GetLength(0); id++)
-                list.Add(new JObject { ["id"] = id, ["minMulti"] = rooms[id, 0], ["maxMulti"] = rooms[id, 1], ["minLevel"] = 1, ["maxLevel"] = 100, ["minGold"] = rooms[id, 2] });
+                list.Add(new JObject { ["id"] = id, ["minMulti"] = Array.IndexOf(TableRoutes.Multi, rooms[id, 0]), ["maxMulti"] = Array.IndexOf(TableRoutes.Multi, rooms[id, 1]), ["minLevel"] = 1, ["maxLevel"] = 100, ["minGold"] = rooms[id, 2] });
             return list;
         }
 
