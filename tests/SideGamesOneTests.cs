@@ -107,6 +107,38 @@ public class SideGamesOneTests
 	}
 
 	[Fact]
+	public void B2_ADoorIsPaidByItsOwnHandsMultipleAndPaysByTheBankers()
+	{
+		// No online reward comes between a bet and its settlement.
+		double online = Settings.OnlineRewardSeconds;
+		Settings.OnlineRewardSeconds = 3600;
+		try
+		{
+			using var game = new TestGame();
+			var bull = Bull(game, 100000);
+			var p = TestGame.Server.Players.Get(Global.Instance.UID);
+			// 1000 on the last door as a betting phase opens, until a round it loses to a banker's hand of more than one times.
+			for (int round = 0; ; round++)
+			{
+				Assert.True(round < 40);
+				game.Until(() => !bull.Doors[3].DoorButton.interactable);
+				Betting(game, bull);
+				game.Do("click MultiButtons0.OnClick").Do("click Door.OnClick");
+				game.Until(() => bull.Doors[3].SelfMultiText.text == "1000");
+				long staked = bull.Self.Money;
+				game.Until(() => bull.Doors[3].FaceText.text != "");
+				int door = int.Parse(bull.Doors[3].CardMultiText.text.TrimStart('X')), banker = int.Parse(bull.MasterSeat.CardMultiText.text.TrimStart('X'));
+				game.Until(() => bull.Self.Money == p.Gold);
+				bool won = bull.Self.Money > staked;
+				Assert.Equal(won ? staked + 1000 + 1000 * door : staked - 1000 * (banker - 1), bull.Self.Money);
+				if (!won && banker > 1)
+					break;
+			}
+		}
+		finally { Settings.OnlineRewardSeconds = online; }
+	}
+
+	[Fact]
 	public void BetIsRefusedOutsideTheBettingPhase()
 	{
 		using var game = new TestGame();
@@ -151,9 +183,11 @@ public class SideGamesOneTests
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
 		game.Do("click BullFight.OnBankerButtonClicked");
 		game.Until(() => TestGame.Live<BankerQueue>() != null);
-		game.Do("click BankerQueue.OnSliderValueChanged 0.5");
+		game.Do("click BankerQueue.OnSliderValueChanged 0.3");
 		game.Do("click BankerQueue.On2BeBankerButtonClicked");
-		game.Until(() => p.Gold < 100000);
+		game.Until(() => p.Gold == 70000);
+		// The player's panel shows the gold left beside the stake, and keeps showing it as the banker's rounds settle.
+		game.Until(() => bull.Self.Money == 70000);
 		game.Until(() => bull.MasterSeat.NickNameText.text == p.Nickname);
 		Assert.True(bull.Self.IsSelfMaster);
 		// Leaving the table gives the banker's chair (and his money) back.

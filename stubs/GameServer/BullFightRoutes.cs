@@ -171,13 +171,17 @@ namespace GameServer
                 for (int d = 0; d < 4; d++)
                 {
                     long bet = pair.Value[d];
-                    long net = wins[d] ? bet * Multi(types[d + 1]) : -bet;
-                    if (wins[d])
-                        back += bet + net;
+                    // A door is paid by its own hand's multiple and pays by the banker's.
+                    long net = wins[d] ? bet * Multi(types[d + 1]) : -bet * Multi(types[0]);
+                    back += bet + net;
                     coin += net;
                     scene[row][d] += net;
                     scene[0][d] -= net;
                 }
+                // What a loss takes beyond the stakes comes out of the player's gold, as far as it goes.
+                long unpaid = Math.Min(0, p.Gold + back);
+                back -= unpaid;
+                coin -= unpaid;
                 bankerNet -= coin;
                 p.Gold += back;
                 p.BullWin += coin;
@@ -201,9 +205,13 @@ namespace GameServer
                     bankerNet -= share;
                 }
                 bankerStake += bankerNet;
-                balances.Add(new JObject { ["uid"] = chairs[0], ["coin"] = bankerNet, ["multi"] = 0, ["frozen"] = 0, ["modify"] = bankerNet, ["money"] = bankerStake, ["reward"] = 0, ["bankerMoney"] = bankerStake });
+                // The banker's own gold, as the player's panel shows it; his stake at the banker's chair is bankerMoney.
+                var banker = P(chairs[0]);
+                var row = new JObject { ["uid"] = banker.Uid, ["coin"] = bankerNet, ["multi"] = 0, ["frozen"] = 0, ["modify"] = bankerNet, ["reward"] = 0, ["bankerMoney"] = bankerStake };
+                balances.Add(row);
                 if (bankerStake < server.Settings.BullBankerMin)
                     OffBanker();
+                row["money"] = banker.Gold;
             }
             else
                 pool += Math.Max(0, bankerNet) / 100;
@@ -428,6 +436,7 @@ namespace GameServer
                     return Header(9004, "onPlayerQueueBanker"); // NOT_ENOUGH_MONEY
                 p.Gold -= money;
                 queue.Add(new KeyValuePair<int, long>(p.Uid, money));
+                s.PushCommand("onBullBalancePlayer", new JObject { ["uid"] = p.Uid, ["money"] = p.Gold });
                 return Header(0, "onPlayerQueueBanker");
             });
 
@@ -439,6 +448,7 @@ namespace GameServer
                 {
                     p.Gold += queue[i].Value;
                     queue.RemoveAt(i);
+                    s.PushCommand("onBullBalancePlayer", new JObject { ["uid"] = p.Uid, ["money"] = p.Gold });
                     return Header(0, "onPlayerOffBanker");
                 }
                 if (chairs[0] != p.Uid)
