@@ -133,6 +133,25 @@ public class TableTests
 	}
 
 	[Fact]
+	public void M25_TheDailyTaskCountsTheFishCaught()
+	{
+		using var game = new TestGame();
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		game.Until(() =>
+		{
+			TouchFish(game);
+			game.Do("wait 0.2");
+			return player.TaskCount >= 2;
+		});
+		game.Do("click GameControler.Quit True");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+		game.Do("click MainPageControler.OnClickCDKButton");
+		game.Until(() => Object.FindObjectsOfType(typeof(TaskItem)).Cast<TaskItem>().Any(t => t.TaskNameText.text == "捕获100条鱼" && t.ProgressText.text == player.FishCaughtToday + "/100"));
+		Assert.True(player.FishCaughtToday >= 2);
+	}
+
+	[Fact]
 	public void APlayerAtChairTwoOrThreeSeesTheTableTurned()
 	{
 		using var game = new TestGame();

@@ -232,6 +232,8 @@ namespace GameServer
             p.Gold += (long)price * multi;
             p.PvpScore += (long)price * multi;
             GrandTableRoutes.Scored(server, p, (long)price * multi);
+            TaskRoutes.StartDay(p);
+            p.FishCaughtToday++;
             p.Exp += price * multi;
             if (p.Exp >= p.NextExp)
             {

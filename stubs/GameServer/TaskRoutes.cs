@@ -10,8 +10,8 @@ namespace GameServer
     {
         /// <summary>The day the daily tasks count for; a new day starts them over.</summary>
         public DateTime QuestDay;
-        /// <summary>Items sold on QuestDay (a daily task).</summary>
-        public int ItemsSoldToday;
+        /// <summary>Items sold and fish caught on QuestDay (daily tasks).</summary>
+        public int ItemsSoldToday, FishCaughtToday;
         /// <summary>Claimed task ids and claimed chests ("type:id").</summary>
         public HashSet<int> QuestsClaimed = new HashSet<int>();
         public HashSet<string> StepsClaimed = new HashSet<string>();
@@ -33,7 +33,7 @@ namespace GameServer
         {
             new Quest { Id = 201, Type = Daily, Title = "每日签到", Content = "完成今天的签到", Require = 1, Alive = 40, Gold = 1000, Jump = 25, Count = p => SignInRoutes.SignedToday(p) ? 1 : 0 },
             new Quest { Id = 202, Type = Daily, Title = "出售道具", Content = "在背包中出售1个道具", Require = 1, Alive = 30, Gold = 500, Jump = 13, Count = p => p.ItemsSoldToday },
-            new Quest { Id = 203, Type = Daily, Title = "捕获100条鱼", Content = "在任意渔场捕获100条鱼", Require = 100, Alive = 30, Gold = 2000, Jump = 1, Count = p => 0 },
+            new Quest { Id = 203, Type = Daily, Title = "捕获100条鱼", Content = "在任意渔场捕获100条鱼", Require = 100, Alive = 30, Gold = 2000, Jump = 1, Count = p => p.FishCaughtToday },
             new Quest { Id = 601, Type = Weekly, Title = "本周签到3天", Content = "本周累计签到3天", Require = 3, Alive = 50, Jewel = 10, Jump = 25, Count = p => SignInRoutes.DaysSigned(p) },
             new Quest { Id = 602, Type = Weekly, Title = "本周签到7天", Content = "本周累计签到7天", Require = 7, Alive = 50, Jewel = 30, Jump = 25, Count = p => SignInRoutes.DaysSigned(p) },
             new Quest { Id = 101, Type = GrowUp, Title = "等级达到5级", Content = "角色等级达到5级", Require = 5, Alive = 0, Gold = 10000, Jump = 1, Count = p => p.Level },
@@ -49,6 +49,7 @@ namespace GameServer
                 return;
             p.QuestDay = DateTime.Today;
             p.ItemsSoldToday = 0;
+            p.FishCaughtToday = 0;
             p.QuestsClaimed.RemoveWhere(id => Quests.Any(q => q.Id == id && q.Type == Daily));
             p.StepsClaimed.RemoveWhere(k => k.StartsWith(Daily + ":"));
         }
