@@ -157,9 +157,12 @@ public class SideGamesTwoTests : System.IDisposable
 		game.Until(() => g.Table.Betting && g.Table.LeftMs > 1000);
 		int rounds = g.Outcome.Count;
 		game.Do("click RBWarControler.OnMultiAreaClicked 0");
+		game.Until(() => p.Gold == 0);
+		long pool = g.Pool;
 		game.Until(() => g.Outcome.Count > rounds, 10);
 		bool blackWon = (int)g.Outcome.Last()["win"] == 0;
-		Assert.Equal(blackWon ? 20000 : 0, p.Gold);
+		// A pool hand adds the pool's pay-out.
+		Assert.Equal((blackWon ? 20000 : 0) + pool - g.Pool, p.Gold);
 		var seat = TestGame.Live<RBWarControler>().SelfSeat;
 		game.Until(() => seat.GoldText.text == Utility.ConvertNumber2String(p.Gold), 15);
 	}
@@ -177,6 +180,42 @@ public class SideGamesTwoTests : System.IDisposable
 		game.Do("click RBWarControler.OnGoldPoolClicked");
 		game.Until(() => TestGame.Live<RBRewardPoolDetail>() != null);
 		Assert.Equal(GameServer.RBWarRoutes.Game(TestGame.Server).Pool.ToString(), TestGame.Live<RBRewardPoolDetail>().GoldPoolText.text);
+	}
+
+	[Fact]
+	public void RB3_APoolHandPaysTheRoundsBettorAndThePoolNamesHimItsWinner()
+	{
+		using var game = new TestGame();
+		var s = TestGame.Server.Settings;
+		var g = GameServer.RBWarRoutes.Game(TestGame.Server);
+		using (var rival = new ArenaTests.OtherClient())
+		{
+			rival.Request("connector.entryMiniTableHandler.enter", new Newtonsoft.Json.Linq.JObject { ["type"] = 2, ["token"] = rival.Player.Token });
+			// Short rounds, each with a chip on black and one on red, until a hand pays out of the pool.
+			var (betMs, balanceMs) = (s.BlackBetMs, s.BlackBalanceMs);
+			(s.BlackBetMs, s.BlackBalanceMs) = (100, 100);
+			try
+			{
+				int round = 0;
+				game.Until(() =>
+				{
+					if (g.Table.Betting && g.Table.Round != round)
+					{
+						round = g.Table.Round;
+						for (int type = 0; type < 2; type++)
+							rival.Request("miniBlack.blackHandler.onPlayerBlackMulti", new Newtonsoft.Json.Linq.JObject { ["type"] = type, ["multi"] = 1000 });
+					}
+					return (string)g.BigWinner["nickname"] == rival.Player.Nickname;
+				}, 60);
+			}
+			finally { (s.BlackBetMs, s.BlackBalanceMs) = (betMs, balanceMs); }
+		}
+		Enter<RBWarControler>(game, "OnClickRBWar");
+		game.Do("click RBWarControler.OnGoldPoolClicked");
+		game.Until(() => TestGame.Live<RBRewardPoolDetail>() != null && TestGame.Live<RBRewardPoolDetail>().LuckyerNickName.text != "");
+		var pool = TestGame.Live<RBRewardPoolDetail>();
+		Assert.Equal((string)g.BigWinner["nickname"], pool.LuckyerNickName.text);
+		Assert.Equal(g.BigWinner["specialReward"].ToString(), pool.LuckyerGoldText.text);
 	}
 
 	[Fact]

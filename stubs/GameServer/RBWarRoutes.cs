@@ -24,6 +24,7 @@ namespace GameServer
             public readonly List<JObject> Outcome = new List<JObject>();
             public readonly Dictionary<int, long> Score = new Dictionary<int, long>();
             public long Pool = 200000;
+            /// <summary>The biggest share of the pool's last pay-out ("none" before the first).</summary>
             public JObject BigWinner = new JObject { ["nickname"] = "none", ["avatar"] = "", ["specialReward"] = 0 };
             public Random Random = new Random(7);
 
@@ -105,6 +106,13 @@ namespace GameServer
             return type;
         }
 
+        /// <summary>Whether a hand pays out of the pool: a leopard, a straight flush, an ace-high flush, or 2-3-5.</summary>
+        static bool PaysPool(int[] cards, int type)
+        {
+            var r = cards.Select(c => c % 13).OrderByDescending(x => x).ToArray();
+            return type >= 4 || (type == 3 && r[0] == 12) || r.SequenceEqual(new[] { 3, 1, 0 });
+        }
+
         static void Balance(Black g)
         {
             var deck = Enumerable.Range(0, 52).OrderBy(_ => g.Random.Next()).ToArray();
@@ -115,6 +123,11 @@ namespace GameServer
             int winType = blackWins ? bt : rt;
             var flags = new[] { blackWins ? 1 : 0, blackWins ? 0 : 1, LuckyMulti[winType] > 0 ? 1 : 0 };
             var scene = new JArray(Enumerable.Range(0, Seats + 1).Select(_ => new JArray(0L, 0L, 0L)));
+            // Word.RBWarRule: a leopard, a straight flush, an ace-high flush or 2-3-5 in either hand pays 1-10 % of the pool to
+            // the round's bettors, each a random share of it.
+            var weights = g.Table.Players.Where(p => g.Bets.ContainsKey(p.Uid) && g.Bets[p.Uid].Sum() > 0).ToDictionary(p => p, p => g.Random.Next(1, 101));
+            long prize = PaysPool(black, bt) || PaysPool(red, rt) ? g.Pool * g.Random.Next(1, 11) / 100 : 0;
+            var shares = weights.ToDictionary(e => e.Key, e => prize * e.Value / weights.Values.Sum());
             JObject first = null;
             long firstWin = 0;
             foreach (var p in g.Table.Players.ToList())
@@ -126,8 +139,8 @@ namespace GameServer
                 win[blackWins ? 0 : 1] = b[blackWins ? 0 : 1] * 2;
                 if (flags[2] > 0)
                     win[2] = b[2] * (1 + LuckyMulti[winType]);
-                p.Gold += win.Sum();
-                long modify = win.Sum() - b.Sum();
+                p.Gold += win.Sum() + shares[p];
+                long modify = win.Sum() + shares[p] - b.Sum();
                 long score;
                 g.Score.TryGetValue(p.Uid, out score);
                 g.Score[p.Uid] = score + modify;
@@ -141,12 +154,18 @@ namespace GameServer
                     first = new JObject { ["nickname"] = p.Nickname, ["reward"] = modify, ["avatar"] = p.Avatar, ["vip"] = p.Vip, ["multi"] = 0 };
                 }
             }
+            var big = shares.OrderByDescending(e => e.Value).FirstOrDefault();
+            if (big.Value > 0)
+            {
+                g.Pool -= shares.Values.Sum();
+                g.BigWinner = new JObject { ["nickname"] = big.Key.Nickname, ["avatar"] = big.Key.Avatar, ["specialReward"] = big.Value };
+            }
             g.Outcome.Add(new JObject { ["win"] = blackWins ? 0 : 1, ["face"] = Faces[winType] });
             Func<int[], int, JObject> hand = (cards, type) => new JObject { ["face"] = Faces[type], ["card"] = new JArray(cards), ["type"] = type, ["multi"] = LuckyMulti[type] };
             g.Table.Push("onGameBalance", new JObject
             {
                 ["timer"] = g.Table.Server.Settings.BlackBalanceMs, ["status"] = "gameBalance", ["scene"] = scene, ["sceneN"] = new JArray(),
-                ["cardFace"] = new JArray(hand(black, bt), hand(red, rt)), ["pool"] = g.Pool, ["special"] = 0,
+                ["cardFace"] = new JArray(hand(black, bt), hand(red, rt)), ["pool"] = g.Pool, ["special"] = shares.Values.Sum(),
                 ["flags"] = new JArray(flags), ["hasFirst"] = first == null ? 0 : 1, ["firstPlayer"] = first,
             });
         }
