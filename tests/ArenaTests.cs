@@ -15,11 +15,11 @@ public class ArenaTests : IDisposable
 		Clear();
 		var s = TestGame.Server.Settings;
 		s.CatchFactor = _catchFactor;
-		(s.RankBullets, s.RankDaySeconds) = (_rankBullets, _rankDaySeconds);
+		(s.RankBullets, s.RankDaySeconds, s.PvpBullets) = (_rankBullets, _rankDaySeconds, _pvpBullets);
 	}
 
 	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor;
-	readonly long _rankBullets = TestGame.Server.Settings.RankBullets;
+	readonly long _rankBullets = TestGame.Server.Settings.RankBullets, _pvpBullets = TestGame.Server.Settings.PvpBullets;
 	readonly double _rankDaySeconds = TestGame.Server.Settings.RankDaySeconds;
 
 	static void Clear()
@@ -390,6 +390,24 @@ public class ArenaTests : IDisposable
 		game.Until(() => pvp.RankControl.RankItems[0].ScoreText.text == "40");
 		Assert.Equal("1", pvp.RankControl.RankItems[0].RankText.text);
 		Assert.StartsWith("00:0", pvp.LeftTime.text);
+		rivals.ForEach(r => r.Dispose());
+	}
+
+	[Fact]
+	public void P4_AFightersShotsSpendTheRoundsBulletsUntilNoneAreLeft()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.PvpBullets = 2;
+		var (me, rivals) = Fight(game);
+		var bullets = ((PVPGameControler)GameControler.Instance).LeftBulletCount.CountText;
+		game.Until(() => bullets.text == "2");
+		UnityEngine.Player.SleepMs = 30;
+		game.Until(() =>
+		{
+			game.Do("touch 0 100").Do("wait 0.2");
+			return bullets.text == "0";
+		}, 3);
+		Assert.Equal(0, me.PvpBullets);
 		rivals.ForEach(r => r.Dispose());
 	}
 

@@ -11,8 +11,8 @@ namespace GameServer
     {
         /// <summary>The arena table (queue or private room) the player signed up to; null when none.</summary>
         public ArenaTable Arena;
-        /// <summary>Score of the running PVP round (gold caught at the PVP table).</summary>
-        public long PvpScore;
+        /// <summary>Score of the running PVP round (gold caught at the PVP table) and the bullets left of it.</summary>
+        public long PvpScore, PvpBullets;
     }
 
     /// <summary>A sign-up queue or a private room, then the fight it starts.</summary>
@@ -56,7 +56,7 @@ namespace GameServer
             return new JObject
             {
                 ["id"] = id, ["type"] = type, ["classType"] = classType, ["name"] = name, ["room"] = room, ["count"] = count,
-                ["minMulti"] = minMulti, ["gold"] = gold, ["bulletCount"] = 500, ["timer"] = 0, ["startMulti"] = minMulti,
+                ["minMulti"] = minMulti, ["gold"] = gold, ["bulletCount"] = 0, ["timer"] = 0, ["startMulti"] = minMulti,
                 ["reward"] = new JArray(rewards.Select(r => new JObject { ["id"] = 1, ["count"] = r })),
                 ["openTime"] = AllDay(), ["canEnter"] = true, ["isPvP"] = false, ["vipMinJoin"] = 0, ["vipMinCreate"] = 0,
             };
@@ -81,7 +81,10 @@ namespace GameServer
             }
             list.Add(Config(PrivateConfigId, PrivateType, 4, "Private", 1, 4, 1, 0));
             foreach (var c in list)
+            {
                 c["timer"] = settings.PvpRoundSeconds;
+                c["bulletCount"] = settings.PvpBullets;
+            }
             return list;
         }
 
@@ -96,7 +99,7 @@ namespace GameServer
             {
                 ["chairId"] = chair, ["gold"] = p.Gold, ["jewel"] = p.Jewels, ["cannonType"] = p.Cannon, ["energyCannon"] = (int)config["startMulti"],
                 ["uid"] = p.Uid, ["nickName"] = p.Nickname, ["avatar"] = p.Avatar, ["level"] = p.Level, ["vip"] = p.Vip,
-                ["score"] = p.PvpScore, ["bulletCount"] = config["bulletCount"], ["hitExp"] = 0, ["count"] = 0,
+                ["score"] = p.PvpScore, ["bulletCount"] = p.PvpBullets, ["hitExp"] = 0, ["count"] = 0,
             };
         }
 
@@ -146,6 +149,7 @@ namespace GameServer
             {
                 p.Gold -= (long)t.Config["gold"];
                 p.PvpScore = 0;
+                p.PvpBullets = (long)t.Config["bulletCount"];
             }
             ArenaTableRoutes.Seat(server, t);
             PushAll(server, t, "onPvPTableStartFight", new JObject { ["table"] = TableJson(t), ["timer"] = t.Config["timer"], ["levelInfo"] = t.Config });

@@ -16,6 +16,9 @@ namespace GameServer
     {
         static int _nextRoom = 1000;
 
+        /// <summary>Whether the player fights a PVP round (his shots take its bullets).</summary>
+        public static bool Fighting(Player p) { return p.Arena != null && p.Arena.Started; }
+
         /// <summary>The fight starts: its players sit at a fishing table of their own, in sign-up order.</summary>
         public static void Seat(Server server, ArenaTable t)
         {
@@ -41,7 +44,7 @@ namespace GameServer
                 var list = new JArray(t.Players.OrderByDescending(p => p.PvpScore).Select((p, i) => new JObject
                 {
                     ["uid"] = p.Uid, ["chairId"] = t.Players.IndexOf(p), ["score"] = p.PvpScore, ["nickname"] = p.Nickname,
-                    ["bullet"] = t.Config["bulletCount"], ["rank"] = i + 1,
+                    ["bullet"] = p.PvpBullets, ["rank"] = i + 1,
                 }));
                 s.PushCommand("onGetPlayerCheckRank", new JObject { ["rankList"] = list, ["timer"] = Math.Max(0, s.Player.PvpEnds - TableRoutes.Now) }, "onTableChat");
                 return Json.Ok();

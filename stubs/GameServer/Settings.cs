@@ -35,8 +35,9 @@ namespace GameServer
         public int RedPacketShares = 5;
         /// <summary>Seconds from the first look at the tomorrow gift (and from each claim) until it may be claimed (M27).</summary>
         public double TomorrowGiftSeconds = 30;
-        /// <summary>Length of a PVP arena round in seconds.</summary>
+        /// <summary>Length of a PVP arena round in seconds, and the bullets each fighter has for it.</summary>
         public int PvpRoundSeconds = 120;
+        public long PvpBullets = 500;
         /// <summary>Room id and arena type of the grand competition (the client's GrandPVPType).</summary>
         public int GrandPVPType = 5;
         /// <summary>Bullets of a grand-competition round.</summary>

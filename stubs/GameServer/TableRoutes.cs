@@ -303,7 +303,9 @@ namespace GameServer
                 int cost = Multi[p.CurrentEnergy];
                 // A shot at the grand table needs a bullet of the round left (11016), as the client's count may be behind.
                 bool noBullet = p.Table.RoomType == s.Server.Settings.GrandPVPType && p.RankBullets <= 0;
-                if (p.Gold < cost || noBullet)
+                // A PVP fighter's shot needs a bullet of the fight (11003 at the arena's table, as the client reads it there).
+                bool fight = ArenaTableRoutes.Fighting(p);
+                if (p.Gold < cost || noBullet || (fight && p.PvpBullets <= 0))
                 {
                     var error = noBullet ? Json.Error(11016, "no bullets left") : Json.Error(11003, "not enough gold");
                     error["chairId"] = p.Chair;
@@ -312,6 +314,8 @@ namespace GameServer
                 }
                 p.Gold -= cost;
                 GrandTableRoutes.Fired(s.Server, p);
+                if (fight)
+                    p.PvpBullets--;
                 p.FiredBullets.Add(clientId);
                 var bullet = new JObject
                 {
@@ -320,7 +324,7 @@ namespace GameServer
                     ["targetId"] = (int?)q["targetId"] ?? 0, ["type"] = 0, ["bulletId"] = clientId, ["hitRewardType"] = 0,
                 };
                 if (!s.Server.Settings.LoseFirePushes)
-                    Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = p.Gold, ["bulletCount"] = p.RankBullets });
+                    Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = fight ? p.PvpBullets : p.Gold, ["bulletCount"] = p.RankBullets });
                 var reply = Json.Ok();
                 reply["chairId"] = p.Chair;
                 reply["bulletId"] = clientId;
