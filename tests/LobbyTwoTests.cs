@@ -58,11 +58,13 @@ public class LobbyTwoTests
 	}
 
 	[Fact]
-	public void APaidOrderIsReportedAndTheServerGrantsTheGoods()
+	public void APaidOrderIsReportedAndTheServerGrantsTheGoodsOnce()
 	{
 		using var game = new TestGame();
 		var player = Enter(game);
-		long gold = player.Gold;
+		long gold = player.Gold, jewels = player.Jewels;
+		using var rival = new ArenaTests.OtherClient();
+		JObject Report(string order) => rival.Request("object.playerHandler.onPlayerAuthOrder", new JObject { ["id"] = order, ["cash"] = 1, ["trade_id"] = 21 });
 		Payment.PaymentService.TestAnswer = Payment.PayStatus.Paid;
 		try
 		{
@@ -70,13 +72,21 @@ public class LobbyTwoTests
 			game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
 			game.Do("click FirstPay.OnBuyButtonClick");
 			game.Do("click PayWay.OnClick 1");
+			// Another client's order is granted once; an order the payment service never issued, never.
+			var order = Payment.PaymentService.CreateOrder(21, 1, 1);
+			Payment.PaymentService.Pay(order);
+			Assert.False((bool)Report(order.OrderID)["error"]);
+			Assert.True((bool)Report(order.OrderID)["error"]);
+			Assert.True((bool)Report("ORDER-NEVER-ISSUED")["error"]);
 		}
 		finally
 		{
 			Payment.PaymentService.TestAnswer = null;
 		}
-		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == (gold + 100000).ToString());
+		// The first-pay offer's gold and its ten diamonds.
+		game.Until(() => TestGame.Live<MainPageControler>().GoldText.text == (gold + 100000).ToString() && TestGame.Live<MainPageControler>().DiamonText.text == (jewels + 10).ToString());
 		Assert.Equal(1, player.VipExp);
+		Assert.Equal(TestGame.Server.Settings.StartGold + 100000, rival.Player.Gold);
 	}
 
 	[Fact]

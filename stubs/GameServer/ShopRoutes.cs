@@ -1,7 +1,9 @@
 // Game-server stand-in: the shop and the pay offers (goods lists, first pay, packs, lucky pay, noble gift, paid lucky draw, VIP) and the paid-order report.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using Payment;
 
 namespace GameServer
 {
@@ -27,6 +29,12 @@ namespace GameServer
         };
 
         static readonly int[] VipSteps = { 0, 6, 50, 100, 500, 1000, 2000, 5000, 10000, 20000, 50000 };
+
+        /// <summary>The first-pay offer's trade and the diamonds it gives beside its gold.</summary>
+        const int FirstPayTrade = 21, FirstPayJewels = 10;
+
+        /// <summary>The orders whose goods were granted.</summary>
+        static readonly HashSet<string> Granted = new HashSet<string>();
 
         static JObject Trade(int i)
         {
@@ -86,7 +94,7 @@ namespace GameServer
 
             r.Add("object.payHandler.onGetDiscountPay", (s, q) =>
             {
-                s.PushCommand("onGetDiscountPay", new JObject { ["tradeId"] = 21, ["payType"] = 1, ["payAmount"] = 1, ["goldAmount"] = 100000, ["jewelAmount"] = 10 });
+                s.PushCommand("onGetDiscountPay", new JObject { ["tradeId"] = FirstPayTrade, ["payType"] = 1, ["payAmount"] = 1, ["goldAmount"] = 100000, ["jewelAmount"] = FirstPayJewels });
                 return null;
             });
 
@@ -182,17 +190,22 @@ namespace GameServer
                 return null;
             });
 
-            // Only a paid order (the payment service's answer) is reported; the stand-in grants the trade's goods.
+            // A paid order is reported: the trade's goods are granted once, for an order the payment service issued and answers paid.
             r.Add("object.playerHandler.onPlayerAuthOrder", (s, q) =>
             {
                 var p = s.Player;
                 int i = TradeIndex(q.Value<int?>("trade_id") ?? 0);
+                string order = Json.Str(q, "id");
                 if (i < 0)
                     return Json.Error(3002, "no such trade");
+                if (!PaymentService.Issued(order) || !PaymentService.Query(order).IsPaid || !Granted.Add(order))
+                    return Json.Error(6001, "no such paid order");
                 if (Trades[i, 3] == 1)
                     p.Gold += Trades[i, 2];
                 else
                     p.Jewels += Trades[i, 2];
+                if (Trades[i, 0] == FirstPayTrade)
+                    p.Jewels += FirstPayJewels;
                 p.VipExp += Trades[i, 1];
                 p.LuckDrawPool += Trades[i, 1];
                 while (p.Vip + 1 < VipSteps.Length && p.VipExp >= VipSteps[p.Vip + 1])

@@ -67,6 +67,17 @@ namespace Payment
         }
 
         /// <summary>
+        /// Whether the service made this order.
+        /// </summary>
+        public static bool Issued(string orderID)
+        {
+            lock (Orders)
+            {
+                return Orders.ContainsKey(orderID);
+            }
+        }
+
+        /// <summary>
         /// The state of an order made earlier; an unknown order is unpaid.
         /// </summary>
         public static PayResult Query(string orderID)
