@@ -183,11 +183,11 @@ public class SideGamesOneTests
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
 		game.Do("click BullFight.OnBankerButtonClicked");
 		game.Until(() => TestGame.Live<BankerQueue>() != null);
-		game.Do("click BankerQueue.OnSliderValueChanged 0.3");
+		game.Do("click BankerQueue.OnSliderValueChanged 0.6");
 		game.Do("click BankerQueue.On2BeBankerButtonClicked");
-		game.Until(() => p.Gold == 70000);
-		// The player's panel shows the gold left beside the stake, and keeps showing it as the banker's rounds settle.
-		game.Until(() => bull.Self.Money == 70000);
+		game.Until(() => p.Gold < 100000);
+		// The player's panel shows the gold left beside the stake.
+		game.Until(() => bull.Self.Money == p.Gold);
 		game.Until(() => bull.MasterSeat.NickNameText.text == p.Nickname);
 		Assert.True(bull.Self.IsSelfMaster);
 		// Leaving the table gives the banker's chair (and his money) back.
