@@ -15,12 +15,13 @@ public class ArenaTests : IDisposable
 		Clear();
 		var s = TestGame.Server.Settings;
 		s.CatchFactor = _catchFactor;
-		(s.RankBullets, s.RankDaySeconds, s.PvpBullets) = (_rankBullets, _rankDaySeconds, _pvpBullets);
+		(s.RankBullets, s.RankDaySeconds, s.PvpBullets, s.FishWaveMs) = (_rankBullets, _rankDaySeconds, _pvpBullets, _fishWaveMs);
 	}
 
 	readonly int _catchFactor = TestGame.Server.Settings.CatchFactor;
 	readonly long _rankBullets = TestGame.Server.Settings.RankBullets, _pvpBullets = TestGame.Server.Settings.PvpBullets;
 	readonly double _rankDaySeconds = TestGame.Server.Settings.RankDaySeconds;
+	readonly int _fishWaveMs = TestGame.Server.Settings.FishWaveMs;
 
 	static void Clear()
 	{
@@ -261,6 +262,8 @@ public class ArenaTests : IDisposable
 	{
 		TestGame.Server.Settings.RankBullets = 4;
 		TestGame.Server.Settings.CatchFactor = 100;
+		// The default waves, seldom one on its way as the player leaves the table.
+		TestGame.Server.Settings.FishWaveMs = new GameServer.Settings().FishWaveMs;
 		var me = GrandTable(game);
 		UnityEngine.Player.SleepMs = 30;
 		game.Until(() =>
