@@ -245,7 +245,6 @@ public class ArenaTests : IDisposable
 		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
 		var page = TestGame.Live<GrandCompetitive>();
 		Assert.Equal(Word.GrandCompetitiveChallengeFree, page.StartButtonNormalText.text);
-		Assert.Equal("Neptune", page.WeekTop.NickNameText.text);
 		game.Do("click GrandCompetitive.OnChallengeButtonClicked");
 		Assert.Equal(5, ((GameContext)Global.Instance.Context).RoomType);
 	}
@@ -267,39 +266,73 @@ public class ArenaTests : IDisposable
 		Assert.Equal(gold + reward, me.Gold);
 	}
 
-	[Fact]
-	public void M12_GrandCompetitionRankingsListPastChampionsAndDays()
+	/// <summary>A new guest plays a short ranked round of real catches, then leaves its balance for the lobby; the round's score.</summary>
+	static (GameServer.Player me, int score) PlayedRound(TestGame game)
 	{
-		using var game = new TestGame();
-		Lobby(game);
-		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
-		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
-		game.Do("click GrandCompetitive.OnClickFamous").Do("click GrandCompetitiveFamous.OnTabButtonClicked 1");
-		game.Until(() => TestGame.Live<GrandCompetitiveFamousItem>() != null);
-		Assert.Contains("Marlin", game.Show("GrandCompetitiveFamous"));
-		game.Do("click GrandCompetitiveFamous.Close");
-		game.Until(() => TestGame.Live<GrandCompetitive>() != null);
-		game.Do("click GrandCompetitive.OnClickDaily");
-		game.Until(() => TestGame.Live<GrandCompetitiveDailyRankItem>() != null);
-		Assert.Contains("Coral", game.Show("GrandCompetitiveDailyRank"));
+		TestGame.Server.Settings.RankBullets = 4;
+		TestGame.Server.Settings.CatchFactor = 100;
+		// The default waves, seldom one on its way as the player leaves the table.
+		TestGame.Server.Settings.FishWaveMs = new GameServer.Settings().FishWaveMs;
+		var me = GrandTable(game);
+		UnityEngine.Player.SleepMs = 30;
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => Math.Abs(f.transform.position.x) < 500 && Math.Abs(f.transform.position.y) < 250 && f.transform.position.y > -200);
+			if (fish != null && TestGame.Live<GrandCompetitiveShop>() == null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.3");
+			return TestGame.Live<GrandCompetitiveShop>() != null;
+		});
+		var balance = Balance(game);
+		game.Until(() => balance.CurrentRoundScore.text != "" && balance.CurrentRoundScore.text != "0");
+		int score = int.Parse(balance.CurrentRoundScore.text);
+		game.Do("click GrandCompetitiveBalance.OnCloseButtonClicked");
+		game.Until(() => TestGame.Live<MainPageControler>() != null && TestGame.Live<MainPageControler>().NickText.text == me.Nickname);
+		return (me, score);
 	}
 
 	[Fact]
-	public void M13_ClaimTheGrandCompetitionRankRewardOnce()
+	public void M12_M23_TheWeekListsRankTheRoundsPlayedByScore()
 	{
 		using var game = new TestGame();
-		var me = Lobby(game);
-		long gold = me.Gold;
+		Clear();
+		var (me, score) = PlayedRound(game);
+		game.Do("click MainPageControler.ShowRankList").Do("click GlobalRank.OnClickRankTab 3");
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(GlobalRankItem)).Cast<GlobalRankItem>().Any(r => r.NickNameText.text == me.Nickname));
+		game.Do("click GlobalRank.Close");
+		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive").Do("click GrandCompetitive.OnClickFamous");
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveFamousItem)).Cast<GrandCompetitiveFamousItem>().Any(r => r.NickNameText.text == me.Nickname));
+		var rows = UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveFamousItem)).Cast<GrandCompetitiveFamousItem>().Where(r => r.gameObject.activeInHierarchy).ToList();
+		Assert.Equal(string.Format(Word.GrandCompetitiveFamousScore, score), rows.First(r => r.NickNameText.text == me.Nickname).ScoreText.text);
+		var scores = rows.Select(r => int.Parse(r.ScoreText.text.TrimEnd('分'))).ToList();
+		Assert.Equal(scores.OrderByDescending(x => x), scores);
+	}
+
+	[Fact]
+	public void M13_AClosedDaysRankIsRewardedOnceAndListed()
+	{
+		using var game = new TestGame();
+		Clear();
+		var (me, score) = PlayedRound(game);
+		// The day ends; the next look at the competition closes it.
+		double day = TestGame.Server.Settings.RankDaySeconds;
+		TestGame.Server.Settings.RankDaySeconds = 0.2;
+		game.Do("wait 0.3");
 		ArenaPage(game).Do("click MainPageControler.ShowGrandCompetitive");
 		game.Until(() => TestGame.Live<GrandCompetitive>() != null && TestGame.Live<GrandCompetitive>().SelfScoreText.text != "");
-		game.Do("click GrandCompetitive.OnClickReward");
+		TestGame.Server.Settings.RankDaySeconds = day;
+		game.Do("click GrandCompetitive.OnClickDaily");
+		game.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveDailyRankItem)).Cast<GrandCompetitiveDailyRankItem>().Any(r => r.NickNameText.text == me.Nickname));
+		var row = UnityEngine.Object.FindObjectsOfType(typeof(GrandCompetitiveDailyRankItem)).Cast<GrandCompetitiveDailyRankItem>().First(r => r.NickNameText.text == me.Nickname);
+		Assert.Equal(string.Format(Word.GrandCompetitiveScore, score), row.ScoreText.text);
+		game.Do("click GrandCompetitiveDailyRank.Close").Do("click GrandCompetitive.OnClickReward");
 		game.Until(() => TestGame.Live<GrandCompetitiveRewardItem>() != null);
-		Assert.Equal(Word.GetRewared, TestGame.Live<GrandCompetitiveRewardItem>().ButtonText.text);
+		var item = TestGame.Live<GrandCompetitiveRewardItem>();
+		Assert.Equal("day rank " + row.RankText.text + ": " + row.RewardText.text, item.DisplayText.text);
+		long gold = me.Gold, reward = long.Parse(row.RewardText.text.Split(' ')[0]);
 		game.Do("click GrandCompetitiveRewardItem.OnReceiveButtonClicked");
-		game.Until(() => TestGame.Live<RewardCanvas>() != null);
-		game.Until(() => TestGame.Live<GrandCompetitiveRewardItem>().ButtonText.text == Word.AlreadGetReward);
-		Assert.Equal(gold + 2000, me.Gold);
-		Assert.False(TestGame.Live<GrandCompetitiveRewardItem>().RecieveButton.interactable);
+		game.Until(() => item.ButtonText.text == Word.AlreadGetReward);
+		Assert.Equal(gold + reward, me.Gold);
+		Assert.False(item.RecieveButton.interactable);
 	}
 
 	[Fact]
@@ -380,6 +413,24 @@ public class ArenaTests : IDisposable
 		// The settled round's board still answers the players at its table.
 		game.Until(() => TestGame.Live<PVPBalance>() != null, 15);
 		Assert.Equal(200, (int)rivals[0].Request("table.tableHandler.onGetPlayerCheckRank", new JObject())["code"]);
+		rivals.ForEach(r => r.Dispose());
+	}
+
+	[Fact]
+	public void P4_AFightersShotsSpendTheRoundsBulletsUntilNoneAreLeft()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.PvpBullets = 2;
+		var (me, rivals) = Fight(game);
+		var bullets = ((PVPGameControler)GameControler.Instance).LeftBulletCount.CountText;
+		game.Until(() => bullets.text == "2");
+		UnityEngine.Player.SleepMs = 30;
+		game.Until(() =>
+		{
+			game.Do("touch 0 100").Do("wait 0.2");
+			return bullets.text == "0";
+		}, 3);
+		Assert.Equal(0, me.PvpBullets);
 		rivals.ForEach(r => r.Dispose());
 	}
 
@@ -617,6 +668,43 @@ public class ArenaTests : IDisposable
 		int Owned() { lock (TestGame.Server.Lock) return Enumerable.Range(233, 4).Sum(id => me.Bag.TryGetValue(id, out int n) ? n : 0); }
 		game.Until(() => { TouchFish(game); return Owned() > 2; }, 20);
 		game.Until(() => Enumerable.Range(0, 4).All(i => entrance.CrtstalTexts[i].text == (me.Bag.TryGetValue(233 + i, out int n) ? n : 0).ToString()), 10);
+	}
+
+	[Fact]
+	public void GF2_G7_FourPurpleCrystalsComposeTheGoldFingerThatCatchesAFish()
+	{
+		using var game = new TestGame();
+		TestGame.Server.Settings.CatchFactor = 100;
+		var me = GoldFingerTable(game);
+		var entrance = ((GoldFingerGameControler)GameControler.Instance).ForgEntrance;
+		UnityEngine.Player.SleepMs = 30;
+		// The purple crystal drops from the fish that carry its mark.
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => f.ActionConfig.CrystalType == 236 && Math.Abs(f.transform.position.x) < 500 && Math.Abs(f.transform.position.y) < 250 && f.transform.position.y > -200);
+			if (fish != null)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.1");
+			return int.TryParse(entrance.CrtstalTexts[3].text, out int purple) && purple >= 4;
+		}, 60);
+		game.Do("click GoldFingerGameControler.OnClickFrogEntrance");
+		game.Until(() => TestGame.Live<GoldFingerFrog>() != null);
+		var frog = TestGame.Live<GoldFingerFrog>();
+		for (int i = 0; i < 4; i++)
+			game.Do("click GoldFingerFrog.OnOwnCrystalClick 3");
+		game.Until(() => frog.Tips.text.Contains("{\"id\":6,\"count\":1}"));
+		game.Do("click GoldFingerFrog.StartFrog");
+		var finger = GameControler.Instance.PropButtons[(int)SkillTypeEnum.GoldFinger - 1];
+		game.Until(() => finger.Count == 1);
+		game.Do("click PropButtons5.OnClicked");
+		long gold = me.Gold;
+		game.Until(() =>
+		{
+			var fish = FishFactory.Instance.FishPool.Values.FirstOrDefault(f => f.FishConfig.Type <= 2 && Math.Abs(f.transform.position.x) < 500 && Math.Abs(f.transform.position.y) < 250);
+			if (fish != null && finger.Count == 1)
+				game.Do("touch " + (int)fish.transform.position.x + " " + (int)fish.transform.position.y).Do("wait 0.2");
+			return me.Bag[(int)SkillTypeEnum.GoldFinger] == 0 && me.Gold > gold;
+		});
+		game.Until(() => GameControler.Instance.Me.Gold == me.Gold);
 	}
 
 	[Fact]

@@ -157,6 +157,34 @@ public class TableTests
 	}
 
 	[Fact]
+	public void M25_TheDailyTaskCountsTheFishCaught()
+	{
+		using var game = new TestGame();
+		var s = TestGame.Server.Settings;
+		int waves = s.FishWaveMs;
+		// The default waves, seldom one on its way as the player leaves the table.
+		s.FishWaveMs = new GameServer.Settings().FishWaveMs;
+		GameServer.Player player;
+		try
+		{
+			player = Sit(game);
+			Player.SleepMs = 30;
+			game.Until(() =>
+			{
+				TouchFish(game);
+				game.Do("wait 0.2");
+				return player.TaskCount >= 2;
+			});
+		}
+		finally { s.FishWaveMs = waves; }
+		game.Do("click GameControler.Quit True");
+		game.Until(() => TestGame.Live<MainPageControler>() != null);
+		game.Do("click MainPageControler.OnClickCDKButton");
+		game.Until(() => Object.FindObjectsOfType(typeof(TaskItem)).Cast<TaskItem>().Any(t => t.TaskNameText.text == "捕获100条鱼" && t.ProgressText.text == player.FishCaughtToday + "/100"));
+		Assert.True(player.FishCaughtToday >= 2);
+	}
+
+	[Fact]
 	public void APlayerAtChairTwoOrThreeSeesTheTableTurned()
 	{
 		using var game = new TestGame();
@@ -166,6 +194,19 @@ public class TableTests
 		Assert.Equal(CannonLayoutEnum.Down, seat.GetCannonLayoutByID(3));
 		Assert.Equal(new Vector3(-100, 50, 0), seat.CalibratePosition2World(new Vector3(100, -50, 0)));
 		Assert.Equal(10f, seat.CalibrateAngle(2, seat.CalibrateAngle(2, 10f)));
+	}
+
+	[Fact]
+	public void M2_RoomThreeAsksANewPlayerForItsThirtyTimesCannon()
+	{
+		using var game = new TestGame();
+		Global.Instance.TableConfig = null;
+		game.EnterLobby();
+		game.Until(() => Global.Instance.TableConfig != null);
+		game.Do("click MainPageControler.EnterRoom 3");
+		game.Until(() => TestGame.Live<MessageBox>() != null);
+		Assert.Equal(string.Format(Word.CAN_NOT_ENTER_HEIGH_MULTI_ROOM, 30), TestGame.Live<MessageBox>().MessageText.text);
+		Assert.Null(GameControler.Instance);
 	}
 
 	[Fact]
@@ -388,6 +429,19 @@ public class TableTests
 		int id = GameControler.Instance.TargetFish.ActionConfig.ID;
 		// The cannon shoots the locked fish by itself until it is caught.
 		game.Until(() => !player.Table.Fishes.ContainsKey(id) && player.TaskCount > 0);
+	}
+
+	[Fact]
+	public void G7_ASkillComesFromTheBagBeforeTheBagWasAskedFor()
+	{
+		using var game = new TestGame();
+		// A second client that sits down and uses a lock at once, before any look at its bag.
+		using var rival = new ArenaTests.OtherClient();
+		long jewels = rival.Player.Jewels;
+		rival.Request("connector.entryTableHandler.enter", new Newtonsoft.Json.Linq.JObject { ["enterType"] = 1 });
+		Assert.False((bool)rival.Request("table.tableHandler.onTableChairUseItem", new Newtonsoft.Json.Linq.JObject { ["Type"] = 1 })["error"]);
+		Assert.Equal(jewels, rival.Player.Jewels);
+		Assert.Equal(4, rival.Player.Bag[1]);
 	}
 
 	[Fact]

@@ -218,7 +218,7 @@ namespace GameServer
             {
                 ["Id"] = t.NextFish++, ["moveSpeed"] = FishSpeed[type], ["createTime"] = createTime, ["pathId"] = path, ["pathDelay"] = delay,
                 ["pathOffset"] = new JObject { ["x"] = 0, ["y"] = Rnd.Next(-40, 40) }, ["type"] = type, ["specialType"] = 0,
-                ["startDuration"] = 0, ["endDuration"] = 0, ["isPSR"] = 0, ["isSummon"] = false,
+                ["startDuration"] = 0, ["endDuration"] = 0, ["isPSR"] = GoldFingerFrogRoutes.Mark(t, type), ["isSummon"] = false,
             };
             t.Fishes[(int)fish["Id"]] = fish;
             return fish;
@@ -234,6 +234,8 @@ namespace GameServer
             p.Gold += (long)price * multi;
             p.PvpScore += (long)price * multi;
             GrandTableRoutes.Scored(server, p, (long)price * multi);
+            TaskRoutes.StartDay(p);
+            p.FishCaughtToday++;
             p.Exp += price * multi;
             if (p.Exp >= p.NextExp)
             {
@@ -303,7 +305,9 @@ namespace GameServer
                 int cost = Multi[p.CurrentEnergy];
                 // A shot at the grand table needs a bullet of the round left (11016), as the client's count may be behind.
                 bool noBullet = p.Table.RoomType == s.Server.Settings.GrandPVPType && p.RankBullets <= 0;
-                if (p.Gold < cost || noBullet)
+                // A PVP fighter's shot needs a bullet of the fight (11003 at the arena's table, as the client reads it there).
+                bool fight = ArenaTableRoutes.Fighting(p);
+                if (p.Gold < cost || noBullet || (fight && p.PvpBullets <= 0))
                 {
                     var error = noBullet ? Json.Error(11016, "no bullets left") : Json.Error(11003, "not enough gold");
                     error["chairId"] = p.Chair;
@@ -312,6 +316,8 @@ namespace GameServer
                 }
                 p.Gold -= cost;
                 GrandTableRoutes.Fired(s.Server, p);
+                if (fight)
+                    p.PvpBullets--;
                 p.FiredBullets.Add(clientId);
                 var bullet = new JObject
                 {
@@ -320,7 +326,7 @@ namespace GameServer
                     ["targetId"] = (int?)q["targetId"] ?? 0, ["type"] = Now < p.CrazyEnds ? 1 : 0, ["bulletId"] = clientId, ["hitRewardType"] = 0,
                 };
                 if (!s.Server.Settings.LoseFirePushes)
-                    Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = p.Gold, ["bulletCount"] = p.RankBullets });
+                    Broadcast(s.Server, p.Table, "onChairFire", new JObject { ["sendBullet"] = bullet, ["money"] = fight ? p.PvpBullets : p.Gold, ["bulletCount"] = p.RankBullets });
                 var reply = Json.Ok();
                 reply["chairId"] = p.Chair;
                 reply["bulletId"] = clientId;
@@ -412,7 +418,7 @@ namespace GameServer
                 if (type < 1 || type > 6)
                     return Json.Error(11013, "no such skill");
                 int have;
-                p.Bag.TryGetValue(type, out have);
+                BagRoutes.BagOf(p).TryGetValue(type, out have);
                 if (have > 0)
                     p.Bag[type] = have - 1;
                 else if (p.Jewels >= SkillPrice[type])
