@@ -271,8 +271,6 @@ public class ArenaTests : IDisposable
 	{
 		TestGame.Server.Settings.RankBullets = 4;
 		TestGame.Server.Settings.CatchFactor = 100;
-		// The default waves, seldom one on its way as the player leaves the table.
-		TestGame.Server.Settings.FishWaveMs = new GameServer.Settings().FishWaveMs;
 		var me = GrandTable(game);
 		UnityEngine.Player.SleepMs = 30;
 		game.Until(() =>

@@ -160,23 +160,14 @@ public class TableTests
 	public void M25_TheDailyTaskCountsTheFishCaught()
 	{
 		using var game = new TestGame();
-		var s = TestGame.Server.Settings;
-		int waves = s.FishWaveMs;
-		// The default waves, seldom one on its way as the player leaves the table.
-		s.FishWaveMs = new GameServer.Settings().FishWaveMs;
-		GameServer.Player player;
-		try
+		var player = Sit(game);
+		Player.SleepMs = 30;
+		game.Until(() =>
 		{
-			player = Sit(game);
-			Player.SleepMs = 30;
-			game.Until(() =>
-			{
-				TouchFish(game);
-				game.Do("wait 0.2");
-				return player.TaskCount >= 2;
-			});
-		}
-		finally { s.FishWaveMs = waves; }
+			TouchFish(game);
+			game.Do("wait 0.2");
+			return player.TaskCount >= 2;
+		});
 		game.Do("click GameControler.Quit True");
 		game.Until(() => TestGame.Live<MainPageControler>() != null);
 		game.Do("click MainPageControler.OnClickCDKButton");

@@ -309,6 +309,9 @@ namespace UnityEngine
         {
             foreach (var r in roots.ToArray())
                 if (!r.gameObject.keep && !r.gameObject.asset) DestroyNow(r.gameObject);
+            // What the old scene destroyed as it went (a kept pool its table owned) is gone before the new scene runs.
+            foreach (var o in toDestroy.ToArray()) DestroyNow(o);
+            toDestroy.Clear();
             sceneName = name;
             if (SceneBuilder != null) Guard(() => SceneBuilder(name));
         }
