@@ -3,6 +3,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class SideGamesOneTests
@@ -138,23 +139,25 @@ public class SideGamesOneTests
 		Settings.OnlineRewardSeconds = 3600;
 		var bull = Bull(game, 100000);
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
-		// 1000 on the last door as a betting phase opens, until a round it loses to a banker's hand of more than one times.
-		for (int round = 0; ; round++)
+		var shuffled = GameServer.BullFightRoutes.Deck;
+		try
 		{
-			Assert.True(round < 40);
-			game.Until(() => !bull.Doors[3].DoorButton.interactable);
-			Betting(game, bull);
-			game.Do("click MultiButtons0.OnClick").Do("click Door.OnClick");
-			game.Until(() => bull.Doors[3].SelfMultiText.text == "1000");
-			long staked = bull.Self.Money;
-			game.Until(() => bull.Doors[3].FaceText.text != "");
-			int door = int.Parse(bull.Doors[3].CardMultiText.text.TrimStart('X')), banker = int.Parse(bull.MasterSeat.CardMultiText.text.TrimStart('X'));
-			game.Until(() => bull.Self.Money == p.Gold);
-			bool won = bull.Self.Money > staked;
-			Assert.Equal(won ? staked + 1000 + 1000 * door : staked - 1000 * (banker - 1), bull.Self.Money);
-			if (!won && banker > 1)
-				break;
+			// 1000 on the last door: its bull-bull against no bull wins 3 times the bet; then the banker's bull-bull
+			// against its no bull takes 3 times the bet.
+			foreach (var (banker, fourth, change) in new[] { (NoBull, BullBull, 1000 + 3000), (BullBull, NoBull, -2000) })
+			{
+				Deal(banker, fourth);
+				game.Until(() => !bull.Doors[3].DoorButton.interactable);
+				Betting(game, bull);
+				game.Do("click MultiButtons0.OnClick").Do("click Door.OnClick");
+				game.Until(() => bull.Doors[3].SelfMultiText.text == "1000");
+				long staked = bull.Self.Money;
+				game.Until(() => bull.Doors[3].FaceText.text != "");
+				game.Until(() => bull.Self.Money == p.Gold);
+				Assert.Equal(staked + change, bull.Self.Money);
+			}
 		}
+		finally { GameServer.BullFightRoutes.Deck = shuffled; }
 	}
 
 	[Fact]
@@ -210,16 +213,34 @@ public class SideGamesOneTests
 		game.Until(() => p.Gold == 100000 + p.BullWin);
 	}
 
-	/// <summary>A player without a client (the server's stand-in) sits in that chair: 0 the banker's, 1 the "hit" hero's.</summary>
-	static GameServer.Player Guest(int chair, long stake = 0)
+	/// <summary>A second player at the table on his own client, with 100000 gold: with a stake he asks to be the banker
+	/// (he banks from the next round on), else he sits in that chair.</summary>
+	static ArenaTests.OtherClient Guest(int chair, long stake = 0)
 	{
-		lock (TestGame.Server.Lock)
-		{
-			var guest = TestGame.Server.Players.Create("", "", "", Settings);
-			guest.Gold = 100000;
-			GameServer.BullFightRoutes.Seat(TestGame.Server, guest, chair, stake);
-			return guest;
-		}
+		Settings.StartGold = 100000;
+		var guest = new ArenaTests.OtherClient();
+		guest.Request("connector.entryBullTableHandler.enter", new JObject());
+		if (stake > 0)
+			guest.Request("miniBull.bullHandler.onPlayerQueueBanker", new JObject { ["money"] = stake });
+		else if (chair >= 0)
+			guest.Request("miniBull.bullHandler.onPlayerSeatRole", new JObject { ["chairId"] = chair });
+		return guest;
+	}
+
+	static void Leave(ArenaTests.OtherClient guest)
+	{
+		guest.Request("miniBull.bullHandler.onLeaveTable", new JObject());
+		guest.Dispose();
+	}
+
+	static readonly int[] NoBull = { 0, 13, 1, 14, 2 }, BullBull = { 9, 10, 11, 12, 22 };
+
+	/// <summary>Deals the banker and the fourth door these hands (A A 2 2 3 is no bull, 10 J Q K 10 bull-bull, which
+	/// pays 3 times the bet), the doors between from the rest.</summary>
+	static void Deal(int[] banker, int[] fourth)
+	{
+		var rest = Enumerable.Range(0, 52).Except(banker).Except(fourth).ToList();
+		GameServer.BullFightRoutes.Deck = () => banker.Concat(rest.Take(15)).Concat(fourth).Concat(rest.Skip(15)).ToList();
 	}
 
 	[Fact]
@@ -234,7 +255,7 @@ public class SideGamesOneTests
 		var banker = Guest(0, 50000);
 		try
 		{
-			game.Until(() => bull.MasterSeat.NickNameText.text == banker.Nickname);
+			game.Until(() => bull.MasterSeat.NickNameText.text == banker.Player.Nickname);
 			game.Until(() => bull.FellowBankerButton.interactable);
 			game.Do("click BullFight.OnFellowBankerButtonClicked");
 			game.Until(() => bull.MasterSeat.FellowerCountText.text == "1");
@@ -245,7 +266,7 @@ public class SideGamesOneTests
 			game.Until(() => bull.Self.Money == 10000);
 			Assert.Equal(10000, p.Gold);
 		}
-		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, banker.Uid); }
+		finally { Leave(banker); }
 	}
 
 	[Fact]
@@ -265,7 +286,7 @@ public class SideGamesOneTests
 			Assert.Contains(Word.NotEnoughMoneyFellowBanker, Message());
 			Assert.Equal("", bull.MasterSeat.FellowerCountText.text);
 		}
-		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, banker.Uid); }
+		finally { Leave(banker); }
 	}
 
 	[Fact]
@@ -277,16 +298,16 @@ public class SideGamesOneTests
 		var guest = Guest(2);
 		try
 		{
-			game.Until(() => bull.SeatPlayers[2].NickNameText.text == guest.Nickname);
+			game.Until(() => bull.SeatPlayers[2].NickNameText.text == guest.Player.Nickname);
 			game.Do("click BullFight.OnClickSeat SeatPlayers2");
 			game.Until(() => TestGame.Live<BullFightPlayerDetail>() != null);
-			Assert.Equal("UID:" + guest.Uid, TestGame.Live<BullFightPlayerDetail>().UIDText.text);
+			Assert.Equal("UID:" + guest.Player.Uid, TestGame.Live<BullFightPlayerDetail>().UIDText.text);
 			game.Do("click BullFightPlayerDetail.OnAddFriendButtonClicked");
 			game.Until(() => Message() != null);
 			Assert.Contains(Word.AddFriendSuccess, Message());
-			Assert.Contains(guest.Socials, x => x.From == p.Uid && !x.Accepted);
+			Assert.Contains(guest.Player.Socials, x => x.From == p.Uid && !x.Accepted);
 		}
-		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, guest.Uid); }
+		finally { Leave(guest); }
 	}
 
 	[Fact]
@@ -295,22 +316,31 @@ public class SideGamesOneTests
 		using var game = new TestGame();
 		var bull = Bull(game);
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
-		var hero = Guest(1);
+		// The round's biggest winner takes the "hit" hero's chair.
+		var hero = Guest(-1);
+		var shuffled = GameServer.BullFightRoutes.Deck;
+		Deal(NoBull, BullBull);
 		try
 		{
-			game.Until(() => bull.SeatPlayers[1].NickNameText.text == hero.Nickname);
+			Betting(game, bull);
+			hero.Request("miniBull.bullHandler.onPlayerBullMulti", new JObject { ["multi"] = 1000, ["type"] = 3 });
+			game.Until(() => bull.SeatPlayers[1].NickNameText.text == hero.Player.Nickname);
 			game.Do("click BullFight.OnClickSeat SeatPlayers1");
 			game.Until(() => TestGame.Live<BullFightSpecialPlayerDetail>() != null);
-			Assert.Equal(hero.Nickname, TestGame.Live<BullFightSpecialPlayerDetail>().NickName.text);
+			Assert.Equal(hero.Player.Nickname, TestGame.Live<BullFightSpecialPlayerDetail>().NickName.text);
 			game.Do("click BullFightSpecialPlayerDetail.OnAddFriendButtonClicked");
 			game.Until(() => Message() != null && Message().Contains(Word.AddFriendSuccess));
 			game.Do("click MessageBox.OnOKButtonClicked").Do("click BullFight.OnClickSeat SeatPlayers1");
 			game.Until(() => TestGame.Live<BullFightSpecialPlayerDetail>() != null);
 			game.Do("click BullFightSpecialPlayerDetail.OnAddFriendButtonClicked");
 			game.Until(() => Message() != null && Message().Contains(Word.HAS_SOCIAL_ALREADY));
-			Assert.Contains(hero.Socials, x => x.From == p.Uid);
+			Assert.Contains(hero.Player.Socials, x => x.From == p.Uid);
 		}
-		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, hero.Uid); }
+		finally
+		{
+			GameServer.BullFightRoutes.Deck = shuffled;
+			Leave(hero);
+		}
 		game.Until(() => bull.SeatPlayers[1].NickNameText.text == "");
 	}
 
@@ -337,11 +367,8 @@ public class SideGamesOneTests
 		using var game = new TestGame();
 		var bull = Bull(game);
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
-		// The banker is dealt no bull (A A 2 2 3) and the fourth door bull-bull (10 J Q K 10), which pays 3 times the bet.
-		int[] banker = { 0, 13, 1, 14, 2 }, fourth = { 9, 10, 11, 12, 22 };
-		var rest = Enumerable.Range(0, 52).Except(banker).Except(fourth).ToList();
 		var shuffled = GameServer.BullFightRoutes.Deck;
-		GameServer.BullFightRoutes.Deck = () => banker.Concat(rest.Take(15)).Concat(fourth).Concat(rest.Skip(15)).ToList();
+		Deal(NoBull, BullBull);
 		try
 		{
 			Betting(game, bull);
@@ -364,7 +391,7 @@ public class SideGamesOneTests
 		var banker = Guest(0, 50000);
 		try
 		{
-			game.Until(() => bull.MasterSeat.NickNameText.text == banker.Nickname);
+			game.Until(() => bull.MasterSeat.NickNameText.text == banker.Player.Nickname);
 			game.Do("click BullFight.OnBankerButtonClicked");
 			game.Until(() => TestGame.Live<BankerQueue>() != null);
 			game.Do("click BankerQueue.OnSliderValueChanged 0.5");
@@ -378,7 +405,7 @@ public class SideGamesOneTests
 			game.Do("click BullFight.Exit");
 			game.Until(() => TestGame.Live<MainPageControler>() != null);
 		}
-		finally { GameServer.BullFightRoutes.Leave(TestGame.Server, banker.Uid); }
+		finally { Leave(banker); }
 	}
 
 	[Fact]
