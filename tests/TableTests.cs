@@ -416,10 +416,16 @@ public class TableTests
 		game.Do("click PropButtons0.OnClicked");
 		game.Until(() => locking.IsInProgress && locking.Count == 4);
 		Assert.Equal(4, player.Bag[1]);
-		game.Until(() => TouchFish(game) && GameControler.Instance.TargetFish != null);
-		int id = GameControler.Instance.TargetFish.ActionConfig.ID;
-		// The cannon shoots the locked fish by itself until it is caught.
-		game.Until(() => !player.Table.Fishes.ContainsKey(id) && player.TaskCount > 0);
+		// The cannon shoots the locked fish by itself until it is caught; a fish that swims off first is locked anew.
+		var locked = new System.Collections.Generic.HashSet<int>();
+		game.Until(() =>
+		{
+			if (GameControler.Instance.TargetFish == null)
+				TouchFish(game);
+			else
+				locked.Add(GameControler.Instance.TargetFish.ActionConfig.ID);
+			return player.TaskCount > 0 && locked.Any(id => !player.Table.Fishes.ContainsKey(id));
+		});
 	}
 
 	[Fact]
