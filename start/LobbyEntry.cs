@@ -26,9 +26,7 @@ namespace Start
 			}
 			flow.Items = new List<Transform>(flow.OrigianlItems);
 			// The tomorrow gift's button shows a red dot once the gift can be claimed.
-			var dot = new GameObject("RedDot");
-			Player.StandIn(dot);
-			dot.transform.SetParent(main.TomorrowGiftButton, false);
+			GameStart.Child(main.TomorrowGiftButton, "RedDot");
 			// The casino page holds one entrance a side game of the server's list, named after it; the mask bits are the
 			// four low ones (the server's 15), each entrance with the animator and button it turns off when hidden.
 			var casino = Player.LoadPrefab("CasinoEntrance").GetComponent<CasinoEntrance>();

@@ -14,9 +14,7 @@ namespace Start
 			var c = roots[roots.Count - 1].GetComponent<PVPGameControler>();
 			GameStart.Size(c.RankControl, "RankItems", 4);
 			// The light over the player's own row holds its flash.
-			var flash = new GameObject("paimingbiangeng");
-			Player.StandIn(flash);
-			flash.transform.SetParent(c.RankControl.RoundLightPrefab.transform, false);
+			GameStart.Child(c.RankControl.RoundLightPrefab.transform, "paimingbiangeng");
 			Prefab<PVPBalance>(roots, ("RankItems", 4));
 			return roots;
 		}
