@@ -660,8 +660,6 @@ public class ArenaTests : IDisposable
 	{
 		using var game = new TestGame();
 		TestGame.Server.Settings.CatchFactor = 100;
-		// No online reward comes while the table shows the seat's gold (the seat learns it from the next catch).
-		TestGame.Server.Settings.OnlineRewardSeconds = 3600;
 		var me = GoldFingerTable(game);
 		var entrance = ((GoldFingerGameControler)GameControler.Instance).ForgEntrance;
 		UnityEngine.Player.SleepMs = 30;
@@ -675,8 +673,6 @@ public class ArenaTests : IDisposable
 	{
 		using var game = new TestGame();
 		TestGame.Server.Settings.CatchFactor = 100;
-		// No online reward comes while the table shows the seat's gold (the seat learns it from the next catch).
-		TestGame.Server.Settings.OnlineRewardSeconds = 3600;
 		var me = GoldFingerTable(game);
 		var entrance = ((GoldFingerGameControler)GameControler.Instance).ForgEntrance;
 		UnityEngine.Player.SleepMs = 30;

@@ -20,7 +20,9 @@ public sealed class TestGame : IDisposable
 
 	static TestGame()
 	{
-		Server = new GameServer.Server(new GameServer.Settings { HttpPort = 0, TcpPort = 0 });
+		// The daily online reward comes only in the test that asks for it: a table's seat learns its gold from the next
+		// catch, and a bet's settlement would count it.
+		Server = new GameServer.Server(new GameServer.Settings { HttpPort = 0, TcpPort = 0, OnlineRewardSeconds = 3600 });
 		Server.Start();
 		StartSettings = SettingFields.Select(f => f.GetValue(Server.Settings)).ToArray();
 		// The CDN hosts that the code names reach the stand-in through the proxy, as the start command sets it.

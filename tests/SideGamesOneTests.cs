@@ -135,8 +135,6 @@ public class SideGamesOneTests
 	public void B2_ADoorIsPaidByItsOwnHandsMultipleAndPaysByTheBankers()
 	{
 		using var game = new TestGame();
-		// No online reward comes between a bet and its settlement.
-		Settings.OnlineRewardSeconds = 3600;
 		var bull = Bull(game, 100000);
 		var p = TestGame.Server.Players.Get(Global.Instance.UID);
 		var shuffled = GameServer.BullFightRoutes.Deck;
