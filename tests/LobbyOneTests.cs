@@ -25,18 +25,6 @@ public class LobbyOneTests
 		return TestGame.Live<Bag>();
 	}
 
-	static void WithSettings(Action<GameServer.Settings> set, Action<GameServer.Settings> restore, Action test)
-	{
-		lock (TestGame.Server.Lock)
-			set(TestGame.Server.Settings);
-		try { test(); }
-		finally
-		{
-			lock (TestGame.Server.Lock)
-				restore(TestGame.Server.Settings);
-		}
-	}
-
 	[Fact]
 	public void M14_TheBagListsTheServersItems()
 	{
@@ -229,21 +217,20 @@ public class LobbyOneTests
 	[Fact]
 	public void M27_TheTomorrowGiftPaysWhenItsTimeComes()
 	{
-		WithSettings(s => s.TomorrowGiftSeconds = 0, s => s.TomorrowGiftSeconds = new GameServer.Settings().TomorrowGiftSeconds, () =>
-		{
-			using var game = new TestGame();
-			game.EnterLobby();
-			// The server offers the gift: the lobby shows its button, without the red dot before the first look.
-			Assert.True(Lobby.TomorrowGiftButton.gameObject.activeSelf);
-			Assert.False(Lobby.TomorrowGiftButton.Find("RedDot").gameObject.activeSelf);
-			game.Do("click MainPageControler.OnTomorrowGiftButtonClicked");
-			game.Until(() => TestGame.Live<TomorrowGift>() != null && TestGame.Live<TomorrowGift>().ActionImage.text == "领取奖励");
-			game.Do("click TomorrowGift.OnKnownButtonClicked");
-			game.Until(() => TestGame.Live<RewardCanvas>() != null);
-			game.Do("click RewardCanvas.OnClickGetRewardClick");
-			Assert.Equal("30000", Lobby.GoldText.text);
-			Assert.Equal("110", Lobby.DiamonText.text);
-		});
+		using var game = new TestGame();
+		lock (TestGame.Server.Lock)
+			TestGame.Server.Settings.TomorrowGiftSeconds = 0;
+		game.EnterLobby();
+		// The server offers the gift: the lobby shows its button, without the red dot before the first look.
+		Assert.True(Lobby.TomorrowGiftButton.gameObject.activeSelf);
+		Assert.False(Lobby.TomorrowGiftButton.Find("RedDot").gameObject.activeSelf);
+		game.Do("click MainPageControler.OnTomorrowGiftButtonClicked");
+		game.Until(() => TestGame.Live<TomorrowGift>() != null && TestGame.Live<TomorrowGift>().ActionImage.text == "领取奖励");
+		game.Do("click TomorrowGift.OnKnownButtonClicked");
+		game.Until(() => TestGame.Live<RewardCanvas>() != null);
+		game.Do("click RewardCanvas.OnClickGetRewardClick");
+		Assert.Equal("30000", Lobby.GoldText.text);
+		Assert.Equal("110", Lobby.DiamonText.text);
 	}
 
 	[Fact]
@@ -286,22 +273,22 @@ public class LobbyOneTests
 		Assert.Equal(Word.NewRoleGiftBagTitle, TestGame.Live<LevelUpReward>().TitleText.text);
 		Assert.Equal("5 5 10 2 3 1", string.Join(" ", TestGame.Live<LevelUpReward>().GetComponentsInChildren<Attachment>().Select(a => a.NumText.text)));
 		// The online reward is granted once the player has been in the world long enough (here at once).
-		WithSettings(s => s.OnlineRewardSeconds = 0, s => s.OnlineRewardSeconds = new GameServer.Settings().OnlineRewardSeconds, () =>
-			game.Until(() => TestGame.Live<RewardCanvas>() != null && Lobby.GoldText.text == "12000" && game.Show().Contains("在线奖励：获得2000金币")));
+		lock (TestGame.Server.Lock)
+			TestGame.Server.Settings.OnlineRewardSeconds = 0;
+		game.Until(() => TestGame.Live<RewardCanvas>() != null && Lobby.GoldText.text == "12000" && game.Show().Contains("在线奖励：获得2000金币"));
 	}
 
 	[Fact]
 	public void M30_GrabbingAWorldRedPacketPaysAShare()
 	{
-		WithSettings(s => s.RedPacketSeconds = 0.3, s => s.RedPacketSeconds = new GameServer.Settings().RedPacketSeconds, () =>
-		{
-			using var game = new TestGame();
-			game.EnterLobby();
-			game.Until(() => TestGame.Live<RedPacket>() != null);
-			game.Do("click RedPacket.OnClickRedPacket");
-			game.Until(() => Lobby.GoldText.text == "12000");
-			Assert.Equal("抢到2000", TestGame.Live<RedPacket>().GoldText.text);
-		});
+		using var game = new TestGame();
+		lock (TestGame.Server.Lock)
+			TestGame.Server.Settings.RedPacketSeconds = 0.3;
+		game.EnterLobby();
+		game.Until(() => TestGame.Live<RedPacket>() != null);
+		game.Do("click RedPacket.OnClickRedPacket");
+		game.Until(() => Lobby.GoldText.text == "12000");
+		Assert.Equal("抢到2000", TestGame.Live<RedPacket>().GoldText.text);
 	}
 
 	[Fact]

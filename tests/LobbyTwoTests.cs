@@ -641,16 +641,12 @@ public class LobbyTwoTests
 	public void D3_WithThePayFlagAPurchaseGoesStraightToAiPay()
 	{
 		TestGame.Server.Settings.PayFlag = true;
-		try
-		{
-			using var game = new TestGame();
-			Enter(game);
-			game.Do("click MainPageControler.ShowFirstPay");
-			game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
-			game.Do("click FirstPay.OnBuyButtonClick");
-			Assert.Null(TestGame.Live<PayWay>());
-			Assert.Equal(Word.PayUnCompleted, Box());
-		}
-		finally { TestGame.Server.Settings.PayFlag = false; }
+		using var game = new TestGame();
+		Enter(game);
+		game.Do("click MainPageControler.ShowFirstPay");
+		game.Until(() => TestGame.Live<FirstPay>() != null && TestGame.Live<FirstPay>().GoldAttachment.text != "");
+		game.Do("click FirstPay.OnBuyButtonClick");
+		Assert.Null(TestGame.Live<PayWay>());
+		Assert.Equal(Word.PayUnCompleted, Box());
 	}
 }

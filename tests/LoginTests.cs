@@ -65,19 +65,12 @@ public class LoginTests : IDisposable
 	public void L1_ForcedUpdateKeepsEveryEntryOnTheVersionCheck()
 	{
 		Server.Settings.ForceUpdate = true;
-		try
-		{
-			using var game = new TestGame();
-			game.Until(() => Message() == Word.UpdateSuggest);
-			game.Do("click MessageBox.OnOKButtonClicked");
-			game.Do("click MobileLogin.OnQuicklyStartButtonClicked");
-			game.Until(() => Message() == Word.UpdateSuggest);
-			Assert.Null(TestGame.Live<CheckAdultService>());
-		}
-		finally
-		{
-			Server.Settings.ForceUpdate = false;
-		}
+		using var game = new TestGame();
+		game.Until(() => Message() == Word.UpdateSuggest);
+		game.Do("click MessageBox.OnOKButtonClicked");
+		game.Do("click MobileLogin.OnQuicklyStartButtonClicked");
+		game.Until(() => Message() == Word.UpdateSuggest);
+		Assert.Null(TestGame.Live<CheckAdultService>());
 	}
 
 	[Fact]

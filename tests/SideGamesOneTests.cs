@@ -77,17 +77,13 @@ public class SideGamesOneTests
 		using var game = new TestGame();
 		Lobby(game);
 		Settings.MiniEnterVip = 1;
-		try
-		{
-			game.Do("click MainPageControler.OnClickCasionoEntrance");
-			game.Until(() => TestGame.Live<CasinoEntrance>() != null && TestGame.Live<CasinoEntrance>().CasinoEntranceItems.Any(i => i.LockText.text != ""));
-			var items = TestGame.Live<CasinoEntrance>().CasinoEntranceItems;
-			Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 11, 12 }, items.Select(i => i.ID).OrderBy(id => id));
-			Assert.All(items, i => Assert.Equal("OpenEntranceWebp", i.DisplayImage.sprite.name));
-			Assert.All(items, i => Assert.Equal("VIP1", i.LockText.text));
-			Assert.All(items, i => Assert.True(i.LockImage.gameObject.activeInHierarchy));
-		}
-		finally { Settings.MiniEnterVip = 0; }
+		game.Do("click MainPageControler.OnClickCasionoEntrance");
+		game.Until(() => TestGame.Live<CasinoEntrance>() != null && TestGame.Live<CasinoEntrance>().CasinoEntranceItems.Any(i => i.LockText.text != ""));
+		var items = TestGame.Live<CasinoEntrance>().CasinoEntranceItems;
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 11, 12 }, items.Select(i => i.ID).OrderBy(id => id));
+		Assert.All(items, i => Assert.Equal("OpenEntranceWebp", i.DisplayImage.sprite.name));
+		Assert.All(items, i => Assert.Equal("VIP1", i.LockText.text));
+		Assert.All(items, i => Assert.True(i.LockImage.gameObject.activeInHierarchy));
 	}
 
 	[Fact]
@@ -96,13 +92,9 @@ public class SideGamesOneTests
 		using var game = new TestGame();
 		Lobby(game);
 		Settings.MiniEnterVip = 1;
-		try
-		{
-			game.Do("click MainPageControler.OnClickWaterSlotMachine");
-			game.Until(() => TestGame.Live<VIPQuickPay>() != null);
-			Assert.Null(TestGame.Live<WaterSlotControler>());
-		}
-		finally { Settings.MiniEnterVip = 0; }
+		game.Do("click MainPageControler.OnClickWaterSlotMachine");
+		game.Until(() => TestGame.Live<VIPQuickPay>() != null);
+		Assert.Null(TestGame.Live<WaterSlotControler>());
 	}
 
 	[Fact]
