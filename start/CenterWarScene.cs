@@ -29,6 +29,8 @@ namespace Start
 			control.LoudSpeakerInstance = Horn(root);
 			control.GameFightPrefab = Player.LoadPrefab("GameFightAnimation");
 			Player.LoadPrefab("CenterWarRank").GetComponent<CenterWarRank>().ListBox.ItemPrefab = Player.LoadPrefab("CenterWarRankItem");
+			Player.LoadPrefab("CenterWarOnLinePlayers").GetComponent<CenterWarOnLinePlayers>().ListBox.ItemPrefab = Player.LoadPrefab("CenterWarOnLinePlayerItem");
+			Player.LoadPrefab("RewardRecord").GetComponent<RewardRecord>().ListBox.ItemPrefab = Player.LoadPrefab("RewardRecordItem");
 			// The settlement dialog shows the winner in its child WinText.
 			var balance = Player.LoadPrefab("CenterWarBalance");
 			if (balance.transform.Find("WinText") == null)

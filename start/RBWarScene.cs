@@ -32,6 +32,7 @@ namespace Start
 			Player.Populate(control.LoudSpeakerInstance);
 			control.OpenCardPrefab = Player.LoadPrefab("RBWarOpenCard");
 			Player.LoadPrefab("RBWarPlayerList").GetComponent<RBWarPlayerList>().ListBox.ItemPrefab = Player.LoadPrefab("BankListItem");
+			Player.LoadPrefab("RBWarRank").GetComponent<RBWarRank>().ListBox.ItemPrefab = Player.LoadPrefab("BankListItem");
 			control.SpecialRewardPrefab = Player.LoadPrefab("Parts/LotteryWinAnimation");
 			// The trend detail dialog fills 20 dots, 18 faces and a grid of 18 columns of 6.
 			var detail = Player.LoadPrefab("RBWarTrendDetail").GetComponent<RBWarTrendDetail>();

@@ -186,12 +186,20 @@ public class SideGamesTwoTests : System.IDisposable
 	public void RB3_TrendRankAndPoolDialogsShowTheServersFigures()
 	{
 		using var game = new TestGame();
-		Enter<RBWarControler>(game, "OnClickRBWar");
+		var p = Enter<RBWarControler>(game, "OnClickRBWar");
+		var g = GameServer.RBWarRoutes.Game(TestGame.Server);
+		game.Until(() => g.Table.Betting && g.Table.LeftMs > 1000);
+		int rounds = g.Outcome.Count;
+		game.Do("click RBWarControler.OnMultiAreaClicked 0");
+		game.Until(() => g.Outcome.Count > rounds, 10);
 		game.Do("click RBWarControler.OnTrendButtonClicked");
 		game.Until(() => TestGame.Live<RBWarTrendDetail>() != null);
 		Assert.EndsWith("%", TestGame.Live<RBWarTrendDetail>().BlackPercent.text);
+		// The rank's row of the player: his name and the round's result.
 		game.Do("click RBWarControler.OnRankButtonClicked");
-		game.Until(() => TestGame.Live<RBWarRank>() != null);
+		game.Until(() => TestGame.Live<RBWarRank>() != null && TestGame.Rows(TestGame.Live<RBWarRank>().ListBox).Contains("\"" + p.Nickname + "\""));
+		var row = TestGame.Live<RBWarRank>().ListBox.Items.Select(i => i.GetComponent<BankListItem>()).Single(i => i.NickNameText.text == p.Nickname);
+		Assert.Equal(BullFightUtility.ConvertNumber2String(g.Score[p.Uid]), row.GoldText.text);
 		game.Do("click RBWarControler.OnGoldPoolClicked");
 		game.Until(() => TestGame.Live<RBRewardPoolDetail>() != null);
 		Assert.Equal(GameServer.RBWarRoutes.Game(TestGame.Server).Pool.ToString(), TestGame.Live<RBRewardPoolDetail>().GoldPoolText.text);
@@ -285,11 +293,21 @@ public class SideGamesTwoTests : System.IDisposable
 	public void CW4_CW5_OnlinePlayersAndRecord()
 	{
 		using var game = new TestGame();
-		Enter<CenterWarControler>(game, "OnClickCenterWar");
+		var p = Enter<CenterWarControler>(game, "OnClickCenterWar");
+		var control = TestGame.Live<CenterWarControler>();
+		game.Until(() => control.MultiButtons[0].IsEnable);
+		game.Do("click CenterWarControler.OnChipButtonClicked 0");
+		// The online players' row: the player, with the gold left after his chip.
 		game.Do("click CenterWarControler.OnLinePlayerButtonClicked");
-		game.Until(() => Shows("当前玩家人数:1"));
+		game.Until(() => Shows("当前玩家人数:1") && TestGame.Rows(TestGame.Live<CenterWarOnLinePlayers>().ListBox).Contains("\"" + p.Nickname + "\""));
+		Assert.Contains("GoldText [Text] \"0\"", TestGame.Rows(TestGame.Live<CenterWarOnLinePlayers>().ListBox));
+		// The record's newest round: the player won his 1万 pot.
+		game.Until(() => p.Gold == 10000);
 		game.Do("click CenterWarControler.OnRewardRecordButtonClicked");
-		game.Until(() => TestGame.Live<RewardRecord>() != null);
+		game.Until(() => TestGame.Live<RewardRecord>() != null && TestGame.Live<RewardRecord>().ListBox.Items.Count > 0);
+		var row = TestGame.Live<RewardRecord>().ListBox.Items[0].GetComponent<RewardRecordItem>();
+		Assert.Equal(p.Nickname, row.NickNameText.text);
+		Assert.Equal("1万", row.CoinText.text);
 	}
 
 	[Fact]
