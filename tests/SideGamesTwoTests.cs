@@ -202,7 +202,7 @@ public class SideGamesTwoTests : System.IDisposable
 		Assert.Equal(BullFightUtility.ConvertNumber2String(g.Score[p.Uid]), row.GoldText.text);
 		game.Do("click RBWarControler.OnGoldPoolClicked");
 		game.Until(() => TestGame.Live<RBRewardPoolDetail>() != null);
-		Assert.Equal(GameServer.RBWarRoutes.Game(TestGame.Server).Pool.ToString(), TestGame.Live<RBRewardPoolDetail>().GoldPoolText.text);
+		Assert.Equal(g.Pool.ToString(), TestGame.Live<RBRewardPoolDetail>().GoldPoolText.text);
 	}
 
 	[Fact]
