@@ -66,7 +66,7 @@ public class BombBossMulti : MonoBehaviour
         // Waits past the 0.3 s shrink before paying and destroying.
         yield return new WaitForSeconds(0.5f);
         // Pays the reward only for the local player's cannon and a positive price.
-        if (BoomParkControler.Controler != null && _Me.IsMe && Fishprice > 0)
+        if (BoomParkControler.Controler != null && _Me != null && _Me.IsMe && Fishprice > 0)
         {
             _Me.ShowBombParkReward(1,(int) Fishprice);
         }
