@@ -111,10 +111,8 @@ public class BombComtrol : SkillControlBase
             _BombState = ActionStateEnum.PreWarm;
         }
 
-        // All delayed calls share the button's GameObject, so a new bomb cancels the previous
-        // one's pending explosion and cleanup.
-        LeanTween.cancel(_propButton.gameObject);
-
+        // All delayed calls share the button's GameObject, so they stop when the table closes; a
+        // new bomb leaves the previous one's pending explosion and cleanup running.
         var bombAim = FXFactory.Instance.Spwan(FXFactory.FXTypeEnum.BombAim);
         bombAim.transform.position = mousePos;
 
