@@ -368,6 +368,8 @@ public class BoomParkControler : GameControler
         // Stored on the controller, so concurrent shots share the last bomb type, which the blast
         // effect uses.
         UseBombType = UseValue2Key(table.itemId);
+        if (cannon == null)
+            return;
         if (cannon.IsMe)
         {
             PlayCDimage(cdtime);
@@ -538,7 +540,7 @@ public class BoomParkControler : GameControler
         // Waits for the hit animation before the death sequence starts.
         yield return new WaitForSeconds(DelayTime);
 
-        if (_lockingControl.IsInProgress && _lockingControl.TargetFish.FishID == boss.FishID)
+        if (boss != null && _lockingControl.IsInProgress && _lockingControl.TargetFish.FishID == boss.FishID)
         {
             _lockingControl.OnTargetFishOutScreen();
         }
