@@ -679,6 +679,7 @@ public class BullFight : BullFightBehaver
             if (IsChiardIDBelong2Self(cache.chairId))
             {
                 Self.Money = cache.money;
+                Doors[cache.type].MultiOnCurrentStage = 0;
                 continue;
             }
 
@@ -687,7 +688,14 @@ public class BullFight : BullFightBehaver
             // gives 3000.
             if (cache.chairId == NoSeatChairID || cache.chairId == 1 || cache.chairId == 5)
             {
-                tempMulti = cache.modify - Doors[cache.type].MultiOnCurrentStage;
+                tempMulti = cache.modify;
+                // Only the unseated entry carries the player's own stage bets, and only while the
+                // player is not seated. The deduction is reset per door once applied.
+                if (cache.chairId == NoSeatChairID && !IsSelfOnDesk)
+                {
+                    tempMulti -= Doors[cache.type].MultiOnCurrentStage;
+                    Doors[cache.type].MultiOnCurrentStage = 0;
+                }
                 tempLocationTransform = NoChairSeat.transform;
             }
             else
@@ -696,10 +704,6 @@ public class BullFight : BullFightBehaver
                 tempLocationTransform = SeatPlayers[cache.chairId].transform;
                 SeatPlayers[cache.chairId].Money = cache.money;
             }
-
-            // Reset per door after every cache entry, so the own-bet deduction applies once per
-            // push.
-            Doors[cache.type].MultiOnCurrentStage = 0;
 
             // Zero or negative remainders move no coins.
             if (tempMulti > 0)
@@ -994,15 +998,15 @@ public class BullFight : BullFightBehaver
 						float tempTime = CoinFlyManager.Instance.MoveFromPool2Seat(partOfGoldPool,targetPosition);
 						maxTime = (tempTime > maxTime) ? tempTime : maxTime;
                     }
-
-                    // Any coins still in the door's pool after this winner's share fly to the
-                    // unseated spot.
-                    if (Doors[i].GoldPool.Count > 0)
-                    {
-                        float tempTime = CoinFlyManager.Instance.MoveFromPool2Seat(Doors[i].GoldPool,NoChairSeat.position);
-                        maxTime = (tempTime > maxTime) ? tempTime : maxTime;
-                    }
                 }
+            }
+
+            // Any coins still in the door's pool after every winner's share fly to the
+            // unseated spot.
+            if (Doors[i].GoldPool.Count > 0)
+            {
+                float tempTime = CoinFlyManager.Instance.MoveFromPool2Seat(Doors[i].GoldPool,NoChairSeat.position);
+                maxTime = (tempTime > maxTime) ? tempTime : maxTime;
             }
         }
 
