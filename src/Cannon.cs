@@ -542,7 +542,7 @@ public class Cannon : MonoBehaviour
 
             // Reapplies the cannon type so that type 0 switches to the upgraded prefab once the
             // max multiplier reaches 30.
-            if (ConfigManager.GetCannonMulti(MaxEnergyCannon) >= 30)
+            if (!GameControler.Instance.IsBombPark && ConfigManager.GetCannonMulti(MaxEnergyCannon) >= 30)
             {
                 CannonType = CannonType;
             }
@@ -1044,7 +1044,7 @@ public class Cannon : MonoBehaviour
                 case 11016: //无子弹
                     if (_isMe && GameControler.Instance.IsGrandPVP)
                     {
-                        this.GrandScore = 0;
+                        this.GrandBulletCount = 0;
                     }
                     break;
                 default:

@@ -546,7 +546,7 @@ public class ArenaTests : IDisposable
 	}
 
 	[Fact]
-	public void GP1_AShotTheRoundHasNoBulletLeftForIsRefusedAndTheScoreShowsNothing()
+	public void GP1_AShotTheRoundHasNoBulletLeftForIsRefusedAndTheClipShowsEmpty()
 	{
 		using var game = new TestGame();
 		TestGame.Server.Settings.CatchFactor = 100;
@@ -554,16 +554,16 @@ public class ArenaTests : IDisposable
 		var progress = GameControler.Instance.GrandProgres;
 		UnityEngine.Player.SleepMs = 30;
 		game.Until(() => { TouchFish(game); return progress.ScoreLabel.text != "0"; }, 20);
-		// The client still counts the round's bullets when the server has none left (as when its push is late); no
-		// later catch moves the score.
+		// The client still counts the round's bullets when the server has none left (as when its push is late); the
+		// refusal empties the clip and keeps the score.
 		lock (TestGame.Server.Lock)
 		{
 			me.RankBullets = 0;
 			TestGame.Server.Settings.CatchFactor = 0;
 		}
-		game.Until(() => { game.Do("touch 0 100").Do("wait 0.2"); return progress.ScoreLabel.text == "0"; });
+		game.Until(() => { game.Do("touch 0 100").Do("wait 0.2"); return progress.BulletLabel.text == "0"; });
 		Assert.Equal(0, me.RankBullets);
-		Assert.NotEqual("0", progress.BulletLabel.text);
+		Assert.NotEqual("0", progress.ScoreLabel.text);
 	}
 
 	static void TouchFish(TestGame game)
