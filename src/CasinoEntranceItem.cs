@@ -41,6 +41,8 @@ public class CasinoEntranceItem : MonoBehaviour
     public Image Flag;
     public List<Sprite> FlagSprite;
 
+    private Sprite _createdSprite;
+
     /// <summary>
     /// 设置入口
     /// </summary>
@@ -52,7 +54,8 @@ public class CasinoEntranceItem : MonoBehaviour
         // Frees the texture made from the previous webp before a new sprite is created, so
         // repeated SetData calls do not keep old textures.
         Dispose();
-        DisplayImage.sprite = isDisplay ? Utility.ConvertWebp2Sprite(OpenEntranceWebp, 100) : Utility.ConvertWebp2Sprite(CloseEntranceWebp, 100);
+        _createdSprite = isDisplay ? Utility.ConvertWebp2Sprite(OpenEntranceWebp, 100) : Utility.ConvertWebp2Sprite(CloseEntranceWebp, 100);
+        DisplayImage.sprite = _createdSprite;
         GetComponent<Animator>().enabled = isDisplay;//如果关闭则取消动画表现
         GetComponent<Button>().enabled = isDisplay;//如果关闭则取消按钮响应
         // Locked entrances are greyed only while shown. A hidden entrance uses the closed art
@@ -79,7 +82,7 @@ public class CasinoEntranceItem : MonoBehaviour
     {
         try
         {
-            if (DisplayImage != null && DisplayImage.sprite != null && DisplayImage.sprite.texture != null)
+            if (DisplayImage != null && DisplayImage.sprite != null && DisplayImage.sprite == _createdSprite && DisplayImage.sprite.texture != null)
             {
                 // DestroyImmediate with true also allows destroying assets. The try block logs any
                 // failure instead of stopping OnDestroy.
