@@ -9,10 +9,10 @@ public class DelayDeSpwan : MonoBehaviour
 
     public float Delay;
 
-	void Awake ()
+	void OnEnable ()
     {
-        // The timer starts once, in Awake, so a pooled object that is reused does not get a new
-        // timer.
+        // The timer starts in OnEnable, so a pooled object that is reused gets a new timer each
+        // time it is spawned.
         LeanTween.delayedCall(gameObject, Delay, delegate ()
         {
             NetFactory.Instance.DeSpwan(transform);
