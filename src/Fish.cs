@@ -116,6 +116,7 @@ public class Fish : MonoBehaviour
         _frozen = null;
         _speedMulti = 1.0f;
         ElapseTimeBeforeChangeSpeed = 0;
+        DuringTime = -1f;
         _actionConfig = null;
         _movePoints = null;
         _fishConfig = null;
@@ -454,7 +455,7 @@ public class Fish : MonoBehaviour
                 // In a private room a boss fish that reaches the end loops back to the start
                 // instead of being despawned. ReStartLength is not zero, so the incremental branch
                 // stays in use.
-                if (_fishConfig.Type == ConfigManager.GameConfig.BossFishType)
+                if (FishConfig.Type == ConfigManager.GameConfig.BossFishType)
                 {
                     _preUpdateTime = UnityEngine.Time.realtimeSinceStartup;
                     _preLength = ReStartLength;
@@ -567,7 +568,7 @@ public class Fish : MonoBehaviour
         if (FishStatus != FishStatusEnum.Dying
             && FishStatus != FishStatusEnum.Die)
         {
-            if (FishSpeak == null || SpeakPosition != null)
+            if (SpeakPosition != null)
             { 
                 if (CanSpeak)
                 {
@@ -624,6 +625,7 @@ public class Fish : MonoBehaviour
         if (FishSpeak != null)
         {
             FishSpeakFactory.Instance.DeSpwan(FishSpeak);
+            FishSpeak = null;
         }
     }
 
