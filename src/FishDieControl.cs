@@ -266,7 +266,7 @@ public class FishDieControl
         }
 
         //私人场击死boss后倒计时退回大厅
-        if (IsPrivateRoom && clientFish.FishConfig.Type == ConfigManager.GameConfig.BossFishType)
+        if (IsPrivateRoom && clientFish != null && clientFish.FishConfig.Type == ConfigManager.GameConfig.BossFishType)
         {
             EventListener listener = GameObject.Find("EventListener").GetComponent<EventListener>();
             // Input is turned off, auto fire stops, prop buttons are shown as fully on cooldown
