@@ -74,6 +74,8 @@ public class FishingTask : MonoBehaviour
 
     private bool _isOpen = false;
 
+    private int _timerTweenId = -1;
+
     public bool IsOpen
     {
         get { return _isOpen; }
@@ -291,11 +293,17 @@ public class FishingTask : MonoBehaviour
     {
         // Integer division drops partial seconds, so 90500 ms counts down from 90 seconds.
         float totalTime = ms / 1000;
-        LeanTween.value(gameObject, (v) =>
+        if (_timerTweenId >= 0)
+        {
+            LeanTween.cancel(gameObject, _timerTweenId);
+        }
+        LTDescr timerTween = LeanTween.value(gameObject, (v) =>
         {
             // The value is shown as mm:ss; for example 125 seconds shows as 02:05.
             TimerText.text = String.Format("{0:d2}:{1:d2}", (int)v / 60, ((int)v) % 60);
-        }, totalTime, 0, totalTime).onComplete = () =>
+        }, totalTime, 0, totalTime);
+        _timerTweenId = timerTween.id;
+        timerTween.onComplete = () =>
         {
             TimerParts.SetActive(false);
             // When the countdown runs out the panel closes itself, unless a slide is already

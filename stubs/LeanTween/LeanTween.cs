@@ -19,6 +19,9 @@ public class LTDescr
     internal Func<Vector3> get;
     internal Action<Vector3> set;
     internal LeanTweenType ease = LeanTweenType.linear;
+    static int lastId;
+
+    public readonly int id = ++lastId;
 
     public Action onComplete;
 
@@ -122,11 +125,17 @@ public static class LeanTween
         return Add(gameObject, time, to, () => t.localScale, v => t.localScale = v);
     }
 
-    // Stops the tweens of that object without calling their onComplete.
+    // Stops the tweens of that object (or its one tween of that id) without calling their onComplete.
     public static void cancel(GameObject gameObject)
     {
         foreach (var t in tweens)
             if (t.hasTarget && (object)t.target == gameObject) t.done = true;
+    }
+
+    public static void cancel(GameObject gameObject, int uniqueId)
+    {
+        foreach (var t in tweens)
+            if (t.hasTarget && (object)t.target == gameObject && t.id == uniqueId) t.done = true;
     }
 
     public static void cancelAll()
