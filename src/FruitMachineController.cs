@@ -440,7 +440,7 @@ public class FruitMachineController : WorldBehaviour
         HangUp = !HangUp;
         // Starting auto-play from an idle or finished state begins a round right away. During a
         // spin, the next round starts when settlement ends.
-        if (State == GameState.Default || State == GameState.Bet || State == GameState.Complete)
+        if (HangUp && (State == GameState.Default || State == GameState.Bet || State == GameState.Complete))
         {
             OnClickGameStart(true);
         }
