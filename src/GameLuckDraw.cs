@@ -26,6 +26,7 @@ public class GameLuckDraw : DialogBase
 
     private S_LuckDrawInfo _pageInfo;
     private bool _isLoading;
+    private Coroutine _reloadRoutine;
 
     private const int MIN_START_POOL = 6;
 
@@ -131,7 +132,11 @@ public class GameLuckDraw : DialogBase
         }
         GoldPoolText.text = _pageInfo.pool.ToString();
         //物件设置
-        StartCoroutine(ReLoadData());
+        if (_reloadRoutine != null)
+        {
+            StopCoroutine(_reloadRoutine);
+        }
+        _reloadRoutine = StartCoroutine(ReLoadData());
     }
 
     private IEnumerator ReLoadData()
