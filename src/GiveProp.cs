@@ -117,8 +117,13 @@ public class GiveProp : WorldBehaviour, IDialog
             MessageBox.ShowDialog(Word.UIDCAN_NOT_EMPTY, MessageBox.StyleEnum.OK, null);
             return;
         }
-        // Convert.ToInt32 throws on text that is not a whole number or is out of int range.
-        int receiverUID = Convert.ToInt32(value);
+        // Text that is not a whole number or is out of int range is rejected as an invalid UID.
+        int receiverUID;
+        if (!int.TryParse(value, out receiverUID))
+        {
+            MessageBox.ShowDialog(Word.InvalideUID, MessageBox.StyleEnum.OK, null);
+            return;
+        }
 
         if (receiverUID == Global.Instance.PlayerInfo.uid)
         {
