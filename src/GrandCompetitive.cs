@@ -94,6 +94,12 @@ public partial class GrandCompetitive : DialogBase
         WeekTop.SetData(_pageInfo.weekTop);
         // This overwrites the line above, so the full-day value is shown as well.
         ActiveTimeText.text = _pageInfo.activeTime;
+        for (int i = 0; i < ScrollParent.childCount; i++)
+        {
+            Transform oldChild = ScrollParent.GetChild(i);
+            oldChild.gameObject.GetComponent<LayoutElement>().enabled = false;
+            Destroy(oldChild.gameObject);
+        }
         if (_pageInfo.rankList != null)
         {
             // Sets each row's position in the list before building the rows, so every row can read
