@@ -221,6 +221,7 @@ public class LoginEx : DialogBase
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error)) {
 			Debug.LogError(www.error);
+			Loading.Hidden ();
 			MessageBox.ShowDialog(Word.CHECK_VERSION_ERROR, 	MessageBox.StyleEnum.OK,null);
 			yield break;
 		}
