@@ -164,6 +164,7 @@ public class Lottery : DialogBase
 
     void Update()
     {
+        CheckHornDelayQueue();
         if (Utility.IsPressedEscKey)
         {
             OnReturnButtonClicked();
