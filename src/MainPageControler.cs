@@ -657,9 +657,8 @@ public class MainPageControler : WorldBehaviour
         // guide sits on top of the page.
         if (DialogFactory.Instance != null && DialogFactory.Instance.DialogStack.Count > 0)
         {
-            for (int i = 0; i < DialogFactory.Instance.DialogStack.Count; i++)
+            foreach (Transform trans in DialogFactory.Instance.DialogStack.ToArray())
             {
-                Transform trans = DialogFactory.Instance.DialogStack.Peek();
                 if (trans != null && trans.tag != "Guide")
                 {
                     trans.SendMessage("Close");
@@ -785,7 +784,7 @@ public class MainPageControler : WorldBehaviour
             //股东礼包
             if (null != GiftCollectionButton)
             {
-                GiftCollectionButton.SetActive(Global.Instance.PlayerInfo.payOpenInfo.paidGift);
+                GiftCollectionButton.SetActive(Global.Instance.PlayerInfo.payOpenInfo != null && Global.Instance.PlayerInfo.payOpenInfo.paidGift);
             }
             //每日充值
             if (null != DailyRechargeButton)
@@ -800,7 +799,7 @@ public class MainPageControler : WorldBehaviour
                 LimitedRechargeButton.gameObject.SetActive(Global.Instance.PlayerInfo.payOpenInfo != null && Global.Instance.PlayerInfo.payOpenInfo.timerPay && (!Global.Instance.PlayerInfo.payOpenInfo.paidGift));
             }
             //超级转盘
-            if (null != SuperLuckyDrawRechargeButton)
+            if (null != SuperLuckyDrawRechargeButton && Global.Instance.PlayerInfo.payOpenInfo != null)
             {
                 // The super lucky draw flag is derived on the client: VIP level 1 or higher
                 // enables it. The button also hides while the paid gift is active.
@@ -1562,7 +1561,7 @@ public class MainPageControler : WorldBehaviour
 
     IEnumerator LotteryReward(JsonObject json)
     {
-        // Any player's color reward is added to the local money. The win animation plays only when
+        // The color reward is added to the local money, and the win animation plays, only when
         // the reward is this player's.
         var uid = Convert.ToInt32(json["uid"].ToString());
         var reward = Convert.ToInt64(json["total"].ToString());
@@ -1574,9 +1573,9 @@ public class MainPageControler : WorldBehaviour
             GameObject winAnimation = Instantiate(winAnimationPrefeb);
             yield return StartCoroutine(winAnimation.GetComponent<LotteryWinAnimation>().Show(Utility.ConvertNumber2String(reward)));
             Destroy(winAnimation);
+            Global.Instance.PlayerInfo.money += reward;
+            Global.Instance.OnPlayerInfoChanged();
         }
-        Global.Instance.PlayerInfo.money += reward;
-        Global.Instance.OnPlayerInfoChanged();
 
     }
 
