@@ -47,6 +47,9 @@ public class MessageDialog : MonoBehaviour
     {
         // Clears the static reference when the dialog is destroyed by any other path, so Show
         // creates a fresh one.
-        Instance = null;
+        if (Instance == this)
+        {
+            Instance = null;
+        }
     }
 }
