@@ -582,7 +582,8 @@ public class MobileLogin : DialogBase
         {
             Debug.LogError(www.error);
             BuglyAgent.ReportException(Word.FA_ERROR_CHECKVERSION, www.error, string.Empty);
-            // The error path returns without hiding the loading indicator.
+            // The error path hides the loading indicator before returning.
+            Loading.Hidden();
             Utility.ReportPlayerBehavior(143, 10000, 0, 0, 0);
             MessageBox.ShowDialog(Word.CHECK_VERSION_ERROR);
             yield break;
