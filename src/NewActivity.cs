@@ -169,8 +169,9 @@ public class NewActivity : DialogBase
 			GoButton.SetActive(false);
 		}
 		// A configured web address also shows the go button even when Jump is 0; GetOpenURL gives
-		// null, not "none", for an unknown id, and that also counts as having a link.
-		if (!("none").Equals(GetOpenURL(SelectedItemData.ID)))
+		// null, not "none", for an unknown id, and that is no link either.
+		string openUrl = GetOpenURL(SelectedItemData.ID);
+		if (openUrl != null && !("none").Equals(openUrl))
 		{
 			GoButton.SetActive(true);
 			if (!string.IsNullOrEmpty(SelectedItem.ItemData.Button_text))
@@ -226,9 +227,10 @@ public class NewActivity : DialogBase
 		{
 			// A web link takes priority over the in-game jump, and the dialog stays open in that
 			// case.
-			if(!("none").Equals(GetOpenURL(SelectedItemData.ID)))
+			string openUrl = GetOpenURL(SelectedItemData.ID);
+			if(openUrl != null && !("none").Equals(openUrl))
 			{
-				Application.OpenURL(GetOpenURL(SelectedItemData.ID));
+				Application.OpenURL(openUrl);
 				return;
 			}
 		}
