@@ -50,9 +50,13 @@ public class NobleGiftShow : MonoBehaviour, ContentInfo
             }
         }
 
+        // Without a gift config there is nothing to buy, so no trade is built.
+        if (config == null)
+        {
+            return;
+        }
+
         S_TradeItem trade = new S_TradeItem();
-        // config is used here even when it was null above, so a missing "nobleGift" throws at this
-        // point.
         trade.pay = config.pay;
         trade.id = config.id;
 
