@@ -110,10 +110,11 @@ public class PVPRank : MonoBehaviour
         newRank.AddRange(data.GetRange(0, 4));
         switch (rank)
         {
-            // Rank 6 starts at index 5, which is the player followed by the next one.
+            // Rank 6 starts at index 5, which is the player followed by the next one, or the one
+            // above and the player when the player is last.
             case 6:
             case 7:
-                newRank.AddRange(data.GetRange(rank - 1, 2));
+                newRank.AddRange(data.GetRange(rank == data.Count ? rank - 2 : rank - 1, 2));
                 break;
             case 8:
                 newRank.AddRange(data.GetRange(rank - 2, 2));
