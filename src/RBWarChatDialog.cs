@@ -39,8 +39,8 @@ public class RBWarChatDialog : MonoBehaviour {
      {
         Datalist.Add(new Dropdown.OptionData(Global.Instance.MiniGamePhrase[i]));
      }
-        // AddOptions appends, so each time the history is shown the phrases are added to the
-        // dropdown again.
+        // AddOptions appends, so the existing options are cleared first.
+        DropdownList.ClearOptions();
         DropdownList.AddOptions(Datalist);
     }
 
