@@ -22,6 +22,8 @@ public class RechargeLuckyDraw : DialogBase
 
     private bool _isLoading;
 
+    private Coroutine _reloadCoroutine;
+
     private int _selectedTabIndex;
     /// <summary>
     /// Single-select: every tab is cleared before the chosen one is set, and each assignment
@@ -133,9 +135,13 @@ public class RechargeLuckyDraw : DialogBase
         // example, pool 500 with minGold 800 stays disabled.
         StartButton.interactable = ((_selectedTabIndex == CurrentFitIndex) && !(_pageInfo.pool < _pageInfo.list[_selectedTabIndex].minGold));
 
-        // Each refresh starts a new coroutine without stopping the previous one, so fast tab
-        // switches can overlap reloads.
-        StartCoroutine(ReLoadData());
+        // Each refresh stops the previous reload coroutine before starting a new one, so fast
+        // tab switches do not overlap reloads.
+        if (_reloadCoroutine != null)
+        {
+            StopCoroutine(_reloadCoroutine);
+        }
+        _reloadCoroutine = StartCoroutine(ReLoadData());
     }
     /// <summary>
     /// 重新加载道具
