@@ -186,8 +186,11 @@ public class SceneControler
 
     public static IEnumerator LoadSceneAsync(PageEnum pagetype)
     {
-        PrePage = CurrentPage;
-        CurrentPage = pagetype;
+        if (CurrentPage != pagetype)
+        {
+            PrePage = CurrentPage;
+            CurrentPage = pagetype;
+        }
 
         AsyncOperation asy = SceneManager.LoadSceneAsync(pagetype.ToString());
 
