@@ -47,7 +47,6 @@ public class SingnInContinueReward : MonoBehaviour
 
         //签到天数改变则 倒数图标发生改变
         GetDayNum.SetActive(!hasEnableReward);
-        GetDayNum.SetActive(hasEnableReward);
 
         GetComponent<Button>().enabled = enable;
         JumpAnimator.enabled = enable;
