@@ -29,9 +29,8 @@ public class SlotMachineChipButton : MonoBehaviour {
                     break;
                 case StateEnum.Disable:
                     GetComponent<Image>().sprite = DisableSprite;
-                    // Disable keeps the Button enabled and changes only the sprite, so a disabled
-                    // chip still receives clicks.
-                    GetComponent<Button>().enabled = true;
+                    // A disabled chip stops taking clicks until it returns to another state.
+                    GetComponent<Button>().enabled = false;
                     break;
                 case StateEnum.Selected:
                     GetComponent<Image>().sprite = SelectedSprite;
