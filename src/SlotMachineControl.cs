@@ -293,6 +293,7 @@ public class SlotMachineControl : SlotMachineBehaver
             {
                 Exit();
             });
+            return;
         }
         var tableInfo = JsonConvert.DeserializeObject<S_SlotMachineTableInfo>(json["table"].ToString());
         LeftTime = tableInfo.timer / 1000;
