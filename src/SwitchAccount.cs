@@ -94,7 +94,11 @@ public class SwitchAccount : DialogBase
     {
         SoundControler.Instance.PlaySound(SoundTypeEnum.Close);
         string userName = SelectedItemData.NickName;
-        string password = _authon.AccountPassWordMap[userName];
+        string password;
+        if (!_authon.AccountPassWordMap.TryGetValue(userName, out password))
+        {
+            return;
+        }
 
         _authon.LoginRequestEx(userName, password);
         DialogFactory.Instance.DeSpwan(transform);
