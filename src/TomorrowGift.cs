@@ -166,6 +166,7 @@ public class TomorrowGift : DialogBase
             // The next gift is shown immediately as not yet claimable, counting down to the new
             // reward time.
             S_TommowGiftPageInfo newInfo = new S_TommowGiftPageInfo() { rewardInfo = info.rewardInfo, rewardTime = info.rewardTime, canReward = false };
+            _info = newInfo;
             UpdatePage(newInfo);
         }
     }
