@@ -896,9 +896,13 @@ public class FriendChat : DialogBase
             return;
         }
 
-        // Convert.ToInt32 throws on non-numeric text, unlike the TryParse check used for adding a
-        // friend.
-        Ignoresocial(Convert.ToInt32(BlackListUID.text));
+        int uid;
+        if (!Int32.TryParse(BlackListUID.text, out uid))
+        {
+            MessageBox.ShowDialog(Word.InvalideUID, MessageBox.StyleEnum.OK, null);
+            return;
+        }
+        Ignoresocial(uid);
 
         BlackListUID.text = string.Empty;
     }
