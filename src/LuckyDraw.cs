@@ -36,6 +36,7 @@ public class LuckyDraw : DialogBase
     public Sprite MaxWordSprite;
 
     private bool _isLoading;
+    private Coroutine _reloadRoutine;
     private S_LuckDrawInfo _pageInfo;
 
     protected override void OnCreate()
@@ -73,7 +74,11 @@ public class LuckyDraw : DialogBase
         }
         TabBackImage[tabIndex].sprite = HighLightTabSprite;
         _selectedTabIndex = tabIndex;
-        StartCoroutine(ReLoadData());
+        if (_reloadRoutine != null)
+        {
+            StopCoroutine(_reloadRoutine);
+        }
+        _reloadRoutine = StartCoroutine(ReLoadData());
         // The detail button is hidden only when drawing is possible and the viewed tab is not the
         // current tier.
         if(_selectedTabIndex != CurrentFitIndex && IsEnough)
