@@ -704,7 +704,7 @@ public class WaterSlotControler : WorldBehaviour
         int uid = Convert.ToInt32(json["uid"].ToString());
         long reward = Convert.ToInt64(json["total"].ToString());
         // The win animation plays only for this player while the lottery is active. The reward is
-        // still added to the balance either way.
+        // added to the balance whenever it is this player's.
         if (uid == Global.Instance.UID && Lottery.IsActive)
         {
             GameObject winAnimationPrefeb = Resources.Load("Parts/LotteryWinAnimation") as GameObject;
@@ -713,7 +713,10 @@ public class WaterSlotControler : WorldBehaviour
             yield return StartCoroutine(winAnimation.GetComponent<LotteryWinAnimation>().Show(Utility.ConvertNumber2String(reward)));
             GameObject.Destroy(winAnimation);
         }
-        this.CurrentMoney += reward;
+        if (uid == Global.Instance.UID)
+        {
+            this.CurrentMoney += reward;
+        }
     }
 
     private void NetWorkStateChanged(Pomelo.DotNetClient.NetWorkState state)
