@@ -35,13 +35,16 @@ public class PreferentialRechargeItem : MonoBehaviour
 
     private S_DiscountPayArrayItem _data;
 
+    private Sprite _createdSprite;
+
     #region SetTextAttrContent SetImageContent
     public void SetData(S_DiscountPayArrayItem data,int index) {
         // Frees the texture made for the previous background before a new one is built from the
         // webp asset.
         Dispose();
         _data = data;
-        BackgroundImage.sprite = index % 2 == 0 ? Utility.ConvertWebp2Sprite(BackSprite1Asset, 100f) : Utility.ConvertWebp2Sprite(BackSprite2Asset, 100f);
+        _createdSprite = index % 2 == 0 ? Utility.ConvertWebp2Sprite(BackSprite1Asset, 100f) : Utility.ConvertWebp2Sprite(BackSprite2Asset, 100f);
+        BackgroundImage.sprite = _createdSprite;
         TitleImage.sprite = (index) % 2 == 0 ? BlueTitleImage : RedTitleImage;
         TitleText.font = (index) % 2 == 0 ? BlueRechargeFont : RedRechargeFont;
         TitleText.text = data.payAmount.ToString();
@@ -132,9 +135,9 @@ public class PreferentialRechargeItem : MonoBehaviour
     private void Dispose() {
         try
         {
-            // Destroys the texture of the current background sprite, including asset data. This
-            // runs both before reuse and on destroy, and errors are only logged.
-            if (BackgroundImage != null && BackgroundImage.sprite != null && BackgroundImage.sprite.texture != null)
+            // Destroys the texture of the background sprite that SetData built, never the one set
+            // in the scene. This runs both before reuse and on destroy, and errors are only logged.
+            if (BackgroundImage != null && BackgroundImage.sprite != null && BackgroundImage.sprite == _createdSprite && BackgroundImage.sprite.texture != null)
             {
                 DestroyImmediate(BackgroundImage.sprite.texture, true);
             }
