@@ -205,6 +205,8 @@ public class LobbyOneTests
 		game.Do("click RewardCanvas.OnClickGetRewardClick");
 		Assert.Equal(player.Gold.ToString(), Lobby.GoldText.text);
 		Assert.Equal("1", TestGame.Live<WeeklySignIn>().DayCountText.text);
+		// The 3-day reward is not reached yet, so it shows its countdown.
+		Assert.True(TestGame.Live<WeeklySignIn>().ContinueRewardItems[0].GetDayNum.activeSelf);
 		lock (TestGame.Server.Lock)
 			player.SignDays = 0x7f;
 		game.Do("click WeeklySignIn.OnConueSignInButtonClicked 3");
@@ -231,6 +233,10 @@ public class LobbyOneTests
 		game.Do("click RewardCanvas.OnClickGetRewardClick");
 		Assert.Equal("30000", Lobby.GoldText.text);
 		Assert.Equal("110", Lobby.DiamonText.text);
+		// The next gift is not due yet, so the button now only closes the dialog.
+		game.Do("click TomorrowGift.OnKnownButtonClicked");
+		game.Until(() => TestGame.Live<TomorrowGift>() == null);
+		Assert.Equal("30000", Lobby.GoldText.text);
 	}
 
 	[Fact]
@@ -312,6 +318,10 @@ public class LobbyOneTests
 		OpenBag(game, 16);
 		game.Do("click Bag.OnGiveButtonClicked").Do("type GiveProp.Input 99999999").Do("click GiveProp.OnOKButtonClicked");
 		game.Until(() => game.Show().Contains("您要赠送的UID不存在"));
+		Assert.Equal(10, player.Bag[16]);
+		// A UID that is no whole number is refused before anything is sent.
+		game.Do("type GiveProp.Input 12a").Do("click GiveProp.OnOKButtonClicked");
+		Assert.Contains(Word.InvalideUID, game.Show());
 		Assert.Equal(10, player.Bag[16]);
 	}
 

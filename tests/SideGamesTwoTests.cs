@@ -264,6 +264,9 @@ public class SideGamesTwoTests : System.IDisposable
 		string phrase = TestGame.Live<RBWarChatDialog>().DropdownList.captionText.text;
 		game.Do("click RBWarChatDialog.OnSendButtonClicked");
 		game.Until(() => Shows(phrase));
+		// Opened again, the dialog lists each phrase once.
+		game.Do("click RBWarControler.OnChatButtonClicked").Do("wait 1");
+		Assert.Equal(Global.Instance.MiniGamePhrase.Count, TestGame.Live<RBWarChatDialog>().DropdownList.options.Count);
 		game.Do("click RBWarControler.OnQuestionButtonClicked");
 		Assert.NotNull(GameObject.Find("RBWarRule"));
 		game.Do("click RBWarControler.Exit");
