@@ -1029,112 +1029,112 @@ public class GameConfig
 
 	public string LOGIN_URL
 	{
-		get { return "http://" + ServerGate + "/user/login"; }
+		get { return "https://" + ServerGate + "/user/login"; }
 	}
 
 	public string CHANGE_PSWD_URL
 	{
-		get { return "http://" + ServerGate + "/account/password"; }
+		get { return "https://" + ServerGate + "/account/password"; }
 	}
 
 	public string REGISTER_URL
 	{
-		get { return "http://" + ServerGate + "/user"; }
+		get { return "https://" + ServerGate + "/user"; }
 	}
 
 	public string PLCREGISTER_URL
 	{
-		get { return "http://" + ServerGate + "/userPlc"; }
+		get { return "https://" + ServerGate + "/userPlc"; }
 	}
 
 	public string CREATEROLE_URL
 	{
-		get { return "http://" + ServerGate + "/account/create/player"; }
+		get { return "https://" + ServerGate + "/account/create/player"; }
 	}
 
 	public string FastCreate_URL
 	{
-		get { return "http://" + ServerGate + "/user/fastCreate"; }
+		get { return "https://" + ServerGate + "/user/fastCreate"; }
 	}
 
 	public string FastCreate_URL_Encrypted
 	{
-		get { return "http://" + ServerGate + "/user/fastCreate/encryption"; }
+		get { return "https://" + ServerGate + "/user/fastCreate/encryption"; }
 	}
 
 	public string PLCFastCreate_URL
 	{
-		get { return "http://" + ServerGate + "/userPlc/fastCreate"; }
+		get { return "https://" + ServerGate + "/userPlc/fastCreate"; }
 	}
 
 	public string PhoneNumberCreate_URL
 	{
-		get { return "http://" + ServerGate + "/userPlcPhone/create"; }
+		get { return "https://" + ServerGate + "/userPlcPhone/create"; }
 	}
 
 	public string UserBindAccount_URL
 	{
-		get { return "http://" + ServerGate + "/userPlcPhone/band"; }
+		get { return "https://" + ServerGate + "/userPlcPhone/band"; }
 	}
 
 	public string GetAliAuthLogin_URL
 	{
-		get { return "http://" + ServerGate + "/account/onGetAliLoginAuth"; }
+		get { return "https://" + ServerGate + "/account/onGetAliLoginAuth"; }
 	}
 
 	public string MultiModeLogin_URL
 	{
-		get { return "http://" + ServerGate + "/userPlcPhone/login"; }
+		get { return "https://" + ServerGate + "/userPlcPhone/login"; }
 	}
 
 	public string VERSIONCHECK_URL
 	{
-		get { return "http://" + ServerGate + "/version/auth"; }
+		get { return "https://" + ServerGate + "/version/auth"; }
 	}
 
 	public string RECORD_LOIGIN_URL
 	{
-		get { return "http://" + ServerGate + "/version/isUserExist"; }
+		get { return "https://" + ServerGate + "/version/isUserExist"; }
 	}
 
 	public string AuthenIAPURL
 	{
-		get { return "http://" + ServerGate + "/applepay/payment"; }
+		get { return "https://" + ServerGate + "/applepay/payment"; }
 	}
 
 	public string GetOrderIDURL
 	{
-		get { return "http://" + ServerGate + "/account/alipay"; }
+		get { return "https://" + ServerGate + "/account/alipay"; }
 	}
 
 	public string GetNewOrderIDURL
 	{
-		get { return "http://" + ServerGate + "/account/getNewOrder"; }
+		get { return "https://" + ServerGate + "/account/getNewOrder"; }
 	}
 
 	public string GetPrepareIDUL
 	{
-		get { return "http://" + ServerGate + "/account/weipay"; }
+		get { return "https://" + ServerGate + "/account/weipay"; }
 	}
 
 	public string GetAiPayIDURL
 	{
-		get { return "http://" + ServerGate + "/account/iapppay"; }
+		get { return "https://" + ServerGate + "/account/iapppay"; }
 	}
 
 	public string WeChatLogin_URL
 	{
-		get { return "http://" + ServerGate + "/weichat/login"; }
+		get { return "https://" + ServerGate + "/weichat/login"; }
 	}
 
 	public string GetPLCCURL
 	{
-		get { return "http://" + ServerGate + "/userPlc/smsCode"; }
+		get { return "https://" + ServerGate + "/userPlc/smsCode"; }
 	}
 
 	public string ChannelLogoutAccountURL
 	{
-		get { return "http://" + ServerGate + "/account/unbind"; }
+		get { return "https://" + ServerGate + "/account/unbind"; }
 	}
 	#endregion Server
 }
