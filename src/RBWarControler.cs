@@ -492,12 +492,8 @@ public class RBWarControler : RBWarBehavior
                     ShowMessageText(Word.PLAYER_NOT_LOGIN);
                     break;
                 case ServerErrorCode.FA_MONEY_TOO_LESS:
-                    // A low-balance rejection opens the relief offer only when no chip
-                    // denomination is selected.
-                    if (this.SelfSeat.CurrentMulti == 0)
-                    {
-                        this.GetBrokenSafePay(true,true);
-                    }
+                    // A low-balance rejection opens the relief offer.
+                    this.GetBrokenSafePay(true,true);
                     break;
                 case ServerErrorCode.FA_OUT_RANGE_ROOM_RULE:
                     ShowMessageText(Word.FA_OUT_RANGE_ROOM_RULE);
@@ -984,8 +980,8 @@ public class RBWarControler : RBWarBehavior
                         this.ArraySub(item.multiInfo, this.Doors[item.type].SelfMultiOnStage);
                     }
                 }
-                // The stake record is reset to null after every cached push. A later ArrayAdd or
-                // ArraySub on this door then depends on something else assigning a new list first.
+                // The stake record is reset to null after every cached push; the door's next read
+                // starts a fresh all-zero list.
                 Doors[item.type].SelfMultiOnStage = null;
                 StartCoroutine(CoinFly.MoveChipFromSeat2Pool(seat.PopupNumberPosition.position, (RBWarAreaType)item.type, item.multiInfo, true));
                 seat.Shake();

@@ -163,6 +163,21 @@ public class SideGamesTwoTests : System.IDisposable
 	}
 
 	[Fact]
+	public void RB2_ABetTheServersBalanceCannotCoverOpensTheReliefOffer()
+	{
+		using var game = new TestGame();
+		var p = Enter<RBWarControler>(game, "OnClickRBWar");
+		var g = GameServer.RBWarRoutes.Game(TestGame.Server);
+		game.Until(() => g.Table.Betting && g.Table.LeftMs > 1000);
+		// The gold was spent elsewhere since the seat last showed it.
+		lock (TestGame.Server.Lock)
+			p.Gold = 5000;
+		game.Do("click RBWarControler.OnMultiAreaClicked 0");
+		game.Until(() => TestGame.Live<GoldQuickPay>() != null);
+		Assert.Equal(5000, p.Gold);
+	}
+
+	[Fact]
 	public void RB2_TheBalancePaysTheWinningSide()
 	{
 		using var game = new TestGame();
