@@ -627,8 +627,8 @@ public class WaterSlotControler : WorldBehaviour
         var header = JsonConvert.DeserializeObject<S_CallBackPacketHeader>(json.ToString());
         if (header.error)
         {
-            // These error codes open a payment or addiction dialog. Codes 1013 and 9004 also
-            // return the state to Completed so the player can spin again.
+            // These error codes open a payment or addiction dialog. Every refusal returns the
+            // state to Completed so the player can spin again.
             if (header.code == 1013)
             {
                 WaterSlotDialog.Instance.Spwan(WaterSlotDialog.PrefabTypeEnum.VIPQuickPay);
@@ -683,6 +683,7 @@ public class WaterSlotControler : WorldBehaviour
                 // For error codes not listed in the switch, the dialog shows an empty message.
                 MessageBox.ShowDialog(message, MessageBox.StyleEnum.OK, null);
             }
+            CurrentState = StateEnum.Completed;
         }
     }
 
