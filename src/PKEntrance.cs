@@ -74,16 +74,16 @@ public class PKEntrance : DialogBase
         }
         _SelectedConfig = SourceData[roomIndex];
 
-        // Index 0 of each text list shows the 2-player config and index 1 the 4-player one, so
-        // both must be set and hold at least one reward.
-        EnterFeeTexts[0].text = string.Format(Word.PKCompetitiveFee, Utility.ConvertNumber2String(_SelectedConfig.Player2.gold));
-        EnterFeeTexts[1].text = string.Format(Word.PKCompetitiveFee, Utility.ConvertNumber2String(_SelectedConfig.Player4.gold));
+        // Index 0 of each text list shows the 2-player config and index 1 the 4-player one. A match
+        // the room lacks shows empty texts; a set one must hold at least one reward.
+        EnterFeeTexts[0].text = _SelectedConfig.Player2 == null ? string.Empty : string.Format(Word.PKCompetitiveFee, Utility.ConvertNumber2String(_SelectedConfig.Player2.gold));
+        EnterFeeTexts[1].text = _SelectedConfig.Player4 == null ? string.Empty : string.Format(Word.PKCompetitiveFee, Utility.ConvertNumber2String(_SelectedConfig.Player4.gold));
 
-        RewardTexts[0].text = string.Format(Word.PKCompetitiveReward, Utility.ConvertNumber2String(_SelectedConfig.Player2.reward[0].count));
-        RewardTexts[1].text = string.Format(Word.PKCompetitiveReward, Utility.ConvertNumber2String(_SelectedConfig.Player4.reward[0].count));
+        RewardTexts[0].text = _SelectedConfig.Player2 == null ? string.Empty : string.Format(Word.PKCompetitiveReward, Utility.ConvertNumber2String(_SelectedConfig.Player2.reward[0].count));
+        RewardTexts[1].text = _SelectedConfig.Player4 == null ? string.Empty : string.Format(Word.PKCompetitiveReward, Utility.ConvertNumber2String(_SelectedConfig.Player4.reward[0].count));
 
-        OpenTimeTexts[0].text = Utility.GetOpenTime(_SelectedConfig.Player2.openTime);
-        OpenTimeTexts[1].text = Utility.GetOpenTime(_SelectedConfig.Player4.openTime);
+        OpenTimeTexts[0].text = _SelectedConfig.Player2 == null ? string.Empty : Utility.GetOpenTime(_SelectedConfig.Player2.openTime);
+        OpenTimeTexts[1].text = _SelectedConfig.Player4 == null ? string.Empty : Utility.GetOpenTime(_SelectedConfig.Player4.openTime);
     }
 
     public void SetData(List<S_PVPTabConfigItem> data) {
@@ -133,6 +133,10 @@ public class PKEntrance : DialogBase
     public void OnJoinInButtonClick(int type) {
         // type 0 joins the 2-player match; any other value joins the 4-player one.
         S_PVPTabConfigItem config = type == 0 ? _SelectedConfig.Player2 : _SelectedConfig.Player4;
+        // A match the selected room lacks can't be joined.
+        if (config == null) {
+            return;
+        }
         //财富或者星级达不到的条件
 
         if (Global.Instance.PlayerInfo.money < config.gold){
