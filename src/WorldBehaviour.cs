@@ -14,7 +14,7 @@ public abstract class WorldBehaviour : MonoBehaviour
     public void EnterWorld()
     {
         // Only connects when the server is not yet available. A second call on a live connection
-        // does nothing, including not registering this instance's handler.
+        // only registers this instance's handler.
         if (ServerProxy.IsServerAvailiable == false)
         {
             Loading.Show(false);
@@ -30,11 +30,10 @@ public abstract class WorldBehaviour : MonoBehaviour
                         EnterWorldFailed(code);
                 });
             });
-
-            // The handler is registered right after Init is started, not inside its callback.
-            // Pushes that arrive before the connect result are still routed.
-            RegisterEvent();
         }
+        // The handler is registered right after Init is started, not inside its callback.
+        // Pushes that arrive before the connect result are still routed.
+        RegisterEvent();
     }
 
     #endregion
