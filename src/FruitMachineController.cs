@@ -491,7 +491,7 @@ public class FruitMachineController : WorldBehaviour
 
         // A player is only blocked when below both the VIP threshold and the level threshold.
         // Meeting either one is enough.
-        if (Global.Instance.PlayerInfo.vip_level < config.miniVipLevel && Global.Instance.PlayerInfo.vip_level < config.miniLevel)
+        if (Global.Instance.PlayerInfo.vip_level < config.miniVipLevel && Global.Instance.PlayerInfo.level < config.miniLevel)
         {
             string msg = string.Format(Word.FruitBet_LimitLevel, config.miniVipLevel, config.miniLevel);
             ShowMessageText(msg);
@@ -1095,7 +1095,7 @@ public class FruitMachineController : WorldBehaviour
             return;
         }
 
-        if (Global.Instance.PlayerInfo.vip_level < config.miniVipLevel && Global.Instance.PlayerInfo.vip_level < config.miniLevel)
+        if (Global.Instance.PlayerInfo.vip_level < config.miniVipLevel && Global.Instance.PlayerInfo.level < config.miniLevel)
         {
             string msg = string.Format(Word.FruitBet_LimitLevel, config.miniVipLevel, config.miniLevel);
             ShowMessageText(msg);
