@@ -159,14 +159,18 @@ public class GameLuckDraw : DialogBase
     }
 
     /// <summary>
-    /// First tier whose [minGold, maxGold] contains the pool; if none does, the last tier index is
-    /// returned. Pool 0 with tier 0 starting at 6 falls through to the last tier.
+    /// First tier whose [minGold, maxGold] contains the pool. A pool below the first tier's minGold
+    /// gives the first tier; otherwise, if none contains it, the last tier index is returned.
     /// </summary>
     private int CurrentFitIndex
     {
         get
         {
             var l = 0;
+            if (_pageInfo.pool < _pageInfo.list[0].minGold)
+            {
+                return l;
+            }
             for (var i = 0; i < _pageInfo.list.Count; i++)
             {
                 l = i;

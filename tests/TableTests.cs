@@ -305,6 +305,18 @@ public class TableTests
 	}
 
 	[Fact]
+	public void TheLuckyDrawBeforeAnyCatchOpensOnTheFirstTier()
+	{
+		using var game = new TestGame();
+		Sit(game);
+		game.Do("click GameControler.ShowLuckyDraw");
+		game.Until(() => TestGame.Live<GameLuckDraw>() != null && TestGame.Live<GameLuckDraw>().GoldPoolText.text == "0");
+		var draw = TestGame.Live<GameLuckDraw>();
+		Assert.True(draw.TabItems[0].IsSelected);
+		Assert.False(draw.TabItems[5].IsSelected);
+	}
+
+	[Fact]
 	public void AutoFireWithoutTheNobleRightOffersTheNobleGift()
 	{
 		using var game = new TestGame();
