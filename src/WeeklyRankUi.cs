@@ -90,18 +90,19 @@ public class GoldFingerForgItem : EnhancedUI.ListItemBase
         }
         for (int i = 0; i < Attachments.Count; i++)
         {
-            // For type 0 the id is rewritten in place on the shared data object, so the rewrite
-            // persists when the row is bound again.
+            // For type 0 the shown id is mapped without changing the data, so a row bound again
+            // shows the same reward.
             if (data.compose.Count>i)
             {
                 Attachments[i].gameObject.SetActive(true);
+                var id = data.compose[i].id;
                 if (data.compose[i].type==0)
                 {
                     // For type 0 entries, id 0 maps to the diamond drop and any other id maps to
                     // the gold drop.
-                    data.compose[i].id = data.compose[i].id == 0 ? ConfigManager.GameConfig.DiamondDropID : ConfigManager.GameConfig.GoldDropID;
+                    id = data.compose[i].id == 0 ? ConfigManager.GameConfig.DiamondDropID : ConfigManager.GameConfig.GoldDropID;
                 }
-                Attachments[i].SetData(data.compose[i].id,data.compose[i].count);
+                Attachments[i].SetData(id,data.compose[i].count);
             }
             else
             {
