@@ -14,8 +14,8 @@ public class CameraShake : MonoBehaviour
     private Vector3 deltaPos = Vector3.zero;
     public Camera cam;
     private void Start() {
-        Reset();
         cam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
+        Reset();
     }
     /// <summary>
     /// Reset also refills shakeTime to 0.3s so that the next shake can run.
