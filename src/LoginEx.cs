@@ -237,6 +237,7 @@ public class LoginEx : DialogBase
 		Global.Instance.MiniMask = version.miniMask;
 
 		if (version.status == 1) {
+			Loading.Hidden ();
 			MessageBox.ShowDialog(version.comment, MessageBox.StyleEnum.OK,null);
 			yield break ;
 		}

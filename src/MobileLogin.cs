@@ -598,10 +598,11 @@ public class MobileLogin : DialogBase
         Global.Instance.CasinoGoldLimit = version.miniMoney;
         Global.Instance.AppMask = version.appMask;
         Global.Instance.MiniMask = version.miniMask;
-        // Status 1 shows the server message and stops, leaving the loader up and no update or icon
+        // Status 1 hides the loader, shows the server message and stops, with no update or icon
         // handling done.
         if (version.status == 1)
         {
+            Loading.Hidden();
             MessageBox.ShowDialog(version.comment);
             yield break;
         }
