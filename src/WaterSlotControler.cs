@@ -632,12 +632,10 @@ public class WaterSlotControler : WorldBehaviour
             if (header.code == 1013)
             {
                 WaterSlotDialog.Instance.Spwan(WaterSlotDialog.PrefabTypeEnum.VIPQuickPay);
-                CurrentState = StateEnum.Completed;
             }
             else if(header.code == 9004)
             {
                 WaterSlotDialog.Instance.Spwan(WaterSlotDialog.PrefabTypeEnum.GoldQuickPay);
-                CurrentState = StateEnum.Completed;
             }
             else if (header.code == 1016)
             {
